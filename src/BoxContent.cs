@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class BoxContent : MonoBehaviour {
+
+
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Positional from zero, so EU is the default.
+/// </summary>
+public enum CloudServerRegion
+{
+    EU,
+    US,
+    Asia,
+    Japan
+}

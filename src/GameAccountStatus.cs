@@ -1,0 +1,15 @@
+/// <summary>
+/// NONE is 0 and therefore the default of an unset field.
+/// </summary>
+public enum GameAccountStatus
+{
+    GAME_ACCOUNT_STATUS_NONE = 0,
+    GAME_ACCOUNT_STATUS_CONNECTING = 1,
+    GAME_ACCOUNT_STATUS_CREATING = 2,
+    GAME_ACCOUNT_STATUS_CREATERETURN = 3,
+    GAME_ACCOUNT_STATUS_MODIFY = 4,
+    GAME_ACCOUNT_STATUS_LOGIN = 5,
+    GAME_ACCOUNT_STATUS_REGINGER = 6,
+    GAME_ACCOUNT_STATUS_PAYFOR = 7,
+    GAME_ACCOUNT_STATUS_EXCHANGE = 8
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Lite.Guild
+{
+    /// <summary>
+    /// Empty class with no members.
+    /// </summary>
+    public class GuildCode {
+    	
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Component with no behaviour of its own.
+/// </summary>
+public class RoleInstance : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class UIEQAddition : MonoBehaviour {
+
+    /// <summary>
+    /// Localised name of one equipment stat row and the label showing its value.
+    /// </summary>
+    public UILocalize name;
+    public UILabel data;
+
+	void Start ()
+    {
+	}
+}

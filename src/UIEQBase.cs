@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class UIEQBase : MonoBehaviour 
+{
+    /// <summary>
+    /// Localised name of one equipment stat row and the label showing its value.
+    /// </summary>
+    public UILocalize name;
+    public UILabel data;
+
+	void Start ()
+    {
+	
+	}
+}

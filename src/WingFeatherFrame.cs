@@ -1,0 +1,6 @@
+using UnityEngine;
+
+//神羽栏界面
+public class WingFeatherFrame : IFrame
+{
+}

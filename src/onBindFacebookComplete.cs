@@ -1,0 +1,5 @@
+/// <summary>
+/// 绑定Facebook平台回调
+/// </summary>
+/// <param name="error">null表示成功、非null表示错误</param>
+public delegate void onBindFacebookComplete(SelvaNexError error);

@@ -1,0 +1,4 @@
+/// <summary>
+/// Error null means success.
+/// </summary>
+public delegate void onFacebookAppInviteComplete(SelvaNexError error);

@@ -1,0 +1,4 @@
+/// <summary>
+/// Data arrives as a raw string.
+/// </summary>
+public delegate void onGetKickIdsFromFacebookIdsComplete(string data);

@@ -1,0 +1,6 @@
+using LitJson;
+
+/// <summary>
+/// Receives the callback array as LitJson JsonData.
+/// </summary>
+public delegate void onLocalNotificationNotify(JsonData callbackArray);

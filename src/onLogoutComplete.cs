@@ -1,0 +1,4 @@
+/// <summary>
+/// 登出返回
+/// </summary>
+public delegate void onLogoutComplete();

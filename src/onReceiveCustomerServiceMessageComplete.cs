@@ -1,0 +1,4 @@
+/// <summary>
+/// Count of customer service messages.
+/// </summary>
+public delegate void onReceiveCustomerServiceMessageComplete(int count);

@@ -1,0 +1,4 @@
+/// <summary>
+/// Count of system messages.
+/// </summary>
+public delegate void onReceiveSystemMessageComplete(int count);
