@@ -1,4 +1,4 @@
-using ExchangeManager;
+using static ExchangeManager;
 using System.Collections.Generic;
 using UnityEngine;
 

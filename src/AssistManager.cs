@@ -70,7 +70,8 @@ public enum AssistUIType
     AssistUI_ArChange,
     AssistUI_RoleSkill,
     AssistUI_BuyPoint,
-    AssistUI_Max
+    AssistUI_Max,
+    AssistUI_None = -1
 }
 
 public enum ActiveStatus
@@ -81,13 +82,16 @@ public enum ActiveStatus
     Active_Complete = 4,
 }
 
+#if SECOND_COPY // a second copy of a type defined elsewhere; the build uses the other one
 public enum GiftStatus
 {
     Gift_None = 0,
     Gift_CanGet = 1,
     Gift_Got = 2
 }
+#endif
 
+#if SECOND_COPY // a second copy of a type defined elsewhere; the build uses the other one
 public class AssistantAction
 {
     // from AssistConfig.ID
@@ -120,6 +124,7 @@ public class AssistantAction
     }
 
 }
+#endif
 
 public class AssistantManager
 {

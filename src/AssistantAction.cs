@@ -1,4 +1,5 @@
 //助手活动 枚举
+#if SECOND_COPY // a second copy of a type defined elsewhere; the build uses the other one
 public enum AssistActionType
 {
 	ASSIST_AWARD_NULL = 0,
@@ -15,8 +16,10 @@ public enum AssistActionType
 	ASSIST_AWARD_HIGHBATTLE,
 	ASSIST_AWARD_COUNT,
 };
+#endif
 
 
+#if SECOND_COPY // a second copy of a type defined elsewhere; the build uses the other one
 public enum AssistUIType
 {
 	ASSIST_UI_NULL      = 0x00000000,
@@ -35,6 +38,7 @@ public enum AssistUIType
 	ASSIST_UI_PVPEX = 0x00001000,
 
 }
+#endif
 
 
 public class AssistantAction

@@ -1,7 +1,4 @@
-using Games.GlobalDefine;
 using UnityEngine;
-using Games.LogicObj;
-using GameDefine;
 
 /// <summary>
 /// Screen for picking a helper before an ore-raid or arena fight, paid with guild activity points

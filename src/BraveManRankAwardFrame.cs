@@ -1,5 +1,3 @@
-using GameDefine;
-using Games.GlobalDefine;
 using UnityEngine;
 
 /// <summary>

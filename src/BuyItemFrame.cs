@@ -1,6 +1,4 @@
 using System;
-using GameDefine;
-using Games.GlobalDefine;
 using UnityEngine;
 
 /// <summary>

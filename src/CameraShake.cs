@@ -1,5 +1,4 @@
 using UnityEngine;
-using AppRequest;
 
 public class CameraShake : MonoBehaviour
 {

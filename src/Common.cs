@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameStructDefine;
 
     static public class COMMON_UIINFO_TYPE
     {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Games.Events;
 public class CopyEvaluation
 {
     private float mfBeginTime;

@@ -793,6 +793,9 @@ public enum GiftStatus
     /// 已经领取
     /// </summary>
     Gift_Got,
+    Gift_IsIneligible = Gift_None,
+    GiftStatus_Completed = Gift_CanGet,
+    GiftStatus_Collected = Gift_Got,
 };
 
 /// <summary>

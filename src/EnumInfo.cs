@@ -855,11 +855,13 @@ public enum MineType
 /// <summary>
 /// CLICK_OTHER is 0, CLICK_MISSON is 1.
 /// </summary>
+#if SECOND_COPY // a second copy of a type defined elsewhere; the build uses the other one
 public enum MissonState
 {
     CLICK_OTHER = 0,
     CLICK_MISSON
 }
+#endif
 
 /// <summary>Values for the PropertyTypeFlag that a CustomProperty affects.</summary>
 /// <remarks>The SDK will make a CustomProperty a member of the the specified properties set (room and/or player).</remarks>

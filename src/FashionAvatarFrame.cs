@@ -1,7 +1,4 @@
 using UnityEngine;
-using Games.Item;
-using Games.GlobeDefine;
-using Games.DataCenter;
 
 /// <summary>
 /// Outfit preview screen: shows the hero's name, a preview model rebuilt from the hero's current

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Games.Item;
-using Games.GlobeDefine;
 
 /// <summary>
 /// Outfit upgrade screen: upgrades the static itemToIntensify when the button is pressed.

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 
-using Games.GlobeDefine;
 
 // 邀请好友奖励
 public class FriendsAwardFrame : IFrame

@@ -30,6 +30,7 @@ public enum FubenFrameType
     DEMON_SQUARE,
     DEMON_GALLERY,
     LIMIT_COPY,
+    COPY,
 }
 public enum FrameAnchoPoint
 {

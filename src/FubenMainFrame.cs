@@ -1,8 +1,3 @@
-using GCGame;
-using GCGame.Table;
-using Mix;
-using Proto;
-using Shared;
 using UnityEngine;
 public class FubenMainFrame : IFrame
 {

@@ -2,11 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using Games.Item;
-using Games.ExchangeData;
-using Games.GlobeDefine;
-using Games.Scene;
-using Games.LogicObj;
 
 public class FubenSaodangDetialFrame : IFrame
 {

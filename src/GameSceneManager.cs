@@ -352,7 +352,7 @@ public class GameSceneManager
     /// Loads a scene, optionally through the "Switch" loading scene, which reads the target from
     /// sNextScene.
     /// </summary>
-    public static void LoadScene(string nextScene, bool withLoadingProgress)
+    public static void LoadScene(string nextScene, bool withLoadingProgress = true)
     {
         // A load already in progress makes this a no-op, so a second request during loading is
         // dropped, not queued.

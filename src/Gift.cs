@@ -1,4 +1,3 @@
-using Attribute;
 
 // 赠予：物品名称和数量
 public class Gift {

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using CyreLio.GameVersion;
-using KN.GameVersion;
 
 using Object = System.Object;
 using ExitGames.Client.Photon;

@@ -716,7 +716,7 @@ public partial class GlobalTools
     //界面显示回调
     public delegate void FrameShowDelegate(ID_FRAME id);
     //游戏失去连接回调
-    public delegate void GameReConnectDelegate(bool bopen);
+    public delegate void GameReConnectDelegate(bool show);
 
     //邀请码刷新回调（新浪）
     public delegate void RefreshInivteCode();

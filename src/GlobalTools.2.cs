@@ -2,7 +2,6 @@ using ExitGames.Client.Photon;
 using System;
 using System.Linq;
 using UnityEngine;
-using _HotUpdateResources.script;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public partial class GlobalTools

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using GameEvent;
 using ExitGames.Client.Photon;
 
 public partial class GlobalTools 

@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using ExitGames.Client.Photon;
-using ProtoBuf;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 public partial class GlobalTools

@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Sys.Common;
-using Module.Log;
-using DataCenter;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 public partial class GlobalTools

@@ -7,8 +7,6 @@ using Random = UnityEngine.Random;
 using ExitGames.Client.Photon;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 using Object = UnityEngine.Object;
-using XmlConfig;
-using GameDefine4Client;
  
 public partial class GlobalTools
 {

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
-using ExitGames.Client.Photon.LoadBalancing;
-using ApplicationInfo;
-using PSGame;
-using PSNet;
 using UnityEngine;
 using LitJson;
 

@@ -4,7 +4,6 @@ using System.Security.Policy;
 using ExitGames.Client.Photon;
 using ICSharpCode.SharpZipLib.Zip;
 using UnityEngine;
-using GameCmd;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 public partial class GlobalTools

@@ -4,17 +4,6 @@ using System.Collections.Generic;
 
 public partial class GlobalTools
 {
-	public delegate void GameReConnectDelegate(bool bisReturn);
-
-	public delegate void FrameShowDelegate(string sFrameName);
-
-	public delegate void SystemSetDelegate(SetSystem data);
-
-	public delegate void MarqueeDelegate(int type, string str,int nMarqueeMeritId, string color);
-
-	public delegate void MonsterDelegate(int nMonsterId);
-
-	public delegate void VoidDelegate();
 
 	public delegate void chatEvent(int type, int channel, int ntime, byte[] byBagData, short nLen);
 
@@ -22,22 +11,6 @@ public partial class GlobalTools
 
 	public delegate void GotItemDelegate(bool bVisible, int nNum);
 
-	public delegate void ItemDelegate(int infoId, int nNum);
-
-	public delegate void RefershSinaShare();
-
-	public delegate void RefershFBShare();
-
-	public delegate void RefreshFBinivte();
-
-	public delegate void RefreshInivteCode();
-
-	public delegate void RefreshPhoneFrame();
-
-    public delegate void RefreshDebrisActivitiesFrame();
-
-	public delegate void CSV_ReloadedDelegate(string filename);
-	
 	private Vector3 m_tmpPos = Vector3.zero;
 	public int productID;
 	public bool isEndBossAppear;

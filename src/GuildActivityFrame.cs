@@ -1,13 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using JaldeLio.Table;
 using System.Linq;
 using Lite.Guild;
 using Photon;
-using sg;
-using Lite.Enums;
-using JaldeLio;
 public class GuildActivityFrame : IFrame
 {
 	#region 直接绑定

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Module.Log;
 
 /// <summary>
 /// Lists guild skills for the current SkillType and shows the currency that type spends.

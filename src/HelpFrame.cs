@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.IO;
 using System.Collections.Generic;
-using ProtocolBuff;
 
 /// <summary>
 /// Daily activity panel: lists visible tasks, shows the activity point total and the tiered rewards

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Lite.ExcelTable;
 using ExitGames.Client.Photon;
 using Lite.Guild;
 using Hashtable = ExitGames.Client.Photon.Hashtable;

@@ -4,8 +4,6 @@ using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
-using Lite.ExcelTable;
-using UnityEngine.Assertions;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 

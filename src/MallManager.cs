@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using ExitGames.Client.Photon;
 using System.Collections.Generic;
-using Lite.ExcelTable;
 using CodeStage.AntiCheat.ObscuredTypes;
 /// <summary>
 /// Gem store, built from NpcStore rows with StoreType 8 and grouped by PageId. It is built once at

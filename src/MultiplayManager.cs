@@ -4,9 +4,9 @@ using System.Collections.Generic;
 using ExitGames.Client.Photon.Lite;
 using ExitGames.Client.Photon;
 using UnityEngine;
-using CopyManager;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
+#if SECOND_COPY // a second copy of a type defined elsewhere; the build uses the other one
 public enum MPETypes
 {
     NULL,
@@ -26,6 +26,7 @@ public enum MPETypes
     MAP_INFO,
     ROOMLIST_CHANGED,
 }
+#endif
 
 public class MultiplayManager
 {

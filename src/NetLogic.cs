@@ -5,12 +5,6 @@ using ExitGames.Client.Photon;
 using ExitGames.Client.Photon.Lite;
 using Lite.Guild;
 using Lite.Angell;
-using Lite.RankingList;
-using Lite.Copy;
-using Lite.Sys;
-using Lite.Mail;
-using Lite.WishingTree;
-using Lite.Task;
 
 /// <summary>
 /// Single client-side entry point that turns game actions into server requests. Most methods queue

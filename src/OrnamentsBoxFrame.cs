@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using SPack;
 
 public class OrnamentsBoxFrame : IFrame
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using Boomlagoon.JSON;
 using System.Linq;
 using CSVHelper;
 

@@ -1,4 +1,3 @@
-using UIHelper;
 using System;
 using UnityEngine;
 using System.Collections;

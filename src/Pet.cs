@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+#if SECOND_COPY // a second copy of a type defined elsewhere; the build uses the other one
 public class SinglePetInfo
 {
     public int                 PetId;
@@ -21,6 +22,7 @@ public class SinglePetInfo
     public int  m_PetName           = 0;        // 宠物名称
 
 }
+#endif
 
 public class PetManager
 {

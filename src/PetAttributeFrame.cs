@@ -1,4 +1,3 @@
-using UIHelper;
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -1,7 +1,4 @@
 using UnityEngine;
-using LZ4ps;
-using Skill;
-using DATA;
 
 /// <summary>
 /// One row in the fragment list, keyed by PetId in m_AllPetInfo rather than by list position.

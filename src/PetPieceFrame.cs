@@ -1,5 +1,4 @@
 using UnityEngine;
-using LZ4ps;
 
 /// <summary>
 /// Fills the fragment list from m_AllPetInfo and rebuilds it whenever PetManager raises

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LZ4ps;
 
 /// <summary>
 /// Collection catalogue list; Cur_Index is the PetId of the checked entry and is set by

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Princess;
 
 /// <summary>
 /// Sacrifice screen; the swallow button stays grey and unclickable until a pet entry is checked.

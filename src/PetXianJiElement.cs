@@ -1,5 +1,3 @@
-using LZ4ps;
-using Princess;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using UnityEngine;
-using LZ4ps;
-using Princess;
 
 /// <summary>
 /// Empty placeholder component.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using LZ4ps;
-using Princess;
 
 /// <summary>
 /// The select and use buttons are wired, but their handlers do nothing yet; the six checks are not

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Games.ExcelTable;
 
 [Serializable]
 public class AniKeyStr

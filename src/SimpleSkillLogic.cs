@@ -1,8 +1,6 @@
 using System;
 using System.Security.Cryptography;
 
-using GameDefine;
-using GameDefine3;
 
 using UnityEngine;
 

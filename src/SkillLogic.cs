@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 
-using GameDefine;
-using GameDefine3;
 
 using UnityEngine;
 

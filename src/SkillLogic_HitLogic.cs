@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Security.Cryptography;
 
-using GameDefine;
-using GameDefine3;
 
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using System.Security.Cryptography;
 
-using GameDefine;
-using GameDefine3;
 
 using UnityEngine;
 

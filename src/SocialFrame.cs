@@ -1,11 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using System;
-using Module.Log;
 using System.Collections.Generic;
-using NetWork.Data;
-using Module.ZoneLogin.Login.Login.UI;
-using GameUI;
 
 public partial class SocialFrame : IFrame
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Module.Log;
 using System;
 
 public class TournamentFrame : IFrame

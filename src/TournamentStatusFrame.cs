@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using GameDefine;
-using GameProtocol;
 /// <summary>
 /// Result screen for fights and dungeon runs. While a dungeon copy is active it counts experience
 /// up over TotoalTime seconds; otherwise it runs a countdown before the fight and shows the outcome

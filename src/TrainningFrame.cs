@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameDefine;
-using GameProtocol;
 /// <summary>
 /// Skill training list. It builds one row per trainable skill and keeps the spirit points label
 /// current.

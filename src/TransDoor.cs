@@ -1,5 +1,4 @@
 using UnityEngine;
-using MobaHeros.Pvp;
 
 /// <summary>
 /// In multiplayer the master loads the next scene directly. In single player the scene selection UI

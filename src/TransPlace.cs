@@ -1,5 +1,4 @@
 using UnityEngine;
-using MobaHeros.Pvp;
 
 /// <summary>
 /// Teleport sequence: fade the camera out, move the player on CameraFadeInOk, fade back in, then

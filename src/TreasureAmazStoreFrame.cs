@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameDefine;
-using GameProtocol;
 
 /// <summary>
 /// Shop that shows the items picked for one NPC and checks the player can pay before sending a

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using ui;
 
 /// <summary>
 /// Chest screen that highlights eight slots in a ring, spins, slows and stops on the slot recorded

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using LZ4ps;
 
 /// <summary>
 /// Catalogue entry; clicking it switches to the detail page and shows the pet's data and 3D model.

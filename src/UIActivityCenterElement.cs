@@ -1,5 +1,4 @@
 using UnityEngine;
-using Newbie;
 
 /// <summary>
 /// One entry in the activity list: dates, name, text, new/hot mark, icon, up to three reward icons

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Newbie;
 
 /// <summary>
 /// One chapter choice in the tower dungeon list; chapter n covers floors n*10+1 to n*10+10.

@@ -1,6 +1,3 @@
-using MobileCombat.Object.Role;
-using MobileCombatClient.Client;
-using MobileCombatClient.Net;
 using UnityEngine;
 
 public class UIAttackSlot : MonoBehaviour

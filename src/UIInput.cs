@@ -1,5 +1,3 @@
-using FilterWord;
-using FilterWord.Impl;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;

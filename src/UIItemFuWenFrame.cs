@@ -1,5 +1,3 @@
-using ui;
-using Mentor;
 using UnityEngine;
 
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Games.Items;
-using Games.MissionSystem;
 
 /// <summary>
 /// Base class used for slots that can hold items.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Games.Item;
-using ItemAsset;
 
 /// <summary>
 /// Slot for an equipped soul stone. m_Idx is 1-based: every lookup into the soul manager's arrays

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Games.Item;
-using ItemAsset;
 
 /// <summary>
 /// Shows one of the hero's soul stones in the upgrade frame; Slot selects which entry.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Games.Item;
-using ItemAsset;
 
 /// <summary>
 /// Treasure-chest fragment entry. m_Id and index select the chest piece shown.

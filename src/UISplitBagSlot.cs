@@ -1,6 +1,4 @@
 using UnityEngine;
-using Games.Item;
-using ItemAsset;
 
 /// <summary>
 /// Backpack side of the breakdown screen, reading the hero's disenchant pack by slot.

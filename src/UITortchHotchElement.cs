@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Engine.Utility;
 
 /// <summary>
 /// One entry in the event list: a new or hot mark, icon, name, description, four reward icons, a

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameMessages;
 using System.Text.RegularExpressions; 
 public class UserAuthorFrame:IFrame {
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+#if SECOND_COPY // a second copy of a type defined elsewhere; the build uses the other one
 public enum WEAPON_TYPE
 {
     WT_SWORD,
@@ -6,6 +7,7 @@ public enum WEAPON_TYPE
     WT_STAFF,
     WT_UNARM,
 };
+#endif
 
 [System.Serializable]
 public class SimpleEffectInfo

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using ExitGames.Client.Photon;
-using ClientConfigs.Respawn;
 
 public class usePhoton : MonoBehaviour
 {
