@@ -278,6 +278,16 @@ public partial class ArenaManager
 	}
 	
 	/// <summary>
+	/// Fills the time left to the next settlement; true while the settled reward waits to be
+	/// claimed (m_nGotPKReward holds a GiftStatus: 1 can get, 2 got).
+	/// </summary>
+	public bool GetCanGetAwardTime(ref TimeSpan left)
+	{
+		left = TimeSpan.FromSeconds(Mathf.Max(0f, m_nGotWardLeftTime));
+		return m_nGotPKReward == (int)GiftStatus.Gift_CanGet;
+	}
+
+	/// <summary>
 	/// When the reward can be claimed, the figures come from the last settled rank. Otherwise they
 	/// preview the current rank. Ranks -1 and 0 count as unranked and leave all three values at 0.
 	/// </summary>

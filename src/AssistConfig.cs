@@ -16,6 +16,11 @@ public class AssistConfig
     public int NeedNum;
     public int ActivePoint;
     public int LimitType;
+
+    public enum TaskType
+    {
+        TaskType_Daily
+    }
     public static Dictionary<int, AssistConfig> dic = new Dictionary<int, AssistConfig>();
     public static void load() {
         CsvHelper.ParseCSV("AssistConfig", OnLoaded, true);

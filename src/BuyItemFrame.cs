@@ -62,7 +62,7 @@ public class BuyItemFrame : IFrame
         if (bActive == true)
         {
             // 钥匙
-            if (BuyItem.baseItem.type == ItemType.ItemType_CheckPoint_Unlock)
+            if (BuyItem.baseItem.type == (int)ItemType.ItemType_CheckPoint_Unlock)
             {
 
                 cb_DaysToBuy[1].gameObject.SetActive(false);

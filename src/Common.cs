@@ -15,7 +15,7 @@ using UnityEngine;
     /// LITTLE_WEALTHGOD_ANDROID is 52. Inserting or reordering an entry shifts every later number.
     /// The byte base caps the list at 256 entries.
     /// </summary>
-    public enum CHANNEL_NAME : byte 
+    public enum PUBLISH_VERSION : byte 
 	{
         SELF = 0,
         ALI, 
@@ -245,7 +245,8 @@ using UnityEngine;
     public enum ChestType
     {
         Type_Normal = 0,
-        Type_SkillBook
+        Type_SkillBook,
+        Tyep_Target
     }
 
     static public class ChestOperate
@@ -276,6 +277,7 @@ using UnityEngine;
         Type_AcceptMission = 1,
         Type_CompleteMission = 2,
         Type_Achievement = 3,
+        CONDITIONTYPE_ITEM_NUMBER = NET_COST_OPERATE.CostOperate_UseItem,
     }
 
     public enum ConditionTarget

@@ -433,6 +433,297 @@ public static class Constants
     /// 129 is the highest status code here, so 130 to 255 remain unassigned in this set.
     /// </summary>
     internal const byte STATUS_RADIUS = 129;
+
+    /// <summary>
+    /// Event codes of the handler in GlobalTools.DoPhotonEvent. A code the client itself raises to
+    /// the other players (CharacterMovementMotor, Hero, Trap, TrapLogic, PlayerController,
+    /// BuffManager) is the code of the event above that it sends, so those names stand for the same
+    /// number. The others take the numbers still free in the event set (198, 199, 210, then 0 up),
+    /// so no two cases of the handler's switch share a value.
+    /// </summary>
+    internal const byte EV_POSE = EV_PLAYER_POS;
+
+    internal const byte EV_PLAYER_HPBUFF_RECOVER = EV_PLAYER_PERCENTHP;
+
+    internal const byte EV_PLAYER_TURN = EV_PLAYER_ROT;
+
+    internal const byte EV_ANI = EV_PLAYER_ANI;
+
+    internal const byte EV_DIRMOVE = EV_MOVEDIR;
+
+    internal const byte EV_FACEDIR = EV_PLAYER_ATTACK;
+
+    internal const byte EV_STOP_FACEDIR = EV_PLAYER_TARGETCANCEL;
+
+    internal const byte EV_RELIVE = EV_PLAYER_DOREVIVE;
+
+    internal const byte EV_HERO_DIE = EV_PLAYER_DIE;
+
+    internal const byte EV_BOX_CERATE = 198;
+
+    internal const byte EV_HOLD_SKILL = EV_PLAYER_HOLDSKILLDO;
+
+    internal const byte EV_HOLD_SKILL_CANCLE = EV_PLAYER_HOLDSKILLCANCLE;
+
+    internal const byte EV_NET_DIR_INPUT = EV_PLAYER_DIRINPUT;
+
+    internal const byte EV_SKILL_INPUT = EV_PLAYER_SKILL;
+
+    internal const byte EV_BUFF = EV_PLAYER_BUFF;
+
+    internal const byte EV_BUFF_EFFECT = EV_PLAYER_BUFFEFFECT;
+
+    internal const byte EV_TRAP_DAMAGE = EV_PLAYER_TRAP;
+
+    internal const byte EV_UP_LEVEL = EV_LEVELUP;
+
+    internal const byte EV_EQUIP_CHANGE = EV_PLAYER_DRESS;
+
+    internal const byte EV_ITEM_THROW = EV_PLAYER_THROWITEM;
+
+    internal const byte EV_ITEM_GATHERED = EV_PLAYER_PICKUPTHROWITEM;
+
+    internal const byte EV_ITEM_GATHERED_RESULT = EV_PLAYER_THROWITEMPICKED;
+
+    internal const byte EV_ITEM_THROW_BACK = EV_PLAYER_PICKUPSELF;
+
+    internal const byte EV_UPDATE_SELFDATA = 199;
+
+    internal const byte EV_PARTNER = 210;
+
+    internal const byte EV_UPDATE_SELFDATA_RESOURCE = 0;
+
+    internal const byte EV_CAST_END = 1;
+
+    internal const byte EV_ADD_ITEM_RESULT = 2;
+
+    internal const byte EV_ADD_ITEM_RESULT_EX = 3;
+
+    internal const byte EV_ADD_SOULSTONE_RESULT_EX = 4;
+
+    internal const byte EV_ADD_GEM_RESULT_EX = 5;
+
+    internal const byte EV_ADD_EQUIP_FEATHER_EX = 6;
+
+    internal const byte EV_ADD_PETSKILLITEM_RESULT_EX = 7;
+
+    internal const byte EV_SHOWTIPS = 8;
+
+    /// <summary>
+    /// Chat arrives as event 105, the event NetLogic.Chat and GMPeer.SysMsg raise to everyone.
+    /// </summary>
+    internal const byte EV_SHOWCHAT = EV_CHAT;
+
+    internal const byte EV_SHOWERRORCHAT = 10;
+
+    internal const byte EV_SHOWLINKITEM = 11;
+
+    internal const byte EV_SHOWTOPCHAT = 12;
+
+    internal const byte EV_SRT_ADD_ATTR = 13;
+
+    internal const byte EV_FRIEND_OP_RETURN = 14;
+
+    internal const byte EV_BADGUY_OP_RETURN = 15;
+
+    internal const byte EV_SHOW_TARGET = 16;
+
+    internal const byte EV_CLEANOUT = 17;
+
+    internal const byte EV_COPY_DIFFICULTY_STATUS = 18;
+
+    internal const byte EV_ADD_HOLE_BATTLE_RESULT = 19;
+
+    internal const byte EV_GROUP_CONFIRM_MATCH = 20;
+
+    internal const byte EV_MATCH_GROUP_ASK = 21;
+
+    internal const byte EV_GROUP_OTHER_JOIN = 22;
+
+    internal const byte EV_OTHER_MYCONTROL = 23;
+
+    internal const byte EV_GROUP_TEAM_IN_MATCH = 24;
+
+    internal const byte EV_GROUP_LEAVE_READY_LIST = 25;
+
+    internal const byte EV_GROUP_WAITING_FOR = 26;
+
+    internal const byte EV_HOLE_CHANGE_MASETER = 27;
+
+    internal const byte EV_ACTIVE_UPDATE_STAR = 28;
+
+    internal const byte EV_PK_UPDATE_INFO = 29;
+
+    internal const byte EV_UPDATE_ACTIVECOUNT = 30;
+
+    internal const byte EV_PK_START_RETURN = 31;
+
+    internal const byte EV_OPERAT_PK = 32;
+
+    internal const byte EV_UPDATE_LOGIN_INFO = 33;
+
+    internal const byte EV_DO_HOLEBATTLE_WORK = 34;
+
+    internal const byte EV_UPDATE_GAMBLE_INDEX = 35;
+
+    internal const byte EV_ROB_DO = 36;
+
+    internal const byte EV_UPDATE_GAME_POINT = 37;
+
+    internal const byte EV_SHILIAN_UPDATE_DAY_GAME_POINT = 38;
+
+    internal const byte EV_SYSTEMMM = 39;
+
+    internal const byte EV_SIGNEDRETURN = 40;
+
+    internal const byte EV_NEWCOPY_REVIVE = 41;
+
+    internal const byte EV_MUTIPUBCOPY_CREATEROOM = 42;
+
+    internal const byte EV_GROUP_STOP_MATCH = 43;
+
+    internal const byte EV_CLIENT_MATCHGROUPUPDATE = 44;
+
+    internal const byte EV_BACKCHARACTER = 45;
+
+    internal const byte EV_MATCH_ACCECPTERROR = 46;
+
+    internal const byte EV_MATCH_TIME_OVER = 47;
+
+    internal const byte EV_CHEST_PIECE = 48;
+
+    internal const byte EV_CHEST_PK_END = 49;
+
+    internal const byte EV_COMMON_MESSAGE_BOX = 50;
+
+    internal const byte EV_UPDATE_ONLINEGIFIINFO = 51;
+
+    internal const byte EV_ADD_CATCH_SOULSTONE_RESULT = 52;
+
+    internal const byte EV_UPDATE_MAIL_NUM = 53;
+
+    internal const byte EV_ADD_COPY_TIME_RESULT = 54;
+
+    internal const byte EV_DYNAMIC_ACTIVE_STATUS = 55;
+
+    internal const byte EV_DYNAMIC_OTHER_STATUS = 56;
+
+    internal const byte EV_REFRESH_MORE_EQUIP_RESULT = 57;
+
+    internal const byte EV_COPYNET_NORMAL_REQ_START = 58;
+
+    internal const byte EV_COPYNET_NORMAL_RES_START = 59;
+
+    internal const byte EV_ADD_NEW_REFEQUIP_EX = 60;
+
+    internal const byte EV_ACTIVE_Copy_STATUS = 61;
+
+    internal const byte EV_COMMON_UI_DATA = 62;
+
+    internal const byte EV_CLIENT_QUERYRANK_RES = 63;
+
+    internal const byte EV_CLIENT_WING_EQUIP = 64;
+
+    internal const byte EV_OTHERMESSAGE = 65;
+
+    internal const byte EV_RESOURCE_OTHERMESSAGE = 66;
+
+    internal const byte EV_WORLDCOPY_OTHERMSG = 67;
+
+    internal const byte EV_MENGXIN_MESSAGE = 68;
+
+    internal const byte EV_CHANGE_EQUIP = 69;
+
+    /// <summary>
+    /// Parameter keys of the events above. The sender and actor keys are where the Photon relay puts
+    /// the raised table and the sender (245, 254); a key that a client-raised event fills is the key
+    /// its sender uses (Hero.cs: item uid 0, item id 3; the STATUS_ keys of CharacterMovementMotor
+    /// and TrapLogic; the RaiseEventDataType and GameDefine keys of PlayerController and
+    /// BuffManager). The rest take numbers from 200 up, unique among these keys.
+    /// </summary>
+    internal const byte OV_ACTPRIM_ACTORID = 254;
+
+    internal const byte OV_ACTPRIM_BROADCASTED_STATE = 245;
+
+    internal const byte OV_ACTOBJ_POS = STATUS_PLAYER_POS;
+
+    internal const byte OV_ACTOBJ_ROTATION = STATUS_PLAYER_ROT;
+
+    internal const byte OV_ACTCOM_POS = STATUS_PLAYER_MOVE;
+
+    internal const byte OV_ACTCOMM_SHOULDSTAY = STATUS_RUN;
+
+    internal const byte OV_ACTCOMM_PLAYERID = STATUS_PLAYER_ID;
+
+    internal const byte OV_ACTCOMM_DAMAGETYPE = STATUS_PLAYER_HP;
+
+    internal const byte OV_ACTCOMM_ELEMENTTYPE = STATUS_BEATTACK_TYPE;
+
+    internal const byte OV_ACTCOMM_REDUCED_HP = 200;
+
+    internal const byte OV_ACTCOMM_SKILLID = 201;
+
+    internal const byte OV_ACTCOMM_HP = 202;
+
+    internal const byte OV_ACTCOMM_MAXHP = 203;
+
+    internal const byte OV_ACTCOMM_ANIINDEX = 204;
+
+    internal const byte OV_ACTCOMM_TARGETID = (byte)RaiseEventDataType.Target_PlayerID;
+
+    internal const byte OV_ACTCOMM_SKILLDIR = (byte)RaiseEventDataType.Skill_Face_Dir;
+
+    internal const byte OV_DROPLIST = 205;
+
+    internal const byte OV_DROP_ID = 206;
+
+    internal const byte OV_DROPITEM_ID = 207;
+
+    internal const byte OV_BOX_BOUND_X = 208;
+
+    internal const byte OV_BOX_BOUND_Z = 209;
+
+    internal const byte OV_MOVESTATE = 210;
+
+    internal const byte OV_SPECIAL_DROPLIST = 211;
+
+    internal const byte OV_ACTCOMM_SKILLFLAG = 212;
+
+    internal const byte OV_CAST_ACTORID = (byte)GameDefine.GP_SYNC_INDEX_ATTR.GAME_PLAYER_ATTR_NET_ID;
+
+    internal const byte OV_ITEM_UID = 0;
+
+    internal const byte OV_ITEM_TID = 3;
+
+    internal const byte OV_UPDATE_SELFDATA_KEY = 213;
+
+    internal const byte OV_UPDATE_SELFDATA_VALUE1 = 214;
+
+    internal const byte OV_UPDATE_SELFDATA_VALUE2 = 215;
+
+    internal const byte OV_UPDATE_SELFDATA_RESOURCE_KEY = 216;
+
+    internal const byte OV_UPDATE_SELFDATA_MAIN_KEY = 217;
+
+    internal const byte OV_UPDATE_SELFDATA_RESOURCE_VALUE1 = 218;
+
+    internal const byte OV_UPDATE_SELFDATA_RESOURCE_PLAYERTYPE = 219;
+
+    internal const byte OV_UPDATE_SELFDATA_RESOURCE_SERVERNAME = 220;
+
+    internal const byte OV_UPDATE_SELFDATA_RESOURCE_RETURN_NUM = 221;
+
+    internal const byte OV_UPDATE_SELFDATA_RESOURCE_COST_NUM = 222;
+
+    internal const byte OV_PK_TYPE = 223;
+
+    internal const byte OV_COM_KEY = 224;
+
+    internal const byte OV_NEW_COPYTYPE_KEY = 225;
+
+    internal const byte OV_COPY_BUY_TIME = 226;
+
+    internal const byte OV_COPY_ENTER_TIME = 227;
 }
 /// <summary>
 /// The six EquipQlt weights add up to MaxEquipQlt exactly: 5500 + 3800 + 500 + 150 + 30 + 20 =
@@ -490,5 +781,12 @@ public enum EItemType
     EIT_Claw = 9,
     EIT_Potion = 10,
     EIT_Money = 11,
-    EIT_MaxCount = 12
+    EIT_MaxCount = 12,
+    /// <summary>
+    /// Item types compared with baseItem.type (WishingScoreStoreFrame), so they carry the ItemType
+    /// numbers; E_TYPE_FUWEN is the rune bag's slot type, the seal type that bag holds.
+    /// </summary>
+    WINGNEW = (int)ItemType.ItemType_Wing,
+    SUIT = (int)ItemType.Ring,
+    E_TYPE_FUWEN = (int)ItemType.ItemType_Seal
 }

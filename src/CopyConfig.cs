@@ -12,6 +12,15 @@ public class CopyConfig
     public int m_nGroupid;
     public string m_nGroupIcon;
     public int m_nCopyType;
+
+    /// <summary>
+    /// The m_nCopyType values of the multiplayer copies, as CopyType numbers them.
+    /// </summary>
+    public enum CopyType
+    {
+        CopyType_Multi_Copy_3V3 = (int)global::CopyType.CopyType_Multi_Copy_3V3,
+        CopyType_Multi_Copy_Qizi = (int)global::CopyType.CopyType_Multi_Copy_Qizi
+    }
     public int m_nCompleteType;
     public int m_nCompleteCoefficient;
     public int m_nCanCleanout;

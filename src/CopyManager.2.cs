@@ -5,6 +5,16 @@ using CSVHelper;
 using UnityEngine;
 public class CopyManager
 {
+    /// <summary>
+    /// Difficulties, the indices of CopyStatus.m_nCopyLevel (three entries).
+    /// </summary>
+    public enum E_CLEARANCE_DIFFICULTY
+    {
+        CD_NORMAL = 0,
+        CD_ELITE = 1,
+        CD_DEVIL = 2
+    }
+
     public static bool isShowMonsterDamage = true;
     public static bool isShowCharacterDamage = true;
     public static bool isShowCharactorExp = true;

@@ -202,7 +202,7 @@ public class loot
         itemconfig config = itemconfig.dic[(ObscuredInt)m_nID];
         // Hex RGB without a leading #. Qualities not listed fall back to the White colour.
         string nColor = "f2e7a4";
-        switch ((Quality)config.quality)
+        switch ((Quality)(int)config.quality)
         {
             case Quality.White:
                 nColor = "f2e7a4";

@@ -92,7 +92,8 @@ public enum EXP_DISAPEAR
     RIGHT,
     UP,
     OPEN,
-    JUMP
+    JUMP,
+    PAOWUXIAN
 }
 public enum E_AUTH_ACCOUNT : byte
 {

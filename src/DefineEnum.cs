@@ -1,3 +1,4 @@
+using LitJson;
 /// <summary>
 /// 服务器连接状态
 /// </summary>
@@ -91,6 +92,11 @@ public enum GameMode
     MODE_SIGNLE = 0, //独立模式
     MODE_FREEDOM,    //自由模式
     MODE_NET,        //网游模式
+    /// <summary>
+    /// The standalone mode goes by these names too: the default (unset) mode, and playing offline.
+    /// </summary>
+    MODE_DEFAULT = MODE_SIGNLE,
+    Offline = MODE_SIGNLE,
 };
 
 /// <summary>
@@ -715,6 +721,8 @@ public enum ID_FRAME
     ID_NORTHERNAMERICA_FACEBOOKDES_FRAME,
 
     ID_GUIDUI_FRAME,
+
+    ID_ITEMFUWEN_FRAME = ID_ITEM_FUWEN_FRAME,
 };
 
 public enum ITEM_UPDATE_TYPE

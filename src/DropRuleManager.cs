@@ -211,7 +211,7 @@ public class DropRuleManager {
             return;
         }
 
-        switch ((GiftFrame.ENUM_BACKPACK_COLUMN)ibase.type)
+        switch ((GiftFrame.ENUM_BACKPACK_COLUMN)(int)ibase.type)
         {
             case GiftFrame.ENUM_BACKPACK_COLUMN.EQUIP:
 
@@ -258,7 +258,7 @@ public class DropRuleManager {
         }
         else
         {
-            switch ((GiftFrame.ENUM_BACKPACK_COLUMN)ibase.type)
+            switch ((GiftFrame.ENUM_BACKPACK_COLUMN)(int)ibase.type)
             {
                 case GiftFrame.ENUM_BACKPACK_COLUMN.EQUIP:
 

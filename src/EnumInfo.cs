@@ -449,7 +449,11 @@ public enum MONEY_GEM_TYPE
 public enum LoadSceneAndResourceType
 {
     Default,
-    Bundle
+    Bundle,
+    /// <summary>
+    /// Loading from the build's own scenes and resources, the mode that is not Bundle.
+    /// </summary>
+    Resource = Default
 }
 
 /// <summary>
@@ -675,6 +679,24 @@ public enum ItemType
     ItemType_SkillBookPiece = 25, // 技能书碎片， 五本合成一本技能书
     ItemType_QualificationPotion = 26, // 英灵资质药水
     ItemType_NewChestType = 27,// 新的宝箱类型
+    ItemType_CheckPoint_Unlock = 28, // 钥匙
+    /// <summary>
+    /// An item previewed as a whole set (MailFrame); EItemType.SUIT names the same type.
+    /// </summary>
+    Ring = 29,
+    /// <summary>
+    /// Other names callers use for the types above: equipment worn in the equipment slots, fashion
+    /// worn in the fashion slots (ListManager, GlobalTools.5), feathers in the wing bag, pet eggs
+    /// previewed as pets, pet skill books used on the pet.
+    /// </summary>
+    Equipment = ItemType_Equipment,
+    EQUIP = ItemType_Equipment,
+    IronClad = ItemType_Equipment,
+    EQUIP_PRE = ItemType_Fashion,
+    WEAPON_Wear = ItemType_Fashion,
+    WING_FEATHER = ItemType_Feather,
+    PET = ItemType_PetEgg,
+    ITEMTYPE_PNPSKILL = ItemType_PetSkillBook,
 }
 /// <summary>
 /// Implicit values run from None = 0 through Null = 11.
@@ -735,7 +757,9 @@ public enum ListType
     List_SMTower,
     List_PetList,
     List_GuildList,
-    List_GuildMemberList
+    List_GuildMemberList,
+    List_Guild = List_GuildList,
+    List_GuildMember = List_GuildMemberList
 }
 
 /// <summary>

@@ -10,4 +10,17 @@ public enum EquipPart
     EPartHead,
     EPartWeapon,
     EPartMax,
+    /// <summary>
+    /// The number of general parts, all of the above.
+    /// </summary>
+    NumberOfGeneral = EPartMax,
+    /// <summary>
+    /// Keys of another player's equipment models (GlobalTools.5): the parts above.
+    /// </summary>
+    EquipPart_Weapon = EPartWeapon,
+    EquipPart_Helmet = EPartHead,
+    EquipPart_Clothes = EPartBody,
+    EquipPart_Glove = EPartHand,
+    EquipPart_Boot = EPartShoe,
+    EquipPart_Sholder = EPartShoulder,
 }

@@ -43,4 +43,5 @@ public enum FinalAttrIndex
     FinalAttr_GamePoint01,
     FinalAttr_GamePoint02,
     FinalAttr_MaxNum,
+    PLAYER_ATTR_COUNT = FinalAttr_MaxNum,
 }

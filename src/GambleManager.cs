@@ -257,7 +257,7 @@ public class GambleManager
     }
 
     //赌博
-    public bool DoGamble(bool IsTen)
+    public bool DoGamble(bool IsTen = false)
     {
         //针对类型和时间进行判定
         int emptyslot = Hero.MyHero.HeroBackpack.GetEmptySlotNum();

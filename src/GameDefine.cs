@@ -52,4 +52,31 @@ public class GameDefine
             dic[config.ID] = config;
         }
     }
+
+    /// <summary>
+    /// The UI layer: the layer of the camera the other UI code finds with FindCameraForLayer(10).
+    /// </summary>
+    public const int GUI_LAYER = 10;
+
+    public enum ItemID
+    {
+        CUJIAO_1 = 0
+    }
+
+    /// <summary>
+    /// Keys of the buff events BuffManager raises; each is the key the receiver reads the same field
+    /// under (GlobalTools.DoPhotonEvent, PlayerController.BuffInput, RegionManager's buff change).
+    /// </summary>
+    public enum GP_SYNC_INDEX_ATTR
+    {
+        GAME_PLAYER_ATTR_NET_ID = Constants.STATUS_PLAYER_ID,
+        GAME_PLAYER_ATTR_ATTACK_MONSTER_ID = (int)RaiseEventDataType.Attacker_NetUID,
+        GAME_PLAYER_ATTR_ADD_BUFF_BY_SKILLID = (int)RaiseEventDataType.EffectCount,
+        GAME_PLAYER_ATTR_ADD_BUFF_ID = (int)RaiseEventDataType.BuffID
+    }
+
+    public enum GP_SYNC_MINFO
+    {
+        GAME_MONSTER_ATTR_NET_ID = Constants.STATUS_MONSTER_ID
+    }
 }

@@ -583,7 +583,7 @@ public partial class GlobalTools
 					GuidUIManager.MyGuidUIManager.OnOpenGuidUI ();
 				}
 				if ( GuidUIManager.MyGuidUIManager.OnRefreshGuidUI != null ) {
-					GuidUIManager.MyGuidUIManager.OnRefreshGuidUI (guideUI_id);
+					GuidUIManager.MyGuidUIManager.OnRefreshGuidUI ((byte)guideUI_id);
 				}
                                   
 			}

@@ -741,6 +741,13 @@ public partial class GlobalTools
         public string exInfor;
         public string exInfor2;
     }
+    /// <summary>
+    /// SocialFrame knows channels 1 world, 2 nearby, 3 private, 4 system and 6 guild; copy tips take 5.
+    /// </summary>
+    public enum chatchannel
+    {
+        CHAT_COPY = 5
+    }
     public static class TimeStatus_Return
     {
         internal const int TimeStatus_Ok = 0;

@@ -887,8 +887,8 @@ public partial class GlobalTools
                 {
                     Hashtable hashT = (Hashtable)eventData[(byte)Constants.OV_ACTPRIM_BROADCASTED_STATE];
                     Instance.CopyRevive(hashT);
-                    if (GlobalTools.onShaLou != null)
-                        GlobalTools.onShaLou(false);
+                    if (GlobalTools.Instance.onShaLou != null)
+                        GlobalTools.Instance.onShaLou(false);
                 }
                 break;
             case Constants.EV_MUTIPUBCOPY_CREATEROOM:

@@ -5,7 +5,7 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 public partial class GlobalTools
 {
-	public void GetOtherData_equip(long nRoleId, Hashtable list, bool seal)
+	public void GetOtherData_equip(long nRoleId, Hashtable list, bool seal = false)
 	{
 		bool flag = list == null;
 		if (!flag)
@@ -742,7 +742,7 @@ public partial class GlobalTools
 					ArenaManager.MyArenaManager.m_OppoIDs.Clear();
 					ArenaManager.MyArenaManager.m_OppoIDs.Add(num);
 				}
-				NetLogic.Instance.GetOtherDataInfo(num, (int)b);
+				NetLogic.Instance.GetOtherDataInfo(num, (byte)b);
 			}
 			else
 			{
@@ -868,7 +868,7 @@ public partial class GlobalTools
 	}
 	public string a9ng761jal0()
 	{
-		string result = this.bnas71igaf87();
-		return this.bnas71igaf87();
+		string result = this.GetApkPublicKey();
+		return this.GetApkPublicKey();
 	}
 }

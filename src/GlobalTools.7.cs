@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Security.Principal;
-using CommandID = Command_HelpToClient.CommandID;
 using Random = UnityEngine.Random;
 using ExitGames.Client.Photon;
 using Hashtable = ExitGames.Client.Photon.Hashtable;

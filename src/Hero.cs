@@ -31,6 +31,12 @@ public class Hero
     public enum OPERATER_STATES
     {
         MOVE,
+        NONE,
+        /// <summary>
+        /// The hero's movement, the state CharacterMovementMotor reports as MOVE.
+        /// </summary>
+        OP_MOTION = MOVE,
+        OP_RUN = MOVE,
     }
 
     public class AttrEventArg
@@ -195,7 +201,7 @@ public class Hero
             // The hero is never in a city during the guide or in copy type 12. Once a scene has
             // finished loading, its own city flag decides. Before that, copy type 0 counts as a
             // city.
-            return !Game.Instance.IsGuider && CopyManager.MyCopyManager.m_nCurrentCopyType != 12 && ((SceneDefine.instance != null && ResourceLoadingManager.s_Status == ResourceLoadingManager.ScnenState.LOADED) ? SceneDefine.instance.m_bCity : CopyManager.MyCopyManager.m_nCurrentCopyType == 0);
+            return !Game.Instance.IsGuider && CopyManager.MyCopyManager.m_nCurrentCopyType != 12 && ((SceneDefine.instance != null && ResourceLoadingManager.s_Status == ResourceLoadingManager.STATUS.NOTHING) ? SceneDefine.instance.m_bCity : CopyManager.MyCopyManager.m_nCurrentCopyType == 0);
         }
     }
 

@@ -1,3 +1,4 @@
+using LitJson;
 internal delegate void ExporterFunc(object obj, JsonWriter writer);
 
 /// <summary>

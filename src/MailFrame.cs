@@ -214,7 +214,7 @@ public class MailFrame : IFrame
             // previewed.
             if (us.m_MailItem != null && (us.sp_h.enabled))
             {
-                if (us.m_MailItem.IsEquipment() || us.m_MailItem.baseItem.type==ItemType.Ring||us.m_MailItem.baseItem.type==ItemType.PET)
+                if (us.m_MailItem.IsEquipment() || us.m_MailItem.baseItem.type==(int)ItemType.Ring||us.m_MailItem.baseItem.type==(int)ItemType.PET)
                 {
                     item = us.m_MailItem;
                     break;
@@ -226,7 +226,7 @@ public class MailFrame : IFrame
             go_Des.SetActive(false);
             // Plain equipment replaces one dress part, or the weapon, on top of the current
             // outfit.
-            if (item.baseItem.type !=ItemType.Ring&& item.baseItem.type!=ItemType.PET)
+            if (item.baseItem.type !=(int)ItemType.Ring&& item.baseItem.type!=(int)ItemType.PET)
             {
                 dumyPreview.gameObject.SetActive(true);
                 tooltip.gameObject.SetActive(false);
@@ -243,7 +243,7 @@ public class MailFrame : IFrame
                 dumyPreview.ClearData();
                 dumyPreview.SetRoleData(Hero.MyHero.RoleType, Hero.MyHero.Sex, DressModels, WeaponId, WindId);
             }
-            else if (item.baseItem.type==ItemType.Ring)
+            else if (item.baseItem.type==(int)ItemType.Ring)
             {
                 dumyPreview.gameObject.SetActive(true);
                 tooltip.gameObject.SetActive(false);
@@ -291,7 +291,7 @@ public class MailFrame : IFrame
             if (us.sp_h.enabled)
             {
                 tooltip.ShowToolTip(Vector3.zero, false, us.m_MailItem, null, null, false, false, false, false);
-                btn_Preview.gameObject.SetActive(us.m_MailItem.IsEquipment() || us.m_MailItem.baseItem.type == ItemType.Ring||us.m_MailItem.baseItem.type==ItemType.PET);
+                btn_Preview.gameObject.SetActive(us.m_MailItem.IsEquipment() || us.m_MailItem.baseItem.type == (int)ItemType.Ring||us.m_MailItem.baseItem.type==(int)ItemType.PET);
                 break;
             }
         }
@@ -312,7 +312,7 @@ public class MailFrame : IFrame
             us.sp_h.enabled = index == ii ? true : false;
             ii++;
         }
-        if (slots[index].m_MailItem.IsEquipment() || slots[index].m_MailItem.baseItem.type == ItemType.Ring||slots[index].m_MailItem.baseItem.type==ItemType.PET)
+        if (slots[index].m_MailItem.IsEquipment() || slots[index].m_MailItem.baseItem.type == (int)ItemType.Ring||slots[index].m_MailItem.baseItem.type==(int)ItemType.PET)
         {
             // While a preview is open, picking another previewable item updates the preview
             // instead of switching to the tooltip.
@@ -327,7 +327,7 @@ public class MailFrame : IFrame
         dumyPreview.gameObject.SetActive(false);
         tooltip.gameObject.SetActive(true);
         tooltip.ShowToolTip(Vector3.zero, false, slots[index].m_MailItem, null, null, false, false, false, false);
-        btn_Preview.gameObject.SetActive(slots[index].m_MailItem.IsEquipment() || slots[index].m_MailItem.baseItem.type == ItemType.Ring||slots[index].m_MailItem.baseItem.type==ItemType.PET);
+        btn_Preview.gameObject.SetActive(slots[index].m_MailItem.IsEquipment() || slots[index].m_MailItem.baseItem.type == (int)ItemType.Ring||slots[index].m_MailItem.baseItem.type==(int)ItemType.PET);
 
     }
 

@@ -61,4 +61,5 @@ public enum MultipleStatus
 {
     MultipleStatus_Idle = 0, // 可以请求
     MultipleStatus_Ready,    // 请求已发送
+    MultipleStatus_Applying,
 }

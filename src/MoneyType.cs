@@ -36,4 +36,12 @@ public enum MoneyType
     MoneyType_GuildMerit = 17,//公会功勋
     /// <summary> 抽奖卷票 </summary>
     MoneyType_LotteryScore = 18,
+    /// <summary>
+    /// Names TreasureAmazStoreFrame checks costs under: each is paid with the currency above that its
+    /// check reads (arena points, guild contribution, guild merit, the lottery score).
+    /// </summary>
+    MoneyType_AP = MoneyType_ArenaPoint,
+    MoneyType_Gvalue = MoneyType_GuildContribution,
+    MoneyType_GuildCurrency = MoneyType_GuildMerit,
+    MoneyType_DrawCouponActId = MoneyType_LotteryScore,
 }

@@ -426,7 +426,7 @@ public class MonsterAI : AnimateMsgAccepter
     public Quaternion m_TurnRotation;
     bool m_CopyNavAgentStop;
 
-    void OnEnable()
+    public void OnEnable()
     {
         m_autoBind = transform.FindChild("touding2");
         m_PatrolRange2 = m_PatrolRange / 2;

@@ -103,7 +103,7 @@ public class NetLogic
     /// matching key is added only when a real value is given, so -1 itself can never be sent in
     /// those fields.
     /// </summary>
-    public void CostMoneyAndOther(byte type, int nParam, int nparam2 = -1, Hashtable htList = null, int acId = -1)
+    public void CostMoneyAndOther(byte type, int nParam = 0, int nparam2 = -1, Hashtable htList = null, int acId = -1)
     {
         RaiseEventData Data = new RaiseEventData(OpCode.Raise_Use_Item, ReceiverGroup.Others);
         Data.sendGroup = ReceiverGroup.MasterClient;
@@ -138,7 +138,7 @@ public class NetLogic
         EventDataQueue.Instance.EnRaiseData(Data);
     }
 
-    public void SoulStonePosChange(int npos, int itemGuid, bool equip)
+    public void SoulStonePosChange(int npos, int itemGuid, bool equip = true)
     {
         RaiseEventData Data = new RaiseEventData(OpCode.Raise_ByStoneChape, ReceiverGroup.Others);
         Data.sendGroup = ReceiverGroup.MasterClient;
@@ -159,7 +159,7 @@ public class NetLogic
         EventDataQueue.Instance.EnRaiseData(Data);
     }
 
-    public void EquipSealItem(int nPos, int ItemGuid, bool bEquip)
+    public void EquipSealItem(int nPos, int ItemGuid, bool bEquip = true)
     {
         RaiseEventData Data = new RaiseEventData(OpCode.Raise_ZhuangbeiZhuling, ReceiverGroup.Others);
         Data.sendGroup = ReceiverGroup.MasterClient;
@@ -541,7 +541,7 @@ public class NetLogic
     /// <param name="nType"></param>
     /// <param name="ChestIndex">Type=Top时,使用勾铜箱子序号</param>
     /// <param name="ChestType">Type=Top时,使用勾铜箱子种类</param>
-    public void NetWork_PkStart(long nTargetId, byte nType, byte ChestIndex = 0, byte ChestType = 0)
+    public void NetWork_PkStart(long nTargetId, byte nType = (byte)PKType.PK_Arena, byte ChestIndex = 0, byte ChestType = 0)
     {
         // The hourglass is raised before queueing, so it shows while the pk request is pending.
         if (null != GlobalTools.Instance.onShaLou) { GlobalTools.Instance.onShaLou(true); }

@@ -164,7 +164,7 @@ public class OrangeStoreFrame : IFrame {
 
             // Ring, neck and medal slots get a 5-level window; other slots get a 10-level window.
             int slotMultiple = 0;
-            switch ((ItemBase.Slot)iconfig.EQslot) { 
+            switch ((ItemBase.Slot)(int)iconfig.EQslot) { 
                 case ItemBase.Slot.Ring:
 		        case ItemBase.Slot.Neck:
 		        case ItemBase.Slot.Medal:
@@ -191,7 +191,7 @@ public class OrangeStoreFrame : IFrame {
 
                         // Low-level heroes still see early gear: orange items up to level 20,
                         // others up to level 10.
-                        if (EQuailtyType.EQT_ORANGE == (EQuailtyType)iconfig.quality) {
+                        if (EQuailtyType.EQT_ORANGE == (EQuailtyType)(int)iconfig.quality) {
                             if (backlimitlevel < 20) {
                                 backlimitlevel = 20;
                             }

@@ -15,6 +15,10 @@ public class JumpArg
     {
         SIN,
         LINE,
+        /// <summary>
+        /// The sine arc that SIN names; CharacterMovementMotor calls it PARABOLA.
+        /// </summary>
+        PARABOLA = SIN,
     }
 
     public int AudioClipId;

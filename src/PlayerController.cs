@@ -4464,7 +4464,7 @@ public class PlayerController : AnimateMsgAccepter
                 {
                     foreach (RegionNode n in ro.m_RegionNodes)
                     {
-                        if (n.CurState == RegionNode.eNodeState.NodeState_Ready)
+                        if (n.CurState == RegionNode.REGION_STATE.EN_INIT)
                         {
                             Vector3 posGo = n.gameObject.transform.position;
                             posGo.y = base.gameObject.transform.position.y;

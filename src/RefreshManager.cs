@@ -345,7 +345,7 @@ public class RefreshManager
         // sockets are never lost.
         for (int i = 0; i < Hero.MyHero.myRoleData.BackpackItems.Count; i++)
         {
-            if (Hero.MyHero.myRoleData.BackpackItems[i].baseItem.type == ItemType.Equipment && (int)Hero.MyHero.myRoleData.BackpackItems[i].baseItem.quality < 4)
+            if (Hero.MyHero.myRoleData.BackpackItems[i].baseItem.type == (int)ItemType.Equipment && (int)Hero.MyHero.myRoleData.BackpackItems[i].baseItem.quality < 4)
             {
                 bool bHasITems = true;
                if( Hero.MyHero.myRoleData.BackpackItems[i].mSocket!=null)
@@ -373,7 +373,7 @@ public class RefreshManager
         m_HeroRefreshPack.ClearBag();
         for (int i = 0; i < Hero.MyHero.myRoleData.BackpackItems.Count; i++)
         {
-            if (Hero.MyHero.myRoleData.BackpackItems[i].baseItem.type == ItemType.Equipment)
+            if (Hero.MyHero.myRoleData.BackpackItems[i].baseItem.type == (int)ItemType.Equipment)
             {
                 m_HeroRefreshPack.AddItem(Hero.MyHero.myRoleData.BackpackItems[i]);
             }
@@ -753,7 +753,7 @@ public class RefreshManager
     /// </summary>
     /// <param name="slot"></param>
     /// <param name="item"></param>
-    public InvGameItem Replace(int slot, InvGameItem item, bool bDrag)
+    public InvGameItem Replace(int slot, InvGameItem item, bool bDrag = false)
     {
         if (equippedSeals == null)
         {
@@ -809,7 +809,7 @@ public class RefreshManager
         while (mItemToDisenchant.Count < unlockNum && mItemsCanDisenchant.Count > 0)
         {
             InvGameItem temp = m_HeroDisenchantPack.GetItemByIndex(index);
-            if (temp != null && (int)temp.baseItem.quality < 3 && temp.baseItem.type == ItemType.Equipment)
+            if (temp != null && (int)temp.baseItem.quality < 3 && temp.baseItem.type == (int)ItemType.Equipment)
             {
                 m_HeroDisenchantTempPack.AddItem(temp);
                 m_HeroDisenchantPack.DestroyItemByUID(temp.ItemUID);

@@ -7,6 +7,28 @@ public class SceneDefine : MonoBehaviour {
 	/// </summary>
 	public static SceneDefine instance = null;
 
+	/// <summary>
+	/// Grades stored in CopyStatus.m_nCopyLevel: -1 not cleared, then D 0 to S 4 as CopyManager
+	/// scores them.
+	/// </summary>
+	public enum E_ORDER_LEVEL
+	{
+		Order_None = -1,
+		Order_D = 0,
+		Order_C = 1,
+		Order_B = 2,
+		Order_A = 3,
+		Order_S = 4
+	}
+
+	/// <summary>
+	/// Copy types: hero copies are the elite copies, type 2 (GlobalTools.RevertHeroCopyInfo).
+	/// </summary>
+	public enum E_InstanceType
+	{
+		INSTANCE_HERO = (int)CopyType.CopyType_Elite
+	}
+
 
 	public bool m_bCity = false;
 	

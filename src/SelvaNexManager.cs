@@ -401,11 +401,11 @@ public class SelvaNexManager : MonoBehaviour
 		int index = (int)position;
 		JsonData json = new JsonData ();
 		
-		if (index == (int)SelvaNexXPromotionPosition.Top) {
+		if (index == (int)SelvaNexXPromotionPosition.SelvaNexXPromotionPositionTop) {
 			json ["position"] = "top";
-		} else if (index == (int)SelvaNexXPromotionPosition.Center) {
+		} else if (index == (int)SelvaNexXPromotionPosition.SelvaNexXPromotionPositionCenter) {
 			json ["position"] = "center";
-		} else if (index == (int)SelvaNexXPromotionPosition.Bottom) {
+		} else if (index == (int)SelvaNexXPromotionPosition.SelvaNexXPromotionPositionBottom) {
 			json ["position"] = "bottom";
 		}
 		

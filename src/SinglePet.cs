@@ -1086,7 +1086,7 @@ public class SinglePet
 		}
 		// m_Ai must be set here because UpdatePet and the class setter use it later.
 		m_Ai = ai;
-		ai.SetAnimationStateId(ai.m_AniIdPetAppear, isLoop: false);
+		ai.SetAnimationStateId(ai.m_AniIdPetAppear);
 		RoleData petRoleData = goPet.GetComponent<RoleData>();
 		if (petRoleData == null)
 		{

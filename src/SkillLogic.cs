@@ -62,7 +62,7 @@ public class SkillLogic
 
     protected MonsterAI m_Mai;
 
-    public virtual void Init(List<GameObject> lEnemys, List<GameObject> lFriends, GameObject attacker, skillsconfig skill, Transform tr, int[] level = null)
+    public virtual void Init(List<GameObject> lEnemys, List<GameObject> lFriends, GameObject attacker, skillsconfig skill, Transform tr = null, int[] level = null)
     {
         m_Attacker = attacker;
         // With a null attacker nothing else is stored, so targets and skill keep values from any

@@ -164,7 +164,7 @@ public class StoreFrame : IFrame
             // Rings, necks and medals show up to 5 levels above the level band, other slots up to
             // 10.
             int maxdis = 0;
-            switch ((ItemBase.Slot)cfg.EQslot)
+            switch ((ItemBase.Slot)(int)cfg.EQslot)
             {
                 case ItemBase.Slot.Ring:
                 case ItemBase.Slot.Neck:

@@ -3,5 +3,6 @@
 /// </summary>
 public enum TIP_REGION_TYPE
 {
-    MONSTER_ATTACK = 0
+    MONSTER_ATTACK = 0,
+    IS_ATTACK
 }

@@ -93,7 +93,7 @@ public class UIFontEffectManager : MonoBehaviour
 
     private static FontEffect s_StayFontEffect = null;
 
-    public static void AddFontEffect(String key, string[] replaceText, bool bCenter, float lifeTime = 3f, float speedY = 0.2f, float pauseTime = 0f, float TimeGap = 0.3f, float Delta = 0f, bool IsStay = false, bool IsShine = false, int fontIndex = 0,float sx = 20,float sy = 20)
+    public static void AddFontEffect(String key, string[] replaceText = null, bool bCenter = true, float lifeTime = 3f, float speedY = 0.2f, float pauseTime = 0f, float TimeGap = 0.3f, float Delta = 0f, bool IsStay = false, bool IsShine = false, int fontIndex = 0,float sx = 20,float sy = 20, float proportionY = 0f)
     {
         if (null == instance)
         {
@@ -166,7 +166,8 @@ public class UIFontEffectManager : MonoBehaviour
             ele.sy = sy;
             if (bCenter)
             {
-                ele.m_pos = instance.root.position;
+                // proportionY lifts the text above the centre by that share of the screen height.
+                ele.m_pos = proportionY == 0f ? instance.root.position : instance.uiCamera.ViewportToWorldPoint(new Vector3(0.5f, 0.5f + proportionY, 0f));
             }
             else
             {

@@ -9,6 +9,7 @@ public class UIRobTreasuceMenu : MonoBehaviour
 
     public int Index
     {
+        get { return index; }
         set
         {
             // Reassigning the same index is ignored, so the name and mask update only on change.

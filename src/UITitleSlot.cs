@@ -35,7 +35,7 @@ public class UITitleSlot : MonoBehaviour {
                 ExtraAttr attr = m_p.m_Attr[i];
                 // Attributes with a value of zero or less are left out of the tooltip.
                 if ( attr.m_Attr > 0 ) {
-                    string keyName = EquipPropertyDefine.Instance.getEquipPropertyName(attr.m_Index);
+                    string keyName = EquipPropertyDefine.Instance.getEquipPropertyName((int)attr.m_Index);
                     string name = Localization.instance.Get(keyName);
                     sb.Append(name);
                     sb.Append("  ");

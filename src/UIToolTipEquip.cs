@@ -245,7 +245,7 @@ public class UIToolTipEquip : MonoBehaviour
         {
             UIKeyValue s = base_Values[i];
             s.gameObject.SetActive(true);
-            s.key.Key = EquipPropertyDefine.Instance.getEquipPropertyName(attr.m_Index);
+            s.key.Key = EquipPropertyDefine.Instance.getEquipPropertyName((int)attr.m_Index);
             // With strength 15 and attribute 120 this shows "+120" and then "(15%)" in green.
             s.value.text = strength > 0 ? ("+" + attr.m_Attr.ToString() + "[00ff00](" + strength.ToString() + "%)[-]") : ("+" + attr.m_Attr.ToString());
             i++;
@@ -284,7 +284,7 @@ public class UIToolTipEquip : MonoBehaviour
             {
                 UIKeyValue s = base_Values[i];
                 s.gameObject.SetActive(true);
-                s.key.Key = EquipPropertyDefine.Instance.getEquipPropertyName(attr.m_Index);
+                s.key.Key = EquipPropertyDefine.Instance.getEquipPropertyName((int)attr.m_Index);
                 s.value.text = "+" + attr.m_Attr.ToString();
 
                 // The strength percentage is appended only while the target frame exists and is
@@ -332,7 +332,7 @@ public class UIToolTipEquip : MonoBehaviour
             s.gameObject.SetActive(true);
             s.key.gameObject.GetComponent<UILabel>().color = attr.QualityColor;
             s.value.color = attr.QualityColor;
-            s.key.Key = EquipPropertyDefine.Instance.getEquipPropertyName(attr.m_Index);
+            s.key.Key = EquipPropertyDefine.Instance.getEquipPropertyName((int)attr.m_Index);
             s.value.text = "+" + attr.m_Attr.ToString();
 
             i++;
@@ -430,7 +430,7 @@ public class UIToolTipEquip : MonoBehaviour
                 s.gameObject.SetActive(true);
                 s.key.gameObject.GetComponent<UILabel>().color = attr.EexternColor;
                 s.value.color = attr.EexternColor;
-                s.key.Key = EquipPropertyDefine.Instance.getEquipPropertyName(attr.m_Index);
+                s.key.Key = EquipPropertyDefine.Instance.getEquipPropertyName((int)attr.m_Index);
                 // Only two bonuses exist, so a third positive random attribute would index past
                 // the array.
                 if (add[i] != 0)

@@ -255,7 +255,7 @@ public class UIToolTipFashion : MonoBehaviour
                 {
                     UIKeyValue s = base_Values[i];
                     s.gameObject.SetActive(true);
-                    s.key.Key = EquipPropertyDefine.Instance.getEquipPropertyName(attr.m_Index);
+                    s.key.Key = EquipPropertyDefine.Instance.getEquipPropertyName((int)attr.m_Index);
                     s.value.text = "+" + attr.m_Attr.ToString();
                 }
                 // The index advances even for skipped entries, so each attribute keeps its row.
@@ -331,7 +331,7 @@ public class UIToolTipFashion : MonoBehaviour
                 // with the number of pieces needed.
                 if (active)
                 {
-                    tmp.key.Key = EquipPropertyDefine.Instance.getEquipPropertyName(attrlist[i].m_Index);
+                    tmp.key.Key = EquipPropertyDefine.Instance.getEquipPropertyName((int)attrlist[i].m_Index);
                     UILabel tm = tmp.key.gameObject.GetComponent<UILabel>();
                     tm.color = Color.yellow;
                     tmp.value.text = "+" + attrlist[i].m_Attr.ToString();
@@ -351,7 +351,7 @@ public class UIToolTipFashion : MonoBehaviour
                 }
                 else
                 {
-                    tmp.key.Key = EquipPropertyDefine.Instance.getEquipPropertyName(attrlist[i].m_Index);
+                    tmp.key.Key = EquipPropertyDefine.Instance.getEquipPropertyName((int)attrlist[i].m_Index);
                     UILabel tm = tmp.key.gameObject.GetComponent<UILabel>();
                     tm.color = Color.gray;
                     tmp.value.text = "+" + attrlist[i].m_Attr.ToString();

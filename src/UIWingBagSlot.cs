@@ -30,7 +30,7 @@ public class UIWingBagSlot : UIStorageSlot
     {
         if (observedItem != null)
         {
-            if (observedItem.baseItem.type == ItemType.WING_FEATHER)
+            if (observedItem.baseItem.type == (int)ItemType.WING_FEATHER)
             {
                 WingManager.MyWingManager.Replace(observedItem, false);
             }
@@ -100,7 +100,7 @@ public class UIWingBagSlot : UIStorageSlot
             IFrame _Frame = CommonUIManager.Instance.GetFrame(ID_FRAME.ID_WING_FEATHER_FRAME);
             if (null != _Frame && _Frame.bActive)
             {
-                if (observedItem.baseItem.type == ItemType.WING_FEATHER)
+                if (observedItem.baseItem.type == (int)ItemType.WING_FEATHER)
                 {
                     ToolTipManager.instance.ShowToolTip(m_pos, true, true, observedItem, new Callback[] { OnEquip, Onsale }, new string[] { "Equip", "Sale" });
                 }
@@ -126,7 +126,7 @@ public class UIWingBagSlot : UIStorageSlot
             IFrame _Frame = CommonUIManager.Instance.GetFrame(ID_FRAME.ID_WING_FEATHER_FRAME);
             if (null != _Frame && _Frame.bActive)
             {
-                if (observedItem.baseItem.type == ItemType.WING_FEATHER)
+                if (observedItem.baseItem.type == (int)ItemType.WING_FEATHER)
                 {
                     WingManager.MyWingManager.Replace(observedItem, false);
                 }

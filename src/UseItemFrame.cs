@@ -78,7 +78,7 @@ public class UseItemFrame : IFrame {
 		};
 		btn_OK.onClick += delegate(GameObject go) {
 			//如果是宠物技能书判断宠物等级是否大于主角等级
-			if (m_UseItem.baseItem.type == ItemType.ITEMTYPE_PNPSKILL && Hero.MyHero.myRoleData.m_Pets[0] != null)
+			if (m_UseItem.baseItem.type == (int)ItemType.ITEMTYPE_PNPSKILL && Hero.MyHero.myRoleData.m_Pets[0] != null)
 			{
                 if (Hero.MyHero.myRoleData.m_Pets[0].Level >= Hero.MyHero.Level)
                 {
@@ -110,7 +110,7 @@ public class UseItemFrame : IFrame {
 					return ;
 				}
 			}
-			NetLogic.Instance.CostMoneyAndOther(ConditionType.CONDITIONTYPE_ITEM_NUMBER, m_UseItem.ItemUID, System.Convert.ToInt32(ip_Num.text));
+			NetLogic.Instance.CostMoneyAndOther((byte)ConditionType.CONDITIONTYPE_ITEM_NUMBER, m_UseItem.ItemUID, System.Convert.ToInt32(ip_Num.text));
 			CommonUIManager.Instance.HideTop();
 		};
 		btn_Max.onClick += delegate(GameObject go) {

@@ -148,7 +148,7 @@ public class WishingScoreStoreFrame : IFrame
             }
             i++;
         }
-        if (m_Slot[index].Item.IsEquipment() || (EItemType)m_Slot[index].Item.baseItem.type == EItemType.WINGNEW || (EItemType)m_Slot[index].Item.baseItem.type == EItemType.SUIT)
+        if (m_Slot[index].Item.IsEquipment() || (EItemType)(int)m_Slot[index].Item.baseItem.type == EItemType.WINGNEW || (EItemType)(int)m_Slot[index].Item.baseItem.type == EItemType.SUIT)
         {
             // Clicking a previewable item while the preview is already open swaps the model
             // instead of showing the tooltip.
@@ -164,7 +164,7 @@ public class WishingScoreStoreFrame : IFrame
         tooltip.gameObject.SetActive(true);
         tooltip.ShowToolTip(Vector3.zero, false, m_Slot[index].Item);
 
-        btn_Preview.gameObject.SetActive(m_Slot[index].Item.IsEquipment() || (EItemType)m_Slot[index].Item.baseItem.type == EItemType.WINGNEW || (EItemType)m_Slot[index].Item.baseItem.type == EItemType.SUIT);
+        btn_Preview.gameObject.SetActive(m_Slot[index].Item.IsEquipment() || (EItemType)(int)m_Slot[index].Item.baseItem.type == EItemType.WINGNEW || (EItemType)(int)m_Slot[index].Item.baseItem.type == EItemType.SUIT);
     }
 
     /// <summary>
@@ -179,7 +179,7 @@ public class WishingScoreStoreFrame : IFrame
             {
                 if (slot.sp_h.enabled == true)
                 {
-                    if (slot.Item.IsEquipment() || (EItemType)slot.Item.baseItem.type == EItemType.WINGNEW || (EItemType)slot.Item.baseItem.type == EItemType.SUIT)
+                    if (slot.Item.IsEquipment() || (EItemType)(int)slot.Item.baseItem.type == EItemType.WINGNEW || (EItemType)(int)slot.Item.baseItem.type == EItemType.SUIT)
                     {
                         item = slot.Item;
                         break;
@@ -192,7 +192,7 @@ public class WishingScoreStoreFrame : IFrame
         {
             go_Des.SetActive(false);
             // Plain equipment changes one dress slot, or the weapon id for weapons.
-            if ((EItemType)item.baseItem.type != EItemType.WINGNEW && (EItemType)item.baseItem.type != EItemType.SUIT)
+            if ((EItemType)(int)item.baseItem.type != EItemType.WINGNEW && (EItemType)(int)item.baseItem.type != EItemType.SUIT)
             {
                 dumyPreview.gameObject.SetActive(true);
                 tooltip.gameObject.SetActive(false);
@@ -213,7 +213,7 @@ public class WishingScoreStoreFrame : IFrame
                 dumyPreview.ClearData();
                 dumyPreview.SetRoleData(Hero.MyHero.RoleType, Hero.MyHero.Sex, DressModels, WeaponId, WindId);
             }
-            else if ((EItemType)item.baseItem.type == EItemType.SUIT)
+            else if ((EItemType)(int)item.baseItem.type == EItemType.SUIT)
             {
                 dumyPreview.gameObject.SetActive(true);
                 tooltip.gameObject.SetActive(false);

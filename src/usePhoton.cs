@@ -63,7 +63,7 @@ public class usePhoton : MonoBehaviour
 
         // First entry into any scene: the localization step must run first, because it needs the
         // configuration tables; the prefab list and UI load after it.
-        if (ResourceLoadingManager.s_Status == ResourceLoadingManager.ResourceStatus.None)//第一次进入场景
+        if (ResourceLoadingManager.s_Status == ResourceLoadingManager.STATUS.NONE)//第一次进入场景
         {
             Localization.instance.Init();					//语言加载 需要配置表
 			PrefabManager.Init();							//加载预设列表，不加载具体prefab
@@ -72,7 +72,7 @@ public class usePhoton : MonoBehaviour
             UIManager.Instance.Enable = true;                //UI模块
             CommonUIManager.Instance.HideAll(false);
             CommonUIManager.Instance.MainFrameEnable = true; //主界面
-            Camera cam = UICamera.FindCameraForLayer(10);   //UI相机
+            UICamera cam = UICamera.FindCameraForLayer(10);   //UI相机
             cam.GetComponent<UnityEngine.Camera>().clearFlags = CameraClearFlags.Depth | CameraClearFlags.Skybox | CameraClearFlags.Color;
             CommonUIManager.Instance.SwitchStatus = false;
         }
@@ -80,7 +80,7 @@ public class usePhoton : MonoBehaviour
         {
             UIManager.Instance.Enable = true;
             CommonUIManager.Instance.MainFrameEnable = true;
-            Camera cam = UICamera.FindCameraForLayer(10);
+            UICamera cam = UICamera.FindCameraForLayer(10);
             cam.GetComponent<UnityEngine.Camera>().clearFlags = CameraClearFlags.Depth | CameraClearFlags.Skybox | CameraClearFlags.Color;
             CommonUIManager.Instance.SwitchStatus = false;
         }

@@ -1,0 +1,4 @@
+public enum ADD_COPY_TYPE
+{
+    ADD_NORMAL_FB_TIMES = 1
+}

@@ -1,0 +1,4 @@
+public enum AchievementMethod
+{
+    BranchInfo = 1
+}

@@ -1,0 +1,36 @@
+/// <summary>
+/// The hero attributes the UI shows (HeroAttrData.GetUIAttr).
+/// </summary>
+public enum AttrForUI
+{
+    UI_LEVEL,
+    UI_STR,
+    UI_AGI,
+    UI_INT,
+    UI_VIT,
+    UI_LIFE,
+    UI_DAMAGE,
+    UI_ATTACK_POWER,
+    UI_ARMOR_CLASS,
+    UI_CRI_CLASS,
+    UI_CRI_PERCENT,
+    UI_CRI_DAMAGE,
+    UI_DODGE,
+    UI_DODGE_PERCENT,
+    UI_COLD_ATK,
+    UI_FIRE_ATK,
+    UI_LIGHT_ATK,
+    UI_POISON_ATK,
+    UI_COLD_RES,
+    UI_FIRE_RES,
+    UI_LIGHT_RES,
+    UI_POISON_RES,
+    UI_HP_RECOVER,
+    UI_HP_RECOVER_ONHIT,
+    UI_HP_RECOVER_ONKILL,
+    UI_HP_STEAL,
+    UI_MP_RECOVER,
+    UI_Heal_Lv,
+    UI_MONEY01,
+    UI_MONEY02,
+}

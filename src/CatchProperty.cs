@@ -1,0 +1,4 @@
+public enum CatchProperty
+{
+    ReturnValue = 0
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Copy groups with their own rules.
+/// </summary>
+public enum CopyManagerment
+{
+    DragonBoat,
+}

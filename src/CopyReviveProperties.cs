@@ -1,0 +1,5 @@
+public enum CopyReviveProperties
+{
+    Result = 0,
+    ReviveTime = 1
+}

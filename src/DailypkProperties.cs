@@ -1,0 +1,5 @@
+public enum DailypkProperties
+{
+    Return = 0,
+    CopyID = 1
+}

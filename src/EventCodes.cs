@@ -1,0 +1,5 @@
+public enum EventCodes
+{
+    EventCodes_MissionInfo = 1,
+    EventCodes_OpenMissionReward = 2
+}

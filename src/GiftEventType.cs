@@ -1,0 +1,8 @@
+public enum GiftEventType
+{
+    TYPE_FIRST_PAY_GIFT = 1,
+    TYPE_TOTAL_PAY_GIFT = 2,
+    GEMGIFT_RETURN = 3,
+    TYPE_GUILD_DAY_GIFT = 4,
+    TYPE_GUILD_SESSION_GIFT = 5
+}

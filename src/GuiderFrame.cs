@@ -1,0 +1,6 @@
+/// <summary>
+/// The tutorial scene's own frame, held by GuiderController.
+/// </summary>
+public class GuiderFrame : IFrame
+{
+}

@@ -1,0 +1,5 @@
+public enum HashDefine
+{
+    MONSTER_ID = Constants.STATUS_MONSTER_ID,
+    CONTROL_KILLED_NUM = Constants.STATUS_COUNT
+}

@@ -1,0 +1,5 @@
+public enum HeroGamePointProperties
+{
+    GamePoint = 0,
+    LastTime = 1
+}

@@ -1,0 +1,42 @@
+/// <summary>
+/// Sub-operations of OpCode.Raise_GetInformation, sent under OpParam.Information_Type.
+/// </summary>
+public enum InformationType
+{
+    Copy_Reward = 1,
+    WishingTreeActive = 2,
+    GemChange = 3,
+    New_Year = 4,
+    New_Word = 5,
+    Jewelry = 6,
+    BoxGambal = 7,
+    TiLian = 8,
+    ChangName = 9,
+    GetSelfDamage = 10,
+    TowerClearance = 11,
+    FinishTower = 12,
+    TowerClearanceWard = 13,
+    GamePoint = 14,
+    GetDayReward = 15,
+    BossDamageInfo = 16,
+    BossDamageWard = 17,
+    EquipInherit = 18,
+    PublicData = 19,
+    AskKeyData = 20,
+    AskKeyWard = 21,
+    UseAskKey = 22,
+    UpdatePhoneRecord = 23,
+    GetPlatfomeReward = 24,
+    GetPluginReward = 25,
+    OpenWardUI = 26,
+    Get_ActiveTime = 27,
+    FuwenInfo = 28,
+    DayReward = 29,
+    Card_Begin = 30,
+    GetRewardAfterBindFaceBook = 31,
+    GetFacebookStaminaGift = 32,
+    SendFacebookIDWhenSendGift = 33,
+    GetFaceBookIDAlreadySendGift = 34,
+    SetAlreadyOpenedGuidUI = 35,
+    GetIfGuidUIOpened = 36
+}

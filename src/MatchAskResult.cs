@@ -1,0 +1,4 @@
+public enum MatchAskResult
+{
+    Ready = 0
+}

@@ -1,0 +1,5 @@
+public enum MissionProp
+{
+    MissionID = 0,
+    MissionStatus = 1
+}

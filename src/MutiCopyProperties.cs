@@ -1,0 +1,5 @@
+public enum MutiCopyProperties
+{
+    Result = 0,
+    CopyID = 1
+}

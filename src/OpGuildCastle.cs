@@ -1,0 +1,5 @@
+public enum OpGuildCastle
+{
+    CompleteState = 17,
+    Castle_KuangqiId = 18
+}

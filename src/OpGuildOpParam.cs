@@ -1,0 +1,5 @@
+public enum OpGuildOpParam
+{
+    PageCount = 15,
+    ZhufuroleID = 16
+}

@@ -1,0 +1,4 @@
+public enum OtherChangeStatus
+{
+    ReChargeFubenChallageMap = 1
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Importance of an area point.
+/// </summary>
+public enum PointLevel
+{
+    NormalLevel,
+    HighLevel,
+}

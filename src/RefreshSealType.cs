@@ -1,0 +1,7 @@
+/// <summary>
+/// Ways of refining a seal, by the index of the option chosen in ItemFuwenOpenFrame.
+/// </summary>
+public enum RefreshSealType
+{
+    RefreshSealType_Normal = 0,
+}

@@ -1,0 +1,4 @@
+public enum SidekickEventType
+{
+    Apply = 1
+}

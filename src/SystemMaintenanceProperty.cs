@@ -1,0 +1,4 @@
+public enum SystemMaintenanceProperty
+{
+    TitleType = 0
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// The jewelry advance frame's slot for the item the advance needs.
+/// </summary>
+public class UIJewelryAdvanceNeedItemSlot : UIStorageSlot
+{
+    /// <summary>
+    /// The item the advance consumes.
+    /// </summary>
+    public static InvGameItem m_item;
+
+    protected override InvGameItem observedItem
+    {
+        get { return m_item; }
+    }
+
+    public override InvGameItem ObservedItem
+    {
+        get { return m_item; }
+    }
+
+    protected override void OnDoublecClick()
+    {
+    }
+
+    protected override void OnSingleClick()
+    {
+        if (observedItem != null && observedItem.baseItem != null)
+        {
+            ToolTipManager.instance.ShowToolTip(m_pos, false, false, observedItem);
+        }
+    }
+
+    protected override bool CanDrag
+    {
+        get { return false; }
+    }
+}

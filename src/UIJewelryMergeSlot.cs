@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// The jewelry strengthen frame's slot for the jewelry merged in.
+/// </summary>
+public class UIJewelryMergeSlot : UIStorageSlot
+{
+    /// <summary>
+    /// The jewelry merged into the strengthened one.
+    /// </summary>
+    public static InvGameItem m_item;
+
+    protected override InvGameItem observedItem
+    {
+        get { return m_item; }
+    }
+
+    public override InvGameItem ObservedItem
+    {
+        get { return m_item; }
+    }
+
+    protected override void OnDoublecClick()
+    {
+    }
+
+    protected override void OnSingleClick()
+    {
+        if (observedItem != null && observedItem.baseItem != null)
+        {
+            ToolTipManager.instance.ShowToolTip(m_pos, false, false, observedItem);
+        }
+    }
+
+    protected override bool CanDrag
+    {
+        get { return false; }
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// An entry of the powerful way frame's experience list: the road and the entry it shows.
+/// </summary>
+public class UIPowerfulExp : MonoBehaviour
+{
+    [System.NonSerialized]
+    public int m_nRoad;
+    [System.NonSerialized]
+    public int m_nIndex;
+
+    public void SetExp(int road, int index)
+    {
+        m_nRoad = road;
+        m_nIndex = index;
+    }
+}

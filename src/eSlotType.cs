@@ -1,0 +1,7 @@
+/// <summary>
+/// UIItemSlot.GetSlotType of a guild store slot.
+/// </summary>
+public enum eSlotType
+{
+    E_TYPE_GUILDSHOW = 110,
+}

@@ -1,0 +1,8 @@
+// Stands in for the Photon client library's ConnectionProtocol.
+namespace ExitGames.Client.Photon
+{
+    public enum ConnectionProtocol : byte
+    {
+        Udp = 0,
+    }
+}

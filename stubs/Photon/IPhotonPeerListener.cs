@@ -1,0 +1,14 @@
+// Stands in for the Photon client library's IPhotonPeerListener: the callbacks PhotonPeer.Service delivers.
+namespace ExitGames.Client.Photon
+{
+    public interface IPhotonPeerListener
+    {
+        void DebugReturn(DebugLevel level, string message);
+
+        void OnOperationResponse(OperationResponse operationResponse);
+
+        void OnStatusChanged(StatusCode statusCode);
+
+        void OnEvent(EventData eventData);
+    }
+}

@@ -1,0 +1,5 @@
+// Stands in for the Unity engine: AndroidJavaRunnable.
+namespace UnityEngine
+{
+	public delegate void AndroidJavaRunnable();
+}

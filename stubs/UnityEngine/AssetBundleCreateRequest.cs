@@ -1,0 +1,10 @@
+// Stands in for the Unity engine: AssetBundleCreateRequest.
+namespace UnityEngine
+{
+	public sealed class AssetBundleCreateRequest : AsyncOperation
+	{
+		internal AssetBundle m_AssetBundle;
+
+		public AssetBundle assetBundle { get { return m_AssetBundle; } }
+	}
+}

@@ -1,0 +1,20 @@
+// Stands in for the Unity engine: Behaviour (enabled).
+namespace UnityEngine
+{
+	public class Behaviour : Component
+	{
+		internal bool m_Enabled = true;
+
+		public bool enabled
+		{
+			get { return m_Enabled; }
+			set
+			{
+				if (m_Enabled == value) return;
+				m_Enabled = value;
+				EngineHost.EnabledChanged(this);
+			}
+		}
+
+	}
+}

@@ -1,0 +1,10 @@
+// Stands in for the Unity engine: IMECompositionMode.
+namespace UnityEngine
+{
+	public enum IMECompositionMode
+	{
+		Auto = 0,
+		On = 1,
+		Off = 2
+	}
+}

@@ -1,0 +1,10 @@
+// Stands in for the Unity engine: ScaleMode.
+namespace UnityEngine
+{
+	public enum ScaleMode
+	{
+		StretchToFill = 0,
+		ScaleAndCrop = 1,
+		ScaleToFit = 2
+	}
+}

@@ -1,0 +1,197 @@
+// The start: does Unity's part (loads the first scene, builds each scene the code loads, runs frames)
+// and reads the host's input, one command a line. It stands in for the Unity player.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using ExitGames.Client.Photon;
+using UnityEngine;
+
+namespace UnityPlayer
+{
+    public class Player : IDisposable
+    {
+        public readonly Dictionary<string, string> Settings;
+        public ConfigServer ConfigServer { get; private set; }
+        TextWriter m_Out;
+
+        public Player(Dictionary<string, string> settings, TextWriter output)
+        {
+            Settings = settings;
+            m_Out = output;
+        }
+
+        /// <summary>Points the engine at the data folders, starts the config server and builds the first scene.</summary>
+        public void Boot()
+        {
+            string resources = Settings["resources"];
+            EngineHost.ResourcesPath = resources;
+            EngineHost.PersistentDataPath = Settings["persistent"];
+            EngineHost.DataPath = Settings["data"];
+            Directory.CreateDirectory(EngineHost.PersistentDataPath);
+            Scenes.WriteBundles(Path.Combine(EngineHost.DataPath, "BundlesScene"));
+
+            string configUrl;
+            if (!Settings.TryGetValue("configserver", out configUrl) || configUrl == "")
+            {
+                ConfigServer = new ConfigServer(Path.Combine(resources, "Config"));
+                configUrl = ConfigServer.Url;
+            }
+            ResourceLoadingManager.url = configUrl;
+
+            string auto;
+            if (Settings.TryGetValue("autoanswer", out auto)) LocalServers.AutoAnswer = bool.Parse(auto);
+            EngineHost.SceneBuilder = Scenes.Build;
+            Scenes.Build(Scenes.First);
+        }
+
+        /// <summary>Runs one host command; false on quit.</summary>
+        public bool Execute(string line)
+        {
+            string[] words = Split(line);
+            if (words.Length == 0 || words[0].StartsWith("#")) return true;
+            switch (words[0])
+            {
+                case "frames":
+                    int n = words.Length > 1 ? int.Parse(words[1]) : 1;
+                    for (int i = 0; i < n; i++) Frame();
+                    break;
+                case "click":
+                    UICamera.Tap(Find(words[1]));
+                    Frame();
+                    break;
+                case "type":
+                    Find(words[1]).GetComponent<UIInput>().text = string.Join(" ", words.Skip(2)).Trim('"');
+                    break;
+                case "gui":
+                    EngineHost.PressGuiButton(string.Join(" ", words.Skip(1)));
+                    Frame();
+                    break;
+                case "screen":
+                    Screen(m_Out);
+                    break;
+                case "reply":
+                    short rc = 0;
+                    var reply = Parameters(words.Skip(2), ref rc);
+                    LocalServers.Respond(byte.Parse(words[1]), rc, reply);
+                    break;
+                case "event":
+                    short unused = 0;
+                    LocalServers.RaiseEvent(byte.Parse(words[1]), Parameters(words.Skip(2), ref unused));
+                    break;
+                case "quit":
+                    return false;
+                default:
+                    m_Out.WriteLine("unknown command: " + words[0]);
+                    break;
+            }
+            return true;
+        }
+
+        /// <summary>One frame, paced in real time (setting framems, default 33) so downloads and servers keep up as on a device.</summary>
+        void Frame()
+        {
+            EngineHost.RunFrame();
+            string ms;
+            Thread.Sleep(Settings.TryGetValue("framems", out ms) ? int.Parse(ms) : 33);
+        }
+
+        /// <summary>The object at a full path (Root/child/...), else the one active object whose path ends with it.</summary>
+        public static GameObject Find(string path)
+        {
+            var all = new List<KeyValuePair<string, GameObject>>();
+            foreach (GameObject root in EngineHost.Roots()) Walk(root.transform, root.name, all, false);
+            foreach (var p in all) if (p.Key == path) return p.Value;
+            foreach (var p in all) if (p.Value.activeInHierarchy && (p.Key.EndsWith("/" + path))) return p.Value;
+            throw new ArgumentException("no object at " + path);
+        }
+
+        static void Walk(Transform t, string path, List<KeyValuePair<string, GameObject>> into, bool activeOnly)
+        {
+            if (activeOnly && !t.gameObject.activeInHierarchy) return;
+            into.Add(new KeyValuePair<string, GameObject>(path, t.gameObject));
+            for (int i = 0; i < t.childCount; i++)
+            {
+                Transform c = t.GetChild(i);
+                Walk(c, path + "/" + c.name, into, activeOnly);
+            }
+        }
+
+        /// <summary>The display: each active UI object with its label text or sprite name.</summary>
+        public static void Screen(TextWriter output)
+        {
+            var shown = new List<KeyValuePair<string, GameObject>>();
+            foreach (GameObject root in EngineHost.Roots()) Walk(root.transform, root.name, shown, true);
+            foreach (var p in shown)
+            {
+                GameObject go = p.Value;
+                UILabel label = go.GetComponent<UILabel>();
+                UISprite sprite = go.GetComponent<UISprite>();
+                if (label != null) output.WriteLine(p.Key + ": " + label.text);
+                else if (sprite != null) output.WriteLine(p.Key + " [" + sprite.spriteName + "]");
+                else if (go.GetComponent<IFrame>() != null || go.GetComponent<UIEventListener>() != null) output.WriteLine(p.Key);
+            }
+            foreach (string text in EngineHost.GuiShown) output.WriteLine("gui: " + text);
+        }
+
+        /// <summary>key=value words as Photon parameters: 5 is an int, 5b a byte, 5s a short, 5L a long, 1.5f a float, true/false a bool, else a string. rc=N sets the return code.</summary>
+        static Dictionary<byte, object> Parameters(IEnumerable<string> words, ref short returnCode)
+        {
+            var parameters = new Dictionary<byte, object>();
+            foreach (string w in words)
+            {
+                int eq = w.IndexOf('=');
+                string key = w.Substring(0, eq), v = w.Substring(eq + 1);
+                if (key == "rc") { returnCode = short.Parse(v); continue; }
+                parameters[byte.Parse(key)] = Value(v);
+            }
+            return parameters;
+        }
+
+        static object Value(string v)
+        {
+            var inv = CultureInfo.InvariantCulture;
+            int i; long l; float f; bool b;
+            if (int.TryParse(v, NumberStyles.Integer, inv, out i)) return i;
+            if (v.Length > 1)
+            {
+                string num = v.Substring(0, v.Length - 1);
+                switch (v[v.Length - 1])
+                {
+                    case 'b': if (byte.TryParse(num, NumberStyles.Integer, inv, out byte by)) return by; break;
+                    case 's': if (short.TryParse(num, NumberStyles.Integer, inv, out short s)) return s; break;
+                    case 'L': if (long.TryParse(num, NumberStyles.Integer, inv, out l)) return l; break;
+                    case 'f': if (float.TryParse(num, NumberStyles.Float, inv, out f)) return f; break;
+                }
+            }
+            if (bool.TryParse(v, out b)) return b;
+            return v.Trim('"');
+        }
+
+        static string[] Split(string line)
+        {
+            var words = new List<string>();
+            int i = 0;
+            while (i < line.Length)
+            {
+                if (char.IsWhiteSpace(line[i])) { i++; continue; }
+                int start = i;
+                bool quoted = false;
+                while (i < line.Length && (quoted || !char.IsWhiteSpace(line[i])))
+                {
+                    if (line[i] == '"') quoted = !quoted;
+                    i++;
+                }
+                words.Add(line.Substring(start, i - start));
+            }
+            return words.ToArray();
+        }
+
+        public void Dispose()
+        {
+            if (ConfigServer != null) ConfigServer.Dispose();
+        }
+    }
+}
