@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A gift of the archangel frame: shows the item it is given; a click opens its tooltip.
 /// </summary>
-public class UIArchangeGiftSlot : UIStorageSlot
+public class UIArchangeGiftSlot : CopyGiftSlot
 {
     [System.NonSerialized]
     public InvGameItem Item;
@@ -16,22 +16,5 @@ public class UIArchangeGiftSlot : UIStorageSlot
     public override InvGameItem ObservedItem
     {
         get { return Item; }
-    }
-
-    protected override void OnDoublecClick()
-    {
-    }
-
-    protected override void OnSingleClick()
-    {
-        if (observedItem != null && observedItem.baseItem != null)
-        {
-            ToolTipManager.instance.ShowToolTip(m_pos, false, false, observedItem);
-        }
-    }
-
-    protected override bool CanDrag
-    {
-        get { return false; }
     }
 }

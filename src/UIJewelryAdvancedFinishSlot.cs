@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The jewelry advance frame's slot for the result.
 /// </summary>
-public class UIJewelryAdvancedFinishSlot : UIStorageSlot
+public class UIJewelryAdvancedFinishSlot : CopyGiftSlot
 {
     /// <summary>
     /// The advanced jewelry.
@@ -18,22 +18,5 @@ public class UIJewelryAdvancedFinishSlot : UIStorageSlot
     public override InvGameItem ObservedItem
     {
         get { return m_item; }
-    }
-
-    protected override void OnDoublecClick()
-    {
-    }
-
-    protected override void OnSingleClick()
-    {
-        if (observedItem != null && observedItem.baseItem != null)
-        {
-            ToolTipManager.instance.ShowToolTip(m_pos, false, false, observedItem);
-        }
-    }
-
-    protected override bool CanDrag
-    {
-        get { return false; }
     }
 }

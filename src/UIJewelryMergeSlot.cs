@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The jewelry strengthen frame's slot for the jewelry merged in.
 /// </summary>
-public class UIJewelryMergeSlot : UIStorageSlot
+public class UIJewelryMergeSlot : CopyGiftSlot
 {
     /// <summary>
     /// The jewelry merged into the strengthened one.
@@ -18,22 +18,5 @@ public class UIJewelryMergeSlot : UIStorageSlot
     public override InvGameItem ObservedItem
     {
         get { return m_item; }
-    }
-
-    protected override void OnDoublecClick()
-    {
-    }
-
-    protected override void OnSingleClick()
-    {
-        if (observedItem != null && observedItem.baseItem != null)
-        {
-            ToolTipManager.instance.ShowToolTip(m_pos, false, false, observedItem);
-        }
-    }
-
-    protected override bool CanDrag
-    {
-        get { return false; }
     }
 }

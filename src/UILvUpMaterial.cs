@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The material an upgrade or inherit needs, with its count.
 /// </summary>
-public class UILvUpMaterial : UIStorageSlot
+public class UILvUpMaterial : CopyGiftSlot
 {
     public UILabel lb_Num;
 
@@ -18,22 +18,5 @@ public class UILvUpMaterial : UIStorageSlot
     public override InvGameItem ObservedItem
     {
         get { return Item; }
-    }
-
-    protected override void OnDoublecClick()
-    {
-    }
-
-    protected override void OnSingleClick()
-    {
-        if (observedItem != null && observedItem.baseItem != null)
-        {
-            ToolTipManager.instance.ShowToolTip(m_pos, false, false, observedItem);
-        }
-    }
-
-    protected override bool CanDrag
-    {
-        get { return false; }
     }
 }

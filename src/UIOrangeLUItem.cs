@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The upgrade frame's slot for the equipment being upgraded (chosen from the bag).
 /// </summary>
-public class UIOrangeLUItem : UIStorageSlot
+public class UIOrangeLUItem : CopyGiftSlot
 {
     /// <summary>
     /// The orange equipment chosen for the upgrade.
@@ -18,22 +18,5 @@ public class UIOrangeLUItem : UIStorageSlot
     public override InvGameItem ObservedItem
     {
         get { return Item; }
-    }
-
-    protected override void OnDoublecClick()
-    {
-    }
-
-    protected override void OnSingleClick()
-    {
-        if (observedItem != null && observedItem.baseItem != null)
-        {
-            ToolTipManager.instance.ShowToolTip(m_pos, false, false, observedItem);
-        }
-    }
-
-    protected override bool CanDrag
-    {
-        get { return false; }
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The upgrade frame's slot for the upgraded equipment.
 /// </summary>
-public class UIOrangeLUResult : UIStorageSlot
+public class UIOrangeLUResult : CopyGiftSlot
 {
     /// <summary>
     /// What the chosen equipment becomes.
@@ -18,22 +18,5 @@ public class UIOrangeLUResult : UIStorageSlot
     public override InvGameItem ObservedItem
     {
         get { return Item; }
-    }
-
-    protected override void OnDoublecClick()
-    {
-    }
-
-    protected override void OnSingleClick()
-    {
-        if (observedItem != null && observedItem.baseItem != null)
-        {
-            ToolTipManager.instance.ShowToolTip(m_pos, false, false, observedItem);
-        }
-    }
-
-    protected override bool CanDrag
-    {
-        get { return false; }
     }
 }

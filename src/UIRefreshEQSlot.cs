@@ -4,7 +4,7 @@ using UnityEngine;
 /// The wash frame's slot for the equipment being washed; OnEquipRefresh is raised in the Update
 /// after another equipment was put in.
 /// </summary>
-public class UIRefreshEQSlot : UIStorageSlot
+public class UIRefreshEQSlot : CopyGiftSlot
 {
     public delegate void EquipRefreshDelegate();
 
@@ -21,23 +21,6 @@ public class UIRefreshEQSlot : UIStorageSlot
     public override InvGameItem ObservedItem
     {
         get { return s_Item; }
-    }
-
-    protected override void OnDoublecClick()
-    {
-    }
-
-    protected override void OnSingleClick()
-    {
-        if (observedItem != null && observedItem.baseItem != null)
-        {
-            ToolTipManager.instance.ShowToolTip(m_pos, false, false, observedItem);
-        }
-    }
-
-    protected override bool CanDrag
-    {
-        get { return false; }
     }
 
     void LateUpdate()

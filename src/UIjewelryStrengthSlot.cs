@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The jewelry strengthen frame's slot for the jewelry being strengthened.
 /// </summary>
-public class UIjewelryStrengthSlot : UIStorageSlot
+public class UIjewelryStrengthSlot : CopyGiftSlot
 {
     /// <summary>
     /// The jewelry chosen for strengthening.
@@ -18,22 +18,5 @@ public class UIjewelryStrengthSlot : UIStorageSlot
     public override InvGameItem ObservedItem
     {
         get { return m_item; }
-    }
-
-    protected override void OnDoublecClick()
-    {
-    }
-
-    protected override void OnSingleClick()
-    {
-        if (observedItem != null && observedItem.baseItem != null)
-        {
-            ToolTipManager.instance.ShowToolTip(m_pos, false, false, observedItem);
-        }
-    }
-
-    protected override bool CanDrag
-    {
-        get { return false; }
     }
 }

@@ -1,5 +1,6 @@
 /// <summary>
-/// Indices of RoleDataRaw.m_VIPActionTimes; EM_COUNT, last, is its length.
+/// Indices of RoleDataRaw.m_VIPActionTimes; EM_COUNT, last, is its length. The login data also
+/// fills slots 5 to 7 (Hero: free catch, free refresh, free seal refresh), so the array holds 8.
 /// </summary>
 public enum VIPFreeData
 {
@@ -10,5 +11,5 @@ public enum VIPFreeData
     EM_FIRE_DRILL_SWEEP_5 = 4,
     EM_FIRE_DRILL_SWEEP_ALL = 5,
     EM_CHALLENGE_BOSS = 6,
-    EM_COUNT = 7
+    EM_COUNT = 8
 }
