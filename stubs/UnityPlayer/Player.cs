@@ -136,7 +136,7 @@ namespace UnityPlayer
             foreach (string text in EngineHost.GuiShown) output.WriteLine("gui: " + text);
         }
 
-        /// <summary>key=value words as Photon parameters: 5 is an int, 5b a byte, 5s a short, 5L a long, 1.5f a float, true/false a bool, else a string. rc=N sets the return code.</summary>
+        /// <summary>key=value words as Photon parameters: 5 is an int, 5b a byte, 5s a short, 5L a long, 1.5f a float, true/false a bool, {k=v,…} a table, else a string. rc=N sets the return code.</summary>
         static Dictionary<byte, object> Parameters(IEnumerable<string> words, ref short returnCode)
         {
             var parameters = new Dictionary<byte, object>();
@@ -152,6 +152,7 @@ namespace UnityPlayer
 
         static object Value(string v)
         {
+            if (v.StartsWith("{") && v.EndsWith("}")) return Table(v.Substring(1, v.Length - 2));
             var inv = CultureInfo.InvariantCulture;
             int i; long l; float f; bool b;
             if (int.TryParse(v, NumberStyles.Integer, inv, out i)) return i;
@@ -168,6 +169,27 @@ namespace UnityPlayer
             }
             if (bool.TryParse(v, out b)) return b;
             return v.Trim('"');
+        }
+
+        /// <summary>{key=value,key=value} as a Photon Hashtable with byte keys; values as for parameters, tables nest.</summary>
+        static ExitGames.Client.Photon.Hashtable Table(string body)
+        {
+            var table = new ExitGames.Client.Photon.Hashtable();
+            int depth = 0, start = 0;
+            for (int i = 0; i <= body.Length; i++)
+            {
+                if (i < body.Length && body[i] == '{') depth++;
+                else if (i < body.Length && body[i] == '}') depth--;
+                else if (i == body.Length || (body[i] == ',' && depth == 0))
+                {
+                    string item = body.Substring(start, i - start).Trim();
+                    start = i + 1;
+                    if (item.Length == 0) continue;
+                    int eq = item.IndexOf('=');
+                    table[byte.Parse(item.Substring(0, eq))] = Value(item.Substring(eq + 1));
+                }
+            }
+            return table;
         }
 
         static string[] Split(string line)
