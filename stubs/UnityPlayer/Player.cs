@@ -62,6 +62,14 @@ namespace UnityPlayer
                     UICamera.Tap(Find(words[1]));
                     Frame();
                     break;
+                case "touch":
+                    // A touch on a world object (a role model): the mouse goes down and comes up at its place on the screen.
+                    EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(Find(words[1]).transform.position));
+                    EngineHost.SetMouseButton(0, true);
+                    Frame();
+                    EngineHost.SetMouseButton(0, false);
+                    Frame();
+                    break;
                 case "type":
                     Find(words[1]).GetComponent<UIInput>().text = string.Join(" ", words.Skip(2)).Trim('"');
                     break;

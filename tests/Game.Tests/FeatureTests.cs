@@ -175,18 +175,9 @@ public class FeatureTests
         level.Guildpeople = 30;
         GuildConfig.dic[1] = level;
 
-        // The list frame under the UI root, with two guild rows.
+        // The list frame of the UI root, with its guild rows.
         CommonUIManager cm = CommonUIManager.Instance;
-        GuildListFrame frame = Frame<GuildListFrame>("ID_GUILD_LIST_FRAME");
-        frame.items = new UIGuildItem[2];
-        for (int i = 0; i < frame.items.Length; i++)
-        {
-            frame.items[i] = Frame<UIGuildItem>("item" + i);
-            frame.items[i].transform.parent = frame.transform;
-        }
-        frame.gameObject.SetActive(false);
-        frame.transform.parent = cm.transform;
-        cm.LoadUI();
+        GuildListFrame frame = (GuildListFrame)cm.GetFrame(ID_FRAME.ID_GUILD_LIST_FRAME);
 
         GuildManager.Instance.GetGuildList(0);
         Pump(() => GuildRequests(GuildEventEnum.SeachGuildList).Count > 0);
