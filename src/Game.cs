@@ -982,6 +982,11 @@ public class Game : IPhotonPeerListener
             return;
         }
         object copyId = Param(r, (byte)INTO_MATCH_ROOM.IMR_COPY_ID);
+        // The room's join answer names our actor number, as a Lite join does.
+        if (Param(r, ParameterCode.ActorNr) is int)
+        {
+            Hero.MyHero.m_nLocalPid = (int)Param(r, ParameterCode.ActorNr);
+        }
         MultiplayManager.Instance.AddNewEvent(type, new object[] { scene, copyId is int ? (int)copyId : 0 });
     }
 
@@ -1061,6 +1066,9 @@ public class Game : IPhotonPeerListener
                     if (Param(r, 3) is Hashtable)
                     {
                         Hero.MyHero.SetLoginData((Hashtable)Param(r, 3));
+                        // usePhoton spawns the hero's model by these before the rest of the data is taken over.
+                        Hero.MyHero.myRoleData.RoleType = Hero.MyHero.RoleLoginData.RoleType;
+                        Hero.MyHero.myRoleData.Sex = Hero.MyHero.RoleLoginData.Sex;
                     }
                 }
                 ReturnRoom(MPETypes.ENTER_GAME, r);

@@ -747,7 +747,7 @@ public class Hero
                 if (this.myRoleData != null)
                 {
                     InvGameItem invGameItem = this.myRoleData.Equipments[(int)(b - 1)];
-                    if (FashionManager.m_bShowFashion && this.myRoleData.FashionEquipments[(int)(b - 2)] != null)
+                    if (FashionManager.m_bShowFashion && b >= 2 && this.myRoleData.FashionEquipments[(int)(b - 2)] != null)
                     {
                         invGameItem = this.myRoleData.FashionEquipments[(int)(b - 2)];
                     }

@@ -28,7 +28,7 @@ namespace UnityEngine
 					if (p.fields.ValueKind == JsonValueKind.Object)
 						foreach (JsonProperty prop in p.fields.EnumerateObject())
 							SetMember(p.component, prop.Name, prop.Value, root);
-				foreach (Pending p in pending) AddPlaceholders(p.component);
+				foreach (Pending p in pending) AddPlaceholders(p.component, p.fields);
 				return root;
 			}
 		}
@@ -153,8 +153,9 @@ namespace UnityEngine
 		// Assemblies of the stand-ins: their own internal fields (an NGUI label's font...) get no placeholders.
 		private static readonly HashSet<string> s_StandIns = new HashSet<string> { "UnityEngine", "NGUI", "Photon3Unity3D", "Plugins" };
 
-		// Serialized GameObject/Component fields of the project's scripts left empty get a blank child named after the field.
-		internal static void AddPlaceholders(Component c)
+		// Serialized GameObject/Component fields of the project's scripts left empty get a blank child named after the field;
+		// a field the description gives as null stays none, as in a prefab whose reference is unset.
+		internal static void AddPlaceholders(Component c, JsonElement fields = default(JsonElement))
 		{
 			bool asset = c.m_GameObject.m_IsAsset;
 			for (Type t = c.GetType(); t != null && !s_StandIns.Contains(t.Assembly.GetName().Name); t = t.BaseType)
@@ -162,6 +163,8 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(Flags | BindingFlags.DeclaredOnly))
 				{
 					if (!Instantiator.IsSerializedField(f)) continue;
+					JsonElement given;
+					if (fields.ValueKind == JsonValueKind.Object && fields.TryGetProperty(f.Name, out given) && given.ValueKind == JsonValueKind.Null) continue;
 					Type ft = f.FieldType;
 					object current = f.GetValue(c);
 					if (ft.IsArray)

@@ -143,6 +143,53 @@ public class CombatTests
         Assert.False(front.dead);
     }
 
+    /// <summary>
+    /// The hero on its character model, as usePhoton spawns the master: its controller takes the
+    /// skill of a skill slot, and the hit lands at the animation's damage key (DoAttackDmg).
+    /// </summary>
+    [Fact]
+    public void HeroSkillHitLowersTheMonsterHealthByTheSkillAndTheHerosAttack()
+    {
+        skillsconfig.dic[SKILL].Type = 1; // a skill of the skill slots
+        Health front = Monster("front", new Vector3(0, 0, 2), 1000, 40);
+        Health far = Monster("far", new Vector3(0, 0, 9), 1000, 40);
+        new GameObject("PathPoint").AddComponent<PathControllerManager>();
+        EngineHost.ResourcesPath = UnityPlayer.Program.ReadSettings(new string[0])["resources"];
+        VIP.dic[0] = new VIP();
+        GameObject hero = (GameObject)Object.Instantiate(Resources.Load("Character/zj1001"));
+        RoleData role = hero.GetComponent<RoleData>();
+        role.DataRaw = Hero.MyHero.myRoleData;
+        role.IsMaster = true;
+        PlayerController pc = hero.GetComponent<PlayerController>();
+        Hero.MyHero.heroObj = hero;
+        Hero.MyHero.SetPlayerController(pc);
+        EngineHost.RunFrame();
+        Hero.MyHero.AttrData.SetFinalAttr(FinalAttrIndex.FinalAttr_AttackPower, 200);
+        pc.m_Skills[1] = SKILL;
+        pc.m_SkillLv[SKILL] = new int[] { 0, 0, 0, 0 };
+
+        // A loaded scene that is no city (SceneDefine.m_bCity off): the skill slots hold the
+        // combat skills.
+        ResourceLoadingManager.STATUS status = ResourceLoadingManager.s_Status;
+        ResourceLoadingManager.s_Status = ResourceLoadingManager.STATUS.NOTHING;
+        try
+        {
+            Assert.False(Hero.MyHero.InCity);
+            pc.CmdSkillsById(SKILL);
+            pc.DoAttackDmg();
+        }
+        finally
+        {
+            ResourceLoadingManager.s_Status = status;
+        }
+
+        // Attack 200 (no weapon, no strength) × 150% + 20 = 320; minus defence 40 / 4 = 310;
+        // reduction 40 / (40 + 160) = 0.2 leaves 248.
+        Assert.Equal(1000 - 248, front.health);
+        Assert.Same(hero, front.m_Attacker);
+        Assert.Equal(1000, far.health);
+    }
+
     [Fact]
     public void LimitBuffForbidsMovingUntilItExpires()
     {

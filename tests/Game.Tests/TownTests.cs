@@ -26,6 +26,8 @@ public class TownTests
         string home = Path.Combine(Path.GetTempPath(), "towntest-" + Guid.NewGuid().ToString("N"));
         EngineHost.Reset();
         LocalServers.Reset();
+        // Frames of an earlier test's UI root, gone with its engine, stay subscribed to the hero's attributes.
+        Hero.onAttrDataChanged = null;
         var settings = UnityPlayer.Program.ReadSettings(new[] { "--data=" + Path.Combine(home, "data"), "--persistent=" + Path.Combine(home, "persistent"), "--framems=2", "--autoanswer=false" });
         var output = new StringWriter();
         using (var player = new UnityPlayer.Player(settings, output))
@@ -36,11 +38,17 @@ public class TownTests
                 "frames 3", "click btn_Agreen", "frames 250", "click btn_AccountManger", "type passUserNameInput knight",
                 "type passPassWordInput secret", "click btn_passOk", "frames 60", "reply 179 rc=0 0=uid 1=7 2=0b", "frames 100",
                 "reply 248 rc=1", "frames 60", "reply 247 0=1L 1=knight 2=1 3=0 4=1", "frames 250",
-                "click btn_st", "frames 60", "reply 231 1=zhucheng " + Role, "frames 250", "screen",
+                "click btn_st", "frames 60", "reply 231 1=zhucheng 254=3 " + Role, "frames 250", "screen",
             };
             foreach (string c in enter) player.Execute(c);
             Assert.Equal("zhucheng", Application.loadedLevelName);
             Assert.Contains("UIRoot(Clone)/ID_REALLY_CITY_MAIN_FRAME" + Environment.NewLine, output.ToString());
+            // The hero is spawned as the room's actor 3 with the model of its class and sex.
+            Assert.Equal(3, Hero.MyHero.m_nLocalPid);
+            Assert.Equal("zj1001(Clone)", Hero.MyHero.heroObj.name);
+            Assert.Same(Hero.MyHero.m_Controller, Hero.MyHero.heroObj.GetComponent<PlayerController>());
+            Assert.Equal(3, Hero.MyHero.heroObj.GetComponent<RoleData>().nPlayerId);
+            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/lb_Name: knight", output.ToString());
 
             output.GetStringBuilder().Clear();
             foreach (string c in new[] { "click btn_Guild", "frames 60" }) player.Execute(c);
