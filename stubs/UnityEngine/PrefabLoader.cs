@@ -18,12 +18,25 @@ namespace UnityEngine
 			public JsonElement fields;
 		}
 
-		internal static GameObject Load(string json)
+		private static readonly JsonDocumentOptions s_Options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
+
+		// parts: descriptions kept in files of their own (a folder named like the prefab), each a child of the root,
+		// or of the object at its "parent" path; their references are paths from the root like the rest.
+		internal static GameObject Load(string json, IEnumerable<string> parts = null)
 		{
-			using (JsonDocument doc = JsonDocument.Parse(json, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
+			using (JsonDocument doc = JsonDocument.Parse(json, s_Options))
 			{
 				List<Pending> pending = new List<Pending>();
 				GameObject root = Build(doc.RootElement, null, pending);
+				if (parts != null)
+					foreach (string part in parts)
+						using (JsonDocument pd = JsonDocument.Parse(part, s_Options))
+						{
+							JsonElement at;
+							Transform parent = pd.RootElement.TryGetProperty("parent", out at) ? root.m_Transform.Find(at.GetString()) : root.m_Transform;
+							if ((object)parent == null) { Debug.LogError("Prefab " + root.name + ": no parent '" + at.GetString() + "'"); continue; }
+							Build(pd.RootElement, parent, pending);
+						}
 				foreach (Pending p in pending)
 					if (p.fields.ValueKind == JsonValueKind.Object)
 						foreach (JsonProperty prop in p.fields.EnumerateObject())

@@ -103,7 +103,15 @@ namespace UnityEngine
 			Object cached;
 			if (s_Cache.TryGetValue(file, out cached)) return cached as GameObject;
 			if (!File.Exists(file)) return null;
-			GameObject prefab = PrefabLoader.Load(File.ReadAllText(file));
+			string folder = file.Substring(0, file.Length - ".prefab.json".Length);
+			List<string> parts = new List<string>();
+			if (Directory.Exists(folder))
+			{
+				List<string> names = new List<string>(Directory.GetFiles(folder, "*.prefab.json"));
+				names.Sort(StringComparer.Ordinal);
+				foreach (string name in names) parts.Add(File.ReadAllText(name));
+			}
+			GameObject prefab = PrefabLoader.Load(File.ReadAllText(file), parts);
 			s_Cache[file] = prefab;
 			return prefab;
 		}

@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using ExitGames.Client.Photon;
+using UnityEngine;
+
+/// <summary>
+/// The start driven as the README's town flow does it: terms, config, a console login, the role
+/// screen's enter button and the server's ENTER_GAME reply with a new level-1 role in no guild.
+/// The jobs' tests go on from the town with the console's lines.
+/// </summary>
+public sealed class Town : IDisposable
+{
+    /// <summary>
+    /// The role's data as ENTER_GAME carries it at key 3 (Hero.SetLoginData): a new level-1 role
+    /// in no guild (74 = -1).
+    /// </summary>
+    public const string Role = "3={0=1L,1=knight,2=1,3=0,4=1,5=0,6=0,7=0,8=0,9=0,10=0,11=0,14=0,15=0,16=0,17=0,18=0,19=0,22=0,23=0,24=0,25=0,26=0,27=0,28=0,29=0,30=0,31=0,32=0,33=0,34=0,"
+        + "35={1=0,2=0,3=0,4=0,6=0,7=0},37={0=0,1=0,2=0,3=0,4=0,5=0,6=0},38={},40=0,41=0,43=0,45=0,50=0,51=0,59=0,74=-1,75=,76=0,77=0,81={},82={},83={},84=0}";
+
+    /// <summary>The console lines of the README's flow from the first scene to the town.</summary>
+    public static readonly string[] Flow =
+    {
+        "frames 3", "click btn_Agreen", "frames 250", "click btn_AccountManger", "type passUserNameInput knight",
+        "type passPassWordInput secret", "click btn_passOk", "frames 60", "reply 179 rc=0 0=uid 1=7 2=0b", "frames 100",
+        "reply 248 rc=1", "frames 60", "reply 247 0=1L 1=knight 2=1 3=0 4=1", "frames 250",
+        "click btn_st", "frames 60", "reply 231 1=zhucheng 254=3 " + Role, "frames 250",
+    };
+
+    public readonly UnityPlayer.Player Player;
+    readonly StringWriter m_Output = new StringWriter();
+
+    /// <summary>Boots the start in a fresh home (the console answers the servers) and runs the lines before the town.</summary>
+    public Town(params string[] before)
+    {
+        string home = Path.Combine(Path.GetTempPath(), "towntest-" + Guid.NewGuid().ToString("N"));
+        EngineHost.Reset();
+        LocalServers.Reset();
+        // Frames of an earlier test's UI root, gone with its engine, stay subscribed to the hero's attributes.
+        Hero.onAttrDataChanged = null;
+        var settings = UnityPlayer.Program.ReadSettings(new[] { "--data=" + Path.Combine(home, "data"), "--persistent=" + Path.Combine(home, "persistent"), "--framems=2", "--autoanswer=false" });
+        Player = new UnityPlayer.Player(settings, m_Output);
+        Player.Boot();
+        Run(before);
+    }
+
+    /// <summary>A town reached by the README's flow.</summary>
+    public static Town Enter()
+    {
+        return new Town(Flow);
+    }
+
+    /// <summary>Runs console lines; returns what they printed (`screen`'s display).</summary>
+    public string Run(params string[] lines)
+    {
+        m_Output.GetStringBuilder().Clear();
+        foreach (string line in lines) Player.Execute(line);
+        return m_Output.ToString();
+    }
+
+    /// <summary>Whether the server stand-in received the operation (with the parameter key → value, when given).</summary>
+    public static bool Sent(byte opCode, Func<System.Collections.Generic.Dictionary<byte, object>, bool> match = null)
+    {
+        lock (LocalServers.Received)
+        {
+            return LocalServers.Received.Exists(r => r.opCode == opCode && (match == null || match(r.parameters)));
+        }
+    }
+
+    public void Dispose()
+    {
+        Player.Dispose();
+        Game.Instance.GoLogin(false);
+        PlatAccountPeer.Instance.DisconnectAll();
+    }
+}
