@@ -64,6 +64,23 @@ namespace ExitGames.Client.Photon
             }
         }
 
+        /// <summary>
+        /// As the network or the server, ends the link of the last connected peer that is not on the
+        /// login server: it leaves the server and gets the status change (a time-out, a close...).
+        /// </summary>
+        public static void Drop(StatusCode statusCode)
+        {
+            lock (Received)
+            {
+                PhotonPeer peer = LastPeer(true);
+                if (peer != null)
+                {
+                    m_Peers.Remove(peer);
+                    peer.Enqueue(statusCode);
+                }
+            }
+        }
+
         public static void Reset()
         {
             lock (Received)

@@ -89,6 +89,9 @@ namespace UnityPlayer
                     short unused = 0;
                     LocalServers.RaiseEvent(byte.Parse(words[1]), Parameters(words.Skip(2), ref unused));
                     break;
+                case "drop":
+                    LocalServers.Drop((StatusCode)Enum.Parse(typeof(StatusCode), words[1]));
+                    break;
                 case "quit":
                     return false;
                 default:

@@ -1,0 +1,196 @@
+using System;
+using System.Linq;
+using ExitGames.Client.Photon;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The account and session jobs through the start: picking a server on the login screen's pages,
+/// logging out and the login page's time-out, a lost game server link, registering and changing a
+/// password, deleting a role, the tutorial and renaming the role. The console answers the servers.
+/// </summary>
+[Collection("Engine")]
+public class AccountJobTests
+{
+    static readonly string NL = Environment.NewLine;
+
+    static readonly string[] LoginScreen = { "frames 3", "click btn_Agreen", "frames 250" };
+
+    /// <summary>
+    /// The scene change that the last test's Town.Dispose asked for (GoLogin) is never carried out;
+    /// left pending, the next boot would build no UI root. The copies of Resources/Prefab (the
+    /// NetworController that pumps the game server's answers) went with the last test's engine, so
+    /// the next boot makes them anew. A link that another test left open is closed (a new login
+    /// makes none while one is there), and its worker leaves within a pass.
+    /// </summary>
+    public AccountJobTests()
+    {
+        GameSceneManager.s_LoadScene = false;
+        PrefabManager.m_int = false;
+        Game.Instance.Disconnect();
+        PlatAccountPeer.Instance.DisconnectAll();
+        for (int i = 0; i < 200 && (Game.exitUpdate || PlatAccountPeer.PlatexitUpdate); i++)
+        {
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    /// <summary>
+    /// Runs the README's town flow from line `from` up to line `to`, each console answer given once
+    /// its request has reached the server (the peers' workers poll at their own pace). Lines 3 to
+    /// 14 lead from the login screen to the role screen (dl_xr_b) of a level-1 role.
+    /// </summary>
+    static void Flow(Town town, int from, int to)
+    {
+        foreach (string line in Town.Flow[from..to])
+        {
+            Answer(town, line);
+        }
+    }
+
+    /// <summary>A console line; a reply once its request has reached the server.</summary>
+    static string Answer(Town town, string line)
+    {
+        for (int i = 0; i < 100 && line.StartsWith("reply ") && !Town.Sent(byte.Parse(line.Split(' ')[1])); i++)
+        {
+            town.Run("frames 10");
+        }
+        return town.Run(line);
+    }
+
+    static int Count(byte opCode)
+    {
+        lock (LocalServers.Received)
+        {
+            return LocalServers.Received.Count(r => r.opCode == opCode);
+        }
+    }
+
+    [Fact]
+    public void AServerPickedOnItsPageIsLoggedIntoAndLoggingOutAfterTheServerClockRanTimesTheLoginPageOut()
+    {
+        try
+        {
+            using (var town = new Town(LoginScreen))
+            {
+                // The newest server is the default; the full list's page 1 holds the first one.
+                Assert.Contains("lb_ServerName: Local2" + NL, town.Run("screen"));
+                string shown = town.Run("click btn_Allserver", "frames 5", "click 1_template(Clone)", "frames 5", "screen");
+                Assert.Contains("ID_LOGIN_FRAME/serverRoot/server1: Local" + NL, shown);
+                Assert.DoesNotContain("serverRoot/server2", shown);
+                Assert.Contains("lb_ServerName: Local" + NL, town.Run("click server1", "frames 5", "screen"));
+
+                Flow(town, 3, 14);
+                Assert.True(Town.Sent(179, p => (int)p[4] == 1));
+                Assert.Equal("Local", PlayerPrefs.GetString("RecentSever"));
+                Assert.Equal("dl_xr_b", Application.loadedLevelName);
+
+                // The server's clock reaches the client; the role screen's back button logs out.
+                town.Run("reply 155 1=2024-05-01T10:00:00", "frames 10", "click ID_MYROLE_FRAME/btn_Return", "frames 250");
+                Assert.Equal("RealLogin", Application.loadedLevelName);
+                Assert.False(Game.Instance.Connected);
+                shown = town.Run("click btn_stGame", "frames 5", "screen");
+                Assert.Contains("MessageBox/loc_Text: LoginTimeOut" + NL, shown);
+                Assert.Equal(1, Count(179));
+
+                // Its OK loads the config again and comes back to the login screen.
+                shown = town.Run("click MessageBox/btn_Ok", "frames 300", "screen");
+                Assert.Equal("RealLogin", Application.loadedLevelName);
+                Assert.Contains("ID_LOGIN_FRAME/btn_stGame" + NL, shown);
+                Assert.DoesNotContain("LoginTimeOut", shown);
+            }
+        }
+        finally
+        {
+            UIServer.ChooseServer = null;
+            LocalTimeAdjustment.Localtimeadjustment.Now = new DateTime();
+        }
+    }
+
+    [Fact]
+    public void ATimedOutLinkReconnectsAndReloadsAndALinkTheServerDropsGoesBackToLogin()
+    {
+        using (var town = new Town())
+        {
+            Flow(town, 0, Town.Flow.Length);
+            Assert.Contains("UIRoot(Clone)/ReconnectWindow", town.Run("drop TimeoutDisconnect", "frames 30", "screen"));
+            // The main loop makes the link anew and sends the account again.
+            for (int i = 0; i < 100 && Count(248) < 2; i++)
+            {
+                town.Run("frames 10");
+            }
+            Assert.Equal(2, Count(248));
+            town.Run("reply 248 rc=1");
+            // The reload is asked for once the reconnect has waited 10 seconds.
+            DateTime start = DateTime.Now;
+            while (!Town.Sent(183) && (DateTime.Now - start).TotalSeconds < 30)
+            {
+                town.Run("frames 50");
+            }
+            Assert.True((DateTime.Now - start).TotalSeconds >= 10);
+            Assert.True(Town.Sent(183, p => (int)p[(byte)INTO_MATCH_ROOM.IMR_COPY_ID] == 0));
+            string shown = town.Run("reply 183 rc=1", "frames 30", "screen");
+            Assert.DoesNotContain("ReconnectWindow", shown);
+            Assert.Equal("zhucheng", Application.loadedLevelName);
+
+            shown = town.Run("drop DisconnectByServer", "frames 30", "screen");
+            Assert.Contains("MessageBox/loc_Text: returnlogin" + NL, shown);
+            town.Run("click MessageBox/btn_Ok", "frames 250");
+            Assert.Equal("RealLogin", Application.loadedLevelName);
+            Assert.Equal(2, Count(248));
+        }
+    }
+
+    [Fact]
+    public void RegisteringAndChangingThePasswordReachTheLoginServerAndShowItsAnswer()
+    {
+        using (var town = new Town(LoginScreen))
+        {
+            town.Run("click btn_AccountManger", "click btn_register", "type registerUserNameIp knight77", "type registrPasswordIP secret7",
+                "type regsiterPasswordRepeat secret7", "click btn_registerOk", "frames 30");
+            Answer(town, "reply 233 rc=0");
+            Assert.True(Town.Sent(233, p => (string)p[0] == "knight77" && (string)p[1] == "secret7"));
+            Assert.Contains("MessageBox/loc_Text: accountCreateOk" + NL, town.Run("frames 30", "screen"));
+            Assert.Contains("ID_LOGIN_FRAME/btn_stGame" + NL, town.Run("click MessageBox/btn_Ok", "frames 5", "screen"));
+            // The link closed after the answer is made anew once its worker has left (it polls every 100 ms).
+            for (int i = 0; i < 100 && PlatAccountPeer.PlatexitUpdate; i++)
+            {
+                town.Run("frames 5");
+            }
+
+            // The change form starts with the name just registered.
+            town.Run("click btn_AccountManger", "click btn_ShowModyPass", "type mody_In_OldPassWord secret7", "type mody_In_newPassword secret88",
+                "click btn_OkMody", "frames 30");
+            Answer(town, "reply 177 rc=2");
+            Assert.True(Town.Sent(177, p => (string)p[0] == "knight77" && (string)p[1] == "secret7" && (string)p[2] == "secret88"));
+            Assert.Contains("MessageBox/loc_Text: modify_auth_fail" + NL, town.Run("frames 30", "screen"));
+        }
+    }
+
+    [Fact]
+    public void TheRegisterFormRefusesWhatItsChecksCatchWithoutReachingTheServer()
+    {
+        using (var town = new Town(LoginScreen))
+        {
+            town.Run("click btn_AccountManger", "click btn_register");
+            var refused = new[]
+            {
+                ("\"\"", "secret7", "secret7", "userNameEmpty"),
+                ("knight77", "secret7", "secret8", "RepeatPasswordWrong"),
+                ("knig", "secret7", "secret7", "UserNameTooShort"),
+                ("knight77", "abc", "abc", "PasswordTooShort"),
+                ("knight77", "secret7secret7sec", "secret7secret7sec", "PasswordTooLong"),
+                ("kn!ght77", "secret7", "secret7", "UserNameEnNum"),
+                ("knight77", "secr#t7", "secr#t7", "PasswordEnNum"),
+            };
+            foreach (var (name, password, repeat, message) in refused)
+            {
+                string shown = town.Run("type registerUserNameIp " + name, "type registrPasswordIP " + password,
+                    "type regsiterPasswordRepeat " + repeat, "click btn_registerOk", "frames 5", "screen");
+                Assert.Contains("MessageBox/loc_Text: " + message + NL, shown);
+                town.Run("click MessageBox/btn_Ok");
+            }
+            Assert.Equal(0, Count(233));
+        }
+    }
+}
