@@ -23,9 +23,7 @@ public class MyRoleFrame : IFrame
     public float speed = 100.0f;
     private void Start()
     {
-        GlobalTools.Instance.chatRecordList.Clear();
         MultiplayManager.Instance.onMPEvent += OnMPEventHandler;
-        Game.Instance.bInSelectFrame = true;
         btn_st.onClick += OnStGame;
         btn_delete.onClick += OnDeleteRole;
         btn_Return.onClick += delegate(GameObject go)
@@ -34,11 +32,6 @@ public class MyRoleFrame : IFrame
             Game.Instance.GoLogin(false);//退出两次，一次不能退出的起因是创建人物失败，正在创建的时候退出要多退出一次
         };
 
-        lb_Name.text = Hero.MyHero.RoleLoginData.Name;
-        loc_lv.RepacleText = new string [] {Hero.MyHero.RoleLoginData.Level.ToString()};
-        loc_lv.Key = "MyRoleLV";
-        loc_server.Key = UIServer.ChooseServer;
-        go_Message.SetActive(false);
         btn_MessClose.onClick += delegate(GameObject go)
         {
             go_Message.SetActive(false);
@@ -52,6 +45,25 @@ public class MyRoleFrame : IFrame
         btn_Ok.onClick += OnOk;
 
         btn_DragRole.onDrag += OnDragRole;
+    }
+    /// <summary>
+    /// The frame stays in the UI root across scenes: each showing is a new visit of the role
+    /// screen, with the role the server listed last.
+    /// </summary>
+    protected override void OnActive(bool active)
+    {
+        base.OnActive(active);
+        if (!active)
+        {
+            return;
+        }
+        GlobalTools.Instance.chatRecordList.Clear();
+        Game.Instance.bInSelectFrame = true;
+        lb_Name.text = Hero.MyHero.RoleLoginData.Name;
+        loc_lv.RepacleText = new string [] {Hero.MyHero.RoleLoginData.Level.ToString()};
+        loc_lv.Key = "MyRoleLV";
+        loc_server.Key = UIServer.ChooseServer;
+        go_Message.SetActive(false);
     }
     private void OnDestroy()
     {

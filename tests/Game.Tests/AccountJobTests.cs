@@ -193,4 +193,31 @@ public class AccountJobTests
             Assert.Equal(0, Count(233));
         }
     }
+
+    [Fact]
+    public void ALowRoleIsDeletedAfterItsConfirmBoxAndTheServersListComesBackWhereARoleOf15IsRefused()
+    {
+        using (var town = new Town())
+        {
+            Flow(town, 0, 14);
+            Assert.Contains("ID_MYROLE_FRAME/go_Message/loc_Tip: DeleteRoleTip" + NL, town.Run("click btn_delete", "frames 2", "screen"));
+            town.Run("click go_Message/btn_Ok", "frames 5");
+            Assert.True(Town.Sent(232, p => (string)p[1] == "knight"));
+
+            // The deleted role's answer asks for the list again; the server lists the other role.
+            Answer(town, "reply 232 rc=0");
+            for (int i = 0; i < 100 && Count(247) < 2; i++)
+            {
+                town.Run("frames 10");
+            }
+            string shown = town.Run("reply 247 0=2L 1=lancelot 2=2 3=1 4=20", "frames 250", "screen");
+            Assert.Equal("dl_xr_b", Application.loadedLevelName);
+            Assert.Contains("ID_MYROLE_FRAME/lb_Name: lancelot" + NL, shown);
+            Assert.DoesNotContain("go_Message", shown);
+
+            Assert.Contains("go_Message/loc_Tip: DeleteRoleNotAllowed" + NL, town.Run("click btn_delete", "frames 2", "screen"));
+            Assert.DoesNotContain("go_Message", town.Run("click go_Message/btn_Ok", "frames 5", "screen"));
+            Assert.Equal(1, Count(232));
+        }
+    }
 }
