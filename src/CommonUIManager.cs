@@ -223,7 +223,8 @@ public class CommonUIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Closes every frame but the windows; the main frame stays unless bHideMain.
+    /// Closes every frame but the windows; unless bHideMain the main frame is shown (the end of a
+    /// story, which hid it, brings it back this way).
     /// </summary>
     public void HideAll(bool bHideMain = false)
     {
@@ -235,6 +236,7 @@ public class CommonUIManager : MonoBehaviour
             }
             if (frame == m_MainFrame && !bHideMain)
             {
+                frame.Show();
                 continue;
             }
             frame.Hide();

@@ -220,4 +220,51 @@ public class AccountJobTests
             Assert.Equal(1, Count(232));
         }
     }
+
+    [Fact]
+    public void TheTutorialSpawnsTheLevel45HeroInItsGearAndShowsItsStoryThenItsMainFrameAndFirstGuideStep()
+    {
+        using (var town = new Town(LoginScreen))
+        {
+            town.Run("click btn_New", "frames 250", "touch Role1", "frames 40", "type roleNameInput hero", "click btn_StartGuider", "frames 150");
+            Assert.Equal("xsc_jx", Application.loadedLevelName);
+            Assert.Equal(45, Hero.MyHero.Level);
+            Assert.Equal("hero", Hero.MyHero.myRoleData.RoleName);
+            Assert.Equal(new[] { 160113, 712001, 713001, 714001, 715001, 716001, 717001 },
+                Hero.MyHero.myRoleData.Equipments.Take(7).Select(e => (int)e.baseItem.uid));
+            Assert.Same(Hero.MyHero.heroObj, Hero.MyHero.m_Controller.gameObject);
+            // The tutorial is played alone: no server is asked for anything.
+            Assert.Empty(LocalServers.Received);
+
+            string shown = town.Run("screen");
+            Assert.Contains("UIStoryManager/storyFrame0/key: GuiderStory1" + NL, shown);
+            Assert.DoesNotContain("ID_REALY_GUIDER_MAIN_FRAME", shown);
+            // A tap ends the story line; the main frame comes back with the first step's hint.
+            shown = town.Run("click UIStoryManager", "frames 5", "screen");
+            Assert.DoesNotContain("storyFrame0", shown);
+            Assert.Contains("ID_REALY_GUIDER_MAIN_FRAME/btn_Leaver" + NL, shown);
+            Assert.DoesNotContain("ID_REALY_GUIDER_MAIN_FRAME/skill", shown);
+            Assert.Equal("ClickGround", UIHintManager.instance.loc_Hint.key);
+
+            town.Run("click btn_Leaver", "frames 250");
+            Assert.Equal("RealLogin", Application.loadedLevelName);
+            Assert.False(Game.Instance.IsGuider);
+        }
+    }
+
+    [Fact]
+    public void TheServersGuideMessageOpensTheGuideScreenAtItsPage()
+    {
+        using (var town = new Town())
+        {
+            Flow(town, 0, Town.Flow.Length);
+            string shown = town.Run("event 66 254=0 245={0=33b,1=0b,2=1b}", "frames 10", "screen");
+            Assert.Contains("ID_GUIDUI_FRAME/page1 []" + NL, shown);
+            Assert.DoesNotContain("ID_GUIDUI_FRAME/page0", shown);
+            // Another guide type is not this screen's.
+            shown = town.Run("click ID_GUIDUI_FRAME/btn_Close", "frames 5", "event 66 254=0 245={0=33b,1=1b,2=2b}", "frames 10", "screen");
+            Assert.DoesNotContain("ID_GUIDUI_FRAME", shown);
+            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME" + NL, shown);
+        }
+    }
 }
