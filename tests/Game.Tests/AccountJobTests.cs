@@ -3,6 +3,7 @@ using System.Linq;
 using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 /// <summary>
 /// The account and session jobs through the start: picking a server on the login screen's pages,
@@ -56,6 +57,17 @@ public class AccountJobTests
             town.Run("frames 10");
         }
         return town.Run(line);
+    }
+
+    /// <summary>The rename requests (a raised event of Raise_GetInformation, ChangName) sent with that name.</summary>
+    static int Renames(string name)
+    {
+        lock (LocalServers.Received)
+        {
+            return LocalServers.Received.Count(r => r.opCode == 253 && (byte)r.parameters[244] == OpCode.Raise_GetInformation
+                && r.parameters[245] is Hashtable data && (byte)data[OpParam.Information_Type] == (byte)InformationType.ChangName
+                && (int)data[OpParam.Information_Param] == 1801 && (string)data[OpParam.Information_Param2] == name);
+        }
     }
 
     static int Count(byte opCode)
@@ -266,5 +278,55 @@ public class AccountJobTests
             Assert.DoesNotContain("ID_GUIDUI_FRAME", shown);
             Assert.Contains("ID_REALLY_CITY_MAIN_FRAME" + NL, shown);
         }
+    }
+
+    [Fact]
+    public void TwoRenameCardsFromTheServerRenameTheRoleFromTheBagWhereAnEmptyOrFilteredNameIsRefused()
+    {
+        const string Cards = "event 3 254=0 245={1=2b,2=1801,3=2,4=2,5=18001,6={},7={},8={},9=-1,10=0b,20=0b}";
+        const string OneCardLeft = "event 3 254=0 245={1=1b,2=1801,3=-1,4=1,5=18001,6={},7={},8={},9=-1,10=0b,20=0b}";
+        using (var town = new Town())
+        {
+            Flow(town, 0, Town.Flow.Length);
+            string shown = town.Run(Cards, "frames 10", "click btn_Role", "frames 10", "screen");
+            Assert.Contains("ID_PACKAGE_FRAME/slot0/icon [RenameCard]" + NL, shown);
+            Assert.Contains("ID_PACKAGE_FRAME/slot0/label: 2" + NL, shown);
+            Assert.Contains("ID_ROLE_FRAME/name_label: knight" + NL, shown);
+            // A double tap on the card opens the rename frame.
+            Assert.Contains("ID_UP_ROLE_NICKNAME_FRAME/btn_ok" + NL, town.Run("click slot0", "click slot0", "frames 5", "screen"));
+            shown = town.Run("type m_UIInput Percival", "click btn_ok", "frames 10", "screen");
+            Assert.Equal(1, Renames("Percival"));
+            Assert.DoesNotContain("ID_UP_ROLE_NICKNAME_FRAME", shown);
+
+            shown = town.Run("event 66 254=0 245={0=21b,1=1b,2=Percival}", OneCardLeft, "frames 30", "screen");
+            Assert.Equal("Percival", Hero.MyHero.myRoleData.RoleName);
+            Assert.Contains("ID_ROLE_FRAME/name_label: Percival" + NL, shown);
+            Assert.Contains("FontEffect(Clone): ModilyPurposeSucceed" + NL, shown);
+            Assert.Contains("ID_PACKAGE_FRAME/slot0/label: " + NL, shown);
+
+            // The second card: an empty name stays on the client; one the server's filter refuses comes back as 3.
+            shown = town.Run("click slot0", "click slot0", "frames 5", "click btn_ok", "frames 30", "screen");
+            Assert.Contains("FontEffect(Clone): RoleNickNameIsNull" + NL, shown);
+            Assert.Contains("ID_UP_ROLE_NICKNAME_FRAME/btn_ok" + NL, shown);
+            Assert.Equal(0, Renames(""));
+            town.Run("type m_UIInput Mordred", "click btn_ok", "frames 10");
+            Assert.Equal(1, Renames("Mordred"));
+            shown = town.Run("event 66 254=0 245={0=21b,1=3b}", "frames 30", "screen");
+            Assert.Contains("FontEffect(Clone): RoleNickNameIllegal" + NL, shown);
+            Assert.Contains("ID_ROLE_FRAME/name_label: Percival" + NL, shown);
+        }
+    }
+
+    [Fact]
+    public void InTheTownTheInformationRequestsAndTheirAnswersPassTheSceneFilterButCombatSyncDoesNot()
+    {
+        // The filter is given the copy type; the town's is 0, a single dungeon's 1 (CopyType_Single).
+        SCENETYPE town = (SCENETYPE)0, dungeon = (SCENETYPE)(int)CopyType.CopyType_Single;
+        Assert.True(GlobalTools.Instance.CheckNeedToSend(town, OpCode.Raise_GetInformation, true));
+        Assert.True(GlobalTools.Instance.CheckNeedToSend(town, OpCode.Raise_TopList, false));
+        // 102: the move direction that a multiplayer copy syncs.
+        Assert.False(GlobalTools.Instance.CheckNeedToSend(town, 102, true));
+        Assert.False(GlobalTools.Instance.CheckNeedToSend(dungeon, OpCode.Raise_GetInformation, true));
+        Assert.True(GlobalTools.Instance.CheckNeedToSend(dungeon, OpCode.Raise_Revive, true));
     }
 }
