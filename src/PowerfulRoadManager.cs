@@ -58,4 +58,22 @@ public class PowerfulRoadManager
         PowerRoad road = Road(index);
         return road != null && road.SingleName != null ? road.SingleName.Length : 0;
     }
+
+    /// <summary>
+    /// The name of a road's step (PowerRoad.SingleName), empty when there is none.
+    /// </summary>
+    public string GetStepName(int index, int step)
+    {
+        PowerRoad road = Road(index);
+        return road != null && road.SingleName != null && step >= 0 && step < road.SingleName.Length ? road.SingleName[step] : string.Empty;
+    }
+
+    /// <summary>
+    /// The icon of a road's step (PowerRoad.SingleIcon), empty when there is none.
+    /// </summary>
+    public string GetStepIcon(int index, int step)
+    {
+        PowerRoad road = Road(index);
+        return road != null && road.SingleIcon != null && step >= 0 && step < road.SingleIcon.Length ? road.SingleIcon[step] : string.Empty;
+    }
 }

@@ -75,7 +75,7 @@ public class Robot : MonoBehaviour {
 			
 			if(!dt.HasValue)
 				dt=LocalTimeAdjustment.Localtimeadjustment.Now;
-			System.TimeSpan s=System.DateTime.Now-dt.Value;
+			System.TimeSpan s=LocalTimeAdjustment.Localtimeadjustment.Now-dt.Value;
 			if(s.TotalSeconds>10)
 			{
 				Connect(true);

@@ -292,8 +292,9 @@ public class Robot_logic : IPhotonPeerListener
             case E_OP_TYPE.CREATE_ACCOUNT:
                 robotSt.status = 12;
                 break;
+            // As for the game's own login (GameSceneManager AUTH_OK): 1 is success.
             case E_OP_TYPE.AUTH_ACCOUNT:
-                if (r.ReturnCode == 0)
+                if (r.ReturnCode == 1)
                 {
                     GetRoleListInfo();
                 }

@@ -1,10 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// An icon of the powerful way frame: the road and the entry it shows.
+/// An icon of the powerful way frame: the road and the entry it shows, by the entry's icon and
+/// name.
 /// </summary>
 public class UIPowerfulIcon : MonoBehaviour
 {
+    public UISprite sp_Icon;
+    public UILocalize loc_Name;
     [System.NonSerialized]
     public int m_nRoad;
     [System.NonSerialized]
@@ -14,5 +17,7 @@ public class UIPowerfulIcon : MonoBehaviour
     {
         m_nRoad = road;
         m_nIndex = index;
+        sp_Icon.spriteName = PowerfulRoadManager.MyRoadManager.GetStepIcon(road, index);
+        loc_Name.Key = PowerfulRoadManager.MyRoadManager.GetStepName(road, index);
     }
 }

@@ -25,7 +25,7 @@ public class UICheckbox : MonoBehaviour
 	/// </summary>
 	public bool CheckEanble = true;
 	public string alwysFunctionName;
-	public object alwyasParam;
+	public int[] alwyasParam;
 
 	bool mChecked = true;
 	bool mStarted = false;

@@ -41,6 +41,9 @@ namespace UnityEngine
 		/// <summary>The next OnGUI pass: a GUI/GUILayout button with this text returns true once.</summary>
 		public static void PressGuiButton(string text) { GUI.s_PressedButton = text; }
 
+		/// <summary>The next OnGUI pass: the IMGUI text field of that number (from 1, in drawing order) holds this text.</summary>
+		public static void TypeGuiField(int number, string text) { GUI.s_TypedField = number; GUI.s_Typed = text; }
+
 		/// <summary>The texts the last OnGUI pass drew (IMGUI windows, buttons, labels).</summary>
 		public static List<string> GuiShown { get { return GUI.s_Shown; } }
 
@@ -79,6 +82,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 				if (Runs(mb)) Messages.Lifecycle(mb, "Update");
 			TickEngineComponents();
+			Physics.StepTriggers();
 			RunInvokes();
 			Coroutines.Poll();
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
@@ -106,6 +110,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			GUI.s_PressedButton = null;
+			GUI.s_TypedField = 0;
 			Resources.ClearCache();
 			PlayerPrefs.Reload();
 			Application.ResetLevel();

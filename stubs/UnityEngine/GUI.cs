@@ -7,6 +7,12 @@ namespace UnityEngine
 
 		internal static string s_PressedButton;
 		private static string s_Pressing;
+		// The text the host typed into the text field of that number (from 1, in drawing order) for the next pass.
+		internal static int s_TypedField;
+		internal static string s_Typed;
+		private static int s_TypingField;
+		private static string s_Typing;
+		private static int s_Fields;
 		private static GUISkin s_Skin;
 
 		public static GUISkin skin
@@ -28,6 +34,10 @@ namespace UnityEngine
 			s_Drawing = new System.Collections.Generic.List<string>();
 			s_Pressing = s_PressedButton;
 			s_PressedButton = null;
+			s_TypingField = s_TypedField;
+			s_Typing = s_Typed;
+			s_TypedField = 0;
+			s_Fields = 0;
 		}
 
 		internal static void EndPass()
@@ -53,7 +63,13 @@ namespace UnityEngine
 		public static void Label(Rect position, string text) { Draw(text); }
 		public static void Label(Rect position, string text, GUIStyle style) { Draw(text); }
 		public static void Box(Rect position, string text) { Draw(text); }
-		public static string TextField(Rect position, string text, int maxLength) { return text; }
+		// A text field shows as "field N: text"; the host's typing replaces its text in the pass after it typed (up to maxLength).
+		public static string TextField(Rect position, string text, int maxLength)
+		{
+			if (++s_Fields == s_TypingField) text = s_Typing.Length > maxLength ? s_Typing.Substring(0, maxLength) : s_Typing;
+			s_Drawing.Add("field " + s_Fields + ": " + text);
+			return text;
+		}
 		public static string TextArea(Rect position, string text, int maxLength, GUIStyle style) { Draw(text); return text; }
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { }

@@ -1,4 +1,5 @@
-// Stands in for the Unity engine: Input, fed by the host (EngineHost.SetMousePosition/SetMouseButton).
+// Stands in for the Unity engine: Input, fed by the host (EngineHost.SetMousePosition/SetMouseButton). The host's
+// press is a finger on a touch screen: it is the left mouse button and touch 0 at once.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -31,6 +32,15 @@ namespace UnityEngine
 			{
 				s_ButtonBefore[i] = s_ButtonNow[i];
 				s_ButtonNow[i] = s_Button[i];
+			}
+			s_Touches.Clear();
+			if (s_ButtonNow[0] || s_ButtonBefore[0])
+			{
+				Touch finger = new Touch();
+				finger.position = s_MousePosition;
+				finger.tapCount = 1;
+				finger.phase = !s_ButtonBefore[0] ? TouchPhase.Began : s_ButtonNow[0] ? TouchPhase.Stationary : TouchPhase.Ended;
+				s_Touches.Add(finger);
 			}
 		}
 

@@ -1,4 +1,5 @@
-// Stands in for the Unity engine: Physics (geometric queries over the scene's colliders; no solver).
+// Stands in for the Unity engine: Physics (geometric queries over the scene's colliders; no solver), and the trigger
+// messages: OnTriggerEnter when a character controller comes to overlap a trigger collider.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -70,5 +71,33 @@ namespace UnityEngine
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }
+
+		// The (trigger, mover) pairs whose bounds overlapped at the last step.
+		private static HashSet<KeyValuePair<Collider, Collider>> s_Overlapping = new HashSet<KeyValuePair<Collider, Collider>>();
+
+		// Once a frame, after things moved: a character controller that now overlaps a trigger it did not overlap before
+		// sends OnTriggerEnter to the trigger's object (with the controller) and to its own (with the trigger).
+		internal static void StepTriggers()
+		{
+			List<Collider> all = Colliders(~0);
+			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
+			foreach (Collider trigger in all)
+			{
+				if (!trigger.isTrigger) continue;
+				Bounds a = trigger.bounds;
+				foreach (Collider mover in all)
+				{
+					if (!(mover is CharacterController) || mover.gameObject == trigger.gameObject) continue;
+					Bounds b = mover.bounds;
+					if (a.min.x > b.max.x || b.min.x > a.max.x || a.min.y > b.max.y || b.min.y > a.max.y || a.min.z > b.max.z || b.min.z > a.max.z) continue;
+					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(trigger, mover);
+					now.Add(pair);
+					if (s_Overlapping.Contains(pair)) continue;
+					trigger.gameObject.SendMessage("OnTriggerEnter", mover, SendMessageOptions.DontRequireReceiver);
+					mover.gameObject.SendMessage("OnTriggerEnter", trigger, SendMessageOptions.DontRequireReceiver);
+				}
+			}
+			s_Overlapping = now;
+		}
 	}
 }

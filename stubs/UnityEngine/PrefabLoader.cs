@@ -28,12 +28,15 @@ namespace UnityEngine
 			{
 				List<Pending> pending = new List<Pending>();
 				GameObject root = Build(doc.RootElement, null, pending);
+				// The parts below the root first, so that a part may name another part as its parent.
 				if (parts != null)
+					foreach (bool below in new[] { false, true })
 					foreach (string part in parts)
 						using (JsonDocument pd = JsonDocument.Parse(part, s_Options))
 						{
 							JsonElement at;
-							Transform parent = pd.RootElement.TryGetProperty("parent", out at) ? root.m_Transform.Find(at.GetString()) : root.m_Transform;
+							if (pd.RootElement.TryGetProperty("parent", out at) != below) continue;
+							Transform parent = below ? root.m_Transform.Find(at.GetString()) : root.m_Transform;
 							if ((object)parent == null) { Debug.LogError("Prefab " + root.name + ": no parent '" + at.GetString() + "'"); continue; }
 							Build(pd.RootElement, parent, pending);
 						}

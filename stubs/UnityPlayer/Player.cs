@@ -36,7 +36,7 @@ namespace UnityPlayer
             string configUrl;
             if (!Settings.TryGetValue("configserver", out configUrl) || configUrl == "")
             {
-                ConfigServer = new ConfigServer(Path.Combine(resources, "Config"));
+                ConfigServer = new ConfigServer(Path.Combine(resources, "Config"), m_Out);
                 configUrl = ConfigServer.Url;
             }
             ResourceLoadingManager.url = configUrl;
@@ -44,7 +44,8 @@ namespace UnityPlayer
             string auto;
             if (Settings.TryGetValue("autoanswer", out auto)) LocalServers.AutoAnswer = bool.Parse(auto);
             EngineHost.SceneBuilder = Scenes.Build;
-            Scenes.Build(Scenes.First);
+            string first;
+            Scenes.Build(Settings.TryGetValue("scene", out first) ? first : Scenes.First);
         }
 
         /// <summary>Runs one host command; false on quit.</summary>
@@ -75,6 +76,10 @@ namespace UnityPlayer
                     break;
                 case "gui":
                     EngineHost.PressGuiButton(string.Join(" ", words.Skip(1)));
+                    Frame();
+                    break;
+                case "field":
+                    EngineHost.TypeGuiField(int.Parse(words[1]), string.Join(" ", words.Skip(2)).Trim('"'));
                     Frame();
                     break;
                 case "screen":
@@ -137,7 +142,9 @@ namespace UnityPlayer
                 GameObject go = p.Value;
                 UILabel label = go.GetComponent<UILabel>();
                 UISprite sprite = go.GetComponent<UISprite>();
+                UICheckbox check = go.GetComponent<UICheckbox>();
                 if (label != null) output.WriteLine(p.Key + ": " + label.text);
+                else if (check != null) output.WriteLine(p.Key + (check.isChecked ? " [x]" : " [ ]"));
                 else if (sprite != null) output.WriteLine(p.Key + " [" + sprite.spriteName + "]");
                 else if (go.GetComponent<IFrame>() != null || go.GetComponent<UIEventListener>() != null) output.WriteLine(p.Key);
             }

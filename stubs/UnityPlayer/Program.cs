@@ -10,7 +10,8 @@ namespace UnityPlayer
     {
         /// <summary>Settings: `--key=value` on the command line, over `key=value` lines of the file given by --settings.
         /// Keys: resources (src/Resources), data, persistent, configserver (base url; empty: the start serves it on 127.0.0.1), script (a command file),
-        /// framems (real milliseconds a frame, default 33), autoanswer (false: the server stand-ins leave operations to `reply`).</summary>
+        /// framems (real milliseconds a frame, default 33), autoanswer (false: the server stand-ins leave operations to `reply`),
+        /// scene (the first scene: the game's own by default, GM or Robot for the tool scenes).</summary>
         public static Dictionary<string, string> ReadSettings(string[] args)
         {
             var s = new Dictionary<string, string>();
