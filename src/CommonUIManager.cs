@@ -333,6 +333,7 @@ public class CommonUIManager : MonoBehaviour
             m_MainFrame.Hide();
             m_MainFrame = null;
         }
+        m_TopFrames.ForEach(frame => frame.Hide());
         m_TopFrames.Clear();
         m_CreateObjects.Clear();
     }
