@@ -140,6 +140,9 @@ public class NavigationJobTests
         {
             town.Run("touch TransferNpcDoor", "frames 450");
             Assert.Equal("yewai", Application.loadedLevelName);
+            // The main frame told the server its map once, when it first started (ChangeMapOk: the
+            // town's copy id 0).
+            Assert.Equal(0, Convert.ToInt32(Raised(OpCode.Raise_RequestPubgPacket).Single()[OpParam.PubgPacket_type]));
             string talk = town.Run("click btn_Map", "frames 5", "click 1_slot(Clone)", "frames 150", "screen");
             Assert.Contains("ID_NPC_FRAME/titleKey: npc_1901_talk", talk);
         }
