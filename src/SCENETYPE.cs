@@ -1,8 +1,8 @@
 /// <summary>
 /// The kind of scene the hero is in; GlobalTools.CheckNeedToSend decides by it which messages go
-/// out. The filter is handed the copy type (0 in the town), and the town's requests (matchmaking,
-/// wings, rankings, the Raise_GetInformation ones) are those it lets out as SCENETYPE_SINGLE_COPY
-/// alone, so that one is 0.
+/// out. EventDataQueue casts the copy type to it, and copy type 0 is the town: the town is a
+/// single copy here, as the messages that only a single copy lets through (rankings, the arena,
+/// wings, sweeping) are asked from the town.
 /// </summary>
 public enum SCENETYPE
 {
