@@ -702,11 +702,21 @@ public class GuildManager
                     }
                 }
                 break;
+            case GuildEventEnum.ModifyGuildAnnouncement:
+                // The notice as the server keeps it now.
+                if (GuildInfo != null && Param(reply, GuildParameters.announcement) != null)
+                {
+                    GuildInfo.m_announcement = Param(reply, GuildParameters.announcement).ToString();
+                    if (GuildMemberListFrame.Instance != null && GuildMemberListFrame.Instance.gameObject.activeInHierarchy)
+                    {
+                        GuildMemberListFrame.Instance.RefreshPurpose(GuildInfo.m_announcement);
+                    }
+                }
+                break;
             case GuildEventEnum.Promotion:
             case GuildEventEnum.Demotion:
             case GuildEventEnum.MakeOver:
             case GuildEventEnum.Donation:
-            case GuildEventEnum.ModifyGuildAnnouncement:
             case GuildEventEnum.ModifyAutoJoinGuild:
                 // The guild and its members changed on the server: both are asked for again.
                 if (GuildInfo != null)
@@ -737,7 +747,10 @@ public class GuildManager
                     diclist = null;
                     Hero.MyHero.RoleLoginData.guildID = -1;
                     Hero.MyHero.RoleLoginData.guildName = string.Empty;
-                    CommonUIManager.Instance.HideTop();
+                    if (GuildMemberListFrame.Instance != null)
+                    {
+                        GuildMemberListFrame.Instance.Hide();
+                    }
                 }
                 break;
             case GuildEventEnum.LoadGuildChatRecord:

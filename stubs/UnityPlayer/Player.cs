@@ -106,13 +106,16 @@ namespace UnityPlayer
             Thread.Sleep(Settings.TryGetValue("framems", out ms) ? int.Parse(ms) : 33);
         }
 
-        /// <summary>The object at a full path (Root/child/...), else the one active object whose path ends with it.</summary>
+        /// <summary>The object at a full path (Root/child/...), else the one active object whose path ends with it; PATH#N: the Nth of the active objects whose paths end so (list rows of one name).</summary>
         public static GameObject Find(string path)
         {
             var all = new List<KeyValuePair<string, GameObject>>();
             foreach (GameObject root in EngineHost.Roots()) Walk(root.transform, root.name, all, false);
+            int hash = path.LastIndexOf('#'), nth = 1;
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) path = path.Substring(0, hash);
+            else nth = 1;
             foreach (var p in all) if (p.Key == path) return p.Value;
-            foreach (var p in all) if (p.Value.activeInHierarchy && (p.Key.EndsWith("/" + path))) return p.Value;
+            foreach (var p in all) if (p.Value.activeInHierarchy && (p.Key.EndsWith("/" + path)) && --nth == 0) return p.Value;
             throw new ArgumentException("no object at " + path);
         }
 
