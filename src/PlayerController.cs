@@ -3895,7 +3895,7 @@ public class PlayerController : AnimateMsgAccepter
             int nIndex = (byte)ItemBase.ConvertFromEPart((EquipPart)i);
             InvGameItem item = m_PcRoleData.DataRaw.Equipments[nIndex - 1];
 
-            if (FashionManager.m_bShowFashion && m_PcRoleData.DataRaw.FashionEquipments[nIndex - 2] != null)
+            if (FashionManager.m_bShowFashion && nIndex >= 2 && m_PcRoleData.DataRaw.FashionEquipments[nIndex - 2] != null)
             {
                 item = m_PcRoleData.DataRaw.FashionEquipments[nIndex - 2];
             }

@@ -74,6 +74,7 @@ public class TournamentStatusFrame : IFrame
         {
             btn_Share.onClick += OnShare;
         }
+        ArenaManager.MyArenaManager.onEndBattle += OnEndBattle;
 
         // Both branches hide the frame, but EndPK is called only when no dungeon copy is active,
         // so closing a dungeon result leaves the arena state alone.
@@ -100,7 +101,16 @@ public class TournamentStatusFrame : IFrame
     }
     void OnDestroy()
     {
-       
+        ArenaManager.MyArenaManager.onEndBattle -= OnEndBattle;
+    }
+
+    /// <summary>
+    /// A duel's end (ArenaManager.onEndBattle): its result shows on this screen, over the town.
+    /// </summary>
+    void OnEndBattle(PkResult re)
+    {
+        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_TOURNAMENT_STATUS, null, false);
+        OnResult(re);
     }
 
     public bool begin = false;

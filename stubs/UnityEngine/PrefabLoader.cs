@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 
@@ -28,8 +29,9 @@ namespace UnityEngine
 			{
 				List<Pending> pending = new List<Pending>();
 				GameObject root = Build(doc.RootElement, null, pending);
+				// Parts below another part come after the parts at the root, whatever their file names.
 				if (parts != null)
-					foreach (string part in parts)
+					foreach (string part in parts.OrderBy(t => t.Contains("\"parent\"")))
 						using (JsonDocument pd = JsonDocument.Parse(part, s_Options))
 						{
 							JsonElement at;
@@ -194,6 +196,14 @@ namespace UnityEngine
 					bool isGo = ft == typeof(GameObject);
 					bool isComp = typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract;
 					if (!isGo && !isComp) continue;
+					// A child of that name that a part gave already is the one the field refers to.
+					Transform named = c.m_GameObject.m_Transform.m_Children.Find(ch => ch.m_GameObject.name == f.Name);
+					if (named != null)
+					{
+						Component has = isComp ? named.m_GameObject.GetComponent(ft) : null;
+						f.SetValue(c, isGo ? (object)named.m_GameObject : has ?? named.m_GameObject.AddComponent(ft));
+						continue;
+					}
 					GameObject child = new GameObject(f.Name, asset);
 					if (asset)
 					{

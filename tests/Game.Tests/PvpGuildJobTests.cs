@@ -11,8 +11,59 @@ using Xunit;
 /// console's answers change what `screen` shows. Then the rules and error paths they rest on.
 /// </summary>
 [Collection("Engine")]
-public class PvpGuildJobTests
+public class PvpGuildJobTests : IDisposable
 {
+    /// <summary>
+    /// A town left by GoLogin leaves a scene load pending (GameSceneManager.s_LoadScene), and the
+    /// next start would build no UI root; PrefabManager keeps that it made the network controller,
+    /// gone with the engine; the network workers stop a little later, and a start before then
+    /// would not connect. Each test starts afresh.
+    /// </summary>
+    public PvpGuildJobTests()
+    {
+        GameSceneManager.s_LoadScene = false;
+        PrefabManager.m_int = false;
+        for (int i = 0; i < 200 && (Game.exitUpdate || PlatAccountPeer.PlatexitUpdate); i++)
+        {
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    public void Dispose()
+    {
+        GameSceneManager.s_LoadScene = false;
+    }
+
+    /// <summary>
+    /// The README's town flow, each answer given once the client has asked (the replies go to the
+    /// peer that sent the request, and a busy machine may be slower than the flow's frames).
+    /// </summary>
+    static Town Enter()
+    {
+        var town = new Town();
+        Run(town, Town.Flow);
+        return town;
+    }
+
+    /// <summary>Console lines; a `reply OP` waits (up to 600 frames) until operation OP was sent.</summary>
+    static string Run(Town town, params string[] lines)
+    {
+        string shown = string.Empty;
+        foreach (string line in lines)
+        {
+            if (line.StartsWith("reply "))
+            {
+                byte op = byte.Parse(line.Split(' ')[1]);
+                for (int i = 0; i < 600 && !Town.Sent(op); i++)
+                {
+                    town.Run("frames 1");
+                }
+            }
+            shown += town.Run(line);
+        }
+        return shown;
+    }
+
     /// <summary>The console's guild reply: the guild event, success, then the data.</summary>
     static string GuildReply(GuildEventEnum ev, string data = "")
     {
@@ -30,28 +81,61 @@ public class PvpGuildJobTests
     public void Job37FoundingAGuildOpensItsMembersAndTheChairmanPromotesAMemberAndEditsTheNotice()
     {
         string screen;
-        using (var town = Town.Enter())
+        using (var town = Enter())
         {
-            town.Run("click btn_Guild", "frames 30", GuildReply(GuildEventEnum.SeachGuildList, "18={1={2=7,1=Knights,4=12,8=Arthur}}"), "frames 30",
+            Run(town, "click btn_Guild", "frames 30", GuildReply(GuildEventEnum.SeachGuildList, "18={1={2=7,1=Knights,4=12,8=Arthur}}"), "frames 30",
                 "click btn_CreateUnion", "frames 5", "click ID_CREATE_GUILD_FRAME/btn_OK", "frames 20");
-            Assert.Contains("FontEffect(Clone): InputUnionName", town.Run("screen"));
+            Assert.Contains("FontEffect(Clone): InputUnionName", Run(town, "screen"));
             Assert.False(SentGuild(GuildEventEnum.CreateGuild));
 
-            town.Run("type in_UnionName Camelot", "click ID_CREATE_GUILD_FRAME/btn_OK", "frames 20");
+            Run(town, "type in_UnionName Camelot", "click ID_CREATE_GUILD_FRAME/btn_OK", "frames 20");
             Assert.True(SentGuild(GuildEventEnum.CreateGuild, p => (string)p[(byte)OpCustomParamCode.Name] == "Camelot"));
-            town.Run(GuildReply(GuildEventEnum.CreateGuild, "18={1={2=12,1=Camelot,4=2,8=knight,13=Welcome}}"), "frames 20");
+            Run(town, GuildReply(GuildEventEnum.CreateGuild, "18={1={2=12,1=Camelot,4=2,8=knight,13=Welcome}}"), "frames 20");
             Assert.True(SentGuild(GuildEventEnum.GetGuildMemberList, p => (int)p[(byte)OpCustomParamCode.GuildID] == 12));
-            town.Run(GuildReply(GuildEventEnum.GetGuildMemberList, Members), "frames 20",
+            Run(town, GuildReply(GuildEventEnum.GetGuildMemberList, Members), "frames 20",
                 "click item(Clone)/my#2", "click btn_Promotion", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.Promotion, p => (long)p[(byte)OpCustomParamCode.RoleID] == 5L));
 
-            town.Run("click btn_ModifyPurpose", "frames 3", "type in_Purpose Quest", "click ID_UP_GUILD_PURPOSE_FRAME/btn_OK", "frames 10");
+            Run(town, "click btn_ModifyPurpose", "frames 3", "type in_Purpose Quest", "click ID_UP_GUILD_PURPOSE_FRAME/btn_OK", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.ModifyGuildAnnouncement, p => (string)p[(byte)OpCustomParamCode.Purpose] == "Quest"));
-            screen = town.Run(GuildReply(GuildEventEnum.ModifyGuildAnnouncement, "13=Quest"), "frames 10", "screen");
+            screen = Run(town, GuildReply(GuildEventEnum.ModifyGuildAnnouncement, "13=Quest"), "frames 10", "screen");
         }
         Assert.Contains("ID_GUILD_MEMBER_LIST_FRAME/lab_name: Camelot", screen);
         Assert.Contains("ID_GUILD_MEMBER_LIST_FRAME/rows/item(Clone)/lab_RoleNale: Gawain", screen);
         Assert.Contains("ID_GUILD_MEMBER_LIST_FRAME/lab_Remake: Quest", screen);
         Assert.DoesNotContain("ID_GUILD_LIST_FRAME", screen);
+    }
+
+    const string ArenaInfo = "event 29 254=0 245={1=7,12=2,14=0,2={1={3=9L,4=Mordred,5=3,6=6,8=1,9=120,10=0,13=1},2={3=11L,4=Morgana,5=2,6=8,8=3,9=90,10=1,13=0}},7=0,16=60000,11=9}";
+
+    /// <summary>The opponent's data as the other-role reply carries it (GlobalTools' GetOtherData_* tables).</summary>
+    const string Mordred = "reply 192 10=0b 1=9L 3={} 4={} 8={} 7={1=3,2=-1,3=0,4=0,5=0,6=0,7=0,8=0,9=1,10=Mordred,11=0,12=} 5={} 9={} 6={} 12={} 13={} 15={}";
+
+    static bool SentEvent(byte code, Func<ExitGames.Client.Photon.Hashtable, bool> match)
+    {
+        return Town.Sent(253, p => Convert.ToByte(p[244]) == code && match((ExitGames.Client.Photon.Hashtable)p[245]));
+    }
+
+    [Fact]
+    public void Job33AnArenaChallengeIsFoughtInTheTownAndItsWinnerReported()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            screen = Run(town, "click btn_Tournar", "frames 20", ArenaInfo, "frames 20", "screen");
+            Assert.Contains("ID_TOURNAMENT_FRAME/slots/slot0/lb_name: Mordred", screen);
+            Assert.Contains("ID_TOURNAMENT_FRAME/slots/slot1/lb_name: Morgana", screen);
+
+            Run(town, "click slot0", "frames 10");
+            Assert.True(SentEvent(OpCode.Raise_PKStart, t => (long)t[OpParam.PKStart_ChallangerID] == 9L));
+            Run(town, "event 31 254=0 245={0=0b,4=true,1=9L}", "frames 10");
+            Assert.True(Town.Sent(OpCode.Raise_OtherDateInfo, p => (long)p[(byte)E_GETOTHERROLEDATA.ROLE_ID] == 9L));
+            screen = Run(town, Mordred, "frames 300", "screen");
+            Assert.Equal("Mordred", ArenaManager.MyArenaManager.m_Opponent.RoleName);
+            Assert.True(SentEvent(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 9L));
+            Run(town, "click ID_TOURNAMENT_STATUS/btn_close", "frames 5");
+            Assert.True(ArenaManager.MyArenaManager.pkEnd);
+        }
+        Assert.Contains("ID_TOURNAMENT_STATUS/go_Result/go_ResultTour/loc_text: FightingWin", screen);
     }
 }
