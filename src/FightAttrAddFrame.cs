@@ -91,6 +91,24 @@ public class FightAttrAddFrame : IFrame {
 		};
 		//录制部分
 		btn_StartREC.onClick += 	new	UIEventListener.VoidDelegate(OnClickBtnStartREC);
+		ArenaManager.MyArenaManager.onEnterArena += OnEnterArena;
+	}
+
+	void OnDestroy()
+	{
+		ArenaManager.MyArenaManager.onEnterArena -= OnEnterArena;
+	}
+
+	/// <summary>
+	/// The duels fought against a list of opponents (rank, guild, angel, mine) start from this
+	/// screen once their fighters stand (ArenaManager.PKReady); the others start by themselves.
+	/// </summary>
+	void OnEnterArena()
+	{
+		if (ArenaManager.MyArenaManager.IsControlPK)
+		{
+			CommonUIManager.Instance.ShowUI(ID_FRAME.ID_ATTR_ADD_FRAME, null, false);
+		}
 	}
 	//录制部分
 	private void  OnClickBtnStartREC(GameObject go)

@@ -17,12 +17,13 @@ public class PvpGuildJobTests : IDisposable
     /// A town left by GoLogin leaves a scene load pending (GameSceneManager.s_LoadScene), and the
     /// next start would build no UI root; PrefabManager keeps that it made the network controller,
     /// gone with the engine; the network workers stop a little later, and a start before then
-    /// would not connect. Each test starts afresh.
+    /// would not connect; a duel left unfinished holds back the next. Each test starts afresh.
     /// </summary>
     public PvpGuildJobTests()
     {
         GameSceneManager.s_LoadScene = false;
         PrefabManager.m_int = false;
+        ArenaManager.MyArenaManager.Clean();
         for (int i = 0; i < 200 && (Game.exitUpdate || PlatAccountPeer.PlatexitUpdate); i++)
         {
             System.Threading.Thread.Sleep(5);
@@ -108,8 +109,14 @@ public class PvpGuildJobTests : IDisposable
 
     const string ArenaInfo = "event 29 254=0 245={1=7,12=2,14=0,2={1={3=9L,4=Mordred,5=3,6=6,8=1,9=120,10=0,13=1},2={3=11L,4=Morgana,5=2,6=8,8=3,9=90,10=1,13=0}},7=0,16=60000,11=9}";
 
-    /// <summary>The opponent's data as the other-role reply carries it (GlobalTools' GetOtherData_* tables).</summary>
-    const string Mordred = "reply 192 10=0b 1=9L 3={} 4={} 8={} 7={1=3,2=-1,3=0,4=0,5=0,6=0,7=0,8=0,9=1,10=Mordred,11=0,12=} 5={} 9={} 6={} 12={} 13={} 15={}";
+    /// <summary>
+    /// An opponent's data as the other-role reply carries it (GlobalTools' GetOtherData_* tables:
+    /// level, role type, name), for the kind of fight the request named.
+    /// </summary>
+    static string Opponent(long id, string name, PKType type)
+    {
+        return "reply 192 10=" + (byte)type + "b 1=" + id + "L 3={} 4={} 8={} 7={1=3,2=-1,3=0,4=0,5=0,6=0,7=0,8=0,9=1,10=" + name + ",11=0,12=} 5={} 9={} 6={} 12={} 13={} 15={}";
+    }
 
     static bool SentEvent(byte code, Func<ExitGames.Client.Photon.Hashtable, bool> match)
     {
@@ -130,12 +137,29 @@ public class PvpGuildJobTests : IDisposable
             Assert.True(SentEvent(OpCode.Raise_PKStart, t => (long)t[OpParam.PKStart_ChallangerID] == 9L));
             Run(town, "event 31 254=0 245={0=0b,4=true,1=9L}", "frames 10");
             Assert.True(Town.Sent(OpCode.Raise_OtherDateInfo, p => (long)p[(byte)E_GETOTHERROLEDATA.ROLE_ID] == 9L));
-            screen = Run(town, Mordred, "frames 300", "screen");
+            screen = Run(town, Opponent(9, "Mordred", PKType.PK_Arena), "frames 300", "screen");
             Assert.Equal("Mordred", ArenaManager.MyArenaManager.m_Opponent.RoleName);
             Assert.True(SentEvent(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 9L));
             Run(town, "click ID_TOURNAMENT_STATUS/btn_close", "frames 5");
             Assert.True(ArenaManager.MyArenaManager.pkEnd);
         }
         Assert.Contains("ID_TOURNAMENT_STATUS/go_Result/go_ResultTour/loc_text: FightingWin", screen);
+    }
+
+    [Fact]
+    public void Job36AnArchangelDuelIsFoughtAgainstTheOpponentTheServerFoundAndItsRecordShowsTheWin()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            screen = Run(town, "click btn_Archangel", "frames 10", "reply 161 1=8b 2=1b 5=3 4=0", "frames 10", "screen");
+            Assert.Contains("ID_ARCHANGE_FRAME/lb_remaing: RemainingTimes", screen);
+            Run(town, "click ID_ARCHANGE_FRAME/btn_search", "frames 10", "reply 161 1=3b 2=1b 6=21L", "frames 10");
+            Assert.True(Town.Sent(OpCode.Raise_OtherDateInfo, p => (long)p[(byte)E_GETOTHERROLEDATA.ROLE_ID] == 21L && (byte)p[(byte)E_GETOTHERROLEDATA.ROLE_DATA_OPERATETYPE] == (byte)PKType.PK_Angell));
+            Run(town, Opponent(21, "Galahad", PKType.PK_Angell), "frames 400");
+            Assert.True(Town.Sent(OpCode.Raise_Angell_CustomOpCode, p => Convert.ToByte(p[(byte)AngellCustomCode.EventKey]) == (byte)Lite.Angell.AngellRequestCode.Angell_CombatEnd && (int)p[(byte)AngellCustomCode.IsWin] == 1));
+            screen = Run(town, "reply 161 1=7b 2=1b 10=1", "frames 10", "screen");
+        }
+        Assert.Contains("go_resultAngell/lb_Angellresult: FightingWin", screen);
     }
 }
