@@ -162,4 +162,27 @@ public class PvpGuildJobTests : IDisposable
         }
         Assert.Contains("go_resultAngell/lb_Angellresult: FightingWin", screen);
     }
+
+    [Fact]
+    public void Job34AMineHeldByAnotherIsFoughtForOnceTheHeroHasARobLeft()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            screen = Run(town, "click btn_LootMine", "frames 10",
+                "event 34 254=0 245={1=1b,4=0,9=10,10=30,11=7200,2={1={2=0,10=0b,12=0b,14=100,3=31L,4=Lancelot,16=,18=,20=-1},2={2=1,10=1b,12=0b,14=50,3=33L,4=Percival,16=,18=,20=-1}}}",
+                "frames 10", "click slot0/btn", "frames 20", "screen");
+            Assert.Contains("ID_LOOTMINE_FRAME/MineSlots/slot0/lb_Name: Lancelot", screen);
+            Assert.Contains("ID_LOOTMINE_FRAME/MineSlots/slot1/lb_Name: Percival", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughRobTime", screen);
+            Assert.False(SentEvent(OpCode.Raise_PKStart, t => true));
+
+            Run(town, "event 199 254=0 245={213=23b,214=0,215=3}", "frames 5", "click slot0/btn", "frames 10");
+            Assert.True(SentEvent(OpCode.Raise_PKStart, t => (byte)t[OpParam.PKStart_Type] == (byte)PKType.PK_Mine && (long)t[OpParam.PKStart_ChallangerID] == 31L));
+            Run(town, "event 31 254=0 245={0=6b,4=true,1=31L}", "frames 10", Opponent(31, "Lancelot", PKType.PK_Mine), "frames 400");
+            Assert.True(SentEvent(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 31L));
+            screen = Run(town, "screen");
+        }
+        Assert.Contains("go_ResultMine/loc_MineText: MineFightWin", screen);
+    }
 }
