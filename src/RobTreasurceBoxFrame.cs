@@ -49,6 +49,15 @@ public class RobTreasurceBoxFrame : IFrame
 		// back into a destroyed frame.
 		ChestManager.MyChestManager.onRefreshPlayer -= new ChestManager.voidDelgate(onRefreshPlayer);
 		ChestManager.MyChestManager.onRefreshUI -= new ChestManager.voidDelgate(onRefreshUI);
+		ChestManager.MyChestManager.onOpenUI -= new ChestManager.voidDelgate(onOpenUI);
+	}
+
+	/// <summary>
+	/// The server's chest data has come (ChestManager.OpenUI asked for it): the screen opens on it.
+	/// </summary>
+	private void onOpenUI()
+	{
+		CommonUIManager.Instance.ShowUI(ID_FRAME.ID_ROB_TREASURE_BOX_FRAME);
 	}
 
 	private void onRefreshUI()
@@ -108,6 +117,7 @@ public class RobTreasurceBoxFrame : IFrame
 		btn_freeWar.onClick += OnFreeWar;
 		ChestManager.MyChestManager.onRefreshPlayer += new ChestManager.voidDelgate(onRefreshPlayer);
 		ChestManager.MyChestManager.onRefreshUI += new ChestManager.voidDelgate(onRefreshUI);
+		ChestManager.MyChestManager.onOpenUI += new ChestManager.voidDelgate(onOpenUI);
 
 		// Paging is bounded here: left stops at the first grid cell, right stops when five cells
 		// remain, so the strip always shows a full page of five.

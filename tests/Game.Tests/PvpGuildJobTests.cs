@@ -185,4 +185,29 @@ public class PvpGuildJobTests : IDisposable
         }
         Assert.Contains("go_ResultMine/loc_MineText: MineFightWin", screen);
     }
+
+    [Fact]
+    public void Job35APieceIsRobbedFromATargetTheServerNamesOnceTheHeroIsLevel25()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            screen = Run(town, "click btn_RobTreasure", "frames 10",
+                "event 48 254=0 245={0=1b,2=0,4=0b,5=false,8=0b,9={0={10=0b,1=0L,2=1b,3=0b,4=1b},1={10=0b,1=0L,2=0b,3=0b,4=0b,5=1b}}}",
+                "frames 20", "click go_Three/ss1", "click ID_ROB_TREASURE_BOX_FRAME/btn_Refresh", "frames 20", "screen");
+            Assert.Contains("menuPannel/root/0_menu(Clone)/loc_Name: RobChestBronze", screen);
+            Assert.Contains("menuPannel/root/1_menu(Clone)/loc_Name: RobChestSilver", screen);
+            Assert.Contains("FontEffect(Clone): RefreshPlayerFail", screen);
+
+            screen = Run(town, "event 199 254=0 245={213=5b,214=0,215=25}", "frames 5", "click ID_ROB_TREASURE_BOX_FRAME/btn_Refresh", "frames 10",
+                "event 48 254=0 245={0=2b,15={0={4=41L,1=26,3=300,2=Tristan,5=1b,6=0b,7=0},1={4=43L,1=27,3=310,2=Isolde,5=3b,6=1b,7=0}}}", "frames 10", "screen");
+            Assert.Contains("players/pl_Slot1/lb_Name: Isolde", screen);
+            Run(town, "click pl_Slot0/btn_Rob", "frames 10");
+            Assert.True(SentEvent(OpCode.Raise_PKStart, t => (byte)t[OpParam.PKStart_Type] == (byte)PKType.PK_Chest && (long)t[OpParam.PKStart_ChallangerID] == 41L && (byte)t[OpParam.PKStart_ChestType] == 1));
+            Run(town, "event 31 254=0 245={0=3b,4=true,1=41L}", "frames 10", Opponent(41, "Tristan", PKType.PK_Chest), "frames 300");
+            Assert.True(SentEvent(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 41L));
+            screen = Run(town, "event 49 254=0 245={0=0b,1=true,2=0b,3=1b}", "frames 10", "screen");
+        }
+        Assert.Contains("go_ResultRob/loc_RobResult: RobTreasureFightWin", screen);
+    }
 }
