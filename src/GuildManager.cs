@@ -716,7 +716,6 @@ public class GuildManager
             case GuildEventEnum.Promotion:
             case GuildEventEnum.Demotion:
             case GuildEventEnum.MakeOver:
-            case GuildEventEnum.Donation:
             case GuildEventEnum.ModifyAutoJoinGuild:
                 // The guild and its members changed on the server: both are asked for again.
                 if (GuildInfo != null)
@@ -792,7 +791,137 @@ public class GuildManager
                     GuildActivityFrame.Instance.RefreshFrame();
                 }
                 break;
+            case GuildEventEnum.Donation:
+                // The donations made today and the hero's contribution now.
+                Hero.MyHero.RoleLoginData.guildDonateTime = ToInt(Param(reply, GuildParameters.donationCount));
+                SetContribution(reply);
+                if (GuildDonateFrame.Instance != null && GuildDonateFrame.Instance.gameObject.activeInHierarchy)
+                {
+                    GuildDonateFrame.Instance.RefreshLabelValue();
+                }
+                break;
+            case GuildEventEnum.GetZhuFuInfo:
+                // The blessings left to ask and the contribution the blessings gathered: the frame that claims it opens.
+                BlessingTime = ToInt(Param(reply, GuildParameters.zhufutime));
+                ContributionValue = ToInt(Param(reply, GuildParameters.zhufucontribution));
+                CommonUIManager.Instance.ShowUI(ID_FRAME.ID_GET_GUILD_BLESSING_FRAME);
+                break;
+            case GuildEventEnum.GetZhuFuContribution:
+                ContributionValue = 0;
+                SetContribution(reply);
+                if (GetGuildBlessingFrame.Instance != null && GetGuildBlessingFrame.Instance.gameObject.activeInHierarchy)
+                {
+                    GetGuildBlessingFrame.Instance.RefreshLabel();
+                }
+                break;
+            case GuildEventEnum.UseZhuFu:
+                {
+                    // The member blessed (by role) shows as blessed.
+                    GuildMemberInfo member = FindMember(ToLong(Param(reply, GuildParameters.roleID)));
+                    if (member != null)
+                    {
+                        member.m_IsZhuFu = true;
+                        if (GuildMemberListFrame.Instance != null && GuildMemberListFrame.Instance.gameObject.activeInHierarchy)
+                        {
+                            GuildMemberListFrame.Instance.RefershItemBlessingState(member.m_memberID);
+                        }
+                    }
+                }
+                break;
+            case GuildEventEnum.GetIsSign:
+            case GuildEventEnum.Sign:
+                // Whether the hero signed in today and the guild's sign-ins: the activity page shows them.
+                IsSign = ev == GuildEventEnum.Sign ? 1 : ToInt(Param(reply, GuildParameters.isSign));
+                if (GuildInfo != null && Param(reply, GuildParameters.SignCount) != null)
+                {
+                    GuildInfo.m_signCount = ToInt(Param(reply, GuildParameters.SignCount));
+                }
+                if (GuildActivityFrame.Instance != null && GuildActivityFrame.Instance.gameObject.activeInHierarchy)
+                {
+                    GuildActivityFrame.Instance.onChange(1);
+                }
+                break;
+            case GuildEventEnum.GetGiftState:
+                // The sign-in and activity gifts taken today, by gift id.
+                if (GuildActivityFrame.Instance != null && GuildActivityFrame.Instance.gameObject.activeInHierarchy)
+                {
+                    GuildActivityFrame.Instance.SetSignGiftState(Ints(Param(reply, GuildParameters.guildSignGift)));
+                    GuildActivityFrame.Instance.SetActiveGiftState(Ints(Param(reply, GuildParameters.guildActiveGift)));
+                }
+                break;
+            case GuildEventEnum.GetGuildCombatList:
+            case GuildEventEnum.RefreshGetGuildCombatList:
+                // The members of other guilds the hero may challenge, and the fights used today.
+                m_GuildCombatMemberInfo.Clear();
+                foreach (Hashtable t in Tables(Param(reply, GuildParameters.guildCombatList)))
+                {
+                    GuildCombatMemberInfo info = new GuildCombatMemberInfo();
+                    info.m_GuildID = ToInt(t[(byte)GuildParameters.guildID]);
+                    info.m_GuildName = t[(byte)GuildParameters.guildName] as string;
+                    info.m_RoleID = ToLong(t[(byte)GuildParameters.roleID]);
+                    info.m_RoleName = t[(byte)GuildParameters.roleName] as string;
+                    info.m_CurrentScore = ToInt(t[(byte)GuildParameters.CurrentScore]);
+                    info.m_HitScore = ToInt(t[(byte)GuildParameters.HitScore]);
+                    info.m_Sex = ToInt(t[(byte)GuildParameters.Sex]);
+                    info.m_Type = ToInt(t[(byte)GuildParameters.RoleType]);
+                    m_GuildCombatMemberInfo.Add(info);
+                }
+                m_GuildCombatTime = ToInt(Param(reply, GuildParameters.guildCombatCount));
+                if (GuildCombatFrame.my != null && GuildCombatFrame.my.gameObject.activeInHierarchy)
+                {
+                    GuildCombatFrame.my.RefreshRoleItem();
+                }
+                else
+                {
+                    CommonUIManager.Instance.ShowUI(ID_FRAME.ID_GUILD_COMBAT_FRAME);
+                }
+                break;
+            case GuildEventEnum.GuildCombatStart:
+                {
+                    // The opponent may be fought: his data is asked for, and the duel is fought with it.
+                    ArenaManager arena = ArenaManager.MyArenaManager;
+                    arena.m_PkType = PKType.PK_Guild;
+                    arena.m_MultiOpponents.Clear();
+                    arena.m_OppoIDs.Clear();
+                    arena.m_OppoIDs.Add(ToLong(Param(reply, GuildParameters.roleID)));
+                    arena.ApplyOpponentsInfo(PKType.PK_Guild);
+                }
+                break;
+            case GuildEventEnum.GuildCombatSettlement:
+                // The fight is settled: one fight more used, and its result shows.
+                m_GuildCombatTime++;
+                if (ArenaManager.MyArenaManager.onEndBattle != null)
+                {
+                    ArenaManager.MyArenaManager.onEndBattle(ToInt(Param(reply, GuildParameters.isWin)) == 1 ? PkResult.Result_Win : PkResult.Result_Lost);
+                }
+                break;
         }
+    }
+
+    /// <summary>
+    /// The hero's contribution as a reply gives it, when it does.
+    /// </summary>
+    void SetContribution(Dictionary<byte, object> reply)
+    {
+        if (Param(reply, GuildParameters.contribution) != null)
+        {
+            SetRoleGuildContribution = ToInt(Param(reply, GuildParameters.contribution));
+            RefreshSelfcontribution();
+        }
+    }
+
+    /// <summary>
+    /// The numbers of a list value (a table's values in key order, or an int array).
+    /// </summary>
+    static List<int> Ints(object list)
+    {
+        Hashtable table = list as Hashtable;
+        if (table != null)
+        {
+            return table.OrderBy(e => Convert.ToInt64(e.Key)).Select(e => Convert.ToInt32(e.Value)).ToList();
+        }
+        int[] values = list as int[];
+        return values != null ? values.ToList() : new List<int>();
     }
 
     GuildInfo ReadGuildInfo(Hashtable t)

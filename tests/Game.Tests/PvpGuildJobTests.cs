@@ -210,4 +210,48 @@ public class PvpGuildJobTests : IDisposable
         }
         Assert.Contains("go_ResultRob/loc_RobResult: RobTreasureFightWin", screen);
     }
+
+    /// <summary>The hero founds Camelot and its member list (knight the chairman, Gawain) opens.</summary>
+    static void FoundCamelot(Town town)
+    {
+        Run(town, "click btn_Guild", "frames 30", GuildReply(GuildEventEnum.SeachGuildList, "18={1={2=7,1=Knights,4=12,8=Arthur}}"), "frames 30",
+            "click btn_CreateUnion", "frames 5", "type in_UnionName Camelot", "click ID_CREATE_GUILD_FRAME/btn_OK", "frames 10",
+            GuildReply(GuildEventEnum.CreateGuild, "18={1={2=12,1=Camelot,4=2,8=knight,13=Welcome}}"), "frames 10",
+            GuildReply(GuildEventEnum.GetGuildMemberList, Members), "frames 10");
+    }
+
+    [Fact]
+    public void Job38TheMemberDonatesOnceADayClaimsBlessingsBlessesAMemberAndSignsIn()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            FoundCamelot(town);
+            Run(town, "click ID_GUILD_MEMBER_LIST_FRAME/btn_Donate", "frames 5", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.Donation));
+            screen = Run(town, GuildReply(GuildEventEnum.Donation, "58=1 16=40"), "frames 10", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 20", "screen");
+            Assert.Contains("ID_GUILD_DONATE_FRAME/lab_MyContribution: 40", screen);
+            Assert.Contains("FontEffect(Clone): NotDonateCount", screen);
+
+            Run(town, "click ID_GUILD_DONATE_FRAME/btn_Close", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Blessing", "frames 10");
+            screen = Run(town, GuildReply(GuildEventEnum.GetZhuFuInfo, "30=2 31=30"), "frames 10", "screen");
+            Assert.Contains("ID_GET_GUILD_BLESSING_FRAME/lab_contValue: 30/100", screen);
+            Run(town, "click ID_GET_GUILD_BLESSING_FRAME/btn_OK", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.GetZhuFuContribution));
+            Run(town, GuildReply(GuildEventEnum.GetZhuFuContribution, "16=70"), "frames 10", "click ID_GET_GUILD_BLESSING_FRAME/btn_Close", "frames 3",
+                "click item(Clone)/btn_sendbless", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.UseZhuFu, p => (long)p[(byte)OpGuildOpParam.ZhufuroleID] == 5L));
+            screen = Run(town, GuildReply(GuildEventEnum.UseZhuFu, "32=5L"), "frames 10", "screen");
+            Assert.Contains("rows/item(Clone)/sp_blessstat [NoBlessing]", screen);
+
+            Run(town, GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
+                "click ID_GUILD_ACTIVITY_REAME/btn_GuildActive", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.GetIsSign));
+            Run(town, GuildReply(GuildEventEnum.GetIsSign, "53=0 45=4"), "frames 10", "click btn_Sign", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.Sign));
+            screen = Run(town, GuildReply(GuildEventEnum.Sign, "45=5"), "frames 10", "click btn_Sign", "frames 20", "screen");
+        }
+        Assert.Contains("ID_GUILD_ACTIVITY_REAME/Contents/active/lab_SignNum: 5", screen);
+        Assert.Contains("FontEffect(Clone): AlreadyGuildSign", screen);
+    }
 }
