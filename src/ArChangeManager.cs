@@ -182,15 +182,8 @@ public class ArChangeManager
                 }
                 break;
             case AngellRequestCode.Angell_GetRole:
-                {
-                    // The opponent found: his data is asked for, and the duel is fought with it.
-                    ArenaManager arena = ArenaManager.MyArenaManager;
-                    arena.m_PkType = PKType.PK_Angell;
-                    arena.m_MultiOpponents.Clear();
-                    arena.m_OppoIDs.Clear();
-                    arena.m_OppoIDs.Add(Convert.ToInt64(reply[(byte)AngellParameters.RoleID]));
-                    arena.ApplyOpponentsInfo(PKType.PK_Angell);
-                }
+                // The opponent found is fought.
+                ArenaManager.MyArenaManager.ApplyDuel(Convert.ToInt64(reply[(byte)AngellParameters.RoleID]), PKType.PK_Angell);
                 break;
             case AngellRequestCode.Angell_CombatEnd:
                 // The fight's record is kept: its result shows, with the item it won.

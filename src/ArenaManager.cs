@@ -2108,6 +2108,19 @@ public partial class ArenaManager
 	}
 	
 	/// <summary>
+	/// A duel against the one opponent a server reply named (guild war, angel altar): his data is
+	/// asked for, and the duel is fought with it.
+	/// </summary>
+	public void ApplyDuel(long roleID, PKType type)
+	{
+		m_PkType = type;
+		m_MultiOpponents.Clear();
+		m_OppoIDs.Clear();
+		m_OppoIDs.Add(roleID);
+		ApplyOpponentsInfo(type);
+	}
+
+	/// <summary>
 	/// Requests opponent data one ID at a time. Each reply reaches GetOtherRoleData, which calls
 	/// back here. When the IDs run out, the helper is fetched if one is set; then PKReady runs.
 	/// </summary>

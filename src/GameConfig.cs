@@ -120,6 +120,7 @@ public class GameConfig
         AssistantManager.MyAssistantManager.Init();
         ActivityManager.MyActivityManager.Init();
         ChestManager.MyChestManager.Init();
+        GuildPKManager.CreateInstance();
         ItemUpgradeManager.MyItemUpgradeManager.Init();
         RoleAttrDatabase.Instance.Init();        
         PayGiftManager.MyPayGiftManager.Init();

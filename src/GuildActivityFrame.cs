@@ -323,6 +323,7 @@ public class GuildActivityFrame : IFrame
 		GuildManager.Instance.onRefreshRollResult += RefreshLotteryResult;		
 		GuildManager.Instance.onRefreshGuildBossGift += InitGuildBossItem; 
 		GuildManager.Instance.onOpenGuildHuntingFrame +=InitGuildHuntingMonster;
+		GuildPKManager.MyManager.onOpenGuildCastleFrame += OnOpenGuildCastleFrame;
 
 		//属性监听
 		Hero.onAttrDataChanged +=	OnAttrDataChanged;
@@ -831,6 +832,7 @@ public class GuildActivityFrame : IFrame
 		GuildManager.Instance.onRefreshRollResult -= RefreshLotteryResult;
 		GuildManager.Instance.onRefreshGuildBossGift -= InitGuildBossItem;
 		GuildManager.Instance.onOpenGuildHuntingFrame -= InitGuildHuntingMonster;
+		GuildPKManager.MyManager.onOpenGuildCastleFrame -= OnOpenGuildCastleFrame;
 		Hero.onAttrDataChanged -=	OnAttrDataChanged;
 	}
 	
@@ -1701,6 +1703,15 @@ public class GuildActivityFrame : IFrame
 	}
 	
 	#region 顶部显示区
+	/// <summary>
+	/// The castles' holders have come (the war tab asked for them, OnClickBtnGuildWar): the tab shows them.
+	/// </summary>
+	void OnOpenGuildCastleFrame()
+	{
+		onChange(3);
+		InitGuildWarFrame();
+	}
+
 	public void InitGuildWarFrame()
 	{
 		lb_Guildame.text = Hero.MyHero.RoleLoginData.guildName;

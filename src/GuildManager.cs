@@ -877,14 +877,23 @@ public class GuildManager
                 }
                 break;
             case GuildEventEnum.GuildCombatStart:
+                // The opponent may be fought.
+                ArenaManager.MyArenaManager.ApplyDuel(ToLong(Param(reply, GuildParameters.roleID)), PKType.PK_Guild);
+                break;
+            case GuildEventEnum.GetGuildCastleList:
+                // The castles' holders (by castle id), then the war tab opens on them.
+                foreach (Hashtable t in Tables(Param(reply, GuildParameters.guildList)))
                 {
-                    // The opponent may be fought: his data is asked for, and the duel is fought with it.
-                    ArenaManager arena = ArenaManager.MyArenaManager;
-                    arena.m_PkType = PKType.PK_Guild;
-                    arena.m_MultiOpponents.Clear();
-                    arena.m_OppoIDs.Clear();
-                    arena.m_OppoIDs.Add(ToLong(Param(reply, GuildParameters.roleID)));
-                    arena.ApplyOpponentsInfo(PKType.PK_Guild);
+                    GuildCastle castle;
+                    if (GuildPKManager.MyManager.m_Castles.TryGetValue(ToInt(t[(byte)GuildParameters.kuangid]), out castle))
+                    {
+                        castle.m_nGuildID = t[(byte)GuildParameters.guildID] == null ? -1 : ToInt(t[(byte)GuildParameters.guildID]);
+                        castle.m_GuildName = t[(byte)GuildParameters.guildName] as string ?? string.Empty;
+                    }
+                }
+                if (GuildPKManager.MyManager.onOpenGuildCastleFrame != null)
+                {
+                    GuildPKManager.MyManager.onOpenGuildCastleFrame();
                 }
                 break;
             case GuildEventEnum.GuildCombatSettlement:

@@ -254,4 +254,33 @@ public class PvpGuildJobTests : IDisposable
         Assert.Contains("ID_GUILD_ACTIVITY_REAME/Contents/active/lab_SignNum: 5", screen);
         Assert.Contains("FontEffect(Clone): AlreadyGuildSign", screen);
     }
+
+    [Fact]
+    public void Job39TheGuildWarShowsTheCastlesAndAMemberOfAnotherGuildIsFoughtAndTheBossRoomAskedFor()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            FoundCamelot(town);
+            Run(town, GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
+                "click ID_GUILD_ACTIVITY_REAME/btn_GuildBoss", "frames 10",
+                "event 67 254=0 245={0=12b,1={3=true,4=1,5=false,6=2,7=0,8=60000,9=600000,10=-1}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/Contents/boss/btn_Go", "frames 10");
+            Assert.True(Town.Sent((byte)E_OP_TYPE.ENTER_GUILD_BOSS_ROOM));
+
+            Run(town, "click ID_GUILD_ACTIVITY_REAME/btn_GuildWar", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.GetGuildCastleList));
+            screen = Run(town, GuildReply(GuildEventEnum.GetGuildCastleList, "18={1={110=0,2=7,1=Knights},2={110=1}}"), "frames 10", "screen");
+            Assert.Contains("castles/castle0/opengroup/lb_guildname: Knights", screen);
+            Assert.Contains("castles/castle1/opengroup/lb_minename: CastleGoblinHall", screen);
+
+            Run(town, "click ID_GUILD_ACTIVITY_REAME/Contents/war/btn_War", "frames 10",
+                GuildReply(GuildEventEnum.GetGuildCombatList, "91=0 74={1={2=7,1=Knights,32=51L,33=Bedivere,101=3,105=1,104=0},2={2=9,1=Rangers,32=53L,33=Robin,101=2,105=3,104=1}}"),
+                "frames 10", "click Slot0", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.GuildCombatStart, p => (long)p[(byte)OpCustomParamCode.RoleID] == 51L));
+            Run(town, GuildReply(GuildEventEnum.GuildCombatStart, "32=51L"), "frames 10", Opponent(51, "Bedivere", PKType.PK_Guild), "frames 400");
+            Assert.True(SentGuild(GuildEventEnum.GuildCombatSettlement, p => (int)p[(byte)OpCustomParamCode.IsWinGuild] == 1 && (long)p[(byte)OpCustomParamCode.GuildCombatJJ] == 51L));
+            screen = Run(town, GuildReply(GuildEventEnum.GuildCombatSettlement, "72=1"), "frames 10", "screen");
+        }
+        Assert.Contains("go_resultGuild/loc_GuildResult: FightingWin", screen);
+    }
 }
