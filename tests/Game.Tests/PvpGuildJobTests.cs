@@ -283,4 +283,29 @@ public class PvpGuildJobTests : IDisposable
         }
         Assert.Contains("go_resultGuild/loc_GuildResult: FightingWin", screen);
     }
+
+    [Fact]
+    public void Job38TheGuildStoreSellsForContributionOnly()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            FoundCamelot(town);
+            Run(town, "click ID_GUILD_MEMBER_LIST_FRAME/btn_Store", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.GetGuildShopItem));
+            screen = Run(town, GuildReply(GuildEventEnum.GetGuildShopItem, "23={1={57=23001,16=30,53=0},2={57=23002,16=80,53=0}} 50=3600"), "frames 10",
+                "click slot1/btn_Buy", "frames 20", "screen");
+            Assert.Contains("slots/slot0/lb_ItemName: RobChestBronze", screen);
+            Assert.Contains("slots/slot1/lb_cost: 80", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughGuildContribution", screen);
+            Assert.False(SentGuild(GuildEventEnum.BuyShop));
+
+            Run(town, "click ID_GUILD_STORE_FRAME/btn_Donate", "frames 5", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 10",
+                GuildReply(GuildEventEnum.Donation, "58=1 16=40"), "frames 10", "click ID_GUILD_DONATE_FRAME/btn_Close", "click slot0/btn_Buy", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.BuyShop, p => (int)p[(byte)GuildParameters.ItemID] == 23001));
+            screen = Run(town, GuildReply(GuildEventEnum.BuyShop), "frames 10", "screen");
+        }
+        Assert.Contains("slots/slot0/btn_Buy/lab_btnTitle: btn_Buyed", screen);
+        Assert.Contains("slots/slot1/btn_Buy/lab_btnTitle: btn_Buy" + Environment.NewLine, screen);
+    }
 }
