@@ -181,8 +181,17 @@ public class ArChangeManager
                     }
                 }
                 break;
+            case AngellRequestCode.Angell_GetRole:
+                // The opponent found is fought.
+                ArenaManager.MyArenaManager.ApplyDuel(Convert.ToInt64(reply[(byte)AngellParameters.RoleID]), PKType.PK_Angell);
+                break;
             case AngellRequestCode.Angell_CombatEnd:
+                // The fight's record is kept: its result shows, with the item it won.
                 nGetItemID = ToInt(reply, AngellParameters.GiftID, -1);
+                if (ArenaManager.MyArenaManager.onEndBattle != null)
+                {
+                    ArenaManager.MyArenaManager.onEndBattle(ToInt(reply, AngellParameters.IsWin, 0) == 1 ? PkResult.Result_Win : PkResult.Result_Lost);
+                }
                 break;
             case AngellRequestCode.AngellShop_OpenUI:
             case AngellRequestCode.AngellShop_Refresh:

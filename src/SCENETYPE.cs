@@ -1,8 +1,9 @@
 /// <summary>
 /// The kind of scene the hero is in; GlobalTools.CheckNeedToSend decides by it which messages go
-/// out. EventDataQueue casts the copy type to it, and copy type 0 is the town: the town is a
-/// single copy here, as the messages that only a single copy lets through (rankings, the arena,
-/// wings, sweeping) are asked from the town.
+/// out. Its callers cast the copy type to it (CopyManager.m_nCurrentCopyType, 0 in the town), and
+/// the value 0 is the one whose messages CheckNeedToSend lets through only there (arena and mine
+/// fights, matchmaking, sweeps, top lists) and holds back there (drops, pick-ups, revives): the
+/// member named SCENETYPE_SINGLE_COPY.
 /// </summary>
 public enum SCENETYPE
 {

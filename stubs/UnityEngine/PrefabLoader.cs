@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 
@@ -204,6 +205,14 @@ namespace UnityEngine
 					bool isGo = ft == typeof(GameObject);
 					bool isComp = typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract;
 					if (!isGo && !isComp) continue;
+					// A child of that name that a part gave already is the one the field refers to.
+					Transform named = c.m_GameObject.m_Transform.m_Children.Find(ch => ch.m_GameObject.name == f.Name);
+					if (named != null)
+					{
+						Component has = isComp ? named.m_GameObject.GetComponent(ft) : null;
+						f.SetValue(c, isGo ? (object)named.m_GameObject : has ?? named.m_GameObject.AddComponent(ft));
+						continue;
+					}
 					GameObject child = new GameObject(f.Name, asset);
 					if (asset)
 					{

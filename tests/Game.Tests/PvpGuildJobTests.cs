@@ -1,0 +1,324 @@
+using System;
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using Lite.Guild;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The PvP and guild jobs (#33–#39) from the town, as the README's rows run them: the screens open
+/// from the town's buttons and from one another, the requests reach the server stand-in, and the
+/// console's answers change what `screen` shows. Then the rules and error paths they rest on.
+/// </summary>
+[Collection("Engine")]
+public class PvpGuildJobTests : IDisposable
+{
+    /// <summary>
+    /// A town left by GoLogin leaves a scene load pending (GameSceneManager.s_LoadScene), and the
+    /// next start would build no UI root; PrefabManager keeps that it made the network controller,
+    /// gone with the engine; the network workers stop a little later, and a start before then
+    /// would not connect; a duel left unfinished holds back the next. Each test starts afresh.
+    /// </summary>
+    public PvpGuildJobTests()
+    {
+        GameSceneManager.s_LoadScene = false;
+        PrefabManager.m_int = false;
+        ArenaManager.MyArenaManager.Clean();
+        for (int i = 0; i < 200 && (Game.exitUpdate || PlatAccountPeer.PlatexitUpdate); i++)
+        {
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    public void Dispose()
+    {
+        GameSceneManager.s_LoadScene = false;
+    }
+
+    /// <summary>
+    /// The README's town flow, each answer given once the client has asked (the replies go to the
+    /// peer that sent the request, and a busy machine may be slower than the flow's frames).
+    /// </summary>
+    static Town Enter()
+    {
+        var town = new Town();
+        Run(town, Town.Flow);
+        return town;
+    }
+
+    /// <summary>Console lines; a `reply OP` waits (up to 600 frames) until operation OP was sent.</summary>
+    static string Run(Town town, params string[] lines)
+    {
+        string shown = string.Empty;
+        foreach (string line in lines)
+        {
+            if (line.StartsWith("reply "))
+            {
+                byte op = byte.Parse(line.Split(' ')[1]);
+                for (int i = 0; i < 600 && !Town.Sent(op); i++)
+                {
+                    town.Run("frames 1");
+                }
+            }
+            shown += town.Run(line);
+        }
+        return shown;
+    }
+
+    /// <summary>The console's guild reply: the guild event, success, then the data.</summary>
+    static string GuildReply(GuildEventEnum ev, string data = "")
+    {
+        return "reply " + OpCode.Raise_Guild_CustomOpCode + " 1=" + (byte)ev + "b 0=1b " + data;
+    }
+
+    static bool SentGuild(GuildEventEnum ev, Func<Dictionary<byte, object>, bool> match = null)
+    {
+        return Town.Sent(OpCode.Raise_Guild_CustomOpCode, p => Convert.ToByte(p[(byte)OpCustomParamCode.EventKey]) == (byte)ev && (match == null || match(p)));
+    }
+
+    const string Members = "19={1={15=1L,32=1L,33=knight,34=1,14=2b,36=true},2={15=2L,32=5L,33=Gawain,34=9,14=0b,36=true}}";
+
+    [Fact]
+    public void Job37FoundingAGuildOpensItsMembersAndTheChairmanPromotesAMemberAndEditsTheNotice()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            Run(town, "click btn_Guild", "frames 30", GuildReply(GuildEventEnum.SeachGuildList, "18={1={2=7,1=Knights,4=12,8=Arthur}}"), "frames 30",
+                "click btn_CreateUnion", "frames 5", "click ID_CREATE_GUILD_FRAME/btn_OK", "frames 20");
+            Assert.Contains("FontEffect(Clone): InputUnionName", Run(town, "screen"));
+            Assert.False(SentGuild(GuildEventEnum.CreateGuild));
+
+            Run(town, "type in_UnionName Camelot", "click ID_CREATE_GUILD_FRAME/btn_OK", "frames 20");
+            Assert.True(SentGuild(GuildEventEnum.CreateGuild, p => (string)p[(byte)OpCustomParamCode.Name] == "Camelot"));
+            Run(town, GuildReply(GuildEventEnum.CreateGuild, "18={1={2=12,1=Camelot,4=2,8=knight,13=Welcome}}"), "frames 20");
+            Assert.True(SentGuild(GuildEventEnum.GetGuildMemberList, p => (int)p[(byte)OpCustomParamCode.GuildID] == 12));
+            Run(town, GuildReply(GuildEventEnum.GetGuildMemberList, Members), "frames 20",
+                "click item(Clone)/my#2", "click btn_Promotion", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.Promotion, p => (long)p[(byte)OpCustomParamCode.RoleID] == 5L));
+
+            Run(town, "click btn_ModifyPurpose", "frames 3", "type in_Purpose Quest", "click ID_UP_GUILD_PURPOSE_FRAME/btn_OK", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.ModifyGuildAnnouncement, p => (string)p[(byte)OpCustomParamCode.Purpose] == "Quest"));
+            screen = Run(town, GuildReply(GuildEventEnum.ModifyGuildAnnouncement, "13=Quest"), "frames 10", "screen");
+        }
+        Assert.Contains("ID_GUILD_MEMBER_LIST_FRAME/lab_name: Camelot", screen);
+        Assert.Contains("ID_GUILD_MEMBER_LIST_FRAME/rows/item(Clone)/lab_RoleNale: Gawain", screen);
+        Assert.Contains("ID_GUILD_MEMBER_LIST_FRAME/lab_Remake: Quest", screen);
+        Assert.DoesNotContain("ID_GUILD_LIST_FRAME", screen);
+    }
+
+    const string ArenaInfo = "event 29 254=0 245={1=7,12=2,14=0,2={1={3=9L,4=Mordred,5=3,6=6,8=1,9=120,10=0,13=1},2={3=11L,4=Morgana,5=2,6=8,8=3,9=90,10=1,13=0}},7=0,16=60000,11=9}";
+
+    /// <summary>
+    /// An opponent's data as the other-role reply carries it (GlobalTools' GetOtherData_* tables:
+    /// level, role type, name), for the kind of fight the request named.
+    /// </summary>
+    static string Opponent(long id, string name, PKType type)
+    {
+        return "reply 192 10=" + (byte)type + "b 1=" + id + "L 3={} 4={} 8={} 7={1=3,2=-1,3=0,4=0,5=0,6=0,7=0,8=0,9=1,10=" + name + ",11=0,12=} 5={} 9={} 6={} 12={} 13={} 15={}";
+    }
+
+    static bool SentEvent(byte code, Func<ExitGames.Client.Photon.Hashtable, bool> match)
+    {
+        return Town.Sent(253, p => Convert.ToByte(p[244]) == code && match((ExitGames.Client.Photon.Hashtable)p[245]));
+    }
+
+    [Fact]
+    public void Job33AnArenaChallengeIsFoughtInTheTownAndItsWinnerReported()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            screen = Run(town, "click btn_Tournar", "frames 20", ArenaInfo, "frames 20", "screen");
+            Assert.Contains("ID_TOURNAMENT_FRAME/slots/slot0/lb_name: Mordred", screen);
+            Assert.Contains("ID_TOURNAMENT_FRAME/slots/slot1/lb_name: Morgana", screen);
+
+            Run(town, "click slot0", "frames 10");
+            Assert.True(SentEvent(OpCode.Raise_PKStart, t => (long)t[OpParam.PKStart_ChallangerID] == 9L));
+            Run(town, "event 31 254=0 245={0=0b,4=true,1=9L}", "frames 10");
+            Assert.True(Town.Sent(OpCode.Raise_OtherDateInfo, p => (long)p[(byte)E_GETOTHERROLEDATA.ROLE_ID] == 9L));
+            screen = Run(town, Opponent(9, "Mordred", PKType.PK_Arena), "frames 300", "screen");
+            Assert.Equal("Mordred", ArenaManager.MyArenaManager.m_Opponent.RoleName);
+            Assert.True(SentEvent(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 9L));
+            Run(town, "click ID_TOURNAMENT_STATUS/btn_close", "frames 5");
+            Assert.True(ArenaManager.MyArenaManager.pkEnd);
+        }
+        Assert.Contains("ID_TOURNAMENT_STATUS/go_Result/go_ResultTour/loc_text: FightingWin", screen);
+    }
+
+    [Fact]
+    public void Job36AnArchangelDuelIsFoughtAgainstTheOpponentTheServerFoundAndItsRecordShowsTheWin()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            screen = Run(town, "click btn_Archangel", "frames 10", "reply 161 1=8b 2=1b 5=3 4=0", "frames 10", "screen");
+            Assert.Contains("ID_ARCHANGE_FRAME/lb_remaing: RemainingTimes", screen);
+            Run(town, "click ID_ARCHANGE_FRAME/btn_search", "frames 10", "reply 161 1=3b 2=1b 6=21L", "frames 10");
+            Assert.True(Town.Sent(OpCode.Raise_OtherDateInfo, p => (long)p[(byte)E_GETOTHERROLEDATA.ROLE_ID] == 21L && (byte)p[(byte)E_GETOTHERROLEDATA.ROLE_DATA_OPERATETYPE] == (byte)PKType.PK_Angell));
+            Run(town, Opponent(21, "Galahad", PKType.PK_Angell), "frames 400");
+            Assert.True(Town.Sent(OpCode.Raise_Angell_CustomOpCode, p => Convert.ToByte(p[(byte)AngellCustomCode.EventKey]) == (byte)Lite.Angell.AngellRequestCode.Angell_CombatEnd && (int)p[(byte)AngellCustomCode.IsWin] == 1));
+            screen = Run(town, "reply 161 1=7b 2=1b 10=1", "frames 10", "screen");
+        }
+        Assert.Contains("go_resultAngell/lb_Angellresult: FightingWin", screen);
+    }
+
+    [Fact]
+    public void Job34AMineHeldByAnotherIsFoughtForOnceTheHeroHasARobLeft()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            screen = Run(town, "click btn_LootMine", "frames 10",
+                "event 34 254=0 245={1=1b,4=0,9=10,10=30,11=7200,2={1={2=0,10=0b,12=0b,14=100,3=31L,4=Lancelot,16=,18=,20=-1},2={2=1,10=1b,12=0b,14=50,3=33L,4=Percival,16=,18=,20=-1}}}",
+                "frames 10", "click slot0/btn", "frames 20", "screen");
+            Assert.Contains("ID_LOOTMINE_FRAME/MineSlots/slot0/lb_Name: Lancelot", screen);
+            Assert.Contains("ID_LOOTMINE_FRAME/MineSlots/slot1/lb_Name: Percival", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughRobTime", screen);
+            Assert.False(SentEvent(OpCode.Raise_PKStart, t => true));
+
+            Run(town, "event 199 254=0 245={213=23b,214=0,215=3}", "frames 5", "click slot0/btn", "frames 10");
+            Assert.True(SentEvent(OpCode.Raise_PKStart, t => (byte)t[OpParam.PKStart_Type] == (byte)PKType.PK_Mine && (long)t[OpParam.PKStart_ChallangerID] == 31L));
+            Run(town, "event 31 254=0 245={0=6b,4=true,1=31L}", "frames 10", Opponent(31, "Lancelot", PKType.PK_Mine), "frames 400");
+            Assert.True(SentEvent(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 31L));
+            screen = Run(town, "screen");
+        }
+        Assert.Contains("go_ResultMine/loc_MineText: MineFightWin", screen);
+    }
+
+    [Fact]
+    public void Job35APieceIsRobbedFromATargetTheServerNamesOnceTheHeroIsLevel25()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            screen = Run(town, "click btn_RobTreasure", "frames 10",
+                "event 48 254=0 245={0=1b,2=0,4=0b,5=false,8=0b,9={0={10=0b,1=0L,2=1b,3=0b,4=1b},1={10=0b,1=0L,2=0b,3=0b,4=0b,5=1b}}}",
+                "frames 20", "click go_Three/ss1", "click ID_ROB_TREASURE_BOX_FRAME/btn_Refresh", "frames 20", "screen");
+            Assert.Contains("menuPannel/root/0_menu(Clone)/loc_Name: RobChestBronze", screen);
+            Assert.Contains("menuPannel/root/1_menu(Clone)/loc_Name: RobChestSilver", screen);
+            Assert.Contains("FontEffect(Clone): RefreshPlayerFail", screen);
+
+            screen = Run(town, "event 199 254=0 245={213=5b,214=0,215=25}", "frames 5", "click ID_ROB_TREASURE_BOX_FRAME/btn_Refresh", "frames 10",
+                "event 48 254=0 245={0=2b,15={0={4=41L,1=26,3=300,2=Tristan,5=1b,6=0b,7=0},1={4=43L,1=27,3=310,2=Isolde,5=3b,6=1b,7=0}}}", "frames 10", "screen");
+            Assert.Contains("players/pl_Slot1/lb_Name: Isolde", screen);
+            Run(town, "click pl_Slot0/btn_Rob", "frames 10");
+            Assert.True(SentEvent(OpCode.Raise_PKStart, t => (byte)t[OpParam.PKStart_Type] == (byte)PKType.PK_Chest && (long)t[OpParam.PKStart_ChallangerID] == 41L && (byte)t[OpParam.PKStart_ChestType] == 1));
+            Run(town, "event 31 254=0 245={0=3b,4=true,1=41L}", "frames 10", Opponent(41, "Tristan", PKType.PK_Chest), "frames 300");
+            Assert.True(SentEvent(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 41L));
+            screen = Run(town, "event 49 254=0 245={0=0b,1=true,2=0b,3=1b}", "frames 10", "screen");
+        }
+        Assert.Contains("go_ResultRob/loc_RobResult: RobTreasureFightWin", screen);
+    }
+
+    /// <summary>The hero founds Camelot and its member list (knight the chairman, Gawain) opens.</summary>
+    static void FoundCamelot(Town town)
+    {
+        Run(town, "click btn_Guild", "frames 30", GuildReply(GuildEventEnum.SeachGuildList, "18={1={2=7,1=Knights,4=12,8=Arthur}}"), "frames 30",
+            "click btn_CreateUnion", "frames 5", "type in_UnionName Camelot", "click ID_CREATE_GUILD_FRAME/btn_OK", "frames 10",
+            GuildReply(GuildEventEnum.CreateGuild, "18={1={2=12,1=Camelot,4=2,8=knight,13=Welcome}}"), "frames 10",
+            GuildReply(GuildEventEnum.GetGuildMemberList, Members), "frames 10");
+    }
+
+    [Fact]
+    public void Job38TheMemberDonatesOnceADayClaimsBlessingsBlessesAMemberAndSignsIn()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            FoundCamelot(town);
+            Run(town, "click ID_GUILD_MEMBER_LIST_FRAME/btn_Donate", "frames 5", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.Donation));
+            screen = Run(town, GuildReply(GuildEventEnum.Donation, "58=1 16=40"), "frames 10", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 20", "screen");
+            Assert.Contains("ID_GUILD_DONATE_FRAME/lab_MyContribution: 40", screen);
+            Assert.Contains("FontEffect(Clone): NotDonateCount", screen);
+
+            Run(town, "click ID_GUILD_DONATE_FRAME/btn_Close", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Blessing", "frames 10");
+            screen = Run(town, GuildReply(GuildEventEnum.GetZhuFuInfo, "30=2 31=30"), "frames 10", "screen");
+            Assert.Contains("ID_GET_GUILD_BLESSING_FRAME/lab_contValue: 30/100", screen);
+            Run(town, "click ID_GET_GUILD_BLESSING_FRAME/btn_OK", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.GetZhuFuContribution));
+            Run(town, GuildReply(GuildEventEnum.GetZhuFuContribution, "16=70"), "frames 10", "click ID_GET_GUILD_BLESSING_FRAME/btn_Close", "frames 3",
+                "click item(Clone)/btn_sendbless", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.UseZhuFu, p => (long)p[(byte)OpGuildOpParam.ZhufuroleID] == 5L));
+            screen = Run(town, GuildReply(GuildEventEnum.UseZhuFu, "32=5L"), "frames 10", "screen");
+            Assert.Contains("rows/item(Clone)/sp_blessstat [NoBlessing]", screen);
+
+            Run(town, GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
+                "click ID_GUILD_ACTIVITY_REAME/btn_GuildActive", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.GetIsSign));
+            Run(town, GuildReply(GuildEventEnum.GetIsSign, "53=0 45=4"), "frames 10", "click btn_Sign", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.Sign));
+            screen = Run(town, GuildReply(GuildEventEnum.Sign, "45=5"), "frames 10", "click btn_Sign", "frames 20", "screen");
+        }
+        Assert.Contains("ID_GUILD_ACTIVITY_REAME/Contents/active/lab_SignNum: 5", screen);
+        Assert.Contains("FontEffect(Clone): AlreadyGuildSign", screen);
+    }
+
+    [Fact]
+    public void Job39TheGuildWarShowsTheCastlesAndAMemberOfAnotherGuildIsFoughtAndTheBossRoomAskedFor()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            FoundCamelot(town);
+            Run(town, GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
+                "click ID_GUILD_ACTIVITY_REAME/btn_GuildBoss", "frames 10",
+                "event 67 254=0 245={0=12b,1={3=true,4=1,5=false,6=2,7=0,8=60000,9=600000,10=-1}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/Contents/boss/btn_Go", "frames 10");
+            Assert.True(Town.Sent((byte)E_OP_TYPE.ENTER_GUILD_BOSS_ROOM));
+
+            Run(town, "click ID_GUILD_ACTIVITY_REAME/btn_GuildWar", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.GetGuildCastleList));
+            screen = Run(town, GuildReply(GuildEventEnum.GetGuildCastleList, "18={1={110=0,2=7,1=Knights},2={110=1}}"), "frames 10", "screen");
+            Assert.Contains("castles/castle0/opengroup/lb_guildname: Knights", screen);
+            Assert.Contains("castles/castle1/opengroup/lb_minename: CastleGoblinHall", screen);
+
+            Run(town, "click ID_GUILD_ACTIVITY_REAME/Contents/war/btn_War", "frames 10",
+                GuildReply(GuildEventEnum.GetGuildCombatList, "91=0 74={1={2=7,1=Knights,32=51L,33=Bedivere,101=3,105=1,104=0},2={2=9,1=Rangers,32=53L,33=Robin,101=2,105=3,104=1}}"),
+                "frames 10", "click Slot0", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.GuildCombatStart, p => (long)p[(byte)OpCustomParamCode.RoleID] == 51L));
+            Run(town, GuildReply(GuildEventEnum.GuildCombatStart, "32=51L"), "frames 10", Opponent(51, "Bedivere", PKType.PK_Guild), "frames 400");
+            Assert.True(SentGuild(GuildEventEnum.GuildCombatSettlement, p => (int)p[(byte)OpCustomParamCode.IsWinGuild] == 1 && (long)p[(byte)OpCustomParamCode.GuildCombatJJ] == 51L));
+            screen = Run(town, GuildReply(GuildEventEnum.GuildCombatSettlement, "72=1"), "frames 10", "screen");
+        }
+        Assert.Contains("go_resultGuild/loc_GuildResult: FightingWin", screen);
+    }
+
+    [Fact]
+    public void Job38TheGuildStoreSellsForContributionOnly()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            FoundCamelot(town);
+            Run(town, "click ID_GUILD_MEMBER_LIST_FRAME/btn_Store", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.GetGuildShopItem));
+            screen = Run(town, GuildReply(GuildEventEnum.GetGuildShopItem, "23={1={57=23001,16=30,53=0},2={57=23002,16=80,53=0}} 50=3600"), "frames 10",
+                "click slot1/btn_Buy", "frames 20", "screen");
+            Assert.Contains("slots/slot0/lb_ItemName: RobChestBronze", screen);
+            Assert.Contains("slots/slot1/lb_cost: 80", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughGuildContribution", screen);
+            Assert.False(SentGuild(GuildEventEnum.BuyShop));
+
+            Run(town, "click ID_GUILD_STORE_FRAME/btn_Donate", "frames 5", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 10",
+                GuildReply(GuildEventEnum.Donation, "58=1 16=40"), "frames 10", "click ID_GUILD_DONATE_FRAME/btn_Close", "click slot0/btn_Buy", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.BuyShop, p => (int)p[(byte)GuildParameters.ItemID] == 23001));
+            screen = Run(town, GuildReply(GuildEventEnum.BuyShop), "frames 10", "screen");
+        }
+        Assert.Contains("slots/slot0/btn_Buy/lab_btnTitle: btn_Buyed", screen);
+        Assert.Contains("slots/slot1/btn_Buy/lab_btnTitle: btn_Buy" + Environment.NewLine, screen);
+    }
+
+    [Fact]
+    public void TheTownSendsItsOwnMessagesOnlyAndACopyItsOwn()
+    {
+        // The copy type is taken as the scene type: 0 the town, 1 a story copy.
+        Func<int, byte, bool> sends = (copyType, msg) => GlobalTools.Instance.CheckNeedToSend((SCENETYPE)(byte)copyType, msg, true);
+        Assert.True(sends(0, OpCode.Raise_PKStart));
+        Assert.True(sends(0, 207 /* mine battle */));
+        Assert.False(sends(0, 134 /* drop */));
+        Assert.False(sends(1, OpCode.Raise_PKStart));
+        Assert.True(sends(1, 134 /* drop */));
+        Assert.True(sends(1, 105 /* chat */));
+    }
+}
