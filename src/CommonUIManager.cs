@@ -121,9 +121,13 @@ public class CommonUIManager : MonoBehaviour
         frame.OnLoad();
     }
 
+    /// <summary>
+    /// Before the config tables are in: registers the frames; one shown now loads then, the rest in
+    /// LoadUI (some fill themselves from the tables in OnLoad, e.g. PaymentFrame).
+    /// </summary>
     public void LoadNormal()
     {
-        LoadFrames();
+        Collect();
     }
 
     public void LoadUI()

@@ -108,7 +108,8 @@ namespace UnityEngine
 			if (Directory.Exists(folder))
 			{
 				List<string> names = new List<string>(Directory.GetFiles(folder, "*.prefab.json"));
-				names.Sort(StringComparer.Ordinal);
+				// a part named "PARENT.child" goes below a part named "PARENT": the fewer dots, the earlier
+				names.Sort((a, b) => a.Split('.').Length != b.Split('.').Length ? a.Split('.').Length - b.Split('.').Length : string.CompareOrdinal(a, b));
 				foreach (string name in names) parts.Add(File.ReadAllText(name));
 			}
 			GameObject prefab = PrefabLoader.Load(File.ReadAllText(file), parts);
