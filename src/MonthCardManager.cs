@@ -24,6 +24,25 @@ public class MonthCardManager
     public delegate void voidDelgate();
     public voidDelgate OnOpenMonthCards;
 
+    public MonthCardManager()
+    {
+        OnOpenMonthCards = OpenMonthCards;
+    }
+
+    /// <summary>
+    /// The month-card screen, drawn anew: the town's and the payment frame's card buttons call
+    /// this, and so does the server's card reply once it has set the card's state.
+    /// </summary>
+    void OpenMonthCards()
+    {
+        IFrame frame = CommonUIManager.Instance.GetFrame(ID_FRAME.ID_MonthCards_FRAME);
+        if (null != frame)
+        {
+            frame.Hide();
+        }
+        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_MonthCards_FRAME);
+    }
+
     public CardType MonthType = CardType.DAY_MONTH;
     public bool isbuycard;
     public int leftcards;

@@ -166,7 +166,7 @@ namespace UnityEngine
 		// Assemblies of the stand-ins: their own internal fields (an NGUI label's font...) get no placeholders.
 		private static readonly HashSet<string> s_StandIns = new HashSet<string> { "UnityEngine", "NGUI", "Photon3Unity3D", "Plugins" };
 
-		// Serialized GameObject/Component fields of the project's scripts left empty get a blank child named after the field;
+		// Serialized GameObject/Component fields of the project's scripts left empty get the child named after the field, else a blank one;
 		// a field the description gives as null stays none, as in a prefab whose reference is unset.
 		internal static void AddPlaceholders(Component c, JsonElement fields = default(JsonElement))
 		{
@@ -194,6 +194,13 @@ namespace UnityEngine
 					bool isGo = ft == typeof(GameObject);
 					bool isComp = typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract;
 					if (!isGo && !isComp) continue;
+					// a child the description names like the field is the one it refers to (a part added below the object)
+					GameObject named = c.m_GameObject.m_Transform.m_Children.Find(t => t.m_GameObject.name == f.Name)?.m_GameObject;
+					if ((object)named != null)
+					{
+						f.SetValue(c, isGo ? (object)named : (object)named.FindComponent(ft) ?? named.AddComponent(ft));
+						continue;
+					}
 					GameObject child = new GameObject(f.Name, asset);
 					if (asset)
 					{
