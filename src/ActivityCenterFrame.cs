@@ -30,6 +30,13 @@ public class ActivityCenterFrame : IFrame {
 	List<UIActivityCenterElement> m_List = new List<UIActivityCenterElement>();
 	
 	
+	public override void OnLoad ()
+	{
+		base.OnLoad ();
+		// The activities' reply (ActivityManager's Activity_OpenUI) opens the centre.
+		ActivityManager.MyActivityManager.onOpenUI += delegate { CommonUIManager.Instance.ShowUI(ID_FRAME.ID_ACTIVITY_CENTER_FRAME); };
+	}
+
 	protected override void OnActive (bool active)
 	{
 		base.OnActive (active);
