@@ -57,6 +57,8 @@ public class TotoalRankFrame : IFrame
         ListManager.MyListManager.onUpdatePlayer += RefreshPage;
         ListManager.MyListManager.onUpdateGuild += RefreshPage_Guild;
         ListManager.MyListManager.onUpdateGuildMember += RefreshPage_GuildMember;
+        // The lists' count reply (ListManager's TopList_OpenUI) opens the rank screen.
+        ListManager.MyListManager.onOpenUI += delegate { CommonUIManager.Instance.ShowUI(ID_FRAME.ID_TOTAL_RANK_FRAME); };
 
         // Every paging button checks the bounds, so page requests stay within 0 to m_ListMaxPage.
         btn_last.onClick += (GameObject a) =>

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A list tab of the total rank frame.
+/// A list tab of the total rank frame: a click asks the server for that list's first page.
 /// </summary>
 public class UIRankMenuElem : MonoBehaviour
 {
@@ -9,4 +9,9 @@ public class UIRankMenuElem : MonoBehaviour
     public TotoalRankFrame frame;
     [System.NonSerialized]
     public int Index;
+
+    void OnClick()
+    {
+        ListManager.MyListManager.ApplyList(Index);
+    }
 }
