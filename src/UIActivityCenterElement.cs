@@ -212,7 +212,7 @@ public class UIActivityCenterElement : MonoBehaviour
             CommonUIManager.Instance.ShowUI(ID_FRAME.ID_GEM_BAG_FRAME);
             CommonUIManager.Instance.Recheck = 11;
         }
-        else if (m_SingleActivity.ActivityType == 20 && m_SingleActivity.ActivityType == 1)
+        else if (m_SingleActivity.ActivityType == 20 && m_SingleActivity.ActivitySubType == 1)
         {
             CommonUIManager.Instance.ShowUI(ID_FRAME.ID_MAKE_RICE_DUMPLING_FRAME);
         }
