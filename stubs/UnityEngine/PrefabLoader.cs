@@ -177,7 +177,7 @@ namespace UnityEngine
 		// Assemblies of the stand-ins: their own internal fields (an NGUI label's font...) get no placeholders.
 		private static readonly HashSet<string> s_StandIns = new HashSet<string> { "UnityEngine", "NGUI", "Photon3Unity3D", "Plugins" };
 
-		// Serialized GameObject/Component fields of the project's scripts left empty get a blank child named after the field;
+		// Serialized GameObject/Component fields of the project's scripts left empty get the child named after the field, else a blank one;
 		// a field the description gives as null stays none, as in a prefab whose reference is unset.
 		internal static void AddPlaceholders(Component c, JsonElement fields = default(JsonElement))
 		{
