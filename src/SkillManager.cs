@@ -106,7 +106,7 @@ public class SkillManager
         }
         if (parameter != null)
         {
-            foreach (KeyValuePair<object, object> de in parameter)
+            foreach (System.Collections.DictionaryEntry de in parameter)
             {
                 Hashtable skill = de.Value as Hashtable;
                 if (skill == null || !skill.ContainsKey((byte)1))

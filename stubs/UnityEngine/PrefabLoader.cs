@@ -28,15 +28,23 @@ namespace UnityEngine
 			{
 				List<Pending> pending = new List<Pending>();
 				GameObject root = Build(doc.RootElement, null, pending);
-				if (parts != null)
-					foreach (string part in parts)
+				// a part whose parent is another part waits for it: passes until none is left or none fits
+				List<string> left = parts != null ? new List<string>(parts) : new List<string>();
+				for (int before = -1; left.Count > 0; )
+				{
+					bool last = left.Count == before;
+					before = left.Count;
+					foreach (string part in left.ToArray())
 						using (JsonDocument pd = JsonDocument.Parse(part, s_Options))
 						{
 							JsonElement at;
 							Transform parent = pd.RootElement.TryGetProperty("parent", out at) ? root.m_Transform.Find(at.GetString()) : root.m_Transform;
+							if ((object)parent == null && !last) continue;
+							left.Remove(part);
 							if ((object)parent == null) { Debug.LogError("Prefab " + root.name + ": no parent '" + at.GetString() + "'"); continue; }
 							Build(pd.RootElement, parent, pending);
 						}
+				}
 				foreach (Pending p in pending)
 					if (p.fields.ValueKind == JsonValueKind.Object)
 						foreach (JsonProperty prop in p.fields.EnumerateObject())

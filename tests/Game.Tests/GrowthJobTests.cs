@@ -1,0 +1,60 @@
+using System;
+using ExitGames.Client.Photon;
+using Xunit;
+
+/// <summary>
+/// Character growth and missions from the town (jobs #18–#26): each screen opens from its town
+/// button, its action reaches the server stand-in, and the console's answer, in the layout the
+/// handler reads, changes what the screen shows.
+/// </summary>
+[Collection("Engine")]
+public class GrowthJobTests
+{
+    /// <summary>A server event as the console gives it: the sender's actor number and the event's table.</summary>
+    static string Event(byte code, string table)
+    {
+        return "event " + code + " 254=0 245=" + table;
+    }
+
+    /// <summary>The server's answer to a skill request (event 66, EV_RESOURCE_OTHERMESSAGE: OtherMessageReturn's sub-type 28, OPERATE_SKILL).</summary>
+    static string SkillAnswer(OpReourceParam type, string skills)
+    {
+        return Event(66, "{0=28b,1=" + (int)type + "b,2=0b,3={" + skills + "}}");
+    }
+
+    const string Gold500 = "event 199 254=0 245={213=6b,214=500,215=500}";
+
+    static bool SentSkill(OpReourceParam type, int skill = 0)
+    {
+        return Town.Sent(OpCode.Raise_SkillResource_CustomOpCode, p => (byte)p[OpParam.ResourceInfo_Type] == (byte)type
+            && (skill == 0 || (int)p[OpParam.ResourceInfo_SkillID] == skill));
+    }
+
+    /// <summary>A raised event (Lite's operation 253, the event code at key 244) with that event code.</summary>
+    static bool Raised(byte code)
+    {
+        return Town.Sent(253, p => (byte)p[244] == code);
+    }
+
+    [Fact]
+    public void SkillScreenLevelsUpASkillOnTheServersAnswerAfterRefusingWithoutGold()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run("click btn_Skill", "frames 5");
+            Assert.True(SentSkill(OpReourceParam.GetSkillEquip));
+            string screen = town.Run(SkillAnswer(OpReourceParam.GetSkillEquip, ""), "frames 5", "click btn_upgrade", "frames 20", "screen");
+            Assert.Contains("ID_SKILL_BASE_FRAME/pannel/skill0/lb_focuslevel: 0/3", screen);
+            Assert.Contains("ID_SKILL_BASE_FRAME/pannel/skill1/lb_skillactivelevel: Charge", screen);
+            Assert.Contains("ID_FUWEN_FRAME/lb_goldsnumber: 100", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
+            Assert.False(SentSkill(OpReourceParam.Levelup));
+
+            town.Run(Gold500, "frames 5", "click btn_upgrade", "frames 5");
+            Assert.True(SentSkill(OpReourceParam.Levelup, 10400));
+            screen = town.Run(SkillAnswer(OpReourceParam.Levelup, "1={1=10400,2=1b}"), "frames 5", "screen");
+            Assert.Contains("ID_SKILL_BASE_FRAME/pannel/skill0/lb_focuslevel: 1/3", screen);
+            Assert.Contains("ID_FUWEN_FRAME/lb_goldsnumber: 200", screen);
+        }
+    }
+}
