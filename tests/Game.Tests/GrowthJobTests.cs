@@ -8,8 +8,22 @@ using Xunit;
 /// handler reads, changes what the screen shows.
 /// </summary>
 [Collection("Engine")]
-public class GrowthJobTests
+public class GrowthJobTests : IDisposable
 {
+    // A town is left by GoLogin mid scene load (s_LoadScene stays set with the engine gone: the next boot
+    // builds no UI root), and with the Resources/Prefab copies made (PrefabManager.m_int: the next boot makes
+    // no NetworController to pump the game's queues). Each test starts and ends with neither.
+    public GrowthJobTests()
+    {
+        Dispose();
+    }
+
+    public void Dispose()
+    {
+        GameSceneManager.s_LoadScene = false;
+        PrefabManager.m_int = false;
+    }
+
     /// <summary>A server event as the console gives it: the sender's actor number and the event's table.</summary>
     static string Event(byte code, string table)
     {
