@@ -71,4 +71,39 @@ public class GrowthJobTests : IDisposable
             Assert.Contains("ID_FUWEN_FRAME/lb_goldsnumber: 200", screen);
         }
     }
+
+    /// <summary>A change of the hero's data (EV_UPDATE_SELFDATA: 213 the ItemOPType, 215 the new value).</summary>
+    static string SelfData(ItemOPType type, int value)
+    {
+        return Event(199, "{213=" + (int)type + "b,214=0,215=" + value + "}");
+    }
+
+    /// <summary>A cost request (NetLogic.CostMoneyAndOther: the raised Raise_Use_Item, its table at key 245) of that type.</summary>
+    static bool SentCost(int type)
+    {
+        return Town.Sent(253, p => (byte)p[244] == OpCode.Raise_Use_Item && Convert.ToInt32(((Hashtable)p[245])[OpParam.UseItem_type]) == type);
+    }
+
+    [Fact]
+    public void TitleScreenContributesForPeerageExperienceAndShowsTheServersRank()
+    {
+        using (var town = Town.Enter())
+        {
+            string screen = town.Run("click btn_Title", "frames 5", "click btn_ctr0", "frames 3", "click MessageBox/btn_Ok", "frames 20", "screen");
+            Assert.Contains("ID_TITLE_FRAME/loc_curTitle: PeerageKnight", screen);
+            Assert.Contains("ID_TITLE_FRAME/nextGo/lb_exp: 0/100", screen);
+            Assert.Contains("ID_TITLE_FRAME/btn_ctr0/lb_Cost: 100", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
+            Assert.False(SentCost((int)ItemOPType.IOT_GETHERO_PEERAGE_EXP));
+
+            town.Run(Gold500, "frames 3", "click btn_ctr0", "frames 3", "click MessageBox/btn_Ok", "frames 3");
+            Assert.True(SentCost((int)ItemOPType.IOT_GETHERO_PEERAGE_EXP));
+            screen = town.Run(SelfData(ItemOPType.IOT_HERO_PEERAGE_EXP, 10), "frames 5", "screen");
+            Assert.Contains("ID_TITLE_FRAME/nextGo/lb_exp: 10/100", screen);
+            screen = town.Run(SelfData(ItemOPType.IOT_HERO_PEERAGE_LEVEL, 1), SelfData(ItemOPType.IOT_HERO_PEERAGE_EXP, 0), "frames 5", "screen");
+            Assert.Contains("ID_TITLE_FRAME/loc_curTitle: PeerageBaron", screen);
+            Assert.Contains("ID_TITLE_FRAME/nextGo/lb_exp: 0/300", screen);
+            Assert.Contains("ID_TITLE_FRAME/contentPannel/list/2_template(Clone)/loc_Name: PeerageKnight", screen);
+        }
+    }
 }
