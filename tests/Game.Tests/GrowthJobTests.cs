@@ -106,4 +106,34 @@ public class GrowthJobTests : IDisposable
             Assert.Contains("ID_TITLE_FRAME/contentPannel/list/2_template(Clone)/loc_Name: PeerageKnight", screen);
         }
     }
+
+    [Fact]
+    public void CatchSoulScreenCatchesStonesIntoTheBagAndOpensTheNextCircleOnTheServersAnswer()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run("click btn_CatchSoul", "frames 5");
+            Assert.True(Town.Sent((byte)E_OP_TYPE.GET_ACTIVE_SOULCIRCLE_INFO));
+            string screen = town.Run("reply 229 1={0=1,1=0,2=0,3=0,4=0}", "frames 5", "click circle1", "frames 20", "screen");
+            Assert.Contains("ID_CATCH_SOUL_FRAME/circle2/cost: 200", screen);
+            Assert.Contains("ID_CATCH_SOUL_FRAME/circle1/maxSoulGo", screen);
+            Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot0/m_name: " + Environment.NewLine, screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
+            Assert.False(SentCost(6));
+
+            town.Run(Gold500, "frames 3", "click circle1", "frames 3");
+            Assert.True(SentCost(6));
+            // The stone (EV_ADD_SOULSTONE_RESULT_EX: 1 added, 2 its id, 5 its item), the next circle open (EV_CAST_END
+            // cost type 5: circle 1 on), the catch done (EV_ADD_CATCH_SOULSTONE_RESULT), the splinters (IOT_SSOUL).
+            screen = town.Run(Event(4, "{1=2b,2=9001,4=1,5=21001,6={1=-1,2=0,3=1}}"), Event(1, "{216=5b,221=1,222=1}"), Event(52, "{0=0b}"),
+                SelfData(ItemOPType.IOT_SSOUL, 3), "frames 10", "click circle2", "frames 3",
+                Event(4, "{1=2b,2=9002,4=1,5=21002,6={1=-1,2=0,3=1}}"), Event(52, "{0=0b}"), "frames 10", "screen");
+            Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot0/m_name: SoulStoneFlame", screen);
+            Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot1/m_name: SoulStoneFrost", screen);
+            Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot1/m_level: Lv.1", screen);
+            Assert.Contains("ID_CATCH_SOUL_FRAME/circle2/maxSoulGo", screen);
+            Assert.DoesNotContain("ID_CATCH_SOUL_FRAME/circle1/maxSoulGo", screen);
+            Assert.Contains("ID_CATCH_SOUL_FRAME/lb_SoulNum: 3", screen);
+        }
+    }
 }
