@@ -139,6 +139,17 @@ public class PetTrainFrame : IFrame {
 		PetManager.MyPetManager.onOpenPetGuardUI += OnOpenPetGuardUI;
 	}
 
+	/// <summary>
+	/// The pet screen opens once the server has sent the pets (PetManager.onOpenPetUI).
+	/// </summary>
+	public override void OnLoad() {
+		PetManager.MyPetManager.onOpenPetUI += OnOpenPetUI;
+	}
+
+	void OnOpenPetUI() {
+		CommonUIManager.Instance.ShowUI(ID_FRAME.ID_PET_TRAIN_FRAME);
+	}
+
 	void OnChangedPetName() {
 		SinglePet MySinglePet = Hero.MyHero.myRoleData.m_Pets[CurrentPetIndex];
 		if(MySinglePet != null) {
@@ -157,6 +168,7 @@ public class PetTrainFrame : IFrame {
 		PetManager.MyPetManager.onRefreshPetName -= OnChangedPetName;
 
 		PetManager.MyPetManager.onOpenPetGuardUI -= OnOpenPetGuardUI;
+		PetManager.MyPetManager.onOpenPetUI -= OnOpenPetUI;
 	}
 
 	private void OnReplace(GameObject go) {

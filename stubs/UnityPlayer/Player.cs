@@ -144,7 +144,7 @@ namespace UnityPlayer
             foreach (string text in EngineHost.GuiShown) output.WriteLine("gui: " + text);
         }
 
-        /// <summary>key=value words as Photon parameters: 5 is an int, 5b a byte, 5s a short, 5L a long, 1.5f a float, true/false a bool, {k=v,…} a table, else a string. rc=N sets the return code.</summary>
+        /// <summary>key=value words as Photon parameters: 5 is an int, 5b a byte, 5s a short, 5L a long, 1.5f a float, true/false a bool, {k=v,…} a table, [1,2,…] an int array, else a string. rc=N sets the return code.</summary>
         static Dictionary<byte, object> Parameters(IEnumerable<string> words, ref short returnCode)
         {
             var parameters = new Dictionary<byte, object>();
@@ -162,6 +162,8 @@ namespace UnityPlayer
         {
             if (v.StartsWith("{") && v.EndsWith("}")) return Table(v.Substring(1, v.Length - 2));
             var inv = CultureInfo.InvariantCulture;
+            if (v.StartsWith("[") && v.EndsWith("]"))
+                return v.Substring(1, v.Length - 2).Split(',', StringSplitOptions.RemoveEmptyEntries).Select(n => int.Parse(n, inv)).ToArray();
             int i; long l; float f; bool b;
             if (int.TryParse(v, NumberStyles.Integer, inv, out i)) return i;
             if (v.Length > 1)
@@ -186,8 +188,8 @@ namespace UnityPlayer
             int depth = 0, start = 0;
             for (int i = 0; i <= body.Length; i++)
             {
-                if (i < body.Length && body[i] == '{') depth++;
-                else if (i < body.Length && body[i] == '}') depth--;
+                if (i < body.Length && (body[i] == '{' || body[i] == '[')) depth++;
+                else if (i < body.Length && (body[i] == '}' || body[i] == ']')) depth--;
                 else if (i == body.Length || (body[i] == ',' && depth == 0))
                 {
                     string item = body.Substring(start, i - start).Trim();

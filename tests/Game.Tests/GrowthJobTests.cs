@@ -55,18 +55,18 @@ public class GrowthJobTests : IDisposable
     {
         using (var town = Town.Enter())
         {
-            town.Run("click btn_Skill", "frames 5");
+            town.Run("click btn_Skill", "frames 10");
             Assert.True(SentSkill(OpReourceParam.GetSkillEquip));
-            string screen = town.Run(SkillAnswer(OpReourceParam.GetSkillEquip, ""), "frames 5", "click btn_upgrade", "frames 20", "screen");
+            string screen = town.Run(SkillAnswer(OpReourceParam.GetSkillEquip, ""), "frames 10", "click btn_upgrade", "frames 20", "screen");
             Assert.Contains("ID_SKILL_BASE_FRAME/pannel/skill0/lb_focuslevel: 0/3", screen);
             Assert.Contains("ID_SKILL_BASE_FRAME/pannel/skill1/lb_skillactivelevel: Charge", screen);
             Assert.Contains("ID_FUWEN_FRAME/lb_goldsnumber: 100", screen);
             Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
             Assert.False(SentSkill(OpReourceParam.Levelup));
 
-            town.Run(Gold500, "frames 5", "click btn_upgrade", "frames 5");
+            town.Run(Gold500, "frames 10", "click btn_upgrade", "frames 10");
             Assert.True(SentSkill(OpReourceParam.Levelup, 10400));
-            screen = town.Run(SkillAnswer(OpReourceParam.Levelup, "1={1=10400,2=1b}"), "frames 5", "screen");
+            screen = town.Run(SkillAnswer(OpReourceParam.Levelup, "1={1=10400,2=1b}"), "frames 10", "screen");
             Assert.Contains("ID_SKILL_BASE_FRAME/pannel/skill0/lb_focuslevel: 1/3", screen);
             Assert.Contains("ID_FUWEN_FRAME/lb_goldsnumber: 200", screen);
         }
@@ -89,18 +89,18 @@ public class GrowthJobTests : IDisposable
     {
         using (var town = Town.Enter())
         {
-            string screen = town.Run("click btn_Title", "frames 5", "click btn_ctr0", "frames 3", "click MessageBox/btn_Ok", "frames 20", "screen");
+            string screen = town.Run("click btn_Title", "frames 10", "click btn_ctr0", "frames 10", "click MessageBox/btn_Ok", "frames 20", "screen");
             Assert.Contains("ID_TITLE_FRAME/loc_curTitle: PeerageKnight", screen);
             Assert.Contains("ID_TITLE_FRAME/nextGo/lb_exp: 0/100", screen);
             Assert.Contains("ID_TITLE_FRAME/btn_ctr0/lb_Cost: 100", screen);
             Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
             Assert.False(SentCost((int)ItemOPType.IOT_GETHERO_PEERAGE_EXP));
 
-            town.Run(Gold500, "frames 3", "click btn_ctr0", "frames 3", "click MessageBox/btn_Ok", "frames 3");
+            town.Run(Gold500, "frames 10", "click btn_ctr0", "frames 10", "click MessageBox/btn_Ok", "frames 10");
             Assert.True(SentCost((int)ItemOPType.IOT_GETHERO_PEERAGE_EXP));
-            screen = town.Run(SelfData(ItemOPType.IOT_HERO_PEERAGE_EXP, 10), "frames 5", "screen");
+            screen = town.Run(SelfData(ItemOPType.IOT_HERO_PEERAGE_EXP, 10), "frames 10", "screen");
             Assert.Contains("ID_TITLE_FRAME/nextGo/lb_exp: 10/100", screen);
-            screen = town.Run(SelfData(ItemOPType.IOT_HERO_PEERAGE_LEVEL, 1), SelfData(ItemOPType.IOT_HERO_PEERAGE_EXP, 0), "frames 5", "screen");
+            screen = town.Run(SelfData(ItemOPType.IOT_HERO_PEERAGE_LEVEL, 1), SelfData(ItemOPType.IOT_HERO_PEERAGE_EXP, 0), "frames 10", "screen");
             Assert.Contains("ID_TITLE_FRAME/loc_curTitle: PeerageBaron", screen);
             Assert.Contains("ID_TITLE_FRAME/nextGo/lb_exp: 0/300", screen);
             Assert.Contains("ID_TITLE_FRAME/contentPannel/list/2_template(Clone)/loc_Name: PeerageKnight", screen);
@@ -112,21 +112,21 @@ public class GrowthJobTests : IDisposable
     {
         using (var town = Town.Enter())
         {
-            town.Run("click btn_CatchSoul", "frames 5");
+            town.Run("click btn_CatchSoul", "frames 10");
             Assert.True(Town.Sent((byte)E_OP_TYPE.GET_ACTIVE_SOULCIRCLE_INFO));
-            string screen = town.Run("reply 229 1={0=1,1=0,2=0,3=0,4=0}", "frames 5", "click circle1", "frames 20", "screen");
+            string screen = town.Run("reply 229 1={0=1,1=0,2=0,3=0,4=0}", "frames 10", "click circle1", "frames 20", "screen");
             Assert.Contains("ID_CATCH_SOUL_FRAME/circle2/cost: 200", screen);
             Assert.Contains("ID_CATCH_SOUL_FRAME/circle1/maxSoulGo", screen);
             Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot0/m_name: " + Environment.NewLine, screen);
             Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
             Assert.False(SentCost(6));
 
-            town.Run(Gold500, "frames 3", "click circle1", "frames 3");
+            town.Run(Gold500, "frames 10", "click circle1", "frames 10");
             Assert.True(SentCost(6));
             // The stone (EV_ADD_SOULSTONE_RESULT_EX: 1 added, 2 its id, 5 its item), the next circle open (EV_CAST_END
             // cost type 5: circle 1 on), the catch done (EV_ADD_CATCH_SOULSTONE_RESULT), the splinters (IOT_SSOUL).
             screen = town.Run(Event(4, "{1=2b,2=9001,4=1,5=21001,6={1=-1,2=0,3=1}}"), Event(1, "{216=5b,221=1,222=1}"), Event(52, "{0=0b}"),
-                SelfData(ItemOPType.IOT_SSOUL, 3), "frames 10", "click circle2", "frames 3",
+                SelfData(ItemOPType.IOT_SSOUL, 3), "frames 10", "click circle2", "frames 10",
                 Event(4, "{1=2b,2=9002,4=1,5=21002,6={1=-1,2=0,3=1}}"), Event(52, "{0=0b}"), "frames 10", "screen");
             Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot0/m_name: SoulStoneFlame", screen);
             Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot1/m_name: SoulStoneFrost", screen);
@@ -134,6 +134,49 @@ public class GrowthJobTests : IDisposable
             Assert.Contains("ID_CATCH_SOUL_FRAME/circle2/maxSoulGo", screen);
             Assert.DoesNotContain("ID_CATCH_SOUL_FRAME/circle1/maxSoulGo", screen);
             Assert.Contains("ID_CATCH_SOUL_FRAME/lb_SoulNum: 3", screen);
+        }
+    }
+
+    /// <summary>The pets as the server sends them (GET_PETINFO's table: 0 pet id, 1 uid, 2 level, 11 name…).</summary>
+    const string Pets = "reply 172 1={0={0=21001,1=501,2=3,3=40,4=0b,5=0b,6=2b,7=0,8=[1500,1500,1500,1500,1500,1500],9=0,10=[0],11=Fang,12=0},"
+        + "1={0=21002,1=502,2=1,3=0,4=0b,5=0b,6=0b,7=0,8=[1600,1600,1600,1600,1600,1600],9=0,10=[0],11=Swift,12=0}}";
+
+    /// <summary>A pet request (Rasie_PetData) of that operation.</summary>
+    static bool SentPet(PetOperateEvent operation)
+    {
+        return Town.Sent(253, p => (byte)p[244] == OpCode.Rasie_PetData && (byte)((Hashtable)p[245])[OpParam.PetData_OperateType] == (byte)operation);
+    }
+
+    [Fact]
+    public void PetScreenOpensOnTheServersPetsAndRenamesAndEvolvesThePetOnItsAnswers()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run("click btn_Pet", "frames 10");
+            Assert.True(Town.Sent((byte)E_OP_TYPE.GET_PETINFO));
+            string screen = town.Run(Pets, "frames 10", "click btn_selectPet", "frames 10", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/lb_PetName: Fang", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/lb_PetLevel: Lv.3", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/loc_Bit: 0/1", screen);
+            Assert.Contains("dyContentPanel/list/1_template(Clone)/lb_PetName: Swift", screen);
+
+            // An empty name is refused and the window stays; a name goes to the server, whose answer renames the pet.
+            town.Run("click btn_EditName", "frames 10", "click btn_Comfirm", "frames 10");
+            Assert.False(SentPet(PetOperateEvent.UpdateName));
+            town.Run("type input Shadow", "click btn_Comfirm", "frames 10");
+            Assert.True(SentPet(PetOperateEvent.UpdateName));
+            town.Run(Event(245, "{0=0b,1=501,2=Shadow}"), "frames 10", "click ID_PET_TRAIN_FRAME/btn_UpClass", "frames 10");
+            Assert.True(SentPet(PetOperateEvent.UpqualFeed));
+            screen = town.Run(Event(245, "{0=9b,1=true,2=501,3=1b}"), "frames 10", "click ID_PET_TRAIN_FRAME/btn_UpClass",
+                "click ID_PET_TRAIN_FRAME/btn_Train", "frames 60", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/lb_PetName: Shadow", screen);
+            Assert.DoesNotContain("ID_EDIT_NAME_FRAME", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/loc_Bit: 1/1", screen);
+            Assert.Contains("FontEffect(Clone): PetClassUp", screen);
+            // At its last rank the wolf neither evolves nor gains closeness.
+            Assert.Contains("FontEffect(Clone): PetClassMax", screen);
+            Assert.Contains("FontEffect(Clone): PetProxiMax", screen);
+            Assert.False(SentPet(PetOperateEvent.Affection));
         }
     }
 }
