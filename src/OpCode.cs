@@ -52,7 +52,8 @@ public static class OpCode
     public const byte Actieve_Copy_Refresh = Constants.EV_ACTIVITY_UPDATECOPY;
     public const byte Raise_Actieve_Copy_data = Constants.EV_ACTIVITY_COPYINFO;
     public const byte Raise_GetActionData = Constants.EV_ActiveCountInfo;
-    public const byte Raise_Wings = Constants.EV_WING_OPERATE;
+    // Not EV_WING_OPERATE: CheckNeedToSend lets that code out of single copies only, and wings are worked in the town.
+    public const byte Raise_Wings = Constants.EV_FEATHER_INFO;
     public const byte Raise_WorldCopy = Constants.EV_SERVER_WORLDCOPY;
     public const byte Rasie_ChallengePet = Constants.EV_CHALLENGE_MESSAGE;
     public const byte Raise_OtherDateInfo = (byte)E_OP_TYPE.GET_OTHER_ROLE_DATA_INFO;

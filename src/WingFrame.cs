@@ -57,11 +57,19 @@ public class WingFrame : IFrame
         // Subscribed on load and removed in OnDestroy, so the manager never keeps a handler on a
         // destroyed frame.
         WingManager.MyWingManager.onUpdateWing += Refresh;
+        // The wing screen opens once the server has answered the opening request.
+        WingManager.MyWingManager.onOpenUI += OnOpenUI;
+    }
+
+    void OnOpenUI()
+    {
+        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_WING_FRAME);
     }
 
     void OnDestroy()
     {
         WingManager.MyWingManager.onUpdateWing -= Refresh;
+        WingManager.MyWingManager.onOpenUI -= OnOpenUI;
     }
 
     void Refresh()

@@ -179,4 +179,42 @@ public class GrowthJobTests : IDisposable
             Assert.False(SentPet(PetOperateEvent.Affection));
         }
     }
+
+    /// <summary>A wing request (Raise_Wings) of that operation (0 open, 1 upgrade, 2 feather).</summary>
+    static bool SentWing(byte operation)
+    {
+        return Town.Sent(253, p => (byte)p[244] == OpCode.Raise_Wings && (byte)((Hashtable)p[245])[OpParam.Wings_operatetype] == operation);
+    }
+
+    [Fact]
+    public void WingScreenOpensAtItsLevelAndUpgradesWithFeathersAndGoldOnTheServersAnswer()
+    {
+        using (var town = Town.Enter())
+        {
+            // Wings open at level 5 (GameDefine 86): at level 1 the button only says so.
+            string screen = town.Run("click btn_Wing", "frames 30", "screen");
+            Assert.Contains("FontEffect(Clone): OpenWingDes", screen);
+            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/sp_Wing [seal]", screen);
+            Assert.False(SentWing(0));
+
+            // The server's experience event brings level 5 (EV_UPDATE_SELFDATA IOT_EXP: 214 the experience, 215 the level).
+            town.Run(Event(199, "{213=5b,214=0,215=5}"), "frames 30", "click btn_Wing", "frames 10");
+            Assert.True(SentWing(0));
+            screen = town.Run(Event(64, "{0=0b,1=0b,2=370100,4=0}"), "frames 10", "click ID_WING_FRAME/btn_Strength", "frames 10",
+                "click ID_WING_STRENGTH_FRAME/btn_Strength", "frames 30", "screen");
+            Assert.Contains("ID_WING_FRAME/lb_Name: WingOfDawn" + Environment.NewLine, screen);
+            Assert.Contains("ID_WING_FRAME/attr0/value: +10", screen);
+            Assert.Contains("ID_WING_STRENGTH_FRAME/lvSlot0/lb_NeedNum: 0/2", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
+
+            // Two feathers (EV_ADD_ITEM_RESULT_EX, added to the feather pack) and gold: the upgrade runs its progress bar, then asks.
+            town.Run(Event(3, "{1=2b,2=7001,3=2,4=2,5=21101,6={},7={},8={},9=-1,10=0b,20=0b}"), Gold500, "frames 30",
+                "click ID_WING_STRENGTH_FRAME/btn_Strength", "frames 30");
+            Assert.True(SentWing(1));
+            screen = town.Run(Event(64, "{0=1b,1=0b,2=370101,4=0}"), "frames 10", "screen");
+            Assert.Contains("ID_WING_FRAME/lb_Name: WingOfDawn +1", screen);
+            Assert.Contains("ID_WING_FRAME/attr0/value: +20", screen);
+            Assert.Contains("ID_WING_STRENGTH_FRAME/lvSlot0/lb_NeedNum: 2/3", screen);
+        }
+    }
 }
