@@ -217,4 +217,66 @@ public class GrowthJobTests : IDisposable
             Assert.Contains("ID_WING_STRENGTH_FRAME/lvSlot0/lb_NeedNum: 2/3", screen);
         }
     }
+
+    /// <summary>A wolf of monster type 21001 in the scene, as the region manager would spawn it.</summary>
+    static MonsterAI Wolf()
+    {
+        UnityEngine.GameObject go = new UnityEngine.GameObject("wolf");
+        go.layer = 9;
+        go.AddComponent<UnityEngine.BoxCollider>();
+        go.AddComponent<UnityEngine.NavMeshAgent>();
+        go.AddComponent<Health>();
+        MonsterAI ai = go.AddComponent<MonsterAI>();
+        ai.m_MonsterType = 21001;
+        return ai;
+    }
+
+    [Fact]
+    public void MissionFromTheServerIsCountedByTheKillAndItsTraceOpensTheNextMissionsScreen()
+    {
+        using (var town = Town.Enter())
+        {
+            // The server's word on the current mission (GET_MISSIONINFO: 0 the mission, 1 its status).
+            string screen = town.Run("reply 196 1={0=1,1=0}", "frames 30", "screen");
+            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: KillWolf(0/1)", screen);
+
+            MonsterAI wolf = Wolf();
+            town.Run("frames 2");
+            wolf.BeginDie();
+            screen = town.Run("frames 10", "screen");
+            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: KillWolf(1/1)", screen);
+            Assert.True(Raised(OpCode.Raise_TaskSubmit));
+
+            // The next mission, a new-player step of skill training: its trace opens the training screen.
+            screen = town.Run("reply 196 1={0=2,1=0}", "frames 30", "click task/btn_Task", "frames 10", "screen");
+            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: TrainSkill(0/1)", screen);
+            Assert.Contains("UIRoot(Clone)/ID_TRAINNING_FRAME" + Environment.NewLine, screen);
+        }
+    }
+
+    [Fact]
+    public void ActionScreenListsTheServersSideMissionsAndClaimsOnlyTheCompletedOnesReward()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run("click btn_Action", "frames 10");
+            Assert.True(Raised(OpCode.Raise_Achievement));
+            // EV_COMMON_EVENT, EventCodes_MissionInfo: 1 the mission, 2 its reward state (1 completed), 3 the count.
+            string screen = town.Run(Event(236, "{0=1b,1={1=21001,2=1b,3=3}}"), Event(236, "{0=1b,1={1=21002,2=0b,3=0}}"), "frames 30", "screen");
+            Assert.Contains("list/0_template(Clone)/lb_Title: BranchHuntWolves", screen);
+            Assert.Contains("list/0_template(Clone)/loc_Progress: ActionCompleted", screen);
+            Assert.Contains("list/1_template(Clone)/loc_Progress: ActionProgress", screen);
+            Assert.Contains("ID_ACTION_FRAME/lb_data: 0/150", screen);
+
+            // The running mission's reward is not asked for; the completed one's is, after its row shrinks away.
+            town.Run("click 1_template(Clone)/btn_Obtain", "frames 60");
+            Assert.False(SentCost((int)ItemOPType.TYPE_BRANCH_TASK));
+            town.Run("click 0_template(Clone)/btn_Obtain", "frames 60");
+            Assert.True(SentCost((int)ItemOPType.TYPE_BRANCH_TASK));
+            screen = town.Run(SelfData(ItemOPType.TYPE_BRANCH_TASK, 30), Event(236, "{0=1b,1={1=21001,2=2b,3=3}}"), "frames 30", "screen");
+            Assert.Contains("ID_ACTION_FRAME/lb_data: 30/150", screen);
+            Assert.Contains("lb_Title: BranchFeedPet", screen);
+            Assert.DoesNotContain("lb_Title: BranchHuntWolves", screen);
+        }
+    }
 }
