@@ -279,4 +279,29 @@ public class GrowthJobTests : IDisposable
             Assert.DoesNotContain("lb_Title: BranchHuntWolves", screen);
         }
     }
+
+    [Fact]
+    public void HelpScreenShowsTheServersDailyCountsAndClaimsTheTiersTheirPointsReach()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run("click btn_Help", "frames 10");
+            Assert.True(Town.Sent((byte)E_OP_TYPE.GET_ACTIVECOUNT));
+            // The counts by AssistActionType (5 souls caught, 3 trainings), then the mask of tiers claimed.
+            string screen = town.Run("reply 221 1={0=5,1=0,2=0,3=0,4=3,5=0}", "frames 30", "screen");
+            Assert.Contains("list/0_template(Clone)/lb_col2: 5/5", screen);
+            Assert.Contains("list/1_template(Clone)/lb_num: +30", screen);
+            Assert.Contains("ID_HELP_FRAME/lb_Num: 80", screen);
+
+            // 80 points reach the 50 tier, not the 100 one.
+            screen = town.Run("click tier2/btn_Obtain", "frames 10", "screen");
+            Assert.False(SentCost(14));
+            Assert.Contains("ID_HELP_FRAME/tier2/btn_Obtain", screen);
+            screen = town.Run("click tier0/btn_Obtain", "frames 30", "screen");
+            Assert.True(SentCost(14));
+            Assert.Contains("ID_HELP_FRAME/tier0/fs_tag", screen);
+            Assert.DoesNotContain("ID_HELP_FRAME/tier0/btn_Obtain", screen);
+            Assert.Contains("ID_HELP_FRAME/tier1/btn_Obtain", screen);
+        }
+    }
 }
