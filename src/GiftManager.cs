@@ -27,6 +27,8 @@ public class GiftManager
     public GiftManager()
     {
         Init();
+        // Made before the config arrived (the main frame asks for it while loading), it builds the boxes when GiftConfig comes.
+        CSVHelper.CsvHelper.onCSVLoaded += delegate(string name) { if (name.Contains("GiftConfig")) Init(); };
         // Subscribing in the constructor ties the handler to the singleton's lifetime; a second
         // instance would receive every event twice.
         Game.Instance.onGameEvent += OnGameEventHander;
