@@ -1180,6 +1180,10 @@ public class Game : IPhotonPeerListener
             case E_OP_TYPE.GUILD:
                 GuildManager.Instance.OnGuildResponse(r);
                 break;
+            case E_OP_TYPE.ROLE_HELP:
+                // SidekickManager reads [0] the reply's table: 0 the sidekick request, 1 its result.
+                AddNewEvent(GameETypes.Sidekick_Event, new object[] { r.Parameters });
+                break;
             case E_OP_TYPE.ANGELL_OPERATE:
                 ArChangeManager.Instance.OnAngellResponse(r);
                 break;

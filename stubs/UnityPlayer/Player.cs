@@ -144,7 +144,7 @@ namespace UnityPlayer
             foreach (string text in EngineHost.GuiShown) output.WriteLine("gui: " + text);
         }
 
-        /// <summary>key=value words as Photon parameters: 5 is an int, 5b a byte, 5s a short, 5L a long, 1.5f a float, true/false a bool, {k=v,…} a table, [1,2,…] an int array, else a string. rc=N sets the return code.</summary>
+        /// <summary>key=value words as Photon parameters: 5 is an int, 5b a byte, 5s a short, 5L a long, 1.5f a float, true/false a bool, {k=v,…} a table, [1,2,…] an int array ([1L,2L] a long one), else a string. rc=N sets the return code.</summary>
         static Dictionary<byte, object> Parameters(IEnumerable<string> words, ref short returnCode)
         {
             var parameters = new Dictionary<byte, object>();
@@ -163,7 +163,11 @@ namespace UnityPlayer
             if (v.StartsWith("{") && v.EndsWith("}")) return Table(v.Substring(1, v.Length - 2));
             var inv = CultureInfo.InvariantCulture;
             if (v.StartsWith("[") && v.EndsWith("]"))
-                return v.Substring(1, v.Length - 2).Split(',', StringSplitOptions.RemoveEmptyEntries).Select(n => int.Parse(n, inv)).ToArray();
+            {
+                string[] items = v.Substring(1, v.Length - 2).Split(',', StringSplitOptions.RemoveEmptyEntries);
+                if (items.Length > 0 && items.All(n => n.EndsWith("L"))) return items.Select(n => long.Parse(n.TrimEnd('L'), inv)).ToArray();
+                return items.Select(n => int.Parse(n, inv)).ToArray();
+            }
             int i; long l; float f; bool b;
             if (int.TryParse(v, NumberStyles.Integer, inv, out i)) return i;
             if (v.Length > 1)

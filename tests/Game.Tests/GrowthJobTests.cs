@@ -304,4 +304,29 @@ public class GrowthJobTests : IDisposable
             Assert.Contains("ID_HELP_FRAME/tier1/btn_Obtain", screen);
         }
     }
+
+    [Fact]
+    public void ArenaChallengeInAGuildOpensTheHelperScreenAndAsksForTheChosenHelper()
+    {
+        // The town flow with a role in guild 7 (74): helpers come from the guild.
+        using (var town = new Town(Array.ConvertAll(Town.Flow, line => line.Replace("74=-1", "74=7"))))
+        {
+            // The server starts a rank challenge (EV_MENGXIN_MESSAGE 7: 1 the opponents, 2 the floor, 3 admitted).
+            town.Run(Event(68, "{0=7b,3=true,1=[9001L],2=1b}"), "frames 10");
+            Assert.True(Town.Sent(OpCode.Raise_SidekickCustomOpCode, p => (byte)p[OpParam.SidekickEventType] == (byte)SidekickType.Sidekick_PKInfo));
+            // The helpers: 2 guild activity points, 3 charges left, 4 purchases, 5 guild helpers, 6 other helpers.
+            string screen = town.Run("reply 160 0=1b 1=0b 2=30 3=0b 4=0b 5={0={3=7001L,4=Lancelot,5=12,8=1,9=900,10=0}} 6={0={3=7002L,4=Gawain,5=10,8=1,9=700,10=0}}",
+                "frames 20", "screen");
+            Assert.Contains("ID_ASSISTANT_PK_FRAME/OtherPK/slot0/lb_Name: Gawain", screen);
+            Assert.Contains("ID_ASSISTANT_PK_FRAME/OtherPK/slot4/lb_Name: Lancelot", screen);
+            Assert.DoesNotContain("OtherPK/slot1/", screen);
+
+            // A guild helper costs 10 of the 30 activity points.
+            town.Run("click slot4", "click btn_EnterCheckPoint", "frames 10");
+            Assert.True(Town.Sent(OpCode.Raise_SidekickCustomOpCode, p => p.ContainsKey(OpParam.SidekickApplyRoleId) && Convert.ToInt64(p[OpParam.SidekickApplyRoleId]) == 7001));
+            screen = town.Run("reply 160 0=3b 1=0b 3=7001L 4=2b", "frames 20", "screen");
+            Assert.Equal(7001, Hero.MyHero.myRoleData.m_nSidekickID);
+            Assert.DoesNotContain("ID_ASSISTANT_PK_FRAME/OtherPK", screen);
+        }
+    }
 }
