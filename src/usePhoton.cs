@@ -557,6 +557,9 @@ public class usePhoton : MonoBehaviour
 			Hero.MyHero.AttrData.onAttrCallback += WingManager.MyWingManager.GetAttrData;
 			Hero.MyHero.AttrData.onAttrCallback -= GuildSkillManager.MyGuildSkillManager.GetGuildPersonalAttrData;
 			Hero.MyHero.AttrData.onAttrCallback += GuildSkillManager.MyGuildSkillManager.GetGuildPersonalAttrData;
+			// The fashion sets of the role's class, their pieces hooked to the new attributes.
+			FashionManager.MyFashionManager.m_CurrentSet.Clear();
+			FashionManager.MyFashionManager.InitSet();
 		}
 
         spl.m_controller.ResetRoledataW(Hero.MyHero.myRoleData);

@@ -185,7 +185,7 @@ namespace UnityPlayer
             return v.Trim('"');
         }
 
-        /// <summary>{key=value,key=value} as a Photon Hashtable with byte keys; values as for parameters, tables nest.</summary>
+        /// <summary>{key=value,key=value} as a Photon Hashtable with byte keys (5i= an int key); values as for parameters, tables nest.</summary>
         static ExitGames.Client.Photon.Hashtable Table(string body)
         {
             var table = new ExitGames.Client.Photon.Hashtable();
@@ -200,7 +200,9 @@ namespace UnityPlayer
                     start = i + 1;
                     if (item.Length == 0) continue;
                     int eq = item.IndexOf('=');
-                    table[byte.Parse(item.Substring(0, eq))] = Value(item.Substring(eq + 1));
+                    string key = item.Substring(0, eq);
+                    // 0i= an int key, else a byte one
+                    table[key.EndsWith("i") ? (object)int.Parse(key.TrimEnd('i')) : byte.Parse(key)] = Value(item.Substring(eq + 1));
                 }
             }
             return table;

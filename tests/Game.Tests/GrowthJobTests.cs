@@ -329,4 +329,27 @@ public class GrowthJobTests : IDisposable
             Assert.DoesNotContain("ID_ASSISTANT_PK_FRAME/OtherPK", screen);
         }
     }
+
+    [Fact]
+    public void WardrobeWearsAPieceOnlyOnceTheServerGaveIt()
+    {
+        using (var town = Town.Enter())
+        {
+            string screen = town.Run("click btn_Fashion", "frames 20", "click piece0", "click piece0", "frames 20", "screen");
+            Assert.Contains("ID_FASHION_AVATAR_FRAME", screen);
+            Assert.Contains("list/0_template(Clone)/lb_FashionName: SetMoonlight", screen);
+            // A piece not owned is not worn.
+            Assert.Contains("FontEffect(Clone): FashionNotExist", screen);
+            Assert.False(Raised(OpCode.Raise_ChangeEquip));
+
+            // The coat from the server (an item event with the fashion part at 11: int keys 0 unexpired, 1 the end, year 3500).
+            town.Run(Event(3, "{1=2b,2=8101,3=1,4=1,5=21201,6={},7={},8={},9=-1,10=0b,20=0b,11={0i=true,1i=1104177312000000000L}}"), "frames 20",
+                "click btn_ChangeFashion", "frames 10");
+            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_ChangeEquip && (int)((Hashtable)p[245])[OpParam.ChangeEquip_ItemUid] == 8101));
+            screen = town.Run(Event(69, "{2=8101,3=true}"), "frames 20", "click btn_PartsAndAttr", "frames 5", "screen");
+            Assert.Equal(8101, Hero.MyHero.myRoleData.FashionEquipments[0].ItemUID);
+            Assert.True(Hero.MyHero.myRoleData.FashionEquipments[0].m_bEquipped);
+            Assert.Contains("list/0_template(Clone)/go_attrs/attr0: +30", screen);
+        }
+    }
 }
