@@ -72,6 +72,34 @@ public class GrowthJobTests : IDisposable
         }
     }
 
+    [Fact]
+    public void SkillResetWaitsForTheConfirmationTalentsSpendSkillPointsAndSlotsAreSavedOnClosing()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run(Gold500, "click btn_Skill", "frames 10", SkillAnswer(OpReourceParam.GetSkillEquip, "1={1=10400,2=1b}"), "frames 10",
+                "click btn_reset", "frames 10");
+            Assert.False(SentSkill(OpReourceParam.Reset));
+            town.Run("click MessageBox/btn_Ok", "frames 10");
+            Assert.True(SentSkill(OpReourceParam.Reset, 10400));
+
+            // The first talent level costs no skill point, the second one; the skill has none.
+            town.Run("click btn_Focus", "frames 10", "click btn_FocusLvUp", "frames 10");
+            Assert.True(SentSkill(OpReourceParam.FocusLevelUp, 10400));
+            string screen = town.Run(SkillAnswer(OpReourceParam.FocusLevelUp, "1={1=10400,2=1b,3=1b}"), "frames 10", "click btn_FocusLvUp", "frames 30", "screen");
+            Assert.Contains("ID_SkillFocus_FRAME/focus0/lb_twolevel: 1/2", screen);
+            Assert.Contains("ID_SkillFocus_FRAME/lb_costpoint: 1", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughSkillPoint", screen);
+
+            // Charge into the first chosen slot; closing the screen saves the slots.
+            screen = town.Run("click custom0/btn_ChooseSkill", "click skill1/btn", "frames 5", "screen");
+            Assert.Contains("ID_SKILL_BASE_FRAME/custom0/lb_focuslevel: Charge", screen);
+            Assert.False(Raised(OpCode.Raise_SaveSkill));
+            town.Run("click UIRoot(Clone)/btn_Close", "frames 10");
+            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_SaveSkill));
+        }
+    }
+
     /// <summary>A change of the hero's data (EV_UPDATE_SELFDATA: 213 the ItemOPType, 215 the new value).</summary>
     static string SelfData(ItemOPType type, int value)
     {
