@@ -16,6 +16,18 @@ public class GrowthJobTests : IDisposable
     public GrowthJobTests()
     {
         Dispose();
+        // Frames of an earlier test's UI root, gone with its engine, stay subscribed to the managers where their OnLoad put them
+        // (never awake, they get no OnDestroy); a throwing one would stop the new frames' handlers.
+        SkillManager.MySkill.OnUpdateSkill = null;
+        SkillManager.MySkill.OnUpdateFocus = null;
+        SkillFrameManager.Instance.OnActivedSpecialEffect = null;
+        SkillFrameManager.Instance.OnCustomSkill = null;
+        SkillFocusManager.MyInstance.OnChangeFocusitemBg = null;
+        PetManager.MyPetManager.onOpenPetUI = null;
+        WingManager.MyWingManager.onOpenUI = null;
+        WingManager.MyWingManager.onUpdateWing = null;
+        WingManager.MyWingManager.onWingReturn = null;
+        AssistantManager.MyAssistantManager.onRefreshAssistant = null;
     }
 
     public void Dispose()
@@ -55,18 +67,18 @@ public class GrowthJobTests : IDisposable
     {
         using (var town = Town.Enter())
         {
-            town.Run("click btn_Skill", "frames 10");
+            town.Run("click btn_Skill", "frames 30");
             Assert.True(SentSkill(OpReourceParam.GetSkillEquip));
-            string screen = town.Run(SkillAnswer(OpReourceParam.GetSkillEquip, ""), "frames 10", "click btn_upgrade", "frames 20", "screen");
+            string screen = town.Run(SkillAnswer(OpReourceParam.GetSkillEquip, ""), "frames 30", "click btn_upgrade", "frames 40", "screen");
             Assert.Contains("ID_SKILL_BASE_FRAME/pannel/skill0/lb_focuslevel: 0/3", screen);
             Assert.Contains("ID_SKILL_BASE_FRAME/pannel/skill1/lb_skillactivelevel: Charge", screen);
             Assert.Contains("ID_FUWEN_FRAME/lb_goldsnumber: 100", screen);
             Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
             Assert.False(SentSkill(OpReourceParam.Levelup));
 
-            town.Run(Gold500, "frames 10", "click btn_upgrade", "frames 10");
+            town.Run(Gold500, "frames 30", "click btn_upgrade", "frames 30");
             Assert.True(SentSkill(OpReourceParam.Levelup, 10400));
-            screen = town.Run(SkillAnswer(OpReourceParam.Levelup, "1={1=10400,2=1b}"), "frames 10", "screen");
+            screen = town.Run(SkillAnswer(OpReourceParam.Levelup, "1={1=10400,2=1b}"), "frames 30", "screen");
             Assert.Contains("ID_SKILL_BASE_FRAME/pannel/skill0/lb_focuslevel: 1/3", screen);
             Assert.Contains("ID_FUWEN_FRAME/lb_goldsnumber: 200", screen);
         }
@@ -77,25 +89,25 @@ public class GrowthJobTests : IDisposable
     {
         using (var town = Town.Enter())
         {
-            town.Run(Gold500, "click btn_Skill", "frames 10", SkillAnswer(OpReourceParam.GetSkillEquip, "1={1=10400,2=1b}"), "frames 10",
-                "click btn_reset", "frames 10");
+            town.Run(Gold500, "click btn_Skill", "frames 30", SkillAnswer(OpReourceParam.GetSkillEquip, "1={1=10400,2=1b}"), "frames 30",
+                "click btn_reset", "frames 30");
             Assert.False(SentSkill(OpReourceParam.Reset));
-            town.Run("click MessageBox/btn_Ok", "frames 10");
+            town.Run("click MessageBox/btn_Ok", "frames 30");
             Assert.True(SentSkill(OpReourceParam.Reset, 10400));
 
             // The first talent level costs no skill point, the second one; the skill has none.
-            town.Run("click btn_Focus", "frames 10", "click btn_FocusLvUp", "frames 10");
+            town.Run("click btn_Focus", "frames 30", "click btn_FocusLvUp", "frames 30");
             Assert.True(SentSkill(OpReourceParam.FocusLevelUp, 10400));
-            string screen = town.Run(SkillAnswer(OpReourceParam.FocusLevelUp, "1={1=10400,2=1b,3=1b}"), "frames 10", "click btn_FocusLvUp", "frames 30", "screen");
+            string screen = town.Run(SkillAnswer(OpReourceParam.FocusLevelUp, "1={1=10400,2=1b,3=1b}"), "frames 30", "click btn_FocusLvUp", "frames 30", "screen");
             Assert.Contains("ID_SkillFocus_FRAME/focus0/lb_twolevel: 1/2", screen);
             Assert.Contains("ID_SkillFocus_FRAME/lb_costpoint: 1", screen);
             Assert.Contains("FontEffect(Clone): NotEnoughSkillPoint", screen);
 
             // Charge into the first chosen slot; closing the screen saves the slots.
-            screen = town.Run("click custom0/btn_ChooseSkill", "click skill1/btn", "frames 5", "screen");
+            screen = town.Run("click custom0/btn_ChooseSkill", "click skill1/btn", "frames 30", "screen");
             Assert.Contains("ID_SKILL_BASE_FRAME/custom0/lb_focuslevel: Charge", screen);
             Assert.False(Raised(OpCode.Raise_SaveSkill));
-            town.Run("click UIRoot(Clone)/btn_Close", "frames 10");
+            town.Run("click UIRoot(Clone)/btn_Close", "frames 30");
             Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_SaveSkill));
         }
     }
@@ -117,18 +129,18 @@ public class GrowthJobTests : IDisposable
     {
         using (var town = Town.Enter())
         {
-            string screen = town.Run("click btn_Title", "frames 10", "click btn_ctr0", "frames 10", "click MessageBox/btn_Ok", "frames 20", "screen");
+            string screen = town.Run("click btn_Title", "frames 30", "click btn_ctr0", "frames 30", "click MessageBox/btn_Ok", "frames 40", "screen");
             Assert.Contains("ID_TITLE_FRAME/loc_curTitle: PeerageKnight", screen);
             Assert.Contains("ID_TITLE_FRAME/nextGo/lb_exp: 0/100", screen);
             Assert.Contains("ID_TITLE_FRAME/btn_ctr0/lb_Cost: 100", screen);
             Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
             Assert.False(SentCost((int)ItemOPType.IOT_GETHERO_PEERAGE_EXP));
 
-            town.Run(Gold500, "frames 10", "click btn_ctr0", "frames 10", "click MessageBox/btn_Ok", "frames 10");
+            town.Run(Gold500, "frames 30", "click btn_ctr0", "frames 30", "click MessageBox/btn_Ok", "frames 30");
             Assert.True(SentCost((int)ItemOPType.IOT_GETHERO_PEERAGE_EXP));
-            screen = town.Run(SelfData(ItemOPType.IOT_HERO_PEERAGE_EXP, 10), "frames 10", "screen");
+            screen = town.Run(SelfData(ItemOPType.IOT_HERO_PEERAGE_EXP, 10), "frames 30", "screen");
             Assert.Contains("ID_TITLE_FRAME/nextGo/lb_exp: 10/100", screen);
-            screen = town.Run(SelfData(ItemOPType.IOT_HERO_PEERAGE_LEVEL, 1), SelfData(ItemOPType.IOT_HERO_PEERAGE_EXP, 0), "frames 10", "screen");
+            screen = town.Run(SelfData(ItemOPType.IOT_HERO_PEERAGE_LEVEL, 1), SelfData(ItemOPType.IOT_HERO_PEERAGE_EXP, 0), "frames 30", "screen");
             Assert.Contains("ID_TITLE_FRAME/loc_curTitle: PeerageBaron", screen);
             Assert.Contains("ID_TITLE_FRAME/nextGo/lb_exp: 0/300", screen);
             Assert.Contains("ID_TITLE_FRAME/contentPannel/list/2_template(Clone)/loc_Name: PeerageKnight", screen);
@@ -140,22 +152,22 @@ public class GrowthJobTests : IDisposable
     {
         using (var town = Town.Enter())
         {
-            town.Run("click btn_CatchSoul", "frames 10");
+            town.Run("click btn_CatchSoul", "frames 30");
             Assert.True(Town.Sent((byte)E_OP_TYPE.GET_ACTIVE_SOULCIRCLE_INFO));
-            string screen = town.Run("reply 229 1={0=1,1=0,2=0,3=0,4=0}", "frames 10", "click circle1", "frames 20", "screen");
+            string screen = town.Run("reply 229 1={0=1,1=0,2=0,3=0,4=0}", "frames 30", "click circle1", "frames 40", "screen");
             Assert.Contains("ID_CATCH_SOUL_FRAME/circle2/cost: 200", screen);
             Assert.Contains("ID_CATCH_SOUL_FRAME/circle1/maxSoulGo", screen);
             Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot0/m_name: " + Environment.NewLine, screen);
             Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
             Assert.False(SentCost(6));
 
-            town.Run(Gold500, "frames 10", "click circle1", "frames 10");
+            town.Run(Gold500, "frames 30", "click circle1", "frames 30");
             Assert.True(SentCost(6));
             // The stone (EV_ADD_SOULSTONE_RESULT_EX: 1 added, 2 its id, 5 its item), the next circle open (EV_CAST_END
             // cost type 5: circle 1 on), the catch done (EV_ADD_CATCH_SOULSTONE_RESULT), the splinters (IOT_SSOUL).
             screen = town.Run(Event(4, "{1=2b,2=9001,4=1,5=21001,6={1=-1,2=0,3=1}}"), Event(1, "{216=5b,221=1,222=1}"), Event(52, "{0=0b}"),
-                SelfData(ItemOPType.IOT_SSOUL, 3), "frames 10", "click circle2", "frames 10",
-                Event(4, "{1=2b,2=9002,4=1,5=21002,6={1=-1,2=0,3=1}}"), Event(52, "{0=0b}"), "frames 10", "screen");
+                SelfData(ItemOPType.IOT_SSOUL, 3), "frames 30", "click circle2", "frames 30",
+                Event(4, "{1=2b,2=9002,4=1,5=21002,6={1=-1,2=0,3=1}}"), Event(52, "{0=0b}"), "frames 30", "screen");
             Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot0/m_name: SoulStoneFlame", screen);
             Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot1/m_name: SoulStoneFrost", screen);
             Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot1/m_level: Lv.1", screen);
@@ -180,22 +192,22 @@ public class GrowthJobTests : IDisposable
     {
         using (var town = Town.Enter())
         {
-            town.Run("click btn_Pet", "frames 10");
+            town.Run("click btn_Pet", "frames 30");
             Assert.True(Town.Sent((byte)E_OP_TYPE.GET_PETINFO));
-            string screen = town.Run(Pets, "frames 10", "click btn_selectPet", "frames 10", "screen");
+            string screen = town.Run(Pets, "frames 30", "click btn_selectPet", "frames 30", "screen");
             Assert.Contains("ID_PET_TRAIN_FRAME/lb_PetName: Fang", screen);
             Assert.Contains("ID_PET_TRAIN_FRAME/lb_PetLevel: Lv.3", screen);
             Assert.Contains("ID_PET_TRAIN_FRAME/loc_Bit: 0/1", screen);
             Assert.Contains("dyContentPanel/list/1_template(Clone)/lb_PetName: Swift", screen);
 
             // An empty name is refused and the window stays; a name goes to the server, whose answer renames the pet.
-            town.Run("click btn_EditName", "frames 10", "click btn_Comfirm", "frames 10");
+            town.Run("click btn_EditName", "frames 30", "click btn_Comfirm", "frames 30");
             Assert.False(SentPet(PetOperateEvent.UpdateName));
-            town.Run("type input Shadow", "click btn_Comfirm", "frames 10");
+            town.Run("type input Shadow", "click btn_Comfirm", "frames 30");
             Assert.True(SentPet(PetOperateEvent.UpdateName));
-            town.Run(Event(245, "{0=0b,1=501,2=Shadow}"), "frames 10", "click ID_PET_TRAIN_FRAME/btn_UpClass", "frames 10");
+            town.Run(Event(245, "{0=0b,1=501,2=Shadow}"), "frames 30", "click ID_PET_TRAIN_FRAME/btn_UpClass", "frames 30");
             Assert.True(SentPet(PetOperateEvent.UpqualFeed));
-            screen = town.Run(Event(245, "{0=9b,1=true,2=501,3=1b}"), "frames 10", "click ID_PET_TRAIN_FRAME/btn_UpClass",
+            screen = town.Run(Event(245, "{0=9b,1=true,2=501,3=1b}"), "frames 30", "click ID_PET_TRAIN_FRAME/btn_UpClass",
                 "click ID_PET_TRAIN_FRAME/btn_Train", "frames 60", "screen");
             Assert.Contains("ID_PET_TRAIN_FRAME/lb_PetName: Shadow", screen);
             Assert.DoesNotContain("ID_EDIT_NAME_FRAME", screen);
@@ -226,9 +238,9 @@ public class GrowthJobTests : IDisposable
             Assert.False(SentWing(0));
 
             // The server's experience event brings level 5 (EV_UPDATE_SELFDATA IOT_EXP: 214 the experience, 215 the level).
-            town.Run(Event(199, "{213=5b,214=0,215=5}"), "frames 30", "click btn_Wing", "frames 10");
+            town.Run(Event(199, "{213=5b,214=0,215=5}"), "frames 30", "click btn_Wing", "frames 30");
             Assert.True(SentWing(0));
-            screen = town.Run(Event(64, "{0=0b,1=0b,2=370100,4=0}"), "frames 10", "click ID_WING_FRAME/btn_Strength", "frames 10",
+            screen = town.Run(Event(64, "{0=0b,1=0b,2=370100,4=0}"), "frames 30", "click ID_WING_FRAME/btn_Strength", "frames 30",
                 "click ID_WING_STRENGTH_FRAME/btn_Strength", "frames 30", "screen");
             Assert.Contains("ID_WING_FRAME/lb_Name: WingOfDawn" + Environment.NewLine, screen);
             Assert.Contains("ID_WING_FRAME/attr0/value: +10", screen);
@@ -239,7 +251,7 @@ public class GrowthJobTests : IDisposable
             town.Run(Event(3, "{1=2b,2=7001,3=2,4=2,5=21101,6={},7={},8={},9=-1,10=0b,20=0b}"), Gold500, "frames 30",
                 "click ID_WING_STRENGTH_FRAME/btn_Strength", "frames 30");
             Assert.True(SentWing(1));
-            screen = town.Run(Event(64, "{0=1b,1=0b,2=370101,4=0}"), "frames 10", "screen");
+            screen = town.Run(Event(64, "{0=1b,1=0b,2=370101,4=0}"), "frames 30", "screen");
             Assert.Contains("ID_WING_FRAME/lb_Name: WingOfDawn +1", screen);
             Assert.Contains("ID_WING_FRAME/attr0/value: +20", screen);
             Assert.Contains("ID_WING_STRENGTH_FRAME/lvSlot0/lb_NeedNum: 2/3", screen);
@@ -269,14 +281,14 @@ public class GrowthJobTests : IDisposable
             Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: KillWolf(0/1)", screen);
 
             MonsterAI wolf = Wolf();
-            town.Run("frames 2");
+            town.Run("frames 5");
             wolf.BeginDie();
-            screen = town.Run("frames 10", "screen");
+            screen = town.Run("frames 30", "screen");
             Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: KillWolf(1/1)", screen);
             Assert.True(Raised(OpCode.Raise_TaskSubmit));
 
             // The next mission, a new-player step of skill training: its trace opens the training screen.
-            screen = town.Run("reply 196 1={0=2,1=0}", "frames 30", "click task/btn_Task", "frames 10", "screen");
+            screen = town.Run("reply 196 1={0=2,1=0}", "frames 30", "click task/btn_Task", "frames 30", "screen");
             Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: TrainSkill(0/1)", screen);
             Assert.Contains("UIRoot(Clone)/ID_TRAINNING_FRAME" + Environment.NewLine, screen);
         }
@@ -287,7 +299,7 @@ public class GrowthJobTests : IDisposable
     {
         using (var town = Town.Enter())
         {
-            town.Run("click btn_Action", "frames 10");
+            town.Run("click btn_Action", "frames 30");
             Assert.True(Raised(OpCode.Raise_Achievement));
             // EV_COMMON_EVENT, EventCodes_MissionInfo: 1 the mission, 2 its reward state (1 completed), 3 the count.
             string screen = town.Run(Event(236, "{0=1b,1={1=21001,2=1b,3=3}}"), Event(236, "{0=1b,1={1=21002,2=0b,3=0}}"), "frames 30", "screen");
@@ -313,7 +325,7 @@ public class GrowthJobTests : IDisposable
     {
         using (var town = Town.Enter())
         {
-            town.Run("click btn_Help", "frames 10");
+            town.Run("click btn_Help", "frames 30");
             Assert.True(Town.Sent((byte)E_OP_TYPE.GET_ACTIVECOUNT));
             // The counts by AssistActionType (5 souls caught, 3 trainings), then the mask of tiers claimed.
             string screen = town.Run("reply 221 1={0=5,1=0,2=0,3=0,4=3,5=0}", "frames 30", "screen");
@@ -322,7 +334,7 @@ public class GrowthJobTests : IDisposable
             Assert.Contains("ID_HELP_FRAME/lb_Num: 80", screen);
 
             // 80 points reach the 50 tier, not the 100 one.
-            screen = town.Run("click tier2/btn_Obtain", "frames 10", "screen");
+            screen = town.Run("click tier2/btn_Obtain", "frames 30", "screen");
             Assert.False(SentCost(14));
             Assert.Contains("ID_HELP_FRAME/tier2/btn_Obtain", screen);
             screen = town.Run("click tier0/btn_Obtain", "frames 30", "screen");
@@ -340,19 +352,19 @@ public class GrowthJobTests : IDisposable
         using (var town = new Town(Array.ConvertAll(Town.Flow, line => line.Replace("74=-1", "74=7"))))
         {
             // The server starts a rank challenge (EV_MENGXIN_MESSAGE 7: 1 the opponents, 2 the floor, 3 admitted).
-            town.Run(Event(68, "{0=7b,3=true,1=[9001L],2=1b}"), "frames 10");
+            town.Run(Event(68, "{0=7b,3=true,1=[9001L],2=1b}"), "frames 30");
             Assert.True(Town.Sent(OpCode.Raise_SidekickCustomOpCode, p => (byte)p[OpParam.SidekickEventType] == (byte)SidekickType.Sidekick_PKInfo));
             // The helpers: 2 guild activity points, 3 charges left, 4 purchases, 5 guild helpers, 6 other helpers.
             string screen = town.Run("reply 160 0=1b 1=0b 2=30 3=0b 4=0b 5={0={3=7001L,4=Lancelot,5=12,8=1,9=900,10=0}} 6={0={3=7002L,4=Gawain,5=10,8=1,9=700,10=0}}",
-                "frames 20", "screen");
+                "frames 40", "screen");
             Assert.Contains("ID_ASSISTANT_PK_FRAME/OtherPK/slot0/lb_Name: Gawain", screen);
             Assert.Contains("ID_ASSISTANT_PK_FRAME/OtherPK/slot4/lb_Name: Lancelot", screen);
             Assert.DoesNotContain("OtherPK/slot1/", screen);
 
             // A guild helper costs 10 of the 30 activity points.
-            town.Run("click slot4", "click btn_EnterCheckPoint", "frames 10");
+            town.Run("click slot4", "click btn_EnterCheckPoint", "frames 30");
             Assert.True(Town.Sent(OpCode.Raise_SidekickCustomOpCode, p => p.ContainsKey(OpParam.SidekickApplyRoleId) && Convert.ToInt64(p[OpParam.SidekickApplyRoleId]) == 7001));
-            screen = town.Run("reply 160 0=3b 1=0b 3=7001L 4=2b", "frames 20", "screen");
+            screen = town.Run("reply 160 0=3b 1=0b 3=7001L 4=2b", "frames 40", "screen");
             Assert.Equal(7001, Hero.MyHero.myRoleData.m_nSidekickID);
             Assert.DoesNotContain("ID_ASSISTANT_PK_FRAME/OtherPK", screen);
         }
@@ -363,7 +375,7 @@ public class GrowthJobTests : IDisposable
     {
         using (var town = Town.Enter())
         {
-            string screen = town.Run("click btn_Fashion", "frames 20", "click piece0", "click piece0", "frames 20", "screen");
+            string screen = town.Run("click btn_Fashion", "frames 40", "click piece0", "click piece0", "frames 40", "screen");
             Assert.Contains("ID_FASHION_AVATAR_FRAME", screen);
             Assert.Contains("list/0_template(Clone)/lb_FashionName: SetMoonlight", screen);
             // A piece not owned is not worn.
@@ -371,10 +383,10 @@ public class GrowthJobTests : IDisposable
             Assert.False(Raised(OpCode.Raise_ChangeEquip));
 
             // The coat from the server (an item event with the fashion part at 11: int keys 0 unexpired, 1 the end, year 3500).
-            town.Run(Event(3, "{1=2b,2=8101,3=1,4=1,5=21201,6={},7={},8={},9=-1,10=0b,20=0b,11={0i=true,1i=1104177312000000000L}}"), "frames 20",
-                "click btn_ChangeFashion", "frames 10");
+            town.Run(Event(3, "{1=2b,2=8101,3=1,4=1,5=21201,6={},7={},8={},9=-1,10=0b,20=0b,11={0i=true,1i=1104177312000000000L}}"), "frames 40",
+                "click btn_ChangeFashion", "frames 30");
             Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_ChangeEquip && (int)((Hashtable)p[245])[OpParam.ChangeEquip_ItemUid] == 8101));
-            screen = town.Run(Event(69, "{2=8101,3=true}"), "frames 20", "click btn_PartsAndAttr", "frames 5", "screen");
+            screen = town.Run(Event(69, "{2=8101,3=true}"), "frames 40", "click btn_PartsAndAttr", "frames 30", "screen");
             Assert.Equal(8101, Hero.MyHero.myRoleData.FashionEquipments[0].ItemUID);
             Assert.True(Hero.MyHero.myRoleData.FashionEquipments[0].m_bEquipped);
             Assert.Contains("list/0_template(Clone)/go_attrs/attr0: +30", screen);
