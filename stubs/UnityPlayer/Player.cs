@@ -157,7 +157,7 @@ namespace UnityPlayer
             foreach (string text in EngineHost.GuiShown) output.WriteLine("gui: " + text);
         }
 
-        /// <summary>key=value words as Photon parameters: 5 is an int, 5b a byte, 5s a short, 5L a long, 1.5f a float, true/false a bool, {k=v,…} a table, [1,2] an int array, else a string. rc=N sets the return code.</summary>
+        /// <summary>key=value words as Photon parameters: 5 is an int, 5b a byte, 5s a short, 5L a long, 1.5f a float, true/false a bool, {k=v,…} a table, [1,2,…] an int array ([1L,2L] a long one), else a string. rc=N sets the return code.</summary>
         static Dictionary<byte, object> Parameters(IEnumerable<string> words, ref short returnCode)
         {
             var parameters = new Dictionary<byte, object>();
@@ -174,8 +174,13 @@ namespace UnityPlayer
         static object Value(string v)
         {
             if (v.StartsWith("{") && v.EndsWith("}")) return Table(v.Substring(1, v.Length - 2));
-            if (v.StartsWith("[") && v.EndsWith("]")) return v.Substring(1, v.Length - 2).Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
             var inv = CultureInfo.InvariantCulture;
+            if (v.StartsWith("[") && v.EndsWith("]"))
+            {
+                string[] items = v.Substring(1, v.Length - 2).Split(',', StringSplitOptions.RemoveEmptyEntries);
+                if (items.Length > 0 && items.All(n => n.EndsWith("L"))) return items.Select(n => long.Parse(n.TrimEnd('L'), inv)).ToArray();
+                return items.Select(n => int.Parse(n, inv)).ToArray();
+            }
             int i; long l; float f; bool b;
             if (int.TryParse(v, NumberStyles.Integer, inv, out i)) return i;
             if (v.Length > 1)
@@ -193,7 +198,7 @@ namespace UnityPlayer
             return v.Trim('"');
         }
 
-        /// <summary>{key=value,key=value} as a Photon Hashtable with byte keys; values as for parameters, tables nest.</summary>
+        /// <summary>{key=value,key=value} as a Photon Hashtable with byte keys (5i= an int key); values as for parameters, tables nest.</summary>
         static ExitGames.Client.Photon.Hashtable Table(string body)
         {
             var table = new ExitGames.Client.Photon.Hashtable();
@@ -208,7 +213,9 @@ namespace UnityPlayer
                     start = i + 1;
                     if (item.Length == 0) continue;
                     int eq = item.IndexOf('=');
-                    table[byte.Parse(item.Substring(0, eq))] = Value(item.Substring(eq + 1));
+                    string key = item.Substring(0, eq);
+                    // 0i= an int key, else a byte one
+                    table[key.EndsWith("i") ? (object)int.Parse(key.TrimEnd('i')) : byte.Parse(key)] = Value(item.Substring(eq + 1));
                 }
             }
             return table;

@@ -1,0 +1,395 @@
+using System;
+using ExitGames.Client.Photon;
+using Xunit;
+
+/// <summary>
+/// Character growth and missions from the town (jobs #18–#26): each screen opens from its town
+/// button, its action reaches the server stand-in, and the console's answer, in the layout the
+/// handler reads, changes what the screen shows.
+/// </summary>
+[Collection("Engine")]
+public class GrowthJobTests : IDisposable
+{
+    // A town is left by GoLogin mid scene load (s_LoadScene stays set with the engine gone: the next boot
+    // builds no UI root), and with the Resources/Prefab copies made (PrefabManager.m_int: the next boot makes
+    // no NetworController to pump the game's queues). Each test starts and ends with neither.
+    public GrowthJobTests()
+    {
+        Dispose();
+        // Frames of an earlier test's UI root, gone with its engine, stay subscribed to the managers where their OnLoad put them
+        // (never awake, they get no OnDestroy); a throwing one would stop the new frames' handlers.
+        SkillManager.MySkill.OnUpdateSkill = null;
+        SkillManager.MySkill.OnUpdateFocus = null;
+        SkillFrameManager.Instance.OnActivedSpecialEffect = null;
+        SkillFrameManager.Instance.OnCustomSkill = null;
+        SkillFocusManager.MyInstance.OnChangeFocusitemBg = null;
+        PetManager.MyPetManager.onOpenPetUI = null;
+        WingManager.MyWingManager.onOpenUI = null;
+        WingManager.MyWingManager.onUpdateWing = null;
+        WingManager.MyWingManager.onWingReturn = null;
+        AssistantManager.MyAssistantManager.onRefreshAssistant = null;
+    }
+
+    public void Dispose()
+    {
+        GameSceneManager.s_LoadScene = false;
+        PrefabManager.m_int = false;
+    }
+
+    /// <summary>A server event as the console gives it: the sender's actor number and the event's table.</summary>
+    static string Event(byte code, string table)
+    {
+        return "event " + code + " 254=0 245=" + table;
+    }
+
+    /// <summary>The server's answer to a skill request (event 66, EV_RESOURCE_OTHERMESSAGE: OtherMessageReturn's sub-type 28, OPERATE_SKILL).</summary>
+    static string SkillAnswer(OpReourceParam type, string skills)
+    {
+        return Event(66, "{0=28b,1=" + (int)type + "b,2=0b,3={" + skills + "}}");
+    }
+
+    const string Gold500 = "event 199 254=0 245={213=6b,214=500,215=500}";
+
+    static bool SentSkill(OpReourceParam type, int skill = 0)
+    {
+        return Town.Sent(OpCode.Raise_SkillResource_CustomOpCode, p => (byte)p[OpParam.ResourceInfo_Type] == (byte)type
+            && (skill == 0 || (int)p[OpParam.ResourceInfo_SkillID] == skill));
+    }
+
+    /// <summary>A raised event (Lite's operation 253, the event code at key 244) with that event code.</summary>
+    static bool Raised(byte code)
+    {
+        return Town.Sent(253, p => (byte)p[244] == code);
+    }
+
+    [Fact]
+    public void SkillScreenLevelsUpASkillOnTheServersAnswerAfterRefusingWithoutGold()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run("click btn_Skill", "frames 30");
+            Assert.True(SentSkill(OpReourceParam.GetSkillEquip));
+            string screen = town.Run(SkillAnswer(OpReourceParam.GetSkillEquip, ""), "frames 30", "click btn_upgrade", "frames 40", "screen");
+            Assert.Contains("ID_SKILL_BASE_FRAME/pannel/skill0/lb_focuslevel: 0/3", screen);
+            Assert.Contains("ID_SKILL_BASE_FRAME/pannel/skill1/lb_skillactivelevel: Charge", screen);
+            Assert.Contains("ID_FUWEN_FRAME/lb_goldsnumber: 100", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
+            Assert.False(SentSkill(OpReourceParam.Levelup));
+
+            town.Run(Gold500, "frames 30", "click btn_upgrade", "frames 30");
+            Assert.True(SentSkill(OpReourceParam.Levelup, 10400));
+            screen = town.Run(SkillAnswer(OpReourceParam.Levelup, "1={1=10400,2=1b}"), "frames 30", "screen");
+            Assert.Contains("ID_SKILL_BASE_FRAME/pannel/skill0/lb_focuslevel: 1/3", screen);
+            Assert.Contains("ID_FUWEN_FRAME/lb_goldsnumber: 200", screen);
+        }
+    }
+
+    [Fact]
+    public void SkillResetWaitsForTheConfirmationTalentsSpendSkillPointsAndSlotsAreSavedOnClosing()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run(Gold500, "click btn_Skill", "frames 30", SkillAnswer(OpReourceParam.GetSkillEquip, "1={1=10400,2=1b}"), "frames 30",
+                "click btn_reset", "frames 30");
+            Assert.False(SentSkill(OpReourceParam.Reset));
+            town.Run("click MessageBox/btn_Ok", "frames 30");
+            Assert.True(SentSkill(OpReourceParam.Reset, 10400));
+
+            // The first talent level costs no skill point, the second one; the skill has none.
+            town.Run("click btn_Focus", "frames 30", "click btn_FocusLvUp", "frames 30");
+            Assert.True(SentSkill(OpReourceParam.FocusLevelUp, 10400));
+            string screen = town.Run(SkillAnswer(OpReourceParam.FocusLevelUp, "1={1=10400,2=1b,3=1b}"), "frames 30", "click btn_FocusLvUp", "frames 30", "screen");
+            Assert.Contains("ID_SkillFocus_FRAME/focus0/lb_twolevel: 1/2", screen);
+            Assert.Contains("ID_SkillFocus_FRAME/lb_costpoint: 1", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughSkillPoint", screen);
+
+            // Charge into the first chosen slot; closing the screen saves the slots.
+            screen = town.Run("click custom0/btn_ChooseSkill", "click skill1/btn", "frames 30", "screen");
+            Assert.Contains("ID_SKILL_BASE_FRAME/custom0/lb_focuslevel: Charge", screen);
+            Assert.False(Raised(OpCode.Raise_SaveSkill));
+            town.Run("click UIRoot(Clone)/btn_Close", "frames 30");
+            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_SaveSkill));
+        }
+    }
+
+    /// <summary>A change of the hero's data (EV_UPDATE_SELFDATA: 213 the ItemOPType, 215 the new value).</summary>
+    static string SelfData(ItemOPType type, int value)
+    {
+        return Event(199, "{213=" + (int)type + "b,214=0,215=" + value + "}");
+    }
+
+    /// <summary>A cost request (NetLogic.CostMoneyAndOther: the raised Raise_Use_Item, its table at key 245) of that type.</summary>
+    static bool SentCost(int type)
+    {
+        return Town.Sent(253, p => (byte)p[244] == OpCode.Raise_Use_Item && Convert.ToInt32(((Hashtable)p[245])[OpParam.UseItem_type]) == type);
+    }
+
+    [Fact]
+    public void TitleScreenContributesForPeerageExperienceAndShowsTheServersRank()
+    {
+        using (var town = Town.Enter())
+        {
+            string screen = town.Run("click btn_Title", "frames 30", "click btn_ctr0", "frames 30", "click MessageBox/btn_Ok", "frames 40", "screen");
+            Assert.Contains("ID_TITLE_FRAME/loc_curTitle: PeerageKnight", screen);
+            Assert.Contains("ID_TITLE_FRAME/nextGo/lb_exp: 0/100", screen);
+            Assert.Contains("ID_TITLE_FRAME/btn_ctr0/lb_Cost: 100", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
+            Assert.False(SentCost((int)ItemOPType.IOT_GETHERO_PEERAGE_EXP));
+
+            town.Run(Gold500, "frames 30", "click btn_ctr0", "frames 30", "click MessageBox/btn_Ok", "frames 30");
+            Assert.True(SentCost((int)ItemOPType.IOT_GETHERO_PEERAGE_EXP));
+            screen = town.Run(SelfData(ItemOPType.IOT_HERO_PEERAGE_EXP, 10), "frames 30", "screen");
+            Assert.Contains("ID_TITLE_FRAME/nextGo/lb_exp: 10/100", screen);
+            screen = town.Run(SelfData(ItemOPType.IOT_HERO_PEERAGE_LEVEL, 1), SelfData(ItemOPType.IOT_HERO_PEERAGE_EXP, 0), "frames 30", "screen");
+            Assert.Contains("ID_TITLE_FRAME/loc_curTitle: PeerageBaron", screen);
+            Assert.Contains("ID_TITLE_FRAME/nextGo/lb_exp: 0/300", screen);
+            Assert.Contains("ID_TITLE_FRAME/contentPannel/list/2_template(Clone)/loc_Name: PeerageKnight", screen);
+        }
+    }
+
+    [Fact]
+    public void CatchSoulScreenCatchesStonesIntoTheBagAndOpensTheNextCircleOnTheServersAnswer()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run("click btn_CatchSoul", "frames 30");
+            Assert.True(Town.Sent((byte)E_OP_TYPE.GET_ACTIVE_SOULCIRCLE_INFO));
+            string screen = town.Run("reply 229 1={0=1,1=0,2=0,3=0,4=0}", "frames 30", "click circle1", "frames 40", "screen");
+            Assert.Contains("ID_CATCH_SOUL_FRAME/circle2/cost: 200", screen);
+            Assert.Contains("ID_CATCH_SOUL_FRAME/circle1/maxSoulGo", screen);
+            Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot0/m_name: " + Environment.NewLine, screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
+            Assert.False(SentCost(6));
+
+            town.Run(Gold500, "frames 30", "click circle1", "frames 30");
+            Assert.True(SentCost(6));
+            // The stone (EV_ADD_SOULSTONE_RESULT_EX: 1 added, 2 its id, 5 its item), the next circle open (EV_CAST_END
+            // cost type 5: circle 1 on), the catch done (EV_ADD_CATCH_SOULSTONE_RESULT), the splinters (IOT_SSOUL).
+            screen = town.Run(Event(4, "{1=2b,2=9001,4=1,5=21001,6={1=-1,2=0,3=1}}"), Event(1, "{216=5b,221=1,222=1}"), Event(52, "{0=0b}"),
+                SelfData(ItemOPType.IOT_SSOUL, 3), "frames 30", "click circle2", "frames 30",
+                Event(4, "{1=2b,2=9002,4=1,5=21002,6={1=-1,2=0,3=1}}"), Event(52, "{0=0b}"), "frames 30", "screen");
+            Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot0/m_name: SoulStoneFlame", screen);
+            Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot1/m_name: SoulStoneFrost", screen);
+            Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot1/m_level: Lv.1", screen);
+            Assert.Contains("ID_CATCH_SOUL_FRAME/circle2/maxSoulGo", screen);
+            Assert.DoesNotContain("ID_CATCH_SOUL_FRAME/circle1/maxSoulGo", screen);
+            Assert.Contains("ID_CATCH_SOUL_FRAME/lb_SoulNum: 3", screen);
+        }
+    }
+
+    /// <summary>The pets as the server sends them (GET_PETINFO's table: 0 pet id, 1 uid, 2 level, 11 name…).</summary>
+    const string Pets = "reply 172 1={0={0=21001,1=501,2=3,3=40,4=0b,5=0b,6=2b,7=0,8=[1500,1500,1500,1500,1500,1500],9=0,10=[0],11=Fang,12=0},"
+        + "1={0=21002,1=502,2=1,3=0,4=0b,5=0b,6=0b,7=0,8=[1600,1600,1600,1600,1600,1600],9=0,10=[0],11=Swift,12=0}}";
+
+    /// <summary>A pet request (Rasie_PetData) of that operation.</summary>
+    static bool SentPet(PetOperateEvent operation)
+    {
+        return Town.Sent(253, p => (byte)p[244] == OpCode.Rasie_PetData && (byte)((Hashtable)p[245])[OpParam.PetData_OperateType] == (byte)operation);
+    }
+
+    [Fact]
+    public void PetScreenOpensOnTheServersPetsAndRenamesAndEvolvesThePetOnItsAnswers()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run("click btn_Pet", "frames 30");
+            Assert.True(Town.Sent((byte)E_OP_TYPE.GET_PETINFO));
+            string screen = town.Run(Pets, "frames 30", "click btn_selectPet", "frames 30", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/lb_PetName: Fang", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/lb_PetLevel: Lv.3", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/loc_Bit: 0/1", screen);
+            Assert.Contains("dyContentPanel/list/1_template(Clone)/lb_PetName: Swift", screen);
+
+            // An empty name is refused and the window stays; a name goes to the server, whose answer renames the pet.
+            town.Run("click btn_EditName", "frames 30", "click btn_Comfirm", "frames 30");
+            Assert.False(SentPet(PetOperateEvent.UpdateName));
+            town.Run("type input Shadow", "click btn_Comfirm", "frames 30");
+            Assert.True(SentPet(PetOperateEvent.UpdateName));
+            town.Run(Event(245, "{0=0b,1=501,2=Shadow}"), "frames 30", "click ID_PET_TRAIN_FRAME/btn_UpClass", "frames 30");
+            Assert.True(SentPet(PetOperateEvent.UpqualFeed));
+            screen = town.Run(Event(245, "{0=9b,1=true,2=501,3=1b}"), "frames 30", "click ID_PET_TRAIN_FRAME/btn_UpClass",
+                "click ID_PET_TRAIN_FRAME/btn_Train", "frames 60", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/lb_PetName: Shadow", screen);
+            Assert.DoesNotContain("ID_EDIT_NAME_FRAME", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/loc_Bit: 1/1", screen);
+            Assert.Contains("FontEffect(Clone): PetClassUp", screen);
+            // At its last rank the wolf neither evolves nor gains closeness.
+            Assert.Contains("FontEffect(Clone): PetClassMax", screen);
+            Assert.Contains("FontEffect(Clone): PetProxiMax", screen);
+            Assert.False(SentPet(PetOperateEvent.Affection));
+        }
+    }
+
+    /// <summary>A wing request (Raise_Wings) of that operation (0 open, 1 upgrade, 2 feather).</summary>
+    static bool SentWing(byte operation)
+    {
+        return Town.Sent(253, p => (byte)p[244] == OpCode.Raise_Wings && (byte)((Hashtable)p[245])[OpParam.Wings_operatetype] == operation);
+    }
+
+    [Fact]
+    public void WingScreenOpensAtItsLevelAndUpgradesWithFeathersAndGoldOnTheServersAnswer()
+    {
+        using (var town = Town.Enter())
+        {
+            // Wings open at level 5 (GameDefine 86): at level 1 the button only says so.
+            string screen = town.Run("click btn_Wing", "frames 30", "screen");
+            Assert.Contains("FontEffect(Clone): OpenWingDes", screen);
+            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/sp_Wing [seal]", screen);
+            Assert.False(SentWing(0));
+
+            // The server's experience event brings level 5 (EV_UPDATE_SELFDATA IOT_EXP: 214 the experience, 215 the level).
+            town.Run(Event(199, "{213=5b,214=0,215=5}"), "frames 30", "click btn_Wing", "frames 30");
+            Assert.True(SentWing(0));
+            screen = town.Run(Event(64, "{0=0b,1=0b,2=370100,4=0}"), "frames 30", "click ID_WING_FRAME/btn_Strength", "frames 30",
+                "click ID_WING_STRENGTH_FRAME/btn_Strength", "frames 30", "screen");
+            Assert.Contains("ID_WING_FRAME/lb_Name: WingOfDawn" + Environment.NewLine, screen);
+            Assert.Contains("ID_WING_FRAME/attr0/value: +10", screen);
+            Assert.Contains("ID_WING_STRENGTH_FRAME/lvSlot0/lb_NeedNum: 0/2", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
+
+            // Two feathers (EV_ADD_ITEM_RESULT_EX, added to the feather pack) and gold: the upgrade runs its progress bar, then asks.
+            town.Run(Event(3, "{1=2b,2=7001,3=2,4=2,5=21101,6={},7={},8={},9=-1,10=0b,20=0b}"), Gold500, "frames 30",
+                "click ID_WING_STRENGTH_FRAME/btn_Strength", "frames 30");
+            Assert.True(SentWing(1));
+            screen = town.Run(Event(64, "{0=1b,1=0b,2=370101,4=0}"), "frames 30", "screen");
+            Assert.Contains("ID_WING_FRAME/lb_Name: WingOfDawn +1", screen);
+            Assert.Contains("ID_WING_FRAME/attr0/value: +20", screen);
+            Assert.Contains("ID_WING_STRENGTH_FRAME/lvSlot0/lb_NeedNum: 2/3", screen);
+        }
+    }
+
+    /// <summary>A wolf of monster type 21001 in the scene, as the region manager would spawn it.</summary>
+    static MonsterAI Wolf()
+    {
+        UnityEngine.GameObject go = new UnityEngine.GameObject("wolf");
+        go.layer = 9;
+        go.AddComponent<UnityEngine.BoxCollider>();
+        go.AddComponent<UnityEngine.NavMeshAgent>();
+        go.AddComponent<Health>();
+        MonsterAI ai = go.AddComponent<MonsterAI>();
+        ai.m_MonsterType = 21001;
+        return ai;
+    }
+
+    [Fact]
+    public void MissionFromTheServerIsCountedByTheKillAndItsTraceOpensTheNextMissionsScreen()
+    {
+        using (var town = Town.Enter())
+        {
+            // The server's word on the current mission (GET_MISSIONINFO: 0 the mission, 1 its status).
+            string screen = town.Run("reply 196 1={0=1,1=0}", "frames 30", "screen");
+            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: KillWolf(0/1)", screen);
+
+            MonsterAI wolf = Wolf();
+            town.Run("frames 5");
+            wolf.BeginDie();
+            screen = town.Run("frames 30", "screen");
+            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: KillWolf(1/1)", screen);
+            Assert.True(Raised(OpCode.Raise_TaskSubmit));
+
+            // The next mission, a new-player step of skill training: its trace opens the training screen.
+            screen = town.Run("reply 196 1={0=2,1=0}", "frames 30", "click task/btn_Task", "frames 30", "screen");
+            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: TrainSkill(0/1)", screen);
+            Assert.Contains("UIRoot(Clone)/ID_TRAINNING_FRAME" + Environment.NewLine, screen);
+        }
+    }
+
+    [Fact]
+    public void ActionScreenListsTheServersSideMissionsAndClaimsOnlyTheCompletedOnesReward()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run("click btn_Action", "frames 30");
+            Assert.True(Raised(OpCode.Raise_Achievement));
+            // EV_COMMON_EVENT, EventCodes_MissionInfo: 1 the mission, 2 its reward state (1 completed), 3 the count.
+            string screen = town.Run(Event(236, "{0=1b,1={1=21001,2=1b,3=3}}"), Event(236, "{0=1b,1={1=21002,2=0b,3=0}}"), "frames 30", "screen");
+            Assert.Contains("list/0_template(Clone)/lb_Title: BranchHuntWolves", screen);
+            Assert.Contains("list/0_template(Clone)/loc_Progress: ActionCompleted", screen);
+            Assert.Contains("list/1_template(Clone)/loc_Progress: ActionProgress", screen);
+            Assert.Contains("ID_ACTION_FRAME/lb_data: 0/150", screen);
+
+            // The running mission's reward is not asked for; the completed one's is, after its row shrinks away.
+            town.Run("click 1_template(Clone)/btn_Obtain", "frames 60");
+            Assert.False(SentCost((int)ItemOPType.TYPE_BRANCH_TASK));
+            town.Run("click 0_template(Clone)/btn_Obtain", "frames 60");
+            Assert.True(SentCost((int)ItemOPType.TYPE_BRANCH_TASK));
+            screen = town.Run(SelfData(ItemOPType.TYPE_BRANCH_TASK, 30), Event(236, "{0=1b,1={1=21001,2=2b,3=3}}"), "frames 30", "screen");
+            Assert.Contains("ID_ACTION_FRAME/lb_data: 30/150", screen);
+            Assert.Contains("lb_Title: BranchFeedPet", screen);
+            Assert.DoesNotContain("lb_Title: BranchHuntWolves", screen);
+        }
+    }
+
+    [Fact]
+    public void HelpScreenShowsTheServersDailyCountsAndClaimsTheTiersTheirPointsReach()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run("click btn_Help", "frames 30");
+            Assert.True(Town.Sent((byte)E_OP_TYPE.GET_ACTIVECOUNT));
+            // The counts by AssistActionType (5 souls caught, 3 trainings), then the mask of tiers claimed.
+            string screen = town.Run("reply 221 1={0=5,1=0,2=0,3=0,4=3,5=0}", "frames 30", "screen");
+            Assert.Contains("list/0_template(Clone)/lb_col2: 5/5", screen);
+            Assert.Contains("list/1_template(Clone)/lb_num: +30", screen);
+            Assert.Contains("ID_HELP_FRAME/lb_Num: 80", screen);
+
+            // 80 points reach the 50 tier, not the 100 one.
+            screen = town.Run("click tier2/btn_Obtain", "frames 30", "screen");
+            Assert.False(SentCost(14));
+            Assert.Contains("ID_HELP_FRAME/tier2/btn_Obtain", screen);
+            screen = town.Run("click tier0/btn_Obtain", "frames 30", "screen");
+            Assert.True(SentCost(14));
+            Assert.Contains("ID_HELP_FRAME/tier0/fs_tag", screen);
+            Assert.DoesNotContain("ID_HELP_FRAME/tier0/btn_Obtain", screen);
+            Assert.Contains("ID_HELP_FRAME/tier1/btn_Obtain", screen);
+        }
+    }
+
+    [Fact]
+    public void ArenaChallengeInAGuildOpensTheHelperScreenAndAsksForTheChosenHelper()
+    {
+        // The town flow with a role in guild 7 (74): helpers come from the guild.
+        using (var town = new Town(Array.ConvertAll(Town.Flow, line => line.Replace("74=-1", "74=7"))))
+        {
+            // The server starts a rank challenge (EV_MENGXIN_MESSAGE 7: 1 the opponents, 2 the floor, 3 admitted).
+            town.Run(Event(68, "{0=7b,3=true,1=[9001L],2=1b}"), "frames 30");
+            Assert.True(Town.Sent(OpCode.Raise_SidekickCustomOpCode, p => (byte)p[OpParam.SidekickEventType] == (byte)SidekickType.Sidekick_PKInfo));
+            // The helpers: 2 guild activity points, 3 charges left, 4 purchases, 5 guild helpers, 6 other helpers.
+            string screen = town.Run("reply 160 0=1b 1=0b 2=30 3=0b 4=0b 5={0={3=7001L,4=Lancelot,5=12,8=1,9=900,10=0}} 6={0={3=7002L,4=Gawain,5=10,8=1,9=700,10=0}}",
+                "frames 40", "screen");
+            Assert.Contains("ID_ASSISTANT_PK_FRAME/OtherPK/slot0/lb_Name: Gawain", screen);
+            Assert.Contains("ID_ASSISTANT_PK_FRAME/OtherPK/slot4/lb_Name: Lancelot", screen);
+            Assert.DoesNotContain("OtherPK/slot1/", screen);
+
+            // A guild helper costs 10 of the 30 activity points.
+            town.Run("click slot4", "click btn_EnterCheckPoint", "frames 30");
+            Assert.True(Town.Sent(OpCode.Raise_SidekickCustomOpCode, p => p.ContainsKey(OpParam.SidekickApplyRoleId) && Convert.ToInt64(p[OpParam.SidekickApplyRoleId]) == 7001));
+            screen = town.Run("reply 160 0=3b 1=0b 3=7001L 4=2b", "frames 40", "screen");
+            Assert.Equal(7001, Hero.MyHero.myRoleData.m_nSidekickID);
+            Assert.DoesNotContain("ID_ASSISTANT_PK_FRAME/OtherPK", screen);
+        }
+    }
+
+    [Fact]
+    public void WardrobeWearsAPieceOnlyOnceTheServerGaveIt()
+    {
+        using (var town = Town.Enter())
+        {
+            string screen = town.Run("click btn_Fashion", "frames 40", "click piece0", "click piece0", "frames 40", "screen");
+            Assert.Contains("ID_FASHION_AVATAR_FRAME", screen);
+            Assert.Contains("list/0_template(Clone)/lb_FashionName: SetMoonlight", screen);
+            // A piece not owned is not worn.
+            Assert.Contains("FontEffect(Clone): FashionNotExist", screen);
+            Assert.False(Raised(OpCode.Raise_ChangeEquip));
+
+            // The coat from the server (an item event with the fashion part at 11: int keys 0 unexpired, 1 the end, year 3500).
+            town.Run(Event(3, "{1=2b,2=8101,3=1,4=1,5=21201,6={},7={},8={},9=-1,10=0b,20=0b,11={0i=true,1i=1104177312000000000L}}"), "frames 40",
+                "click btn_ChangeFashion", "frames 30");
+            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_ChangeEquip && (int)((Hashtable)p[245])[OpParam.ChangeEquip_ItemUid] == 8101));
+            screen = town.Run(Event(69, "{2=8101,3=true}"), "frames 40", "click btn_PartsAndAttr", "frames 30", "screen");
+            Assert.Equal(8101, Hero.MyHero.myRoleData.FashionEquipments[0].ItemUID);
+            Assert.True(Hero.MyHero.myRoleData.FashionEquipments[0].m_bEquipped);
+            Assert.Contains("list/0_template(Clone)/go_attrs/attr0: +30", screen);
+        }
+    }
+}
