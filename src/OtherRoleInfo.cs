@@ -95,12 +95,12 @@ public class OtherRoleInfo
             int[] models = new int[count];
             for (int i = 0; i < count; i++)
             {
-                // Gear slot is part - 1 and fashion slot is part - 2, so every converted part must
-                // be at least 2. For example, part 3 reads equipments[2] and FashionEquipments[1].
+                // Gear slot is part - 1 and fashion slot is part - 2; the weapon (part 1) has no
+                // fashion slot. For example, part 3 reads equipments[2] and FashionEquipments[1].
                 int part = (byte)ItemBase.ConvertFromEPart((EquipPart)i);
                 InvGameItem item = equipments[part - 1];
                 // A fashion item in the same part replaces the equipped item's model.
-                if (FashionEquipments[part - 2] != null)
+                if (part >= 2 && FashionEquipments[part - 2] != null)
                 {
                     item = FashionEquipments[part - 2];
                 }

@@ -114,6 +114,13 @@ public class TargetFrame : IFrame
         btn_Fashion.onClick += OnShowFashion;
 
         btn_PK.onClick += OnPK;
+        // The other player's data, once read, opens this frame.
+        GlobalTools.Instance.OnShowTarget += OnShowTarget;
+    }
+
+    void OnShowTarget()
+    {
+        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_TARGET_FRAME);
     }
 
     private void OnPK(GameObject go)

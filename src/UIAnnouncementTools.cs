@@ -1,24 +1,16 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Where the chat and marquee screens listen for announcements: the chat, guild chat and
-/// marquee events and the chat record that GlobalTools keeps.
+/// Where the chat and marquee screens listen for announcements: announcement lines of the chat
+/// and guild chat (with their own record), and the marquee events of GlobalTools.
 /// </summary>
 public class UIAnnouncementTools
 {
     public static UIAnnouncementTools Instance = new UIAnnouncementTools();
 
-    public event GlobalTools.ChatDelegate OnChat
-    {
-        add { GlobalTools.Instance.OnChat += value; }
-        remove { GlobalTools.Instance.OnChat -= value; }
-    }
+    public event GlobalTools.ChatDelegate OnChat;
 
-    public event GlobalTools.ChatDelegate OnGuildChat
-    {
-        add { GlobalTools.Instance.OnGuildChat += value; }
-        remove { GlobalTools.Instance.OnGuildChat -= value; }
-    }
+    public event GlobalTools.ChatDelegate OnGuildChat;
 
     public event GlobalTools.MarqueeDelegate OnMaquee
     {
@@ -26,8 +18,5 @@ public class UIAnnouncementTools
         remove { GlobalTools.Instance.OnMaquee -= value; }
     }
 
-    public List<GlobalTools.chatInfor> chatRecordList
-    {
-        get { return GlobalTools.Instance.chatRecordList; }
-    }
+    public List<GlobalTools.chatInfor> chatRecordList = new List<GlobalTools.chatInfor>();
 }

@@ -28,15 +28,23 @@ namespace UnityEngine
 			{
 				List<Pending> pending = new List<Pending>();
 				GameObject root = Build(doc.RootElement, null, pending);
-				if (parts != null)
-					foreach (string part in parts)
+				// a part whose parent another part builds waits until that one is built
+				List<string> waiting = parts != null ? new List<string>(parts) : new List<string>();
+				for (int built = -1; built != 0; )
+				{
+					built = 0;
+					foreach (string part in waiting.ToArray())
 						using (JsonDocument pd = JsonDocument.Parse(part, s_Options))
 						{
 							JsonElement at;
 							Transform parent = pd.RootElement.TryGetProperty("parent", out at) ? root.m_Transform.Find(at.GetString()) : root.m_Transform;
-							if ((object)parent == null) { Debug.LogError("Prefab " + root.name + ": no parent '" + at.GetString() + "'"); continue; }
+							if ((object)parent == null) continue;
 							Build(pd.RootElement, parent, pending);
+							waiting.Remove(part);
+							built++;
 						}
+				}
+				foreach (string part in waiting) Debug.LogError("Prefab " + root.name + ": no parent for a part: " + part.Substring(0, Math.Min(80, part.Length)));
 				foreach (Pending p in pending)
 					if (p.fields.ValueKind == JsonValueKind.Object)
 						foreach (JsonProperty prop in p.fields.EnumerateObject())
@@ -166,7 +174,8 @@ namespace UnityEngine
 		// Assemblies of the stand-ins: their own internal fields (an NGUI label's font...) get no placeholders.
 		private static readonly HashSet<string> s_StandIns = new HashSet<string> { "UnityEngine", "NGUI", "Photon3Unity3D", "Plugins" };
 
-		// Serialized GameObject/Component fields of the project's scripts left empty get a blank child named after the field;
+		// Serialized GameObject/Component fields of the project's scripts left empty get a blank child named after the field
+		// (the child of that name, when the description has one);
 		// a field the description gives as null stays none, as in a prefab whose reference is unset.
 		internal static void AddPlaceholders(Component c, JsonElement fields = default(JsonElement))
 		{
@@ -194,6 +203,14 @@ namespace UnityEngine
 					bool isGo = ft == typeof(GameObject);
 					bool isComp = typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract;
 					if (!isGo && !isComp) continue;
+					// a child of that name given by a part of the description (a button added to a frame) is the field's object
+					Transform named = c.m_GameObject.m_Transform.m_Children.Find(ch => ch.m_GameObject.name == f.Name);
+					if ((object)named != null)
+					{
+						Component have = isGo ? null : named.m_GameObject.FindComponent(ft);
+						f.SetValue(c, isGo ? (object)named.m_GameObject : (object)have ?? named.m_GameObject.AddComponent(ft));
+						continue;
+					}
 					GameObject child = new GameObject(f.Name, asset);
 					if (asset)
 					{

@@ -71,7 +71,11 @@ namespace UnityPlayer
                     Frame();
                     break;
                 case "type":
-                    Find(words[1]).GetComponent<UIInput>().text = string.Join(" ", words.Skip(2)).Trim('"');
+                    // text into an input; on a drop-down list, the item picked
+                    GameObject typed = Find(words[1]);
+                    string text = string.Join(" ", words.Skip(2)).Trim('"');
+                    if (typed.GetComponent<UIInput>() != null) typed.GetComponent<UIInput>().text = text;
+                    else typed.GetComponent<UIPopupList>().selection = text;
                     break;
                 case "gui":
                     EngineHost.PressGuiButton(string.Join(" ", words.Skip(1)));
@@ -179,14 +183,17 @@ namespace UnityPlayer
             return v.Trim('"');
         }
 
-        /// <summary>{key=value,key=value} as a Photon Hashtable with byte keys; values as for parameters, tables nest.</summary>
+        /// <summary>{key=value,key=value} as a Photon Hashtable with byte keys; values as for parameters, tables nest; a "quoted" value may hold commas.</summary>
         static ExitGames.Client.Photon.Hashtable Table(string body)
         {
             var table = new ExitGames.Client.Photon.Hashtable();
             int depth = 0, start = 0;
+            bool quoted = false;
             for (int i = 0; i <= body.Length; i++)
             {
-                if (i < body.Length && body[i] == '{') depth++;
+                if (i < body.Length && body[i] == '"') quoted = !quoted;
+                else if (quoted) continue;
+                else if (i < body.Length && body[i] == '{') depth++;
                 else if (i < body.Length && body[i] == '}') depth--;
                 else if (i == body.Length || (body[i] == ',' && depth == 0))
                 {
