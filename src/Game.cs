@@ -571,7 +571,8 @@ public class Game : IPhotonPeerListener
     }
 
     /// <summary>
-    /// Asks the server to store the role; nothing is sent without a role.
+    /// Asks the server to store the role, and keeps the role's mail on this machine; nothing is
+    /// sent without a role.
     /// </summary>
     public bool Save()
     {
@@ -579,6 +580,7 @@ public class Game : IPhotonPeerListener
         {
             return false;
         }
+        MailBoxManager.MyMailBoxManager.SaveMail();
         return Send(E_OP_TYPE.SAVE_ROLE_INFO, 0, Hero.MyHero.myRoleData.RoleID);
     }
 
@@ -595,8 +597,8 @@ public class Game : IPhotonPeerListener
     }
 
     /// <summary>
-    /// The role's bag, soul stones and bag seals, once a login (bFirst); later scenes keep what the
-    /// client holds, which the server's item events update.
+    /// The role's bag, soul stones and bag seals, and the mail kept on this machine, once a login
+    /// (bFirst); later scenes keep what the client holds, which the server's item events update.
     /// </summary>
     public void Load(bool bFirst)
     {
@@ -604,6 +606,7 @@ public class Game : IPhotonPeerListener
         {
             return;
         }
+        MailBoxManager.MyMailBoxManager.LoadMail();
         GetItemData();
         Send(E_OP_TYPE.GET_SOULSTONES, null);
         GetBagSealItems();
