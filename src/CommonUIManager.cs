@@ -111,6 +111,10 @@ public class CommonUIManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Runs the frame's OnLoad once. A frame whose OnLoad needs what the preload does not have yet
+    /// (the role's data) loads again when it is first shown.
+    /// </summary>
     void Load(IFrame frame)
     {
         if (m_Loaded.Contains(frame))
@@ -118,7 +122,15 @@ public class CommonUIManager : MonoBehaviour
             return;
         }
         m_Loaded.Add(frame);
-        frame.OnLoad();
+        try
+        {
+            frame.OnLoad();
+        }
+        catch (Exception e)
+        {
+            m_Loaded.Remove(frame);
+            UTools.__LogWarning("OnLoad " + frame.name + " waits for its first showing: " + e.Message);
+        }
     }
 
     public void LoadNormal()

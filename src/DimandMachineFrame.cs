@@ -79,6 +79,8 @@ public class DimandMachineFrame : IFrame
             }
         };
 
+        // The treasure god's data, once read, opens this frame.
+        ExchangeManager.MyExchangeManager.onOpenTreasureGodUI += OnOpenTreasureGodUI;
         ExchangeManager.MyExchangeManager.onGotTreasureResult += onGotTreasureResult;
         ExchangeManager.MyExchangeManager.onResreshTreasure += RefreshBaseInfor;
         ExchangeManager.MyExchangeManager.onResreshTreasureInfo += RefreshInfor;
@@ -86,9 +88,15 @@ public class DimandMachineFrame : IFrame
 
     void OnDestroy()
     {
+        ExchangeManager.MyExchangeManager.onOpenTreasureGodUI -= OnOpenTreasureGodUI;
         ExchangeManager.MyExchangeManager.onGotTreasureResult -= onGotTreasureResult;
         ExchangeManager.MyExchangeManager.onResreshTreasure -= RefreshBaseInfor;
         ExchangeManager.MyExchangeManager.onResreshTreasureInfo -= RefreshInfor;
+    }
+
+    void OnOpenTreasureGodUI()
+    {
+        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_DIMAND_MACHINE_FRAME);
     }
 
     void onGotTreasureResult()

@@ -148,7 +148,7 @@ namespace UnityPlayer
             foreach (string text in EngineHost.GuiShown) output.WriteLine("gui: " + text);
         }
 
-        /// <summary>key=value words as Photon parameters: 5 is an int, 5b a byte, 5s a short, 5L a long, 1.5f a float, true/false a bool, {k=v,…} a table, else a string. rc=N sets the return code.</summary>
+        /// <summary>key=value words as Photon parameters: 5 is an int, 5b a byte, 5s a short, 5L a long, 1.5f a float, true/false a bool, {k=v,…} a table, [1,2] an int array, else a string. rc=N sets the return code.</summary>
         static Dictionary<byte, object> Parameters(IEnumerable<string> words, ref short returnCode)
         {
             var parameters = new Dictionary<byte, object>();
@@ -165,6 +165,7 @@ namespace UnityPlayer
         static object Value(string v)
         {
             if (v.StartsWith("{") && v.EndsWith("}")) return Table(v.Substring(1, v.Length - 2));
+            if (v.StartsWith("[") && v.EndsWith("]")) return v.Length == 2 ? new int[0] : v.Substring(1, v.Length - 2).Split(',').Select(int.Parse).ToArray();
             var inv = CultureInfo.InvariantCulture;
             int i; long l; float f; bool b;
             if (int.TryParse(v, NumberStyles.Integer, inv, out i)) return i;
@@ -193,8 +194,8 @@ namespace UnityPlayer
             {
                 if (i < body.Length && body[i] == '"') quoted = !quoted;
                 else if (quoted) continue;
-                else if (i < body.Length && body[i] == '{') depth++;
-                else if (i < body.Length && body[i] == '}') depth--;
+                else if (i < body.Length && (body[i] == '{' || body[i] == '[')) depth++;
+                else if (i < body.Length && (body[i] == '}' || body[i] == ']')) depth--;
                 else if (i == body.Length || (body[i] == ',' && depth == 0))
                 {
                     string item = body.Substring(start, i - start).Trim();
