@@ -55,6 +55,8 @@ public class TreasureFrame : IFrame
 
         // Subscribed here and removed in OnDestroy, so the manager holds no handler for a
         // destroyed frame.
+        // A chest opened (used from the bag, or its pick answered) opens this frame.
+        ChestManager.MyChestManager.onOpenChest += OnOpenChest;
         ChestManager.MyChestManager.onChestBeginRoll += onChestBeginRoll;
         ChestManager.MyChestManager.onGotChestItem += onGotChestItem;
         ChestManager.MyChestManager.onGotItemInChest += UpdateItemIcon;
@@ -88,6 +90,11 @@ public class TreasureFrame : IFrame
         }
         
     }
+    void OnOpenChest()
+    {
+        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_TREASURE_FRAME);
+    }
+
     void onChestBeginRoll()
     {
         StartCoroutine(Roll());        
@@ -95,6 +102,7 @@ public class TreasureFrame : IFrame
 
     void OnDestroy()
     {
+        ChestManager.MyChestManager.onOpenChest -= OnOpenChest;
         ChestManager.MyChestManager.onChestBeginRoll -= onChestBeginRoll;
         ChestManager.MyChestManager.onGotChestItem -= onGotChestItem;
         ChestManager.MyChestManager.onGotItemInChest -= UpdateItemIcon;
