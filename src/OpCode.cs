@@ -2,7 +2,8 @@
 /// Codes of NetLogic's requests. A Raise_ code is the event code raised to the server, taken from
 /// the server event in Constants of the same name, or for a request without one a code of that set
 /// that no case of GlobalTools.DoPhotonEvent handles, so a request relayed back to its sender is
-/// ignored. Raise_Talk is the chat event itself (105), raised to everyone and shown by everyone.
+/// ignored (Raise_GetInformation, asked from the town, one that GlobalTools.CheckNeedToSend sends
+/// from every scene). Raise_Talk is the chat event itself (105), raised to everyone and shown by everyone.
 /// The _CustomOpCode ones are operation codes for OpCustom, the matching E_OP_TYPE entries.
 /// </summary>
 public static class OpCode
@@ -56,7 +57,7 @@ public static class OpCode
     public const byte Raise_WorldCopy = Constants.EV_SERVER_WORLDCOPY;
     public const byte Rasie_ChallengePet = Constants.EV_CHALLENGE_MESSAGE;
     public const byte Raise_OtherDateInfo = (byte)E_OP_TYPE.GET_OTHER_ROLE_DATA_INFO;
-    public const byte Raise_GetInformation = Constants.EV_Common_UI_Info;
+    public const byte Raise_GetInformation = Constants.EV_OPERATE_RETURN;
     public const byte Rasie_GoldChest = Constants.EV_CHEST_GETINDEX;
     public const byte Rasie_PetData = Constants.EV_PETSKILLITEM;
     public const byte Raise_GetDayGameReward = Constants.EV_GET_EX_GAMEPOINT;

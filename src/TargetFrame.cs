@@ -244,6 +244,7 @@ public class TargetFrame : IFrame
     private void OnDestroy()
     {
         PetManager.MyPetManager.onOtherPetInfo -= UpdatePetInfos;
+        GlobalTools.Instance.OnShowTarget -= OnShowTarget;
     }
 
     private void ShowRoleInfor()
