@@ -49,6 +49,7 @@ public class SocialShopJobTests : IDisposable
         ChestManager chest = ChestManager.MyChestManager;
         chest.onOpenChest = chest.onChestBeginRoll = chest.onGotChestItem = chest.onGotItemInChest = null;
         GlobalTools.Instance.OnShowTarget = null;
+        ToolTipManager.instance = null;
     }
 
     public void Dispose()
@@ -88,6 +89,15 @@ public class SocialShopJobTests : IDisposable
             Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/chatScript/lb_Chat: WorldChannel_fknight:hello all", screen);
             // Shown once: the announcement chat is its own, not a second subscription to the game's chat.
             Assert.Single(screen.Split('\n').Where(l => l.Contains("chatPannel/root/") && l.Contains("hello all")));
+
+            // An item of the bag, double-clicked, goes as a link; the link shown asks for the item and shows it.
+            town.Run("click btn_bag", "frames 30", "reply 238 1={1={2=9001,4=1,5=24005,6={},7={},8={},10=0b}} 2={} 3={} 4={}", "frames 30",
+                "frames 320", "click go_Bag/bagPannel/root/0_template(Clone)", "click go_Bag/bagPannel/root/0_template(Clone)", "frames 30");
+            Assert.True(Raised(OpCode.Raise_Talk, h => ((string)h[OpParam.Talk_Content]).StartsWith("#2<2,1,9001>")));
+            town.Run("event 105 254=3 245={1=1b,3=\"#2<2,1,9001>[5a9ae8]【Item24005】[-]#\",6=knight}", "frames 30", "click 2,1,9001", "frames 30");
+            Assert.True(Raised(OpCode.Raise_LinkItem, h => (int)h[OpParam.Raise_LinkItem_itemuid] == 9001));
+            screen = town.Run("event 11 254=3 245={5=24005,6={},7={},8={}}", "frames 10", "screen");
+            Assert.Contains("ToolTipManager/tooltip/t_Equip/lb_Name: Item24005", screen);
         }
     }
 
@@ -363,8 +373,14 @@ public class SocialShopJobTests : IDisposable
             screen = town.Run("event 35 254=3 245={1={0=241b,1=242b,2=243b,3=244b,4=245b,5=246b,6=247b,7=248b,8=249b,9=250b}}", "frames 150", "screen");
             Assert.Contains("ID_LOTTERY_FRAME/go_Bag/bagSlots/slot9/icon [juanzhou]", screen);
 
+            // The lottery's recasting button opens the orange store, which sells for inherit crystals.
+            screen = town.Run("click btn_closeBag", "event 199 254=3 245={213=32b,214=0,215=100}", "frames 30", "click btn_Recasting", "frames 10", "screen");
+            Assert.Contains("ID_ORANGLE_STORE_FRAME/dyPannel/root/0_template(Clone)/CostType [shuijing]", screen);
+            town.Run("click ID_ORANGLE_STORE_FRAME/dyPannel/root/0_template(Clone)/btn_buy", "frames 5", "click btn_OK", "frames 30");
+            Assert.True(Spent((byte)CostMoneyAndGetItemType.COST_COUNT, 24005, 1));
+
             // Not enough gems: refused before the server.
-            screen = town.Run("click btn_closeBag", Gems(5), "frames 30", "click btn_once", "frames 30", "screen");
+            screen = town.Run(Gems(5), "frames 30", "click btn_once", "frames 30", "screen");
             Assert.Contains("FontEffect(Clone): NotEnoughGem", screen);
             Assert.Equal(1, Count(OpCode.Raise_Gamble_Request));
         }
@@ -384,6 +400,13 @@ public class SocialShopJobTests : IDisposable
             screen = town.Run("event 56 254=3 245={1=999,2=1,3=12345,5=0}", "frames 250", "screen");
             Assert.Contains("ID_DIMAND_MACHINE_FRAME/reels/reel0/lb0: 1", screen);
             Assert.Contains("ID_DIMAND_MACHINE_FRAME/reels/reel4/lb0: 5", screen);
+
+            // A chest used from the bag opens the treasure frame, which asks for the chest's items.
+            town.Run("reply 238 1={1={2=9005,4=1,5=24007,6={},7={},8={},10=0b}} 2={} 3={} 4={}", "frames 30");
+            Hero.MyHero.UseItem(Hero.MyHero.HeroBackpack.GetBackPackItemByGuid(9005));
+            screen = town.Run("frames 30", "screen");
+            Assert.Contains("UIRoot(Clone)/ID_TREASURE_FRAME" + Environment.NewLine, screen);
+            Assert.Contains("ID_TREASURE_FRAME/loc_Tile: Item24007", screen);
 
             town.Run("click btn_day12", "frames 30");
             Assert.True(Raised(OpCode.Raise_GetInformation, h => (byte)h[OpParam.Information_Type] == (byte)InformationType.OpenWardUI));
