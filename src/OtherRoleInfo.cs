@@ -95,9 +95,8 @@ public class OtherRoleInfo
             int[] models = new int[count];
             for (int i = 0; i < count; i++)
             {
-                // Gear slot is part - 1 and fashion slot is part - 2 (the weapon, part 1, has no
-                // fashion slot, as in Hero.DressingModels). For example, part 3 reads equipments[2]
-                // and FashionEquipments[1].
+                // Gear slot is part - 1 and fashion slot is part - 2; the weapon (part 1) has no
+                // fashion slot. For example, part 3 reads equipments[2] and FashionEquipments[1].
                 int part = (byte)ItemBase.ConvertFromEPart((EquipPart)i);
                 InvGameItem item = equipments[part - 1];
                 // A fashion item in the same part replaces the equipped item's model.
