@@ -70,8 +70,8 @@ public class BillingRewardJobTests
         while (stale != null);
     }
 
-    /// <summary>The README's flow with a role of server 1 (PayFor sends only a role of the server it plays on).</summary>
-    static readonly string[] ServerOneFlow = Town.Flow.Select(l => l.Replace("0=1L", "0=4294967297L")).ToArray();
+    /// <summary>The README's flow with a role of server 2, the one it logs into (PayFor sends only a role of the server it plays on).</summary>
+    static readonly string[] ServerTwoFlow = Town.Flow.Select(l => l.Replace("0=1L", "0=8589934593L")).ToArray();
 
     /// <summary>Whether the game server received the raised event (with its data matching, when given): the game's worker sends it within a second.</summary>
     static bool Raised(byte code, Func<Hashtable, bool> match = null)
@@ -119,14 +119,14 @@ public class BillingRewardJobTests
     [Fact]
     public void ARechargeGetsItsOrderFromTheAccountServerAndOnlyTheServersSelfDataAddsGems()
     {
-        using (var town = new Town(ServerOneFlow))
+        using (var town = new Town(ServerTwoFlow))
         {
             string shown = town.Run("click btn_Payment", "frames 5", "screen");
             Assert.Contains("ID_PAYMENT_FRAME/go_Offset/offset/slot0/lb_GemGet: 130", shown);
             Assert.Contains("ID_PAYMENT_FRAME/go_Offset/offset/slot1/lb_MoneyCost: 4.99", shown);
 
             town.Run("click ID_PAYMENT_FRAME/go_Offset/offset/slot1/btn_buy", "frames 30");
-            Assert.True(Town.Sent(6, p => (int)p[0] == 1 && (byte)p[1] == 1 && (int)p[2] == 1));
+            Assert.True(Town.Sent(6, p => (int)p[0] == 1 && (byte)p[1] == 2 && (int)p[2] == 1));
             Assert.True(PaymentManager.IsPay);
 
             // The order goes to the SDK's recharge, which does nothing here: still no gems.
@@ -211,9 +211,11 @@ public class BillingRewardJobTests
         using (var town = Town.Enter())
         {
             // No card bought: the obtain button sends nothing.
-            string shown = town.Run("click btn_monthcards", "frames 5", "click ID_MonthCards_FRAME/btn_obtaincard", "frames 5", "screen");
+            town.Run("click btn_monthcards", "frames 5");
+            int asked = Count(OpCode.Raise_GetInformation);
+            string shown = town.Run("click ID_MonthCards_FRAME/btn_obtaincard", "frames 5", "screen");
             Assert.Contains("ID_MonthCards_FRAME/lb_costRMB: ", shown);
-            Assert.Equal(0, Count(OpCode.Raise_GetInformation));
+            Assert.Equal(asked, Count(OpCode.Raise_GetInformation));
             Answer(town, "event 66 254=0 245={0=35b,1=true,2=20,3=1}");
             shown = town.Run("screen");
             Assert.Contains("ID_MonthCards_FRAME/slid_cards/text: 0/30", shown);
@@ -288,8 +290,9 @@ public class BillingRewardJobTests
             Assert.Contains("ID_DAILY_REGISTER_FRAME/lb_sign: Renew", shown);
 
             // VIP 0 below the day's VIP 1: the payment offer instead of a second request.
+            int asked = Count(OpCode.Raise_GetInformation);
             shown = town.Run("click ID_DAILY_REGISTER_FRAME/elem(Clone)", "frames 5", "screen");
-            Assert.Equal(1, Count(OpCode.Raise_GetInformation));
+            Assert.Equal(asked, Count(OpCode.Raise_GetInformation));
             Assert.Contains("MessageBox/loc_Text: GotoPayFrame", shown);
             shown = town.Run("click MessageBox/btn_Ok", "frames 5", "screen");
             Assert.Contains("UIRoot(Clone)/ID_PAYMENT_FRAME" + Environment.NewLine, shown);

@@ -214,7 +214,7 @@ public class NavigationJobTests
             Assert.Contains("ID_USER_COMMIT_FRAME", shortText);
 
             string posted = town.Run("type m_Input The portal east of the town does not open.", "click btn_Commit", "frames 30", "screen");
-            Assert.Contains("feedback server got UserCommit: user=knight userinfo=1 server=1 info=The portal east of the town does not open.", posted);
+            Assert.Contains("feedback server got UserCommit: user=knight userinfo=1 server=2 info=The portal east of the town does not open.", posted);
             Assert.DoesNotContain("ID_USER_COMMIT_FRAME", posted);
 
             // A player joins with a property table that lacks its keys: the handler fails and the

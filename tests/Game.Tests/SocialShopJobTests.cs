@@ -171,7 +171,7 @@ public class SocialShopJobTests : IDisposable
             Assert.Equal("Knights", OtherRoleInfo.Instance.guildname);
 
             // The pet tab asks for the player's pet; its answer fills the tab.
-            town.Run("click btn_Pet", "frames 30");
+            town.Run("click ID_TARGET_FRAME/btn_Pet", "frames 30");
             Assert.True(Town.Sent((byte)E_OP_TYPE.GET_OTHERPETINFO, p => (long)p[0] == 11L));
             screen = town.Run("reply 171 1={0=Fluffy,1=10b,2=30,3=1b,4=2b,5=[100,100,100,100,100,100],6=1,7=0,8=24001,20=800} 2={} 3=500 4=0b", "frames 30", "screen");
             Assert.Contains("ID_TARGET_FRAME/go_PetOffset/lb_MidPetName: Fluffy", screen);
