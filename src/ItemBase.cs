@@ -28,11 +28,12 @@ public class ItemBase
 
     /// <summary>
     /// Kinds of the type column, by the item types of ItemType. Kinds that no ItemType names are
-    /// negative, so no table row has them.
+    /// negative, so no table row has them. TYPE_EQ is one of those: the bag's menus give worn
+    /// equipment (ItemType_Equipment) its Equip, Refine and Sale buttons after the TYPE_EQ branch.
     /// </summary>
     public enum Type
     {
-        TYPE_EQ = global::ItemType.ItemType_Equipment,
+        TYPE_EQ = -6,
         TYPE_JEWELRY = global::ItemType.ItemType_SocketGem,
         TYPE_CHEST = global::ItemType.ItemType_Chest,
         TYPE_DRAWING = global::ItemType.ItemType_Print,

@@ -28,15 +28,25 @@ namespace UnityEngine
 			{
 				List<Pending> pending = new List<Pending>();
 				GameObject root = Build(doc.RootElement, null, pending);
-				if (parts != null)
-					foreach (string part in parts)
+				// A part whose parent is another part's object waits until that part is built.
+				List<string> waiting = parts != null ? new List<string>(parts) : new List<string>();
+				for (int built = -1; waiting.Count > 0 && built != 0;)
+				{
+					built = 0;
+					foreach (string part in waiting.ToArray())
 						using (JsonDocument pd = JsonDocument.Parse(part, s_Options))
 						{
 							JsonElement at;
 							Transform parent = pd.RootElement.TryGetProperty("parent", out at) ? root.m_Transform.Find(at.GetString()) : root.m_Transform;
-							if ((object)parent == null) { Debug.LogError("Prefab " + root.name + ": no parent '" + at.GetString() + "'"); continue; }
+							if ((object)parent == null) continue;
 							Build(pd.RootElement, parent, pending);
+							waiting.Remove(part);
+							built++;
 						}
+				}
+				foreach (string part in waiting)
+					using (JsonDocument pd = JsonDocument.Parse(part, s_Options))
+						Debug.LogError("Prefab " + root.name + ": no parent '" + pd.RootElement.GetProperty("parent").GetString() + "'");
 				foreach (Pending p in pending)
 					if (p.fields.ValueKind == JsonValueKind.Object)
 						foreach (JsonProperty prop in p.fields.EnumerateObject())

@@ -127,7 +127,7 @@ namespace UnityPlayer
             }
         }
 
-        /// <summary>The display: each active UI object with its label text or sprite name.</summary>
+        /// <summary>The display: each active UI object with its label text or sprite name (a disabled widget is not drawn).</summary>
         public static void Screen(TextWriter output)
         {
             var shown = new List<KeyValuePair<string, GameObject>>();
@@ -137,8 +137,9 @@ namespace UnityPlayer
                 GameObject go = p.Value;
                 UILabel label = go.GetComponent<UILabel>();
                 UISprite sprite = go.GetComponent<UISprite>();
-                if (label != null) output.WriteLine(p.Key + ": " + label.text);
-                else if (sprite != null) output.WriteLine(p.Key + " [" + sprite.spriteName + "]");
+                // A disabled widget is not drawn.
+                if (label != null) { if (label.enabled) output.WriteLine(p.Key + ": " + label.text); }
+                else if (sprite != null) { if (sprite.enabled) output.WriteLine(p.Key + " [" + sprite.spriteName + "]"); }
                 else if (go.GetComponent<IFrame>() != null || go.GetComponent<UIEventListener>() != null) output.WriteLine(p.Key);
             }
             foreach (string text in EngineHost.GuiShown) output.WriteLine("gui: " + text);
