@@ -767,13 +767,15 @@ public class Game : IPhotonPeerListener
     }
 
     /// <summary>
-    /// The bag as the server holds it: what it held before is replaced.
+    /// The bag as the server holds it: what it held before is replaced, and the bags drawn from it
+    /// (the breakdown bag) are filled again.
     /// </summary>
     public void LoadItemData(Hashtable table)
     {
         Hero.MyHero.HeroBackpack.ClearBag();
         LoadItems(table, false);
         AddNewEvent(GameETypes.Refresh_Items);
+        AddNewEvent(GameETypes.UI_DISTANT);
     }
 
     public void LoadNetGems(Hashtable table)

@@ -5,7 +5,8 @@ using UnityEngine;
 /// the fashion frames. An item dropped on any slot of a frame is worn in the slot of its EQslot
 /// (the bag drops on the frame's first slot); online the server is asked and its answer moves the
 /// items, offline it is done here: the worn item goes back to the bag and the hero's attributes
-/// follow. When the item shown changes, the frame plays its effect on the slot.
+/// follow. A click shows the worn item with its UnEquip button, which takes it off the same way.
+/// When the item shown changes, the frame plays its effect on the slot.
 /// </summary>
 public class UIEquipmentSlot : UIItemSlot
 {
@@ -128,7 +129,34 @@ public class UIEquipmentSlot : UIItemSlot
     {
         if (observedItem != null)
         {
-            ToolTipManager.instance.ShowToolTip(m_pos, false, false, observedItem);
+            ToolTipManager.instance.ShowToolTip(m_pos, false, false, observedItem, new Callback[] { OnUnEquip }, new string[] { "UnEquip" });
+        }
+    }
+
+    /// <summary>
+    /// Takes the worn item off: online the server is asked and its item events move it to the bag;
+    /// offline it goes back to the bag here when there is room.
+    /// </summary>
+    void OnUnEquip()
+    {
+        InvGameItem item = observedItem;
+        if (item == null || IsFashionFrame)
+        {
+            return;
+        }
+        if (Game.Instance.NetWorkOk())
+        {
+            NetLogic.Instance.ChangeEquip((int)slot, item.ItemUID, false);
+            return;
+        }
+        if (Hero.MyHero.HeroBackpack.AddItem(item))
+        {
+            Hero.MyHero.myRoleData.Equipments[(int)slot - 1] = null;
+            item.m_bEquipped = false;
+            Hero.MyHero.AttrData.onBaseAttrCallback -= item.GetBaseAttrData;
+            Hero.MyHero.AttrData.onAttrCallback -= item.GetAttrData;
+            Hero.MyHero.RefreshPlayerEquipment();
+            Hero.MyHero.RefreshMainFrameAttr();
         }
     }
 }
