@@ -5,7 +5,8 @@ using UnityEngine;
 /// the fashion frames. An item dropped on any slot of a frame is worn in the slot of its EQslot
 /// (the bag drops on the frame's first slot); online the server is asked and its answer moves the
 /// items, offline it is done here: the worn item goes back to the bag and the hero's attributes
-/// follow. A click shows the worn item with its UnEquip button, which takes it off the same way.
+/// follow. A click shows the worn item with its UnEquip button, which takes it off the same way;
+/// in the gem inlay frame it picks that equipment for its sockets.
 /// When the item shown changes, the frame plays its effect on the slot.
 /// </summary>
 public class UIEquipmentSlot : UIItemSlot
@@ -127,6 +128,13 @@ public class UIEquipmentSlot : UIItemSlot
 
     protected override void OnSingleClick()
     {
+        // In the gem inlay frame a gear slot picks the equipment whose sockets the frame shows.
+        InsertFrame insert = equipFrame as InsertFrame;
+        if (null != insert && insert.selectSlot != this)
+        {
+            insert.ShowInsert(slot);
+            return;
+        }
         if (observedItem != null)
         {
             ToolTipManager.instance.ShowToolTip(m_pos, false, false, observedItem, new Callback[] { OnUnEquip }, new string[] { "UnEquip" });
