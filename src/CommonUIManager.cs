@@ -121,9 +121,13 @@ public class CommonUIManager : MonoBehaviour
         frame.OnLoad();
     }
 
+    /// <summary>
+    /// At boot (UIManager.LittleInit) the frames are only registered: each runs OnLoad when it is
+    /// first shown or when the whole UI loads, once the role's data exists.
+    /// </summary>
     public void LoadNormal()
     {
-        LoadFrames();
+        Collect();
     }
 
     public void LoadUI()

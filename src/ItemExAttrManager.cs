@@ -2,7 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Seal value ranges of the equipment properties, by property name, rebuilt from the SealValue
-/// table each time it loads.
+/// table each time it loads; and the create rules (ItemCreate) that give an item's extra
+/// attributes their level.
 /// </summary>
 public class ItemExAttrManager
 {
@@ -11,6 +12,7 @@ public class ItemExAttrManager
     public void Init()
     {
         CSVHelper.CsvHelper.onCSVLoaded += OnCSVLoaded;
+        ItemCreate.load();
     }
 
     void OnCSVLoaded(string name)

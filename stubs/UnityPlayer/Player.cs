@@ -145,7 +145,7 @@ namespace UnityPlayer
             foreach (string text in EngineHost.GuiShown) output.WriteLine("gui: " + text);
         }
 
-        /// <summary>key=value words as Photon parameters: 5 is an int, 5b a byte, 5s a short, 5L a long, 1.5f a float, true/false a bool, {k=v,…} a table, else a string. rc=N sets the return code.</summary>
+        /// <summary>key=value words as Photon parameters: 5 is an int, 5b a byte, 5s a short, 5L a long, 1.5f a float, true/false a bool, {k=v,…} a table (5i=… an int key), [1,2] an int array, else a string. rc=N sets the return code.</summary>
         static Dictionary<byte, object> Parameters(IEnumerable<string> words, ref short returnCode)
         {
             var parameters = new Dictionary<byte, object>();
@@ -162,6 +162,7 @@ namespace UnityPlayer
         static object Value(string v)
         {
             if (v.StartsWith("{") && v.EndsWith("}")) return Table(v.Substring(1, v.Length - 2));
+            if (v.StartsWith("[") && v.EndsWith("]")) return Array.ConvertAll(v.Substring(1, v.Length - 2).Split(','), int.Parse);
             var inv = CultureInfo.InvariantCulture;
             int i; long l; float f; bool b;
             if (int.TryParse(v, NumberStyles.Integer, inv, out i)) return i;
@@ -180,22 +181,25 @@ namespace UnityPlayer
             return v.Trim('"');
         }
 
-        /// <summary>{key=value,key=value} as a Photon Hashtable with byte keys; values as for parameters, tables nest.</summary>
+        /// <summary>{key=value,key=value} as a Photon Hashtable with byte keys (5i: an int key); values as for parameters, tables nest.</summary>
         static ExitGames.Client.Photon.Hashtable Table(string body)
         {
             var table = new ExitGames.Client.Photon.Hashtable();
             int depth = 0, start = 0;
             for (int i = 0; i <= body.Length; i++)
             {
-                if (i < body.Length && body[i] == '{') depth++;
-                else if (i < body.Length && body[i] == '}') depth--;
+                if (i < body.Length && (body[i] == '{' || body[i] == '[')) depth++;
+                else if (i < body.Length && (body[i] == '}' || body[i] == ']')) depth--;
                 else if (i == body.Length || (body[i] == ',' && depth == 0))
                 {
                     string item = body.Substring(start, i - start).Trim();
                     start = i + 1;
                     if (item.Length == 0) continue;
                     int eq = item.IndexOf('=');
-                    table[byte.Parse(item.Substring(0, eq))] = Value(item.Substring(eq + 1));
+                    string key = item.Substring(0, eq);
+                    // 5i is an int key (some tables are read with int keys), else a byte key.
+                    object k = key.EndsWith("i") ? (object)int.Parse(key.Substring(0, key.Length - 1)) : byte.Parse(key);
+                    table[k] = Value(item.Substring(eq + 1));
                 }
             }
             return table;
