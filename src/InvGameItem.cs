@@ -781,13 +781,18 @@ public class InvGameItem
     }
 
     /// <summary>
-    /// Offline, opens the next socket and uses up the opening items (online the request is not
-    /// known here).
+    /// Opens the next socket: online the server is asked (the cost operation for adding a socket)
+    /// and its item update opens it; offline it opens here and uses up the opening items.
     /// </summary>
     public void ApplyAddSocket()
     {
-        if (mSocket == null || m_CurSocketNum >= mSocket.Length || Game.Instance.NetWorkOk())
+        if (mSocket == null || m_CurSocketNum >= mSocket.Length)
         {
+            return;
+        }
+        if (Game.Instance.NetWorkOk())
+        {
+            NetLogic.Instance.CostMoneyAndOther(NET_COST_OPERATE.CostOperate_AddSocket, ItemUID);
             return;
         }
         int nNeed = SocketItemNeedNum;

@@ -38,6 +38,15 @@ public class ItemProduceManager
     ItemProduceManager()
     {
         Game.Instance.onGameEvent += OnGameEvent;
+        onOpenUI = OpenDrawing;
+    }
+
+    /// <summary>
+    /// A print in use opens the drawing frame (a window over the bag).
+    /// </summary>
+    static void OpenDrawing()
+    {
+        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_DRAWING_FRAME, null, false);
     }
 
     void OnGameEvent(GameEventArgs args)
@@ -159,14 +168,19 @@ public class ItemProduceManager
     }
 
     /// <summary>
-    /// Offline the print and its materials are used up and the product goes to the bag, then the
-    /// result comes back as a produce event; online the server's answer brings that event (the
-    /// request is not known here).
+    /// Online the server is asked (the cost operation for producing equipment from the print) and
+    /// its answer brings the produce event; offline the print and its materials are used up, the
+    /// product goes to the bag and the result comes back as that event.
     /// </summary>
     public void ApplyProduceItem()
     {
-        if (!IsCanProduce || Game.Instance.NetWorkOk())
+        if (!IsCanProduce)
         {
+            return;
+        }
+        if (Game.Instance.NetWorkOk())
+        {
+            NetLogic.Instance.CostMoneyAndOther(NET_COST_OPERATE.CostOperate_ProduceEquip, PrintItem.ItemUID);
             return;
         }
         PrintConfig cfg = Print;

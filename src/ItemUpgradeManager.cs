@@ -93,13 +93,14 @@ public class ItemUpgradeManager
     }
 
     /// <summary>
-    /// Offline the item becomes its upgrade, keeping its id, level and attributes, and the material
-    /// is used up; online the server's item update does it (the request is not known here).
+    /// Online the server is asked (the cost operation for upgrading equipment) and its item update
+    /// does it; offline the item becomes its upgrade, keeping its id, level and attributes, and the
+    /// material is used up. Both need the material in the bag.
     /// </summary>
     public void UpgradeItem(InvGameItem item)
     {
         ItemUpgradeConfig cfg = GetConfig(item);
-        if (cfg == null || Game.Instance.NetWorkOk())
+        if (cfg == null)
         {
             return;
         }
@@ -107,6 +108,11 @@ public class ItemUpgradeManager
         if (GetUpgradeNeedNumInPack(item) < nCost)
         {
             UIFontEffectManager.AddFontEffect("NotEnoughItem", null, true);
+            return;
+        }
+        if (Game.Instance.NetWorkOk())
+        {
+            NetLogic.Instance.CostMoneyAndOther(NET_COST_OPERATE.CostOperate_UpEquip, item.ItemUID);
             return;
         }
         ItemBase upgrade = GameConfig.Instance.ItemDatabase.FindItemByID(cfg.UpgradeID);
