@@ -9,7 +9,13 @@ namespace UnityEngine
 		private List<AnimationState> m_States = new List<AnimationState>();
 		private List<string> m_Queued = new List<string>();
 
-		public AnimationClip clip { get; set; }
+		// The default clip is one of the component's states, as in Unity.
+		private AnimationClip m_Clip;
+		public AnimationClip clip
+		{
+			get { return m_Clip; }
+			set { m_Clip = value; if ((object)value != null && Find(value.name) == null) AddClip(value, value.name); }
+		}
 		public bool playAutomatically { get; set; } = true;
 		public WrapMode wrapMode { get; set; }
 		public AnimationCullingType cullingType { get; set; }
