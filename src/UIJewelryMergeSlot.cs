@@ -5,10 +5,23 @@ using UnityEngine;
 /// </summary>
 public class UIJewelryMergeSlot : CopyGiftSlot
 {
+    static InvGameItem s_Item;
+
     /// <summary>
-    /// The jewelry merged into the strengthened one.
+    /// The jewelry merged into the strengthened one; choosing one shows the merge in the frame.
     /// </summary>
-    public static InvGameItem m_item;
+    public static InvGameItem m_item
+    {
+        get { return s_Item; }
+        set
+        {
+            s_Item = value;
+            if (null != value && null != JewelryStrengthFrame.instance)
+            {
+                JewelryStrengthFrame.instance.UpdateMergeItem();
+            }
+        }
+    }
 
     protected override InvGameItem observedItem
     {

@@ -5,10 +5,23 @@ using UnityEngine;
 /// </summary>
 public class UIjewelryStrengthSlot : CopyGiftSlot
 {
+    static InvGameItem s_Item;
+
     /// <summary>
-    /// The jewelry chosen for strengthening.
+    /// The jewelry chosen for strengthening; choosing one shows its costs and chance in the frame.
     /// </summary>
-    public static InvGameItem m_item;
+    public static InvGameItem m_item
+    {
+        get { return s_Item; }
+        set
+        {
+            s_Item = value;
+            if (null != value && null != JewelryStrengthFrame.instance)
+            {
+                JewelryStrengthFrame.instance.RefreshUI();
+            }
+        }
+    }
 
     protected override InvGameItem observedItem
     {
