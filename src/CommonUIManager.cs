@@ -99,18 +99,6 @@ public class CommonUIManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Registers the frames and runs each frame's OnLoad once.
-    /// </summary>
-    void LoadFrames()
-    {
-        Collect();
-        foreach (IFrame frame in m_Frames.Values)
-        {
-            Load(frame);
-        }
-    }
-
     void Load(IFrame frame)
     {
         if (m_Loaded.Contains(frame))
@@ -122,8 +110,9 @@ public class CommonUIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// At boot (UIManager.LittleInit) the frames are only registered: each runs OnLoad when it is
-    /// first shown or when the whole UI loads, once the role's data exists.
+    /// Loading the UI registers the frames; each runs its OnLoad when it is first shown (several
+    /// read at load what their opener set just before, as the ornament box its box, the wash frame
+    /// the role's seals).
     /// </summary>
     public void LoadNormal()
     {
@@ -132,12 +121,12 @@ public class CommonUIManager : MonoBehaviour
 
     public void LoadUI()
     {
-        LoadFrames();
+        Collect();
     }
 
     public void LoadUIDirect()
     {
-        LoadFrames();
+        Collect();
     }
 
     /// <summary>

@@ -56,7 +56,9 @@ public static class OpCode
     public const byte Raise_WorldCopy = Constants.EV_SERVER_WORLDCOPY;
     public const byte Rasie_ChallengePet = Constants.EV_CHALLENGE_MESSAGE;
     public const byte Raise_OtherDateInfo = (byte)E_OP_TYPE.GET_OTHER_ROLE_DATA_INFO;
-    public const byte Raise_GetInformation = Constants.EV_Common_UI_Info;
+    // Not EV_Common_UI_Info (240): GlobalTools.CheckNeedToSend lets 240 through in single copies
+    // only, and these requests (refine, jewelry, boxes, inheritance…) are made in the town.
+    public const byte Raise_GetInformation = Constants.EV_OPERATE_RETURN;
     public const byte Rasie_GoldChest = Constants.EV_CHEST_GETINDEX;
     public const byte Rasie_PetData = Constants.EV_PETSKILLITEM;
     public const byte Raise_GetDayGameReward = Constants.EV_GET_EX_GAMEPOINT;

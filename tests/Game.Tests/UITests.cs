@@ -24,12 +24,6 @@ public class UITests
         GameSceneManager.s_LoadScene = false;
         UICamera.CanTouch = true;
         MessageBox.ClearAll();
-        // The whole UI loads here before any login; the wash frame's manager is made as a role's
-        // login makes it, with the role's seal list.
-        VIP.dic[0] = new VIP();
-        Hero.MyHero.myRoleData = new RoleDataRaw();
-        RefreshManager.CreateInstance();
-        Hero.MyHero.myRoleData = null;
         UIManager.Instance.Enable = true;
         cm = CommonUIManager.Instance;
         cm.HideAll(true);
