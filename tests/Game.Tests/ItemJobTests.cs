@@ -91,7 +91,7 @@ public class ItemJobTests : IDisposable
         }
     }
 
-    /// <summary>#8 Open the bag, sort, use items (a potion; a stack of gift boxes through the use-item window), unlock slots.</summary>
+    /// <summary>#8 Open the bag, sort, use items (a potion; a stack of gift boxes through the use-item window).</summary>
     [Fact]
     public void BagOpensSortsAndUsesItems()
     {
@@ -287,7 +287,7 @@ public class ItemJobTests : IDisposable
         Assert.Contains("ID_ITEM_FUWEN_OPEN_FRAME/rows/row1/infor/kv/key: HP", screen);
     }
 
-    /// <summary>#16 Upgrade orange equipment, inherit attributes (from the orange store), craft from a print.</summary>
+    /// <summary>#16 Upgrade orange equipment, inherit attributes (from the orange store).</summary>
     [Fact]
     public void OrangeEquipmentUpgradesAndPassesAttributesOn()
     {
@@ -358,12 +358,33 @@ public class ItemJobTests : IDisposable
         Assert.Contains("ID_ORNAMENTSBOX_FRAME/itemName: [00ff00]item_potion[-]", screen);
     }
 
+    /// <summary>#17 Advance jewelry (the detail's advance tab).</summary>
+    [Fact]
+    public void JewelryAdvances()
+    {
+        string screen = Run(new[]
+        {
+            "event 199 254=0 245={213=22b,214=0,215=47}",
+            "event 3 254=0 245={1=2b,2=2060,3=1,4=1,5=20060,9=-1,10=1b,20=0b,6={},7={},8={}}",
+            "event 3 254=0 245={1=2b,2=2061,3=5,4=5,5=20061,9=-1,10=0b,20=0b,6={},7={},8={}}", "frames 8", "click btn_Role",
+            "frames 3", "click btn_JewelryDetil", "frames 3", "click tab_Advanced", "frames 3", "click slot0", "frames 20",
+            "click btn_One", "frames 3", "screen", "click btn_Advanced", "frames 5", "event 66 254=0 245={0=27b,1=2b,2=5}",
+            "event 3 254=0 245={1=1b,2=2060,3=0,4=0,5=20060,9=-1,10=0b,20=0b,6={},7={},8={}}",
+            "event 3 254=0 245={1=2b,2=2063,3=1,4=1,5=20063,9=-1,10=0b,20=0b,6={},7={},8={}}",
+            "event 3 254=0 245={1=1b,2=2061,3=2,4=2,5=20061,9=-1,10=0b,20=0b,6={},7={},8={}}", "frames 60", "screen"
+        },
+            (() => Information(InformationType.Jewelry, 2), "the ring advanced"));
+        Assert.Contains("ID_JEWELRY_ADVANCED_FRAME/successRateNum: 50%", screen);
+        Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot0/icon [icon_jewel_ring_2]", screen);
+        Assert.Contains("FontEffect(Clone): LOrderSuccess", screen);
+    }
+
     /// <summary>
     /// The harmless mistakes the jobs' code checks, each shown as its message: a bag slot beyond
     /// the gems, a gift box for sale, equipment above the hero's level, a breakdown of nothing, a
     /// strengthening without the gold, a second gem of a kind, gems to combine in a full bag (a
     /// town role has one open slot), a wash without the stone, a seal for a closed rune slot, the
-    /// orange upgrade below level 30, jewelry without the gold.
+    /// orange upgrade below level 30, jewelry without the gold, an advance short of stones.
     /// </summary>
     public static IEnumerable<object[]> Mistakes()
     {
@@ -480,6 +501,18 @@ public class ItemJobTests : IDisposable
                 "click btn_One", "frames 3", "click btn_Strength", "frames 60", "screen"
             },
             "FontEffect(Clone): NotEnoughMoney"
+        };
+        yield return new object[]
+        {
+            new[]
+            {
+                "event 199 254=0 245={213=22b,214=0,215=47}",
+                "event 3 254=0 245={1=2b,2=2060,3=1,4=1,5=20060,9=-1,10=1b,20=0b,6={},7={},8={}}",
+                "event 3 254=0 245={1=2b,2=2061,3=1,4=1,5=20061,9=-1,10=0b,20=0b,6={},7={},8={}}", "frames 8", "click btn_Role",
+                "frames 3", "click btn_JewelryDetil", "frames 3", "click tab_Advanced", "frames 3", "click slot0", "frames 20",
+                "click btn_One", "frames 3", "click btn_Advanced", "frames 60", "screen"
+            },
+            "FontEffect(Clone): NotEnoughItem"
         };
     }
 
