@@ -323,7 +323,7 @@ public class VIPManager
 			328009,
 			328010
 		});
-		if (this.items.Count != 0)
+		if (this.items != null && this.items.Count != 0)
 		{
 			int num = this.items[0].BuyItemId;
 			int index = 0;
@@ -365,7 +365,7 @@ public class VIPManager
 
 	private void OnUseGamePoint(object[] p)
 	{
-		if (this.items.Count != 0)
+		if (this.items != null && this.items.Count != 0)
 		{
 			int num = this.items[0].BuyItemId;
 			int index = 0;

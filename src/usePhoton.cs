@@ -545,6 +545,8 @@ public class usePhoton : MonoBehaviour
         Hero.MyHero.OnHeroObjAttach();
         
         Hero.MyHero.SetPlayerController(pc);
+        // The new controller takes the hero's attacks and skills, as the offline spawn's UpdateSkillData gives them.
+        Hero.MyHero.UpdateHeroSkill();
         // Data setup and attribute callbacks run only on the first master spawn; removing before
         // adding keeps each handler subscribed once.
         if (Hero.MyHero.m_bFirstInit)

@@ -74,6 +74,7 @@ namespace UnityEngine
 			{
 				foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 					if (Runs(mb)) Messages.Lifecycle(mb, "FixedUpdate");
+				Physics.StepTriggers();
 			}
 			Time.EndFixed();
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
@@ -105,6 +106,7 @@ namespace UnityEngine
 			Coroutines.Clear();
 			Time.Reset();
 			Input.Reset();
+			Physics.s_Touching.Clear();
 			GUI.s_PressedButton = null;
 			Resources.ClearCache();
 			PlayerPrefs.Reload();

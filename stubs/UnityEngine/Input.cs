@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: Input, fed by the host (EngineHost.SetMousePosition/SetMouseButton).
+// Stands in for the Unity engine: Input, fed by the host (EngineHost.SetMousePosition/SetMouseButton); the left button is also the touch.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -31,6 +31,17 @@ namespace UnityEngine
 			{
 				s_ButtonBefore[i] = s_ButtonNow[i];
 				s_ButtonNow[i] = s_Button[i];
+			}
+			// The device's one finger follows the host's left button: it begins as the button goes down, stays while it is
+			// held and ends in the frame it comes up.
+			s_Touches.Clear();
+			if (s_ButtonNow[0] || s_ButtonBefore[0])
+			{
+				Touch t = new Touch();
+				t.position = s_MousePosition;
+				t.tapCount = 1;
+				t.phase = !s_ButtonBefore[0] ? TouchPhase.Began : s_ButtonNow[0] ? TouchPhase.Stationary : TouchPhase.Ended;
+				s_Touches.Add(t);
 			}
 		}
 

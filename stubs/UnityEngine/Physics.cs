@@ -1,4 +1,5 @@
-// Stands in for the Unity engine: Physics (geometric queries over the scene's colliders; no solver).
+// Stands in for the Unity engine: Physics (geometric queries over the scene's colliders and the trigger messages of
+// their overlaps; no solver).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,6 +17,33 @@ namespace UnityEngine
 				if (c.enabled && ((1 << c.gameObject.layer) & layerMask) != 0) list.Add(c);
 			}
 			return list;
+		}
+
+		internal static HashSet<KeyValuePair<Collider, Collider>> s_Touching = new HashSet<KeyValuePair<Collider, Collider>>();
+
+		// Once a fixed step: a trigger and a character controller whose bounds overlap both get OnTriggerEnter with the
+		// other's collider, OnTriggerStay while they go on overlapping and OnTriggerExit when they part.
+		internal static void StepTriggers()
+		{
+			List<Collider> all = Colliders(~0);
+			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
+			foreach (Collider trigger in all)
+			{
+				if (!trigger.isTrigger || !trigger.gameObject.activeInHierarchy) continue;
+				foreach (Collider body in all)
+					if (body is CharacterController && body.gameObject.activeInHierarchy && body.gameObject != trigger.gameObject && trigger.bounds.Intersects(body.bounds))
+						now.Add(new KeyValuePair<Collider, Collider>(trigger, body));
+			}
+			foreach (KeyValuePair<Collider, Collider> pair in now) Notify(pair, s_Touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
+			foreach (KeyValuePair<Collider, Collider> pair in s_Touching)
+				if (!now.Contains(pair) && pair.Key && pair.Value) Notify(pair, "OnTriggerExit");
+			s_Touching = now;
+		}
+
+		private static void Notify(KeyValuePair<Collider, Collider> pair, string message)
+		{
+			pair.Key.gameObject.SendMessage(message, pair.Value, SendMessageOptions.DontRequireReceiver);
+			if (pair.Value) pair.Value.gameObject.SendMessage(message, pair.Key, SendMessageOptions.DontRequireReceiver);
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, DefaultRaycastLayers); }

@@ -144,7 +144,7 @@ namespace UnityPlayer
             foreach (string text in EngineHost.GuiShown) output.WriteLine("gui: " + text);
         }
 
-        /// <summary>key=value words as Photon parameters: 5 is an int, 5b a byte, 5s a short, 5L a long, 1.5f a float, true/false a bool, {k=v,…} a table, else a string. rc=N sets the return code.</summary>
+        /// <summary>key=value words as Photon parameters: 5 is an int, 5b a byte, 5s a short, 5L a long, 1.5f a float, true/false a bool, {k=v,…} a table, [v,…] an array, else a string. rc=N sets the return code.</summary>
         static Dictionary<byte, object> Parameters(IEnumerable<string> words, ref short returnCode)
         {
             var parameters = new Dictionary<byte, object>();
@@ -161,6 +161,7 @@ namespace UnityPlayer
         static object Value(string v)
         {
             if (v.StartsWith("{") && v.EndsWith("}")) return Table(v.Substring(1, v.Length - 2));
+            if (v.StartsWith("[") && v.EndsWith("]")) return Array(v.Substring(1, v.Length - 2));
             var inv = CultureInfo.InvariantCulture;
             int i; long l; float f; bool b;
             if (int.TryParse(v, NumberStyles.Integer, inv, out i)) return i;
@@ -179,6 +180,15 @@ namespace UnityPlayer
             return v.Trim('"');
         }
 
+        /// <summary>[v,v,…] as an array of the first value's type (int[], float[], …); [] is an empty int[].</summary>
+        static System.Array Array(string body)
+        {
+            object[] items = body.Length == 0 ? new object[0] : body.Split(',').Select(Value).ToArray();
+            System.Array array = System.Array.CreateInstance(items.Length > 0 ? items[0].GetType() : typeof(int), items.Length);
+            for (int i = 0; i < items.Length; i++) array.SetValue(items[i], i);
+            return array;
+        }
+
         /// <summary>{key=value,key=value} as a Photon Hashtable with byte keys; values as for parameters, tables nest.</summary>
         static ExitGames.Client.Photon.Hashtable Table(string body)
         {
@@ -186,8 +196,8 @@ namespace UnityPlayer
             int depth = 0, start = 0;
             for (int i = 0; i <= body.Length; i++)
             {
-                if (i < body.Length && body[i] == '{') depth++;
-                else if (i < body.Length && body[i] == '}') depth--;
+                if (i < body.Length && (body[i] == '{' || body[i] == '[')) depth++;
+                else if (i < body.Length && (body[i] == '}' || body[i] == ']')) depth--;
                 else if (i == body.Length || (body[i] == ',' && depth == 0))
                 {
                     string item = body.Substring(start, i - start).Trim();
