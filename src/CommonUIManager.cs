@@ -56,6 +56,8 @@ public class CommonUIManager : MonoBehaviour
     {
         Instance = this;
         Collect();
+        Hero.onDie -= ShowDeadFrame;
+        Hero.onDie += ShowDeadFrame;
         if (null != btn_Return)
         {
             btn_Return.onClick += OnReturn;
@@ -134,6 +136,18 @@ public class CommonUIManager : MonoBehaviour
     public void LoadUIDirect()
     {
         LoadFrames();
+    }
+
+    /// <summary>
+    /// The hero died out of the city (Health raises Hero.onDie): the death screen with its revive
+    /// choices opens.
+    /// </summary>
+    static void ShowDeadFrame()
+    {
+        if (null != Instance)
+        {
+            Instance.ShowUI(ID_FRAME.ID_FUBEN_DEAD_FRAME);
+        }
     }
 
     /// <summary>

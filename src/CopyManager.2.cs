@@ -1461,7 +1461,7 @@ public class CopyManager
                 }
                 else if (m_nCurrentCopyType != (int)CopyType.CopyType_RandomActivity)
                 {
-                    NetLogic.Instance.UpdateCopyInfoStatus(m_nCurrentCopyID, nStarLevel, MyCopyManager.m_nCurrentDifficulty);
+                    NetLogic.Instance.UpdateCopyInfoStatus(m_nCurrentCopyID, MyCopyManager.m_nCurrentDifficulty, nStarLevel);
                 }
             }
         }

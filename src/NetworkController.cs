@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// On the "NetworController" prefab (kept across scenes): pumps Game's queues each frame, keeps
 /// the server clock running and checks it now and then, sends the heartbeat and reports a link
-/// that stopped answering, and updates the pets and head labels that register with it.
+/// that stopped answering, and updates the pets and head labels that register with it and the
+/// scene's drop pick-up.
 /// </summary>
 public class NetworkController : singleDontDestroy<NetworkController>
 {
@@ -147,5 +148,7 @@ public class NetworkController : singleDontDestroy<NetworkController>
             if (pet != null)
                 pet.FixedUpdatePetAi();
         }
+        if (DropFunction.instance != null)
+            DropFunction.instance.FixedUpdateDropFunction();
     }
 }

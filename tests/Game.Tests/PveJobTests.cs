@@ -9,7 +9,7 @@ using Xunit;
 /// servers.
 /// </summary>
 [Collection("Engine")]
-public class PveJobTests
+public class PveJobTests : IDisposable
 {
     /// <summary>The README's town flow with a role of 20 stamina (key 8 of the role's data).</summary>
     static readonly string[] StaminaFlow = Town.Flow.Select(l => l.Replace(Town.Role, Town.Role.Replace(",8=0,", ",8=20,"))).ToArray();
@@ -22,11 +22,51 @@ public class PveJobTests
 
     public PveJobTests()
     {
-        // A town of an earlier test left its way back to login behind (the scene load pending, the
-        // dropped link's event queued), and the kept prefabs (the network loop) went with its engine.
+        Reset();
+    }
+
+    /// <summary>
+    /// A town left its way back to login behind (the scene load pending, the dropped link's event
+    /// queued), and the kept prefabs (the network loop) went with its engine: the next start
+    /// begins clean.
+    /// </summary>
+    static void Reset()
+    {
         GameSceneManager.s_LoadScene = false;
         MultiplayManager.Instance.ClearEvent();
         PrefabManager.m_int = false;
+    }
+
+    public void Dispose()
+    {
+        Reset();
+    }
+
+    /// <summary>The copy list, the tile of the copy, its enter button, the confirm box and the server's answer.</summary>
+    static string[] Enter(int tile, int copyId)
+    {
+        return CopyList.Concat(new[] { "click elem" + tile + "/btn_enter", "frames 10", "click ID_NEW_FUBEN_FRAME_ELEM/btn_Enter", "frames 10",
+            "click MessageBox/btn_Ok", "frames 10", "reply 224 1=fuben" + copyId + " 2=" + copyId, "frames 200" }).ToArray();
+    }
+
+    /// <summary>The data of the events raised to the server with this code, the last first.</summary>
+    static ExitGames.Client.Photon.Hashtable[] RaisedAll(byte code)
+    {
+        lock (ExitGames.Client.Photon.LocalServers.Received)
+        {
+            return ExitGames.Client.Photon.LocalServers.Received.Where(x => x.opCode == 253 && (byte)x.parameters[244] == code)
+                .Select(x => (ExitGames.Client.Photon.Hashtable)x.parameters[245]).Reverse().ToArray();
+        }
+    }
+
+    static ExitGames.Client.Photon.Hashtable Raised(byte code)
+    {
+        return RaisedAll(code).FirstOrDefault();
+    }
+
+    static int[] MonsterHealth()
+    {
+        return RegionManager.Instance.m_AllMonster.Values.Select(m => (int)m.m_hl.health).ToArray();
     }
 
     static bool SentEnter(int copyId)
@@ -81,6 +121,84 @@ public class PveJobTests
             Assert.Contains("ID_NEW_FUBEN_FRAME_ELEM/lb_title: Copy2202", lowLevel);
             Assert.Contains("FontEffect(Clone): CopyLevelLow", lowLevel);
             Assert.False(Town.Sent((byte)E_OP_TYPE.ENTER_SINGLE_COPY));
+        }
+    }
+
+    /// <summary>
+    /// In the copy: a touch on a monster sends the hero at it and its attacks bring both monsters'
+    /// health down; with the first skill button's skill they die (the kill messages carry the drop
+    /// table's id), the server's drop lies at the hero's feet and is
+    /// picked up, the copy ends with its grade sent and the success banner, and the hero leaves
+    /// for the town; there the copy shows its grade and the server's answer to the reward's claim
+    /// marks it taken.
+    /// </summary>
+    [Fact]
+    public void FightingTheCopysMonstersEndsItWithItsGradeAndTheClearanceRewardIsClaimedInTheTown()
+    {
+        using (var town = new Town(StaminaFlow))
+        {
+            town.Run(Enter(0, 2201));
+            Assert.Equal(new[] { 40, 40 }, MonsterHealth());
+            town.Run("touch Monster2201(Clone)", "frames 30");
+            int[] hit = MonsterHealth();
+            Assert.True(hit.All(h => h > 0 && h < 40), string.Join(",", hit));
+            town.Run("click skill0", "frames 30");
+            Assert.Equal(2, CopyManager.MyCopyManager.m_CurrentCopyEvaluation.CopyKillNum);
+            Assert.Equal(2201, (int)Raised(233)[(byte)OpParam.Material_Refresh_Material_dropid]);
+
+            town.Run("event 198 254=0 245={205={1={206=1,207=22001}},208=0,209=0,210=[0f,3f,0f]}", "frames 20");
+            Assert.Empty(DropItemInfo.s_DropItemSets);
+            string end = town.Run("frames 130", "screen");
+            Assert.Contains("UIRoot(Clone)/UICopySuccess: CopySuccess", end);
+            var status = Raised(165);
+            Assert.Equal(2201, (int)status[(byte)OpParam.CopyUpdateStatus_copyid]);
+            Assert.Equal(0, (int)status[(byte)OpParam.CopyUpdateStatus_difficult]);
+            // The grade (0 D … 4 S) of the clear, kept as the copy's normal grade.
+            int grade = Hero.MyHero.myRoleData.m_SingleCopyStatus[2201].m_nCopyLevel[0];
+            Assert.InRange(grade, 0, 4);
+            Assert.Equal(grade, (int)status[(byte)OpParam.CopyUpdateStatus_star]);
+
+            town.Run("frames 150");
+            Assert.True(Town.Sent((byte)E_OP_TYPE.ENTER_GAME, p => (string)p[(byte)INTO_MATCH_ROOM.IMR_SCENENAME] == "zhucheng"));
+            town.Run("reply 231 1=zhucheng", "frames 300", "touch FubenDoor_NORMAL", "frames 30");
+            string list = town.Run("reply 197 1={1={0=2201,1=[3,-1,-1],2=3,3=1,4=[1,0,0],5=0}} 2=0", "frames 30", "click elem0/btn_enter", "frames 10", "screen");
+            Assert.Equal("zhucheng", Application.loadedLevelName);
+            Assert.Contains("ID_NEW_FUBEN_FRAME/elem0/star2 [activity_14]", list);
+            Assert.Contains("ID_NEW_FUBEN_FRAME_ELEM/sp_pj [A]", list);
+
+            // The claim (Raise_GetInformation) is one of the requests CheckNeedToSend lets out of
+            // copies only; the server's answer marks the reward taken.
+            town.Run("click btn_get", "frames 30");
+            string claimed = town.Run("event 66 254=0 245={0=30b,1=2201,2=0,3=2}", "frames 10", "screen");
+            Assert.Contains("ID_NEW_FUBEN_FRAME_ELEM/lb_btnTitle: Obtained", claimed);
+        }
+    }
+
+    /// <summary>
+    /// Copy 2203's monster kills the hero: the death screen offers the free revive only after its
+    /// countdown, refuses the paid one without the gems, and the free one brings the hero back at
+    /// full health where the copy begins.
+    /// </summary>
+    [Fact]
+    public void ADeadHeroRevivesFreeOnlyAfterTheCountdownAndNotForGemsHeDoesNotHave()
+    {
+        using (var town = new Town(StaminaFlow))
+        {
+            town.Run(Enter(2, 2203));
+            string dead = town.Run("touch Monster2201(Clone)", "frames 100", "screen");
+            Assert.Equal(0, Hero.MyHero.HP);
+            Assert.Contains("ID_FUBEN_DEAD_FRAME/btns_go/btn_GemRelive/go_cost/lb_Gem: 10", dead);
+
+            town.Run("click btn_FreeRelive", "frames 10");
+            Assert.Equal(0, Hero.MyHero.HP);
+            string noGems = town.Run("click btn_GemRelive", "frames 30", "screen");
+            Assert.Contains("FontEffect(Clone): NotEnoughGem", noGems);
+            Assert.Equal(0, Hero.MyHero.HP);
+
+            string back = town.Run("frames 450", "click btn_FreeRelive", "frames 10", "screen");
+            Assert.Equal(Hero.MyHero.MaxHP, Hero.MyHero.HP);
+            Assert.DoesNotContain("ID_FUBEN_DEAD_FRAME", back);
+            Assert.Equal(Vector3.zero, Hero.MyHero.heroObj.transform.position);
         }
     }
 }
