@@ -14,6 +14,16 @@ public class PveJobTests : IDisposable
     /// <summary>The README's town flow with a role of 20 stamina (key 8 of the role's data).</summary>
     static readonly string[] StaminaFlow = Town.Flow.Select(l => l.Replace(Town.Role, Town.Role.Replace(",8=0,", ",8=20,"))).ToArray();
 
+    /// <summary>The town flow with 20 stamina and 50 gems (key 7).</summary>
+    static readonly string[] RichFlow = StaminaFlow.Select(l => l.Replace(",7=0,", ",7=50,")).ToArray();
+
+    /// <summary>Copy 2201 cleared (grade A, three stars, its reward taken) and entered as often as given, with the entries bought.</summary>
+    static string[] ClearedList(int entered, int bought)
+    {
+        return new[] { "touch FubenDoor_NORMAL", "frames 30", "reply 197 1={1={0=2201,1=[3,-1,-1],2=3,3=" + entered + ",4=[2,0,0],5=" + bought + "}} 2=0",
+            "frames 30", "click elem0/btn_enter", "frames 10" };
+    }
+
     /// <summary>The town's dungeon door, then the server's copy states (none kept yet): the copy list.</summary>
     static readonly string[] CopyList = { "touch FubenDoor_NORMAL", "frames 30", "reply 197 1={} 2=0", "frames 30" };
 
@@ -199,6 +209,65 @@ public class PveJobTests : IDisposable
             Assert.Equal(Hero.MyHero.MaxHP, Hero.MyHero.HP);
             Assert.DoesNotContain("ID_FUBEN_DEAD_FRAME", back);
             Assert.Equal(Vector3.zero, Hero.MyHero.heroObj.transform.position);
+        }
+    }
+
+    /// <summary>
+    /// A cleared copy is swept from its detail once the hero's story has gone far enough (the
+    /// server's mission): one run, whose loot the server's answer lists; a copy entered as often as
+    /// a day allows sells one more entry for gems, which the server's answer adds.
+    /// </summary>
+    [Fact]
+    public void AClearedCopyIsSweptAndItsSpentEntriesAreBoughtBackForGems()
+    {
+        using (var town = new Town(RichFlow))
+        {
+            town.Run("reply 196 1={0=2200,1=0}", "frames 10");
+            town.Run(ClearedList(1, 0));
+            string sweep = town.Run("click btn_Raids", "frames 10", "screen");
+            Assert.Contains("ID_FUBEN_DETIAL_FRAME/loc_Title: Copy2201", sweep);
+            town.Run("click num1", "frames 2", "click btn_Saodang", "frames 100");
+            Assert.Equal(0, CopyManager.MyCopyManager.m_nCleanoutTime);
+            string loot = town.Run("event 17 254=0 245={0=120,1=50,2=0,3=0,4={0=22001,1=2},5={},6={},7=2201}", "frames 10", "screen");
+            Assert.Contains("ID_FUBEN_DETIAL_FRAME/detial/rows/0_row(Clone)/obtianRoot/lb_Obtain: [f2e7a4]Item22001  +2[-]", loot);
+            Assert.Contains("ID_FUBEN_DETIAL_FRAME/btn_Saodang", loot);
+
+            town.Run(ClearedList(3, 0));
+            string offer = town.Run("click ID_NEW_FUBEN_FRAME_ELEM/btn_Enter", "frames 10", "screen");
+            Assert.Contains("MessageBox/loc_Text: OnBuyTimeTip", offer);
+            town.Run("click MessageBox/btn_Ok", "frames 30");
+            Assert.Contains(RaisedAll(136), d => (byte)d[(byte)OpParam.UseItem_type] == 41 && (int)d[(byte)OpParam.UseItem_param] == 2201);
+            string bought = town.Run("event 54 254=0 245={224=1b,225=2201,226=1,227=2}", "frames 30", "screen");
+            Assert.Contains("FontEffect(Clone): BuyCopyTime", bought);
+            Assert.Equal(1, Hero.MyHero.myRoleData.m_SingleCopyStatus[2201].m_nLeftTime);
+        }
+    }
+
+    /// <summary>
+    /// The sweep and entry checks: no sweep before the story allows it, no quick sweep without the
+    /// gems for the queued runs, no bought entry without the gems, and no entry at all once the
+    /// day's entries and buys are spent.
+    /// </summary>
+    [Fact]
+    public void SweepsAndEntriesAreRefusedWithoutTheStoryTheGemsOrEntriesLeft()
+    {
+        using (var town = new Town(StaminaFlow))
+        {
+            town.Run(ClearedList(1, 0));
+            Assert.Contains("FontEffect(Clone): CleanoutFail", town.Run("click btn_Raids", "frames 30", "screen"));
+            town.Run("reply 196 1={0=2200,1=0}", "frames 10", "click btn_Raids", "frames 10", "click num1", "frames 2", "click btn_Saodang", "frames 2");
+            Assert.Contains("FontEffect(Clone): NotEnoughGem", town.Run("click btn_ImmStop", "frames 30", "screen"));
+            town.Run("click ID_FUBEN_DETIAL_FRAME/btn_CancelSaodang", "frames 2");
+
+            town.Run(ClearedList(3, 0));
+            town.Run("click ID_NEW_FUBEN_FRAME_ELEM/btn_Enter", "frames 10", "click MessageBox/btn_Ok", "frames 60");
+            Assert.Empty(RaisedAll(136));
+
+            town.Run(ClearedList(3, 1));
+            string spent = town.Run("click ID_NEW_FUBEN_FRAME_ELEM/btn_Enter", "frames 30", "screen");
+            Assert.Contains("FontEffect(Clone): EnterCopyTimenull", spent);
+            Assert.DoesNotContain("OnBuyTimeTip", spent);
+            Assert.False(Town.Sent((byte)E_OP_TYPE.ENTER_SINGLE_COPY));
         }
     }
 }
