@@ -52,6 +52,13 @@ public class PveJobTests : IDisposable
         Reset();
     }
 
+    /// <summary>The town flow with a hero of level 20 (key 4), who may enter team copies.</summary>
+    static readonly string[] Level20Flow = Town.Flow.Select(l => l.Replace(Town.Role, Town.Role.Replace(",4=1,", ",4=20,"))).ToArray();
+
+    /// <summary>The team door's list, its create button and the server's answers: the team made, the hero in it as its leader.</summary>
+    static readonly string[] CreateTeam = { "touch FubenDoor_MUTI_MAN", "frames 30", "click btn2", "frames 30", "event 42 254=0 245={0=true,1=2204}", "frames 20",
+        "event 23 254=0 245={6=1L,1=2204,7={1={0=1L,1=knight,2=0,3=20,4=1}}}", "frames 20" };
+
     /// <summary>The copy list, the tile of the copy, its enter button, the confirm box and the server's answer.</summary>
     static string[] Enter(int tile, int copyId)
     {
@@ -158,6 +165,7 @@ public class PveJobTests : IDisposable
 
             town.Run("event 198 254=0 245={205={1={206=1,207=22001}},208=0,209=0,210=[0f,3f,0f]}", "frames 20");
             Assert.Empty(DropItemInfo.s_DropItemSets);
+            Assert.NotNull(Raised(135));
             string end = town.Run("frames 130", "screen");
             Assert.Contains("UIRoot(Clone)/UICopySuccess: CopySuccess", end);
             var status = Raised(165);
@@ -228,6 +236,7 @@ public class PveJobTests : IDisposable
             Assert.Contains("ID_FUBEN_DETIAL_FRAME/loc_Title: Copy2201", sweep);
             town.Run("click num1", "frames 2", "click btn_Saodang", "frames 100");
             Assert.Equal(0, CopyManager.MyCopyManager.m_nCleanoutTime);
+            Assert.NotNull(Raised(166));
             string loot = town.Run("event 17 254=0 245={0=120,1=50,2=0,3=0,4={0=22001,1=2},5={},6={},7=2201}", "frames 10", "screen");
             Assert.Contains("ID_FUBEN_DETIAL_FRAME/detial/rows/0_row(Clone)/obtianRoot/lb_Obtain: [f2e7a4]Item22001  +2[-]", loot);
             Assert.Contains("ID_FUBEN_DETIAL_FRAME/btn_Saodang", loot);
@@ -268,6 +277,63 @@ public class PveJobTests : IDisposable
             Assert.Contains("FontEffect(Clone): EnterCopyTimenull", spent);
             Assert.DoesNotContain("OnBuyTimeTip", spent);
             Assert.False(Town.Sent((byte)E_OP_TYPE.ENTER_SINGLE_COPY));
+        }
+    }
+
+    /// <summary>
+    /// The team door's list signs the hero up for matching (the wait shown until he stops) and
+    /// makes a team; a friend is invited, a second player joins by the server's event, and the
+    /// leader starts the copy short of three after the confirm box: the server's answer to
+    /// ENTER_MUTI_COPY loads the team copy.
+    /// </summary>
+    [Fact]
+    public void ATeamIsMadeJoinedAndStartedIntoTheTeamCopy()
+    {
+        using (var town = new Town(Level20Flow))
+        {
+            string list = town.Run("touch FubenDoor_MUTI_MAN", "frames 30", "click btn1", "frames 10", "event 40 254=0 245={0=true,1=2204}", "frames 30", "screen");
+            Assert.Contains("ID_FUBEN_FRAME/copies/rows/0_copy(Clone)/lb_Name: Copy2204", list);
+            Assert.Equal(2204, (int)Raised(168)[(byte)OpParam.MatchSingUp_copyid]);
+            Assert.Contains("ID_FUBEN_FRAME/btn1/text: btn_Stop", list);
+            town.Run("click btn1", "frames 10");
+            Assert.Equal(2204, (int)Raised(180)[(byte)OpParam.MatchCancelSingUP_copyid]);
+
+            town.Run(CreateTeam.Skip(2).ToArray());
+            Assert.Equal(2204, (int)Raised(173)[(byte)OpParam.MatchCreateTeam_copyid]);
+            town.Run("reply 199 1={1={0=3L,1=Lancelot,2=20,3=1,5=0,6=1}}", "frames 20", "click 0_friend(Clone)/infor_go/btn_invite", "frames 10");
+            Assert.Equal("Lancelot", (string)Raised(172)[(byte)OpParam.MatchAskInto_Targe]);
+            string team = town.Run("event 22 254=0 245={1=2L,2=Robin,3=0,4=20,5=2}", "frames 20", "screen");
+            Assert.Contains("ID_CREATE_FUBEN_FRAME/member0/name: knight", team);
+            Assert.Contains("ID_CREATE_FUBEN_FRAME/member1/name: Robin", team);
+
+            Assert.Contains("MessageBox/loc_Text: EnterMultiCopyTip", town.Run("click btn_start", "frames 10", "screen"));
+            town.Run("click MessageBox/btn_Ok", "frames 30");
+            Assert.True(Town.Sent((byte)E_OP_TYPE.ENTER_MUTI_COPY, p => (int)p[(byte)INTO_MATCH_ROOM.IMR_COPY_ID] == 2204));
+            string copy = town.Run("reply 194 1=fuben2204 2=2204", "frames 300", "screen");
+            Assert.Equal("fuben2204", Application.loadedLevelName);
+            Assert.Contains("ID_REALLY_FUBEN_MAIN_FRAME/skill0", copy);
+        }
+    }
+
+    /// <summary>
+    /// Team copies are closed below their level, a friend under level 15 is not invited, and the
+    /// server's refusal of an invitation is shown.
+    /// </summary>
+    [Fact]
+    public void TeamsAreRefusedBelowTheLevelAndInvitationsToLowOrRefusingFriends()
+    {
+        using (var town = Town.Enter())
+        {
+            Assert.Contains("FontEffect(Clone): CantGoInto", town.Run("touch FubenDoor_MUTI_MAN", "frames 30", "screen"));
+        }
+        Reset();
+        using (var town = new Town(Level20Flow))
+        {
+            town.Run(CreateTeam);
+            string low = town.Run("reply 199 1={1={0=4L,1=Percy,2=10,3=1,5=0,6=2}}", "frames 20", "click 0_friend(Clone)/infor_go/btn_invite", "frames 10", "screen");
+            Assert.Contains("FontEffect(Clone): InviteFailcosLevel", low);
+            Assert.Empty(RaisedAll(172));
+            Assert.Contains("FontEffect(Clone): TargetRefuse", town.Run("event 21 254=0 245={5=false,6=7b}", "frames 10", "screen"));
         }
     }
 }
