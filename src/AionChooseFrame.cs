@@ -117,8 +117,22 @@ public class AionChooseFrame : IFrame {
 		CommonUIManager.Instance.HideAll();
 	}
 
+    /// <summary>
+    /// The server's tower overview (asked by CopyManager.ApplyOpenSMTUI) opens this frame.
+    /// </summary>
+    public override void OnLoad()
+    {
+        base.OnLoad();
+        CopyManager.MyCopyManager.OnOpenSMTUI += OnOpenSMTUI;
+    }
+
+    private void OnOpenSMTUI()
+    {
+        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_AION_CHOOSE_FRAME);
+    }
+
     private void OnDestroy()
     {
-        
+        CopyManager.MyCopyManager.OnOpenSMTUI -= OnOpenSMTUI;
     }
 }

@@ -23,6 +23,13 @@ public class WorldBossDescFrame : IFrame
         // Subscribed here and removed in OnDestroy, so the manager does not keep calling into a
         // destroyed frame.
         WorldBossManager.MyWorldBossManager.onRefreshOutUI += UpdateUI;
+        // The server's last rank (asked by WorldBossManager.ApplyOpenUI) opens this frame.
+        WorldBossManager.MyWorldBossManager.onOpenUI += OnOpenUI;
+    }
+
+    void OnOpenUI()
+    {
+        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_WORLD_BOSS_DESC_FRAME);
     }
 
     protected override void OnActive(bool active)
@@ -96,5 +103,6 @@ public class WorldBossDescFrame : IFrame
     void OnDestroy()
     {
         WorldBossManager.MyWorldBossManager.onRefreshOutUI -= UpdateUI;
+        WorldBossManager.MyWorldBossManager.onOpenUI -= OnOpenUI;
     }
 }

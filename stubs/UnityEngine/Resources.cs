@@ -108,7 +108,8 @@ namespace UnityEngine
 			if (Directory.Exists(folder))
 			{
 				List<string> names = new List<string>(Directory.GetFiles(folder, "*.prefab.json"));
-				names.Sort(StringComparer.Ordinal);
+				// By the name without its extension, so that a frame's file comes before the parts named after it.
+				names.Sort((a, b) => string.CompareOrdinal(a.Substring(0, a.Length - 12), b.Substring(0, b.Length - 12)));
 				foreach (string name in names) parts.Add(File.ReadAllText(name));
 			}
 			GameObject prefab = PrefabLoader.Load(File.ReadAllText(file), parts);

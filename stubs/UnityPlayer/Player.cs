@@ -189,7 +189,7 @@ namespace UnityPlayer
             return array;
         }
 
-        /// <summary>{key=value,key=value} as a Photon Hashtable with byte keys; values as for parameters, tables nest.</summary>
+        /// <summary>{key=value,key=value} as a Photon Hashtable with byte keys (int past 255); values as for parameters, tables nest.</summary>
         static ExitGames.Client.Photon.Hashtable Table(string body)
         {
             var table = new ExitGames.Client.Photon.Hashtable();
@@ -204,7 +204,9 @@ namespace UnityPlayer
                     start = i + 1;
                     if (item.Length == 0) continue;
                     int eq = item.IndexOf('=');
-                    table[byte.Parse(item.Substring(0, eq))] = Value(item.Substring(eq + 1));
+                    string key = item.Substring(0, eq);
+                    // A key past a byte's range is an int (a copy id, say).
+                    table[byte.TryParse(key, out byte k) ? (object)k : int.Parse(key)] = Value(item.Substring(eq + 1));
                 }
             }
             return table;

@@ -59,6 +59,22 @@ public class PveJobTests : IDisposable
     static readonly string[] CreateTeam = { "touch FubenDoor_MUTI_MAN", "frames 30", "click btn2", "frames 30", "event 42 254=0 245={0=true,1=2204}", "frames 20",
         "event 23 254=0 245={6=1L,1=2204,7={1={0=1L,1=knight,2=0,3=20,4=1}}}", "frames 20" };
 
+    /// <summary>The server's copy states of the login (none kept: the tower's copy is known), the tower button and the server's overview (highest floor 1 or 0), the first chapter and its floors.</summary>
+    static string[] TowerFloors(int highest)
+    {
+        return new[] { "reply 197 1={} 2=0", "frames 10", "click btn_Tower", "frames 10", "reply 174 1={0=" + highest + ",1=255}", "frames 10", "click 1_elem", "frames 10",
+            "reply 174 1={0=" + highest + ",1=2,2={0=0,1=0,2=3b,3=0b,4=0b}}", "frames 10" };
+    }
+
+    /// <summary>The trial button and the server's trial state (no trial running, unranked, no skip).</summary>
+    static readonly string[] Trial = { "click btn_Trial", "frames 10", "reply 191 1={1=-1,3=0,7=0,8=0,9=0,10=0,12=0,13=0,14=0,15={0=100},2={0={5=-1,6=0,11=-1}}}", "frames 10" };
+
+    /// <summary>The data of the last information request (Raise_GetInformation) of this type.</summary>
+    static ExitGames.Client.Photon.Hashtable Information(InformationType type)
+    {
+        return RaisedAll(240).FirstOrDefault(d => (byte)d[OpParam.Information_Type] == (byte)type);
+    }
+
     /// <summary>The copy list, the tile of the copy, its enter button, the confirm box and the server's answer.</summary>
     static string[] Enter(int tile, int copyId)
     {
@@ -334,6 +350,109 @@ public class PveJobTests : IDisposable
             Assert.Contains("FontEffect(Clone): InviteFailcosLevel", low);
             Assert.Empty(RaisedAll(172));
             Assert.Contains("FontEffect(Clone): TargetRefuse", town.Run("event 21 254=0 245={5=false,6=7b}", "frames 10", "screen"));
+        }
+    }
+
+    /// <summary>
+    /// The town's activity buttons: the tower's overview opens its chapters, a chapter its floors and
+    /// a floor, once the server lets it, its copy; the trial's state opens the trial and its start,
+    /// answered, its copy; the random activity draws its copy and enters it.
+    /// </summary>
+    [Fact]
+    public void TheTowerTheTrialAndTheRandomCopyAreEnteredFromTheirTownButtons()
+    {
+        using (var town = new Town(StaminaFlow))
+        {
+            town.Run(TowerFloors(1).Take(6).ToArray());
+            Assert.True(Town.Sent((byte)E_OP_TYPE.GET_TOWERINFO, p => (byte)p[0] == 255));
+            string floors = town.Run(TowerFloors(1).Skip(6).Concat(new[] { "screen" }).ToArray());
+            Assert.True(Town.Sent((byte)E_OP_TYPE.GET_TOWERINFO, p => (byte)p[0] == 0));
+            Assert.Contains("ID_AION_FRAME/floors/rows/1_floor(Clone)/lb_Name: TowerFloor2", floors);
+            town.Run("click 0_floor(Clone)", "frames 10");
+            Assert.NotNull(Information(InformationType.TowerClearance));
+            town.Run("event 66 254=0 245={0=4b,1=0b}", "frames 10");
+            Assert.True(SentEnter(2206));
+
+            Assert.Contains("ID_CHALLENGE_FRAME/btn_Start", town.Run(Trial.Concat(new[] { "screen" }).ToArray()));
+            town.Run("click btn_Start", "frames 10");
+            Assert.Equal(0, (int)Raised(142)[OpParam.ShiLian_shilianid]);
+            town.Run("event 36 254=0 245={1=1b,0=false,11=0,2=0,10=5,3=Robin,4=30}", "frames 10");
+            Assert.True(SentEnter(2207));
+
+            town.Run("event 61 254=0 245={0={2205=0b},1=0b,2=-1}", "frames 10", "click btn_RandomCopy", "frames 10", "click btn_Get", "frames 10");
+            Assert.Equal(2205, (int)Raised(237)[OpParam.Actieve_Copy_Copyid]);
+            town.Run("click btn_Get", "frames 10", "click MessageBox/btn_Ok", "frames 10", "reply 224 1=fuben2205 2=2205", "frames 200");
+            Assert.Equal("fuben2205", Application.loadedLevelName);
+            Assert.Equal(new[] { 40, 40 }, MonsterHealth());
+        }
+    }
+
+    /// <summary>
+    /// A floor above the highest reached stays closed, the trial skips nothing without a skip and
+    /// tells a finished trial, and a random activity done today does not open.
+    /// </summary>
+    [Fact]
+    public void TheTowerTheTrialAndTheRandomCopyRefuseWhatTheirRulesDoNotAllow()
+    {
+        using (var town = new Town(StaminaFlow))
+        {
+            town.Run(TowerFloors(0));
+            Assert.Contains("FontEffect(Clone): FloorNotReach", town.Run("click 1_floor(Clone)", "frames 30", "screen"));
+            Assert.Null(Information(InformationType.TowerClearance));
+
+            town.Run(Trial);
+            Assert.Contains("FontEffect(Clone): ChallengeJumpNoNeed", town.Run("click btn_Skip", "frames 30", "screen"));
+            town.Run("click btn_Start", "frames 10");
+            Assert.Contains("FontEffect(Clone): ChallengeFinished", town.Run("event 36 254=0 245={1=1b,0=true}", "frames 30", "screen"));
+            Assert.False(SentEnter(2207));
+
+            string done = town.Run("event 61 254=0 245={0={2205=0b},1=1b,2=-1}", "frames 10", "click btn_RandomCopy", "frames 30", "screen");
+            Assert.Contains("FontEffect(Clone): RandomCopyCompleted", done);
+            Assert.DoesNotContain("ID_RANDOM_COPY_FRAME", done);
+        }
+    }
+
+    /// <summary>
+    /// The world boss button asks the server for the last rank, whose answer opens the boss frame;
+    /// its reward is claimed and its challenge enters the boss room, where the hero's blows and
+    /// then the server's health message bring the boss down and the server's time-over sends the
+    /// hero back to the town.
+    /// </summary>
+    [Fact]
+    public void TheWorldBossRoomIsEnteredFromTheBossFrameAndTheServerEndsItsBossAndItsTime()
+    {
+        using (var town = new Town(StaminaFlow))
+        {
+            town.Run("click btn_WorldBoss", "frames 10");
+            Assert.NotNull(Information(InformationType.BossDamageInfo));
+            Assert.Contains("ID_WORLD_BOSS_DESC_FRAME/loc_LastRank: LastRank", town.Run("event 66 254=0 245={0=6b,1=3,2=500}", "frames 10", "screen"));
+            Assert.Equal(3, WorldBossManager.MyWorldBossManager.m_nMyLastRank);
+            town.Run("click btn_ObtainGift", "frames 10");
+            Assert.NotNull(Information(InformationType.BossDamageWard));
+
+            town.Run("click ID_WORLD_BOSS_DESC_FRAME/btn_Challenge", "frames 10");
+            Assert.True(Town.Sent((byte)E_OP_TYPE.ENTER_BOSS_ROOM));
+            town.Run("reply 189 1=fuben2208 2=2208", "frames 200");
+            Assert.Equal("fuben2208", Application.loadedLevelName);
+            town.Run("touch Monster2201(Clone)", "frames 60");
+            Assert.InRange(MonsterHealth()[0], 1, 99999);
+            town.Run("event 67 254=0 245={0=2b,1={0=0L}}", "frames 30");
+            Assert.Equal(1, CopyManager.MyCopyManager.m_CurrentCopyEvaluation.CopyKillNum);
+            Assert.Contains("UIRoot(Clone)/UICopyTimeOver: CopyTimeOver", town.Run("event 67 254=0 245={0=6b,1={}}", "frames 10", "screen"));
+            town.Run("frames 200");
+            Assert.True(Town.Sent((byte)E_OP_TYPE.ENTER_GAME, p => (string)p[(byte)INTO_MATCH_ROOM.IMR_SCENENAME] == "zhucheng"));
+        }
+    }
+
+    /// <summary>No last rank (-1) leaves the boss reward unclaimable: its button asks the server nothing.</summary>
+    [Fact]
+    public void TheWorldBossRewardIsNotClaimedWithoutALastRank()
+    {
+        using (var town = new Town(StaminaFlow))
+        {
+            town.Run("click btn_WorldBoss", "frames 10", "event 66 254=0 245={0=6b,1=-1,2=-1}", "frames 10", "click btn_ObtainGift", "frames 10");
+            Assert.False(WorldBossManager.MyWorldBossManager.m_bIsCanGetReward);
+            Assert.Null(Information(InformationType.BossDamageWard));
         }
     }
 }
