@@ -77,12 +77,12 @@ namespace UnityEngine
 			{
 				foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 					if (Runs(mb)) Messages.Lifecycle(mb, "FixedUpdate");
+				Physics.StepTriggers();
 			}
 			Time.EndFixed();
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 				if (Runs(mb)) Messages.Lifecycle(mb, "Update");
 			TickEngineComponents();
-			Physics.StepTriggers();
 			RunInvokes();
 			Coroutines.Poll();
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
@@ -109,6 +109,7 @@ namespace UnityEngine
 			Coroutines.Clear();
 			Time.Reset();
 			Input.Reset();
+			Physics.s_Touching.Clear();
 			GUI.s_PressedButton = null;
 			GUI.s_TypedField = 0;
 			Resources.ClearCache();

@@ -33,14 +33,16 @@ namespace UnityEngine
 				s_ButtonBefore[i] = s_ButtonNow[i];
 				s_ButtonNow[i] = s_Button[i];
 			}
+			// The device's one finger follows the host's left button: it begins as the button goes down, stays while it is
+			// held and ends in the frame it comes up.
 			s_Touches.Clear();
 			if (s_ButtonNow[0] || s_ButtonBefore[0])
 			{
-				Touch finger = new Touch();
-				finger.position = s_MousePosition;
-				finger.tapCount = 1;
-				finger.phase = !s_ButtonBefore[0] ? TouchPhase.Began : s_ButtonNow[0] ? TouchPhase.Stationary : TouchPhase.Ended;
-				s_Touches.Add(finger);
+				Touch t = new Touch();
+				t.position = s_MousePosition;
+				t.tapCount = 1;
+				t.phase = !s_ButtonBefore[0] ? TouchPhase.Began : s_ButtonNow[0] ? TouchPhase.Stationary : TouchPhase.Ended;
+				s_Touches.Add(t);
 			}
 		}
 
