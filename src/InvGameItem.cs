@@ -472,11 +472,21 @@ public class InvGameItem
     }
 
     /// <summary>
-    /// Base value the item adds to the hero (HeroAttrData.onBaseAttrCallback).
+    /// Base value the item adds to the hero (HeroAttrData.onBaseAttrCallback). A fashion piece
+    /// (FashionManager hooks every piece of the sets) adds only once the hero has it (m_bActive).
     /// </summary>
     public int GetBaseAttrData(ItemAddAttr nIndex)
     {
+        if (IsUnownedFashion())
+        {
+            return 0;
+        }
         return GetTableAttr(nIndex, m_nItemUpgradeLevel);
+    }
+
+    bool IsUnownedFashion()
+    {
+        return (int)baseItem.type == (int)ItemType.ItemType_Fashion && !m_bActive;
     }
 
     public int GetBaseAttrDataForRole(ItemAddAttr nIndex, bool bNext)
@@ -535,6 +545,10 @@ public class InvGameItem
     public int GetAttrData(ItemAddAttr nIndex)
     {
         int nValue = 0;
+        if (IsUnownedFashion())
+        {
+            return nValue;
+        }
         foreach (ExtraAttr attr in m_ExAttr)
         {
             if (attr.m_Index == nIndex)

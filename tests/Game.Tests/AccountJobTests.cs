@@ -289,8 +289,8 @@ public class AccountJobTests
         {
             Flow(town, 0, Town.Flow.Length);
             string shown = town.Run(Cards, "frames 10", "click btn_Role", "frames 10", "screen");
-            Assert.Contains("ID_PACKAGE_FRAME/slot0/icon [RenameCard]" + NL, shown);
-            Assert.Contains("ID_PACKAGE_FRAME/slot0/label: 2" + NL, shown);
+            Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot0/icon [RenameCard]" + NL, shown);
+            Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot0/label: 2" + NL, shown);
             Assert.Contains("ID_ROLE_FRAME/name_label: knight" + NL, shown);
             // A double tap on the card opens the rename frame.
             Assert.Contains("ID_UP_ROLE_NICKNAME_FRAME/btn_ok" + NL, town.Run("click slot0", "click slot0", "frames 5", "screen"));
@@ -302,7 +302,7 @@ public class AccountJobTests
             Assert.Equal("Percival", Hero.MyHero.myRoleData.RoleName);
             Assert.Contains("ID_ROLE_FRAME/name_label: Percival" + NL, shown);
             Assert.Contains("FontEffect(Clone): ModilyPurposeSucceed" + NL, shown);
-            Assert.Contains("ID_PACKAGE_FRAME/slot0/label: " + NL, shown);
+            Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot0/label: " + NL, shown);
 
             // The second card: an empty name stays on the client; one the server's filter refuses comes back as 3.
             shown = town.Run("click slot0", "click slot0", "frames 5", "click btn_ok", "frames 30", "screen");

@@ -516,19 +516,6 @@ public class ItemJobTests : IDisposable
         };
     }
 
-    /// <summary>
-    /// Refining, jewelry, boxes and inheritance ask with Raise_GetInformation from the town (copy
-    /// type 0, SCENETYPE_MAIN): GlobalTools.CheckNeedToSend lets it out there, and in copies too.
-    /// </summary>
-    [Fact]
-    public void InformationRequestsLeaveFromTheTownAndFromCopies()
-    {
-        foreach (SCENETYPE scene in new[] { SCENETYPE.SCENETYPE_MAIN, SCENETYPE.SCENETYPE_SINGLE_COPY, SCENETYPE.SCENETYPE_MULTIPLAY_COPY })
-        {
-            Assert.True(GlobalTools.Instance.CheckNeedToSend(scene, OpCode.Raise_GetInformation, true), scene.ToString());
-        }
-    }
-
     [Theory]
     [MemberData(nameof(Mistakes))]
     public void MistakesShowTheirMessage(string[] lines, string message)

@@ -238,8 +238,8 @@ public class NavigationJobTests
             Assert.Contains("mResult: Create Item 19001 OK", made);
             string bag = town.Run("click btn_CloseUI", "click btn_Bag", "frames 2", "screen");
             Assert.DoesNotContain("mMenuPanel", bag);
-            Assert.Contains("ID_PACKAGE_FRAME/slot0/icon [icon_19000]", bag);
-            Assert.Contains("ID_PACKAGE_FRAME/slot1/icon [icon_19001]", bag);
+            Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot0/icon [icon_19000]", bag);
+            Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot1/icon [icon_19001]", bag);
         }
     }
 

@@ -174,7 +174,7 @@ public class PveJobTests : IDisposable
             Assert.Equal(new[] { 40, 40 }, MonsterHealth());
             town.Run("touch Monster2201(Clone)", "frames 30");
             int[] hit = MonsterHealth();
-            Assert.True(hit.All(h => h > 0 && h < 40), string.Join(",", hit));
+            Assert.True(hit.Length == 2 && hit.All(h => h > 0 && h < 40), string.Join(",", hit));
             town.Run("click skill0", "frames 30");
             Assert.Equal(2, CopyManager.MyCopyManager.m_CurrentCopyEvaluation.CopyKillNum);
             Assert.Equal(2201, (int)Raised(233)[(byte)OpParam.Material_Refresh_Material_dropid]);

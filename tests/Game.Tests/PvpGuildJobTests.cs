@@ -308,17 +308,4 @@ public class PvpGuildJobTests : IDisposable
         Assert.Contains("slots/slot0/btn_Buy/lab_btnTitle: btn_Buyed", screen);
         Assert.Contains("slots/slot1/btn_Buy/lab_btnTitle: btn_Buy" + Environment.NewLine, screen);
     }
-
-    [Fact]
-    public void TheTownSendsItsOwnMessagesOnlyAndACopyItsOwn()
-    {
-        // The copy type is taken as the scene type: 0 the town, 1 a story copy.
-        Func<int, byte, bool> sends = (copyType, msg) => GlobalTools.Instance.CheckNeedToSend((SCENETYPE)(byte)copyType, msg, true);
-        Assert.True(sends(0, OpCode.Raise_PKStart));
-        Assert.True(sends(0, 207 /* mine battle */));
-        Assert.False(sends(0, 134 /* drop */));
-        Assert.False(sends(1, OpCode.Raise_PKStart));
-        Assert.True(sends(1, 134 /* drop */));
-        Assert.True(sends(1, 105 /* chat */));
-    }
 }

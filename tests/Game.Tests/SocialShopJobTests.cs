@@ -97,7 +97,7 @@ public class SocialShopJobTests : IDisposable
             town.Run("event 105 254=3 245={1=1b,3=\"#2<2,1,9001>[5a9ae8]【Item24005】[-]#\",6=knight}", "frames 30", "click 2,1,9001", "frames 30");
             Assert.True(Raised(OpCode.Raise_LinkItem, h => (int)h[OpParam.Raise_LinkItem_itemuid] == 9001));
             screen = town.Run("event 11 254=3 245={5=24005,6={},7={},8={}}", "frames 10", "screen");
-            Assert.Contains("ToolTipManager/tooltip/t_Equip/lb_Name: Item24005", screen);
+            Assert.Contains("ToolTipManager/Tooltip0/t_Equip/lb_Name: Item24005", screen);
         }
     }
 

@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
 using ExitGames.Client.Photon;
 using UnityEngine;
 
@@ -28,19 +32,37 @@ public sealed class Town : IDisposable
 
     public readonly UnityPlayer.Player Player;
     readonly StringWriter m_Output = new StringWriter();
+    readonly Dictionary<byte, int> m_Answered = new Dictionary<byte, int>();
 
     /// <summary>Boots the start in a fresh home (the console answers the servers) and runs the lines before the town.</summary>
     public Town(params string[] before)
     {
         string home = Path.Combine(Path.GetTempPath(), "towntest-" + Guid.NewGuid().ToString("N"));
+        NewProcess();
+        // The same draws each run (hits, crits, drops), so that a run shows what the last one did.
+        UnityEngine.Random.seed = 1;
         EngineHost.Reset();
+        ForgetTheDead();
         LocalServers.Reset();
         // Frames of an earlier test's UI root, gone with its engine, stay subscribed to the hero's attributes.
         Hero.onAttrDataChanged = null;
         var settings = UnityPlayer.Program.ReadSettings(new[] { "--data=" + Path.Combine(home, "data"), "--persistent=" + Path.Combine(home, "persistent"), "--framems=2", "--autoanswer=false" });
         Player = new UnityPlayer.Player(settings, m_Output);
         Player.Boot();
-        Run(before);
+        // The flow's answers: each `reply OP` once the client has sent OP (the login's peers poll at their own pace, as a
+        // person at the console waits for the request too).
+        foreach (string line in before)
+        {
+            if (line.StartsWith("reply "))
+            {
+                byte op = byte.Parse(line.Split(' ')[1]);
+                int answered;
+                m_Answered.TryGetValue(op, out answered);
+                for (int i = 0; i < 600 && Count(op) <= answered; i++) Player.Execute("frames 1");
+                m_Answered[op] = answered + 1;
+            }
+            Player.Execute(line);
+        }
     }
 
     /// <summary>A town reached by the README's flow.</summary>
@@ -49,12 +71,70 @@ public sealed class Town : IDisposable
         return new Town(Flow);
     }
 
+    /// <summary>
+    /// What an earlier start in this process left in the game's statics that a new process starts
+    /// without: its way back to login, whose scene load its engine never ran; the kept prefabs
+    /// (the network loop among them) marked made; the links of its login and their workers; the
+    /// scene manager's handler, which each boot adds again, and the events queued for it; the
+    /// requests queued to be sent.
+    /// </summary>
+    public static void NewProcess()
+    {
+        GameSceneManager.s_LoadScene = false;
+        PrefabManager.m_int = false;
+        Game.Instance.Disconnect();
+        PlatAccountPeer.Instance.DisconnectAll();
+        for (int i = 0; i < 200 && (Game.exitUpdate || PlatAccountPeer.PlatexitUpdate); i++) Thread.Sleep(5);
+        FieldInfo field = typeof(MultiplayManager).GetField("onMPEvent", BindingFlags.NonPublic | BindingFlags.Instance);
+        Delegate handlers = (Delegate)field.GetValue(MultiplayManager.Instance);
+        if (handlers != null)
+            field.SetValue(MultiplayManager.Instance, handlers.GetInvocationList().Where(h => h.Target != GameSceneManager.instance).Aggregate((Delegate)null, Delegate.Combine));
+        MultiplayManager.Instance.ClearEvent();
+        RaiseEventData stale;
+        do EventDataQueue.Instance.DeRaiseData(out stale); while (stale != null);
+    }
+
+    /// <summary>
+    /// The handlers that an earlier start's objects (its frames, gone with its engine) left on the
+    /// game's events: a frame that never woke gets no OnDestroy to take them off, as in Unity, and
+    /// a dead handler that throws would stop the live ones after it.
+    /// </summary>
+    static void ForgetTheDead()
+    {
+        foreach (Type type in typeof(Game).Assembly.GetTypes())
+        {
+            if (type.ContainsGenericParameters) continue;
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (field.IsLiteral) continue;
+                object value = field.GetValue(null);
+                if (value is Delegate) field.SetValue(null, Living((Delegate)value));
+                else if (value != null && value.GetType().Assembly == type.Assembly && !(value is UnityEngine.Object))
+                    foreach (FieldInfo member in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                        if (member.GetValue(value) is Delegate) member.SetValue(value, Living((Delegate)member.GetValue(value)));
+            }
+        }
+    }
+
+    static Delegate Living(Delegate handlers)
+    {
+        return handlers.GetInvocationList().Where(h => !(h.Target is UnityEngine.Object) || (UnityEngine.Object)h.Target != null).Aggregate((Delegate)null, Delegate.Combine);
+    }
+
     /// <summary>Runs console lines; returns what they printed (`screen`'s display).</summary>
     public string Run(params string[] lines)
     {
         m_Output.GetStringBuilder().Clear();
         foreach (string line in lines) Player.Execute(line);
         return m_Output.ToString();
+    }
+
+    static int Count(byte opCode)
+    {
+        lock (LocalServers.Received)
+        {
+            return LocalServers.Received.Count(r => r.opCode == opCode);
+        }
     }
 
     /// <summary>Whether the server stand-in received the operation (with the parameter key → value, when given).</summary>
@@ -71,5 +151,6 @@ public sealed class Town : IDisposable
         Player.Dispose();
         Game.Instance.GoLogin(false);
         PlatAccountPeer.Instance.DisconnectAll();
+        NewProcess();
     }
 }
