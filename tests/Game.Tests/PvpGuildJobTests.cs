@@ -17,13 +17,15 @@ public class PvpGuildJobTests : IDisposable
     /// A town left by GoLogin leaves a scene load pending (GameSceneManager.s_LoadScene), and the
     /// next start would build no UI root; PrefabManager keeps that it made the network controller,
     /// gone with the engine; the network workers stop a little later, and a start before then
-    /// would not connect; a duel left unfinished holds back the next. Each test starts afresh.
+    /// would not connect; a duel left unfinished holds back the next, and its opponents would join
+    /// the next controlled fight's. Each test starts afresh.
     /// </summary>
     public PvpGuildJobTests()
     {
         GameSceneManager.s_LoadScene = false;
         PrefabManager.m_int = false;
         ArenaManager.MyArenaManager.Clean();
+        ArenaManager.MyArenaManager.m_MultiOpponents.Clear();
         for (int i = 0; i < 200 && (Game.exitUpdate || PlatAccountPeer.PlatexitUpdate); i++)
         {
             System.Threading.Thread.Sleep(5);
@@ -118,12 +120,15 @@ public class PvpGuildJobTests : IDisposable
         return "reply 192 10=" + (byte)type + "b 1=" + id + "L 3={} 4={} 8={} 7={1=3,2=-1,3=0,4=0,5=0,6=0,7=0,8=0,9=1,10=" + name + ",11=0,12=} 5={} 9={} 6={} 12={} 13={} 15={}";
     }
 
+    /// <summary>The server's word that the hero is level 10: he then outmatches the level-3 opponents above and wins the duel.</summary>
+    const string Level10 = "event 199 254=0 245={213=5b,214=0,215=10}";
+
     static bool SentEvent(byte code, Func<ExitGames.Client.Photon.Hashtable, bool> match)
     {
         return Town.Sent(253, p => Convert.ToByte(p[244]) == code && match((ExitGames.Client.Photon.Hashtable)p[245]));
     }
 
-    [Fact(Skip = "The duel staged in the town does not start since the branches were joined; see the session note")]
+    [Fact]
     public void Job33AnArenaChallengeIsFoughtInTheTownAndItsWinnerReported()
     {
         string screen;
@@ -133,11 +138,11 @@ public class PvpGuildJobTests : IDisposable
             Assert.Contains("ID_TOURNAMENT_FRAME/slots/slot0/lb_name: Mordred", screen);
             Assert.Contains("ID_TOURNAMENT_FRAME/slots/slot1/lb_name: Morgana", screen);
 
-            Run(town, "click slot0", "frames 10");
+            Run(town, Level10, "frames 5", "click slot0", "frames 10");
             Assert.True(SentEvent(OpCode.Raise_PKStart, t => (long)t[OpParam.PKStart_ChallangerID] == 9L));
             Run(town, "event 31 254=0 245={0=0b,4=true,1=9L}", "frames 10");
             Assert.True(Town.Sent(OpCode.Raise_OtherDateInfo, p => (long)p[(byte)E_GETOTHERROLEDATA.ROLE_ID] == 9L));
-            screen = Run(town, Opponent(9, "Mordred", PKType.PK_Arena), "frames 300", "screen");
+            screen = Run(town, Opponent(9, "Mordred", PKType.PK_Arena), "frames 2000", "screen");
             Assert.Equal("Mordred", ArenaManager.MyArenaManager.m_Opponent.RoleName);
             Assert.True(SentEvent(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 9L));
             Run(town, "click ID_TOURNAMENT_STATUS/btn_close", "frames 5");
@@ -146,24 +151,24 @@ public class PvpGuildJobTests : IDisposable
         Assert.Contains("ID_TOURNAMENT_STATUS/go_Result/go_ResultTour/loc_text: FightingWin", screen);
     }
 
-    [Fact(Skip = "The duel staged in the town does not start since the branches were joined; see the session note")]
+    [Fact]
     public void Job36AnArchangelDuelIsFoughtAgainstTheOpponentTheServerFoundAndItsRecordShowsTheWin()
     {
         string screen;
         using (var town = Enter())
         {
-            screen = Run(town, "click btn_Archangel", "frames 10", "reply 161 1=8b 2=1b 5=3 4=0", "frames 10", "screen");
+            screen = Run(town, Level10, "frames 5", "click btn_Archangel", "frames 10", "reply 161 1=8b 2=1b 5=3 4=0", "frames 10", "screen");
             Assert.Contains("ID_ARCHANGE_FRAME/lb_remaing: RemainingTimes", screen);
             Run(town, "click ID_ARCHANGE_FRAME/btn_search", "frames 10", "reply 161 1=3b 2=1b 6=21L", "frames 10");
             Assert.True(Town.Sent(OpCode.Raise_OtherDateInfo, p => (long)p[(byte)E_GETOTHERROLEDATA.ROLE_ID] == 21L && (byte)p[(byte)E_GETOTHERROLEDATA.ROLE_DATA_OPERATETYPE] == (byte)PKType.PK_Angell));
-            Run(town, Opponent(21, "Galahad", PKType.PK_Angell), "frames 400");
+            Run(town, Opponent(21, "Galahad", PKType.PK_Angell), "frames 2000");
             Assert.True(Town.Sent(OpCode.Raise_Angell_CustomOpCode, p => Convert.ToByte(p[(byte)AngellCustomCode.EventKey]) == (byte)Lite.Angell.AngellRequestCode.Angell_CombatEnd && (int)p[(byte)AngellCustomCode.IsWin] == 1));
             screen = Run(town, "reply 161 1=7b 2=1b 10=1", "frames 10", "screen");
         }
         Assert.Contains("go_resultAngell/lb_Angellresult: FightingWin", screen);
     }
 
-    [Fact(Skip = "The duel staged in the town does not start since the branches were joined; see the session note")]
+    [Fact]
     public void Job34AMineHeldByAnotherIsFoughtForOnceTheHeroHasARobLeft()
     {
         string screen;
@@ -177,16 +182,16 @@ public class PvpGuildJobTests : IDisposable
             Assert.Contains("FontEffect(Clone): NotEnoughRobTime", screen);
             Assert.False(SentEvent(OpCode.Raise_PKStart, t => true));
 
-            Run(town, "event 199 254=0 245={213=23b,214=0,215=3}", "frames 5", "click slot0/btn", "frames 10");
+            Run(town, "event 199 254=0 245={213=23b,214=0,215=3}", Level10, "frames 5", "click slot0/btn", "frames 10");
             Assert.True(SentEvent(OpCode.Raise_PKStart, t => (byte)t[OpParam.PKStart_Type] == (byte)PKType.PK_Mine && (long)t[OpParam.PKStart_ChallangerID] == 31L));
-            Run(town, "event 31 254=0 245={0=6b,4=true,1=31L}", "frames 10", Opponent(31, "Lancelot", PKType.PK_Mine), "frames 400");
+            Run(town, "event 31 254=0 245={0=6b,4=true,1=31L}", "frames 10", Opponent(31, "Lancelot", PKType.PK_Mine), "frames 2000");
             Assert.True(SentEvent(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 31L));
             screen = Run(town, "screen");
         }
         Assert.Contains("go_ResultMine/loc_MineText: MineFightWin", screen);
     }
 
-    [Fact(Skip = "The duel staged in the town does not start since the branches were joined; see the session note")]
+    [Fact]
     public void Job35APieceIsRobbedFromATargetTheServerNamesOnceTheHeroIsLevel25()
     {
         string screen;
@@ -204,7 +209,7 @@ public class PvpGuildJobTests : IDisposable
             Assert.Contains("players/pl_Slot1/lb_Name: Isolde", screen);
             Run(town, "click pl_Slot0/btn_Rob", "frames 10");
             Assert.True(SentEvent(OpCode.Raise_PKStart, t => (byte)t[OpParam.PKStart_Type] == (byte)PKType.PK_Chest && (long)t[OpParam.PKStart_ChallangerID] == 41L && (byte)t[OpParam.PKStart_ChestType] == 1));
-            Run(town, "event 31 254=0 245={0=3b,4=true,1=41L}", "frames 10", Opponent(41, "Tristan", PKType.PK_Chest), "frames 300");
+            Run(town, "event 31 254=0 245={0=3b,4=true,1=41L}", "frames 10", Opponent(41, "Tristan", PKType.PK_Chest), "frames 2000");
             Assert.True(SentEvent(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 41L));
             screen = Run(town, "event 49 254=0 245={0=0b,1=true,2=0b,3=1b}", "frames 10", "screen");
         }
@@ -255,14 +260,14 @@ public class PvpGuildJobTests : IDisposable
         Assert.Contains("FontEffect(Clone): AlreadyGuildSign", screen);
     }
 
-    [Fact(Skip = "The duel staged in the town does not start since the branches were joined; see the session note")]
+    [Fact]
     public void Job39TheGuildWarShowsTheCastlesAndAMemberOfAnotherGuildIsFoughtAndTheBossRoomAskedFor()
     {
         string screen;
         using (var town = Enter())
         {
             FoundCamelot(town);
-            Run(town, GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
+            Run(town, Level10, GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
                 "click ID_GUILD_ACTIVITY_REAME/btn_GuildBoss", "frames 10",
                 "event 67 254=0 245={0=12b,1={3=true,4=1,5=false,6=2,7=0,8=60000,9=600000,10=-1}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/Contents/boss/btn_Go", "frames 10");
             Assert.True(Town.Sent((byte)E_OP_TYPE.ENTER_GUILD_BOSS_ROOM));
@@ -277,7 +282,7 @@ public class PvpGuildJobTests : IDisposable
                 GuildReply(GuildEventEnum.GetGuildCombatList, "91=0 74={1={2=7,1=Knights,32=51L,33=Bedivere,101=3,105=1,104=0},2={2=9,1=Rangers,32=53L,33=Robin,101=2,105=3,104=1}}"),
                 "frames 10", "click Slot0", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.GuildCombatStart, p => (long)p[(byte)OpCustomParamCode.RoleID] == 51L));
-            Run(town, GuildReply(GuildEventEnum.GuildCombatStart, "32=51L"), "frames 10", Opponent(51, "Bedivere", PKType.PK_Guild), "frames 400");
+            Run(town, GuildReply(GuildEventEnum.GuildCombatStart, "32=51L"), "frames 10", Opponent(51, "Bedivere", PKType.PK_Guild), "frames 2000");
             Assert.True(SentGuild(GuildEventEnum.GuildCombatSettlement, p => (int)p[(byte)OpCustomParamCode.IsWinGuild] == 1 && (long)p[(byte)OpCustomParamCode.GuildCombatJJ] == 51L));
             screen = Run(town, GuildReply(GuildEventEnum.GuildCombatSettlement, "72=1"), "frames 10", "screen");
         }
