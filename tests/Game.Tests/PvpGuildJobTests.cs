@@ -313,4 +313,21 @@ public class PvpGuildJobTests : IDisposable
         Assert.Contains("slots/slot0/btn_Buy/lab_btnTitle: btn_Buyed", screen);
         Assert.Contains("slots/slot1/btn_Buy/lab_btnTitle: btn_Buy" + Environment.NewLine, screen);
     }
+
+    [Fact]
+    public void Job33AnotherPlayerIsChallengedFromHisTargetFrameAndTheLevel1HeroLosesTheDuel()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            Run(town, "click chatScript", "frames 60", "reply 199 1={1={0=11L,1=Arthur,2=30,3=1,5=0,6=1}}", "frames 30",
+                "click friendRoot/friendTemplate(Clone)", "click btn_TopInfo", "frames 30",
+                "event 16 254=3 245={0=11L,1=Arthur,2=1,3=0,4=30,5=1200,6=2,7=5,8=0,9=Knights,10={0=0,1=0,2=0,3=0,4=0,5=0},36={}}", "frames 30",
+                "click ID_TARGET_FRAME/btn_PK", "frames 10");
+            Assert.True(SentEvent(OpCode.Raise_PKStart, t => (byte)t[OpParam.PKStart_Type] == (byte)PKType.PK_Arena && (long)t[OpParam.PKStart_ChallangerID] == 11L));
+            screen = Run(town, "event 31 254=0 245={0=0b,4=true,1=11L}", "frames 10", Opponent(11, "Arthur", PKType.PK_Arena), "frames 2000", "screen");
+            Assert.True(SentEvent(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 11L && (long)t[OpParam.PKEnd_LossId] == 1L));
+        }
+        Assert.Contains("ID_TOURNAMENT_STATUS/go_Result/go_ResultTour/loc_text: FightingFail", screen);
+    }
 }
