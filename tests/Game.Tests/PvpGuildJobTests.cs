@@ -330,4 +330,25 @@ public class PvpGuildJobTests : IDisposable
         }
         Assert.Contains("ID_TOURNAMENT_STATUS/go_Result/go_ResultTour/loc_text: FightingFail", screen);
     }
+
+    [Fact]
+    public void Job39GuildHuntingIsAskedForAndEnteredOnlyWhileTheServerHasItOpen()
+    {
+        string screen;
+        using (var town = Enter())
+        {
+            FoundCamelot(town);
+            Run(town, GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
+                "click ID_GUILD_ACTIVITY_REAME/btn_GuildHunting", "frames 10");
+            Assert.True(SentEvent(OpCode.Raise_WorldCopy, t => (byte)t[OpParam.WorldCopy_Type] == (byte)WorldCopyCode.GuildMonsterOpen));
+            screen = Run(town, "event 67 254=0 245={0=23b,1={0=2201,1=0L,2=1,3=0,4=false,5=0}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/btn_hunting", "frames 10", "screen");
+            Assert.Contains("FontEffect(Clone): GuildHuntingNotOpen", screen);
+            Assert.False(SentEvent(OpCode.Raise_WorldCopy, t => (byte)t[OpParam.WorldCopy_Type] == (byte)WorldCopyCode.EnterGuildMonster));
+
+            screen = Run(town, "event 67 254=0 245={0=23b,1={0=2201,1=0L,2=1,3=0,4=true,5=0}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/btn_hunting", "frames 10", "screen");
+            Assert.True(SentEvent(OpCode.Raise_WorldCopy, t => (byte)t[OpParam.WorldCopy_Type] == (byte)WorldCopyCode.EnterGuildMonster));
+        }
+        Assert.Contains("ID_GUILD_ACTIVITY_REAME/lb_hunting: hunting", screen);
+        Assert.True(GuildManager.Instance.isGuildHuntingOpend);
+    }
 }
