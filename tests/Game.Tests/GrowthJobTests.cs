@@ -392,4 +392,28 @@ public class GrowthJobTests : IDisposable
             Assert.Contains("list/0_template(Clone)/go_attrs/attr0: +30", screen);
         }
     }
+
+    [Fact]
+    public void FeatherGoesIntoAnOpenWingSlotOnTheServersAnswerAndNotIntoAClosedOne()
+    {
+        using (var town = Town.Enter())
+        {
+            // Wing 21410 opens one feather slot (WingConfig nSocketNum); feathers come as EV_ADD_EQUIP_FEATHER_EX (6).
+            town.Run(SelfData(ItemOPType.IOT_EXP, 5), "frames 30", "click btn_Wing", "frames 30", Event(64, "{0=0b,1=0b,2=21410,4=0}"), "frames 30",
+                "click ID_WING_FRAME/btn_Feather", "frames 30", "click ID_WING_FEATHER_FRAME/btn_Bag", "frames 30",
+                Event(6, "{1=2b,2=2101,4=1,5=21411}"), Event(6, "{1=2b,2=2102,4=1,5=21412}"), "frames 30");
+            // The gale feather belongs in the second slot, which this wing keeps closed.
+            string screen = town.Run("click ID_WING_BAG_FRAME/grid/slot1", "click ID_WING_BAG_FRAME/grid/slot1", "frames 30", "screen");
+            Assert.Contains("FontEffect(Clone): WingSlotNotOpen", screen);
+            Assert.False(SentWing(2));
+
+            town.Run("click ID_WING_BAG_FRAME/grid/slot0", "click ID_WING_BAG_FRAME/grid/slot0", "frames 30");
+            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_Wings && Equals(((Hashtable)p[245])[OpParam.Wings_uid], 2101)));
+            // The server takes the feather from the bag and sends the wing's feathers (0 = 3: 2 their item ids by slot).
+            screen = town.Run(Event(6, "{1=1b,2=2101,4=0,5=21411}"), Event(64, "{0=3b,1={0=21410,1=0b,2=[21411]}}"), "frames 30", "screen");
+            Assert.Contains("ID_WING_FEATHER_FRAME/slot0/icon [feather_swift]", screen);
+            Assert.DoesNotContain("ID_WING_BAG_FRAME/grid/slot0/icon", screen);
+            Assert.Contains("ID_WING_BAG_FRAME/grid/slot1/icon [feather_gale]", screen);
+        }
+    }
 }
