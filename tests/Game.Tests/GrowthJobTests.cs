@@ -416,4 +416,30 @@ public class GrowthJobTests : IDisposable
             Assert.Contains("ID_WING_BAG_FRAME/grid/slot1/icon [feather_gale]", screen);
         }
     }
+
+    [Fact]
+    public void WornFashionIntensifiesWithItsMaterialOnTheServersAnswer()
+    {
+        using (var town = Town.Enter())
+        {
+            // The coat from the server, worn (as in the wardrobe's test), and one of the two silks its upgrade takes (ItemUpgradeConfig).
+            const string Coat = "{1=1b,2=8101,3=0,4=1,5=21201,6={},7={},8={},9=-1,10=LEVELb,20=RESULTb,11={0i=true,1i=1104177312000000000L}}";
+            town.Run("click btn_Fashion", "frames 30", Event(3, Coat.Replace("LEVEL", "0").Replace("RESULT", "0")), "frames 30",
+                "click btn_ChangeFashion", "frames 30", Event(69, "{2=8101,3=true}"), "frames 30",
+                Event(3, "{1=2b,2=2103,3=1,4=1,5=21420,6={},7={},8={},9=-1,10=0b,20=0b}"), "frames 30");
+            string screen = town.Run("click ID_FASHION_AVATAR_FRAME/btn_FashionIntensify", "frames 30", "click ID_FASHION_INTENSIFY_FRAME/btn_Intensify", "frames 30", "screen");
+            Assert.Contains("ID_FASHION_INTENSIFY_FRAME/material/lb_materialNum: 1/2", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughItem", screen);
+            Assert.False(SentCost(29)); // cost type 29, CostOperate_UpEquip
+
+            town.Run(Event(3, "{1=1b,2=2103,3=1,4=2,5=21420,6={},7={},8={},9=-1,10=0b,20=0b}"), "frames 30", "click ID_FASHION_INTENSIFY_FRAME/btn_Intensify", "frames 30");
+            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_Use_Item && Equals(((Hashtable)p[245])[OpParam.UseItem_type], (byte)29)
+                && Equals(((Hashtable)p[245])[OpParam.UseItem_param], 8101)));
+            // The server uses the silks up and sends the coat at upgrade level 1 (20 = 1: upgraded).
+            screen = town.Run(Event(3, "{1=1b,2=2103,3=0,4=0,5=21420,6={},7={},8={},9=-1,10=0b,20=0b}"), Event(3, Coat.Replace("LEVEL", "1").Replace("RESULT", "1")),
+                "frames 30", "click btn_PartsAndAttr", "frames 30", "screen");
+            Assert.Contains("ID_FASHION_INTENSIFY_FRAME/material/lb_materialNum: 0/2", screen);
+            Assert.Contains("list/0_template(Clone)/go_attrs/attr0: +45", screen);
+        }
+    }
 }
