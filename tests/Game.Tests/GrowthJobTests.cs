@@ -442,4 +442,26 @@ public class GrowthJobTests : IDisposable
             Assert.Contains("list/0_template(Clone)/go_attrs/attr0: +45", screen);
         }
     }
+
+    [Fact]
+    public void CaughtSoulStoneIsEquippedFromItsTooltipOnceTheHerosLevelOpensASlot()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run("click btn_CatchSoul", "frames 30", "reply 229 1={0=1,1=0,2=0,3=0,4=0}", "frames 30",
+                Event(4, "{1=2b,2=9001,4=1,5=21001,6={1=-1,2=0,3=1}}"), "frames 30");
+            // The first soul stone slot opens at level 25 (SoulManager): at level 1 the tooltip's Equip is refused.
+            string screen = town.Run("click ID_SOUL_STONE_BAG_FRAME/slot0", "frames 30", "click t_SoulStone/go_Btn/go_Two/btn_two0", "frames 30", "screen");
+            Assert.Contains("ToolTipManager/Tooltip0/t_SoulStone/go_Btn/go_Two/btn_two0: Equip", screen);
+            Assert.Contains("FontEffect(Clone): SoulTip2", screen);
+            Assert.False(Raised(OpCode.Raise_ByStoneChape));
+
+            town.Run(SelfData(ItemOPType.IOT_EXP, 25), "frames 30", "click ID_SOUL_STONE_BAG_FRAME/slot0", "frames 30", "click t_SoulStone/go_Btn/go_Two/btn_two0", "frames 30");
+            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_ByStoneChape && Equals(((Hashtable)p[245])[OpParam.Raise_ByStoneChape_itemguid], 9001)));
+            // The server's stone update with its slot (6: 1 the slot, 2 the experience, 3 the level) takes it out of the bag.
+            screen = town.Run(Event(4, "{1=1b,2=9001,4=1,5=21001,6={1=0,2=0,3=1}}"), "frames 30", "screen");
+            Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot0/m_name: " + Environment.NewLine, screen);
+            Assert.Equal(9001, Hero.MyHero.myRoleData.EquippedSoulStones[0].ItemUID);
+        }
+    }
 }
