@@ -464,4 +464,25 @@ public class GrowthJobTests : IDisposable
             Assert.Equal(9001, Hero.MyHero.myRoleData.EquippedSoulStones[0].ItemUID);
         }
     }
+
+    [Fact]
+    public void FinishedMissionIsHandedInAtItsNpcAndTheNextOneBecomesCurrent()
+    {
+        using (var town = Town.Enter())
+        {
+            // Mission 2101 is handed in to NPC 1900: while it runs the NPC offers only its own function.
+            string screen = town.Run("reply 196 1={0=2101,1=0}", "frames 30", "touch Npc1900", "frames 150", "screen");
+            Assert.Contains("ID_NPC_FRAME/root/elem0/cotent: PowerRoad", screen);
+            Assert.DoesNotContain("cotent: ReportToElder", screen);
+
+            screen = town.Run("click ID_NPC_FRAME/btn_close", "frames 5", "reply 196 1={0=2101,1=1}", "frames 30", "touch Npc1900", "frames 150", "screen");
+            Assert.Contains("ID_NPC_FRAME/root/elem0/cotent: ReportToElder", screen);
+            Assert.Contains("ID_NPC_FRAME/root/elem1/cotent: PowerRoad", screen);
+            screen = town.Run("click ID_NPC_FRAME/root/elem0", "frames 30", "screen");
+            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_TaskSubmit && Equals(((Hashtable)p[245])[OpParam.TaskSubmit_missionid], 2101)
+                && Equals(((Hashtable)p[245])[OpParam.TaskSubmit_missionstatus], 1)));
+            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: Mission2102", screen);
+            Assert.DoesNotContain("ID_NPC_FRAME", screen);
+        }
+    }
 }
