@@ -392,4 +392,97 @@ public class GrowthJobTests : IDisposable
             Assert.Contains("list/0_template(Clone)/go_attrs/attr0: +30", screen);
         }
     }
+
+    [Fact]
+    public void FeatherGoesIntoAnOpenWingSlotOnTheServersAnswerAndNotIntoAClosedOne()
+    {
+        using (var town = Town.Enter())
+        {
+            // Wing 21410 opens one feather slot (WingConfig nSocketNum); feathers come as EV_ADD_EQUIP_FEATHER_EX (6).
+            town.Run(SelfData(ItemOPType.IOT_EXP, 5), "frames 30", "click btn_Wing", "frames 30", Event(64, "{0=0b,1=0b,2=21410,4=0}"), "frames 30",
+                "click ID_WING_FRAME/btn_Feather", "frames 30", "click ID_WING_FEATHER_FRAME/btn_Bag", "frames 30",
+                Event(6, "{1=2b,2=2101,4=1,5=21411}"), Event(6, "{1=2b,2=2102,4=1,5=21412}"), "frames 30");
+            // The gale feather belongs in the second slot, which this wing keeps closed.
+            string screen = town.Run("click ID_WING_BAG_FRAME/grid/slot1", "click ID_WING_BAG_FRAME/grid/slot1", "frames 30", "screen");
+            Assert.Contains("FontEffect(Clone): WingSlotNotOpen", screen);
+            Assert.False(SentWing(2));
+
+            town.Run("click ID_WING_BAG_FRAME/grid/slot0", "click ID_WING_BAG_FRAME/grid/slot0", "frames 30");
+            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_Wings && Equals(((Hashtable)p[245])[OpParam.Wings_uid], 2101)));
+            // The server takes the feather from the bag and sends the wing's feathers (0 = 3: 2 their item ids by slot).
+            screen = town.Run(Event(6, "{1=1b,2=2101,4=0,5=21411}"), Event(64, "{0=3b,1={0=21410,1=0b,2=[21411]}}"), "frames 30", "screen");
+            Assert.Contains("ID_WING_FEATHER_FRAME/slot0/icon [feather_swift]", screen);
+            Assert.DoesNotContain("ID_WING_BAG_FRAME/grid/slot0/icon", screen);
+            Assert.Contains("ID_WING_BAG_FRAME/grid/slot1/icon [feather_gale]", screen);
+        }
+    }
+
+    [Fact]
+    public void WornFashionIntensifiesWithItsMaterialOnTheServersAnswer()
+    {
+        using (var town = Town.Enter())
+        {
+            // The coat from the server, worn (as in the wardrobe's test), and one of the two silks its upgrade takes (ItemUpgradeConfig).
+            const string Coat = "{1=1b,2=8101,3=0,4=1,5=21201,6={},7={},8={},9=-1,10=LEVELb,20=RESULTb,11={0i=true,1i=1104177312000000000L}}";
+            town.Run("click btn_Fashion", "frames 30", Event(3, Coat.Replace("LEVEL", "0").Replace("RESULT", "0")), "frames 30",
+                "click btn_ChangeFashion", "frames 30", Event(69, "{2=8101,3=true}"), "frames 30",
+                Event(3, "{1=2b,2=2103,3=1,4=1,5=21420,6={},7={},8={},9=-1,10=0b,20=0b}"), "frames 30");
+            string screen = town.Run("click ID_FASHION_AVATAR_FRAME/btn_FashionIntensify", "frames 30", "click ID_FASHION_INTENSIFY_FRAME/btn_Intensify", "frames 30", "screen");
+            Assert.Contains("ID_FASHION_INTENSIFY_FRAME/material/lb_materialNum: 1/2", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughItem", screen);
+            Assert.False(SentCost(29)); // cost type 29, CostOperate_UpEquip
+
+            town.Run(Event(3, "{1=1b,2=2103,3=1,4=2,5=21420,6={},7={},8={},9=-1,10=0b,20=0b}"), "frames 30", "click ID_FASHION_INTENSIFY_FRAME/btn_Intensify", "frames 30");
+            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_Use_Item && Equals(((Hashtable)p[245])[OpParam.UseItem_type], (byte)29)
+                && Equals(((Hashtable)p[245])[OpParam.UseItem_param], 8101)));
+            // The server uses the silks up and sends the coat at upgrade level 1 (20 = 1: upgraded).
+            screen = town.Run(Event(3, "{1=1b,2=2103,3=0,4=0,5=21420,6={},7={},8={},9=-1,10=0b,20=0b}"), Event(3, Coat.Replace("LEVEL", "1").Replace("RESULT", "1")),
+                "frames 30", "click btn_PartsAndAttr", "frames 30", "screen");
+            Assert.Contains("ID_FASHION_INTENSIFY_FRAME/material/lb_materialNum: 0/2", screen);
+            Assert.Contains("list/0_template(Clone)/go_attrs/attr0: +45", screen);
+        }
+    }
+
+    [Fact]
+    public void CaughtSoulStoneIsEquippedFromItsTooltipOnceTheHerosLevelOpensASlot()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run("click btn_CatchSoul", "frames 30", "reply 229 1={0=1,1=0,2=0,3=0,4=0}", "frames 30",
+                Event(4, "{1=2b,2=9001,4=1,5=21001,6={1=-1,2=0,3=1}}"), "frames 30");
+            // The first soul stone slot opens at level 25 (SoulManager): at level 1 the tooltip's Equip is refused.
+            string screen = town.Run("click ID_SOUL_STONE_BAG_FRAME/slot0", "frames 30", "click t_SoulStone/go_Btn/go_Two/btn_two0", "frames 30", "screen");
+            Assert.Contains("ToolTipManager/Tooltip0/t_SoulStone/go_Btn/go_Two/btn_two0: Equip", screen);
+            Assert.Contains("FontEffect(Clone): SoulTip2", screen);
+            Assert.False(Raised(OpCode.Raise_ByStoneChape));
+
+            town.Run(SelfData(ItemOPType.IOT_EXP, 25), "frames 30", "click ID_SOUL_STONE_BAG_FRAME/slot0", "frames 30", "click t_SoulStone/go_Btn/go_Two/btn_two0", "frames 30");
+            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_ByStoneChape && Equals(((Hashtable)p[245])[OpParam.Raise_ByStoneChape_itemguid], 9001)));
+            // The server's stone update with its slot (6: 1 the slot, 2 the experience, 3 the level) takes it out of the bag.
+            screen = town.Run(Event(4, "{1=1b,2=9001,4=1,5=21001,6={1=0,2=0,3=1}}"), "frames 30", "screen");
+            Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot0/m_name: " + Environment.NewLine, screen);
+            Assert.Equal(9001, Hero.MyHero.myRoleData.EquippedSoulStones[0].ItemUID);
+        }
+    }
+
+    [Fact]
+    public void FinishedMissionIsHandedInAtItsNpcAndTheNextOneBecomesCurrent()
+    {
+        using (var town = Town.Enter())
+        {
+            // Mission 2101 is handed in to NPC 1900: while it runs the NPC offers only its own function.
+            string screen = town.Run("reply 196 1={0=2101,1=0}", "frames 30", "touch Npc1900", "frames 150", "screen");
+            Assert.Contains("ID_NPC_FRAME/root/elem0/cotent: PowerRoad", screen);
+            Assert.DoesNotContain("cotent: ReportToElder", screen);
+
+            screen = town.Run("click ID_NPC_FRAME/btn_close", "frames 5", "reply 196 1={0=2101,1=1}", "frames 30", "touch Npc1900", "frames 150", "screen");
+            Assert.Contains("ID_NPC_FRAME/root/elem0/cotent: ReportToElder", screen);
+            Assert.Contains("ID_NPC_FRAME/root/elem1/cotent: PowerRoad", screen);
+            screen = town.Run("click ID_NPC_FRAME/root/elem0", "frames 30", "screen");
+            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_TaskSubmit && Equals(((Hashtable)p[245])[OpParam.TaskSubmit_missionid], 2101)
+                && Equals(((Hashtable)p[245])[OpParam.TaskSubmit_missionstatus], 1)));
+            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: Mission2102", screen);
+            Assert.DoesNotContain("ID_NPC_FRAME", screen);
+        }
+    }
 }
