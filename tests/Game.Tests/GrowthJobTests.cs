@@ -485,4 +485,22 @@ public class GrowthJobTests : IDisposable
             Assert.DoesNotContain("ID_NPC_FRAME", screen);
         }
     }
+
+    [Fact]
+    public void SkillTrainingRisesOnTheServersAnswerUpToTheHerosLevel()
+    {
+        using (var town = Town.Enter())
+        {
+            // The role's training levels come with ENTER_GAME (key 38, one a row of SkillTraining).
+            string screen = town.Run("click btn_Skill", "frames 10", SkillAnswer(OpReourceParam.GetSkillEquip, ""), "frames 10", "click btn_Trainning", "frames 10", "screen");
+            Assert.Contains("ID_TRAINNING_FRAME/contentPanel/list/0_template/level: Lv.0", screen);
+            town.Run("click btn_levelUp", "frames 10");
+            Assert.True(SentCost(4));
+            // EV_CAST_END of cost type 4 (216), the training row (221), its new level (222).
+            screen = town.Run(Event(1, "{216=4b,221=0,222=1}"), "frames 10", "screen");
+            Assert.Contains("0_template/level: Lv.1", screen);
+            // A training goes no higher than the hero's level: the level-1 hero's button is gone.
+            Assert.DoesNotContain("0_template/btn_levelUp", screen);
+        }
+    }
 }
