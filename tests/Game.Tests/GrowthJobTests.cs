@@ -392,4 +392,40 @@ public class GrowthJobTests : IDisposable
             Assert.Contains("list/0_template(Clone)/go_attrs/attr0: +30", screen);
         }
     }
+
+    /// <summary>A pet's aptitude request (Rasie_PetData, MakeClass): cover 1 keeps the rolled set; type 0 rolls, 1 feeds.</summary>
+    static bool SentAptitude(byte cover, byte type)
+    {
+        return Town.Sent(253, p => (byte)p[244] == OpCode.Rasie_PetData && (byte)((Hashtable)p[245])[OpParam.PetData_OperateType] == (byte)PetOperateEvent.Recycle
+            && (byte)((Hashtable)p[245])[OpParam.PetData_OperateParam2] == cover && (byte)((Hashtable)p[245])[OpParam.PetData_OperateParam3] == type);
+    }
+
+    [Fact]
+    public void PetFeedingRaisesAnAptitudeAndARolledAptitudeSetIsKeptOnTheServersAnswers()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run("click btn_Pet", "frames 30", Pets, "frames 30", "click btn_feeding", "frames 10", "click ID_PET_TRAIN_FRAME/page7/ck_feeding", "click btn_use", "frames 30");
+            Assert.Contains("FontEffect(Clone): NotEnoughFeedingItem", town.Run("screen"));
+            Assert.False(SentAptitude(0, 1));
+
+            // A feeding potion and an aptitude potion (GameDefine 131 and 44) from the server.
+            town.Run("event 199 254=0 245={213=22b,214=0,215=47}", Event(3, "{1=2b,2=2150,3=2,4=2,5=21500,6={},7={},8={},9=-1,10=0b,20=0b}"),
+                Event(3, "{1=2b,2=2151,3=2,4=2,5=21501,6={},7={},8={},9=-1,10=0b,20=0b}"), "frames 10", "click btn_use", "frames 10");
+            Assert.True(SentAptitude(0, 1));
+            string screen = town.Run(Event(245, "{0=3b,1=501,2=0b,3=0,7=1b,4=0,5=[20,0,0,0,0,0],6=0,10=900,8=[1520,1500,1500,1500,1500,1500]}"), "frames 10", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/page7/attr12: +20", screen);
+
+            town.Run("click ID_PET_TRAIN_FRAME/page7/ck_quality", "click btn_use", "frames 10");
+            Assert.True(SentAptitude(0, 0));
+            screen = town.Run(Event(245, "{0=3b,1=501,2=0b,3=0,7=0b,4=[1800,1700,1600,1500,1400,1300]}"), "frames 10", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/page7/attr6: 1520", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/page7/attr12: 1800", screen);
+            town.Run("click btn_save", "frames 10");
+            Assert.True(SentAptitude(1, 0));
+            screen = town.Run(Event(245, "{0=3b,1=501,2=1b,3=0,7=0b}"), "frames 10", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/page7/attr6: 1800", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/page7/attr17: \n", screen.Replace("\r", ""));
+        }
+    }
 }
