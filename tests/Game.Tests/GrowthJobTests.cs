@@ -428,4 +428,30 @@ public class GrowthJobTests : IDisposable
             Assert.Contains("ID_PET_TRAIN_FRAME/page7/attr17: \n", screen.Replace("\r", ""));
         }
     }
+
+    [Fact]
+    public void PetGuardPageShowsTheServersSlotsAndGuardAndReleasesTheGuardOnItsAnswer()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run("click btn_Pet", "frames 30", Pets, "frames 30", "click btn_shouhu", "frames 10");
+            Assert.True(SentPet(PetOperateEvent.GuardInfo));
+            // No guard slot open yet: the blood star can't take a pet.
+            string screen = town.Run(Event(245, "{0=19b,1=1}"), "frames 10", "click ID_PET_TRAIN_FRAME/page5/btn_select", "frames 30", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/page5/lb_name: BloodStar", screen);
+            Assert.Contains("FontEffect(Clone): PetClassAchieve30", screen);
+
+            screen = town.Run(Event(245, "{0=19b,1=5}"), Event(245, "{0=16b,1={0={0=21002,1=502,2=1,3=0,4=0b,5=0b,6=2b,7=0,8=[1600,1600,1600,1600,1600,1600],9=0,10=[0],11=Swift,12=4}}}"),
+                "frames 10", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/page5/lb_petName: SwiftLV1", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/page5/info_Blood/petInfo1: +6", screen);
+
+            town.Run("click ID_PET_TRAIN_FRAME/page5/btn_Cancel", "frames 10");
+            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Rasie_PetData && (byte)((Hashtable)p[245])[OpParam.PetData_OperateType] == (byte)PetOperateEvent.Create
+                && (int)((Hashtable)p[245])[OpParam.PetData_OperateParam] == 0 && (int)((Hashtable)p[245])[OpParam.PetData_OperateParam2] == 502));
+            screen = town.Run(Event(245, "{0=18b,1=0,2=502}"), "frames 10", "screen");
+            Assert.DoesNotContain("page5/info_Blood", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/page5/lb_petName: \n", screen.Replace("\r", ""));
+        }
+    }
 }
