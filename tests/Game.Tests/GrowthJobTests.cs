@@ -454,4 +454,29 @@ public class GrowthJobTests : IDisposable
             Assert.Contains("ID_PET_TRAIN_FRAME/page5/lb_petName: \n", screen.Replace("\r", ""));
         }
     }
+
+    [Fact]
+    public void PetPiecesShowTheServersCountsAndCombineAPetOnlyWhenEnoughAreHeld()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run("click btn_Pet", "frames 30", Pets, "frames 30", "click ID_PET_TRAIN_FRAME/btn_suipian", "frames 10");
+            Assert.True(SentPet(PetOperateEvent.Piece));
+            // The lynx (PetConfig 21500) takes ten of piece 21502; four held can't make it.
+            string screen = town.Run(Event(245, "{0=13b,1={21502=4}}"), "frames 10", "click 0_template(Clone)/cb_petElem", "frames 30", "screen");
+            Assert.Contains("ID_PET_TUJIAN_FRAME/petPiece/dyContentPanel/list/0_template(Clone)/pieceNum: 4/10", screen);
+            Assert.Contains("FontEffect(Clone): PetCombineLack", screen);
+            Assert.False(SentPet(PetOperateEvent.Combination));
+
+            screen = town.Run(Event(245, "{0=20b,1=21502,2=6,3=10}"), "frames 10", "click 0_template(Clone)/cb_petElem", "frames 10", "screen");
+            Assert.Contains("0_template(Clone)/pieceNum: 10/10", screen);
+            Assert.Contains("MessageBox/loc_Text: PetCombine", screen);
+            town.Run("click MessageBox/btn_Ok", "frames 10");
+            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Rasie_PetData && (byte)((Hashtable)p[245])[OpParam.PetData_OperateType] == (byte)PetOperateEvent.Combination
+                && (int)((Hashtable)p[245])[OpParam.PetData_OperateParam] == 21500));
+            screen = town.Run(Event(245, "{0=11b,1=1b,2={0=21500,1=503,2=1,3=0,4=0b,5=0b,6=0b,7=0,8=[1100,1100,1100,1100,1100,1100],9=0,10=[0],11=Lynx}}"), "frames 30", "screen");
+            Assert.Contains("FontEffect(Clone): OnUsePetEgg", screen);
+            Assert.Contains(Hero.MyHero.myRoleData.m_Pets, pet => pet != null && pet.m_Name == "Lynx");
+        }
+    }
 }
