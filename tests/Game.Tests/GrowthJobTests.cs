@@ -182,9 +182,10 @@ public class GrowthJobTests : IDisposable
         + "1={0=21002,1=502,2=1,3=0,4=0b,5=0b,6=0b,7=0,8=[1600,1600,1600,1600,1600,1600],9=0,10=[0],11=Swift,12=0}}";
 
     /// <summary>A pet request (Rasie_PetData) of that operation.</summary>
-    static bool SentPet(PetOperateEvent operation)
+    static bool SentPet(PetOperateEvent operation, Func<Hashtable, bool> match = null)
     {
-        return Town.Sent(253, p => (byte)p[244] == OpCode.Rasie_PetData && (byte)((Hashtable)p[245])[OpParam.PetData_OperateType] == (byte)operation);
+        return Town.Sent(253, p => (byte)p[244] == OpCode.Rasie_PetData && (byte)((Hashtable)p[245])[OpParam.PetData_OperateType] == (byte)operation
+            && (match == null || match((Hashtable)p[245])));
     }
 
     [Fact]
@@ -396,8 +397,7 @@ public class GrowthJobTests : IDisposable
     /// <summary>A pet's aptitude request (Rasie_PetData, MakeClass): cover 1 keeps the rolled set; type 0 rolls, 1 feeds.</summary>
     static bool SentAptitude(byte cover, byte type)
     {
-        return Town.Sent(253, p => (byte)p[244] == OpCode.Rasie_PetData && (byte)((Hashtable)p[245])[OpParam.PetData_OperateType] == (byte)PetOperateEvent.Recycle
-            && (byte)((Hashtable)p[245])[OpParam.PetData_OperateParam2] == cover && (byte)((Hashtable)p[245])[OpParam.PetData_OperateParam3] == type);
+        return SentPet(PetOperateEvent.Recycle, h => (byte)h[OpParam.PetData_OperateParam2] == cover && (byte)h[OpParam.PetData_OperateParam3] == type);
     }
 
     [Fact]
@@ -447,8 +447,7 @@ public class GrowthJobTests : IDisposable
             Assert.Contains("ID_PET_TRAIN_FRAME/page5/info_Blood/petInfo1: +6", screen);
 
             town.Run("click ID_PET_TRAIN_FRAME/page5/btn_Cancel", "frames 10");
-            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Rasie_PetData && (byte)((Hashtable)p[245])[OpParam.PetData_OperateType] == (byte)PetOperateEvent.Create
-                && (int)((Hashtable)p[245])[OpParam.PetData_OperateParam] == 0 && (int)((Hashtable)p[245])[OpParam.PetData_OperateParam2] == 502));
+            Assert.True(SentPet(PetOperateEvent.Create, h => (int)h[OpParam.PetData_OperateParam] == 0 && (int)h[OpParam.PetData_OperateParam2] == 502));
             screen = town.Run(Event(245, "{0=18b,1=0,2=502}"), "frames 10", "screen");
             Assert.DoesNotContain("page5/info_Blood", screen);
             Assert.Contains("ID_PET_TRAIN_FRAME/page5/lb_petName: \n", screen.Replace("\r", ""));
@@ -472,11 +471,23 @@ public class GrowthJobTests : IDisposable
             Assert.Contains("0_template(Clone)/pieceNum: 10/10", screen);
             Assert.Contains("MessageBox/loc_Text: PetCombine", screen);
             town.Run("click MessageBox/btn_Ok", "frames 10");
-            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Rasie_PetData && (byte)((Hashtable)p[245])[OpParam.PetData_OperateType] == (byte)PetOperateEvent.Combination
-                && (int)((Hashtable)p[245])[OpParam.PetData_OperateParam] == 21500));
+            Assert.True(SentPet(PetOperateEvent.Combination, h => (int)h[OpParam.PetData_OperateParam] == 21500));
             screen = town.Run(Event(245, "{0=11b,1=1b,2={0=21500,1=503,2=1,3=0,4=0b,5=0b,6=0b,7=0,8=[1100,1100,1100,1100,1100,1100],9=0,10=[0],11=Lynx}}"), "frames 30", "screen");
             Assert.Contains("FontEffect(Clone): OnUsePetEgg", screen);
             Assert.Contains(Hero.MyHero.myRoleData.m_Pets, pet => pet != null && pet.m_Name == "Lynx");
+        }
+    }
+
+    [Fact]
+    public void PetInheritPageRefusesToInheritWithNoPetsPut()
+    {
+        using (var town = Town.Enter())
+        {
+            string screen = town.Run("click btn_Pet", "frames 30", Pets, "frames 30", "click btn_chuancheng", "frames 10",
+                "click ID_PET_TRAIN_FRAME/page4/btn_Inherit", "frames 30", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/page4/cb_Normal [x]", screen);
+            Assert.Contains("FontEffect(Clone): PetInheritNull", screen);
+            Assert.False(SentPet(PetOperateEvent.Inherit));
         }
     }
 }
