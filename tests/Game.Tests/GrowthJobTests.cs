@@ -490,4 +490,28 @@ public class GrowthJobTests : IDisposable
             Assert.False(SentPet(PetOperateEvent.Inherit));
         }
     }
+
+    [Fact]
+    public void PetSacrificeFeedsAnotherPetToTheListsLastPetOnTheServersAnswer()
+    {
+        using (var town = Town.Enter())
+        {
+            // Listing the pets makes the last one the sacrifice's target; with two pets none is left to offer.
+            string screen = town.Run("click btn_Pet", "frames 30", Pets, "frames 30", "click btn_xianji", "frames 10",
+                "click ID_PET_TRAIN_FRAME/page2/btn_selectPetList", "frames 10", "click ID_PET_TRAIN_FRAME/page2/btn_tunShi", "frames 30", "screen");
+            Assert.Contains("FontEffect(Clone): NopetCanXianJI", screen);
+            Assert.DoesNotContain("IN_PET_TUNSHI_FRAME", screen);
+
+            screen = town.Run(Event(245, "{0=11b,1=1b,2={0=21002,1=503,2=1,3=0,4=0b,5=0b,6=0b,7=0,8=[1600,1600,1600,1600,1600,1600],9=0,10=[0],11=Kit}}"), "frames 10",
+                "click ID_PET_TRAIN_FRAME/page2/btn_selectPetList", "frames 10", "click ID_PET_TRAIN_FRAME/page2/btn_tunShi", "frames 10",
+                "click IN_PET_TUNSHI_FRAME/dyContentPanel/list/0_template(Clone)/cb_Item", "frames 5", "screen");
+            Assert.Contains("IN_PET_TUNSHI_FRAME/loc_ItemName: Kit", screen);
+            Assert.Contains("IN_PET_TUNSHI_FRAME/dyContentPanel/list/0_template(Clone)/loc_ItemName: Swift", screen);
+            town.Run("click IN_PET_TUNSHI_FRAME/btn_UpdateSkill", "frames 10", "click MessageBox/btn_Ok", "frames 10");
+            Assert.True(SentPet(PetOperateEvent.Sacrifice, h => (int)h[OpParam.PetData_OperateParam] == 503 && ((int[])h[OpParam.PetData_OperateParam2])[0] == 502));
+            screen = town.Run(Event(245, "{0=2b,1=true,2=5,3=10,4=300,5=503}"), Event(245, "{0=15b,1={0i=502}}"), "frames 10", "screen");
+            Assert.Contains("page2/petList/dyContentPanel/list/2_template(Clone)/lb_PetLevel: Lv.5", screen);
+            Assert.DoesNotContain(Hero.MyHero.myRoleData.m_Pets, pet => pet != null && pet.m_nPetUID == 502);
+        }
+    }
 }
