@@ -514,4 +514,27 @@ public class GrowthJobTests : IDisposable
             Assert.DoesNotContain(Hero.MyHero.myRoleData.m_Pets, pet => pet != null && pet.m_nPetUID == 502);
         }
     }
+
+    [Fact]
+    public void PetSkillSlotOpensOnlyWithItsStoneAndOnTheServersAnswer()
+    {
+        using (var town = Town.Enter())
+        {
+            // One slot past the opened ones (RoleDataRaw's 1) is locked; its stone (GameDefine 43) is short: the shop offers it.
+            string screen = town.Run("click btn_Pet", "frames 30", Pets, "frames 30", "click ID_PET_TRAIN_FRAME/btn_PetSkill", "frames 10",
+                "click ID_PET_AVATAR_FRAME/slot2", "frames 30", "screen");
+            Assert.Contains("ID_PET_AVATAR_FRAME/lb_PetName: Fang", screen);
+            Assert.Contains("ID_PET_AVATAR_FRAME/slot2/lockSprite", screen);
+            Assert.Contains("MessageBox/loc_Text: OpenPetSkillHoleDes", screen);
+            screen = town.Run("click MessageBox/btn_Ok", "frames 10", "screen");
+            Assert.Contains("ID_BUY_ITEM_FRAME/slot/icon [pet_skill_stone]", screen);
+            Assert.False(SentPet(PetOperateEvent.OpenSlot));
+
+            town.Run("click ID_BUY_ITEM_FRAME/btn_Close", "frames 5", "event 199 254=0 245={213=22b,214=0,215=47}",
+                Event(3, "{1=2b,2=2152,3=1,4=1,5=21503,6={},7={},8={},9=-1,10=0b,20=0b}"), "frames 10", "click ID_PET_AVATAR_FRAME/slot2", "frames 30", "click MessageBox/btn_Ok", "frames 10");
+            Assert.True(SentPet(PetOperateEvent.OpenSlot));
+            screen = town.Run(Event(245, "{0=5b,1=0,2=2b}"), "frames 30", "screen");
+            Assert.DoesNotContain("ID_PET_AVATAR_FRAME/slot2/lockSprite", screen);
+        }
+    }
 }
