@@ -181,6 +181,13 @@ public class GrowthJobTests : IDisposable
     const string Pets = "reply 172 1={0={0=21001,1=501,2=3,3=40,4=0b,5=0b,6=2b,7=0,8=[1500,1500,1500,1500,1500,1500],9=0,10=[0],11=Fang,12=0},"
         + "1={0=21002,1=502,2=1,3=0,4=0b,5=0b,6=0b,7=0,8=[1600,1600,1600,1600,1600,1600],9=0,10=[0],11=Swift,12=0}}";
 
+    /// <summary>Opens the pet screen on the server's pets, then runs the lines.</summary>
+    static string PetScreen(Town town, params string[] lines)
+    {
+        town.Run("click btn_Pet", "frames 30", Pets, "frames 30");
+        return town.Run(lines);
+    }
+
     /// <summary>A pet request (Rasie_PetData) of that operation.</summary>
     static bool SentPet(PetOperateEvent operation, Func<Hashtable, bool> match = null)
     {
@@ -405,7 +412,7 @@ public class GrowthJobTests : IDisposable
     {
         using (var town = Town.Enter())
         {
-            town.Run("click btn_Pet", "frames 30", Pets, "frames 30", "click btn_feeding", "frames 10", "click ID_PET_TRAIN_FRAME/page7/ck_feeding", "click btn_use", "frames 30");
+            PetScreen(town, "click btn_feeding", "frames 10", "click ID_PET_TRAIN_FRAME/page7/ck_feeding", "click btn_use", "frames 30");
             Assert.Contains("FontEffect(Clone): NotEnoughFeedingItem", town.Run("screen"));
             Assert.False(SentAptitude(0, 1));
 
@@ -434,7 +441,7 @@ public class GrowthJobTests : IDisposable
     {
         using (var town = Town.Enter())
         {
-            town.Run("click btn_Pet", "frames 30", Pets, "frames 30", "click btn_shouhu", "frames 10");
+            PetScreen(town, "click btn_shouhu", "frames 10");
             Assert.True(SentPet(PetOperateEvent.GuardInfo));
             // No guard slot open yet: the blood star can't take a pet.
             string screen = town.Run(Event(245, "{0=19b,1=1}"), "frames 10", "click ID_PET_TRAIN_FRAME/page5/btn_select", "frames 30", "screen");
@@ -459,7 +466,7 @@ public class GrowthJobTests : IDisposable
     {
         using (var town = Town.Enter())
         {
-            town.Run("click btn_Pet", "frames 30", Pets, "frames 30", "click ID_PET_TRAIN_FRAME/btn_suipian", "frames 10");
+            PetScreen(town, "click ID_PET_TRAIN_FRAME/btn_suipian", "frames 10");
             Assert.True(SentPet(PetOperateEvent.Piece));
             // The lynx (PetConfig 21500) takes ten of piece 21502; four held can't make it.
             string screen = town.Run(Event(245, "{0=13b,1={21502=4}}"), "frames 10", "click 0_template(Clone)/cb_petElem", "frames 30", "screen");
@@ -483,7 +490,7 @@ public class GrowthJobTests : IDisposable
     {
         using (var town = Town.Enter())
         {
-            string screen = town.Run("click btn_Pet", "frames 30", Pets, "frames 30", "click btn_chuancheng", "frames 10",
+            string screen = PetScreen(town, "click btn_chuancheng", "frames 10",
                 "click ID_PET_TRAIN_FRAME/page4/btn_Inherit", "frames 30", "screen");
             Assert.Contains("ID_PET_TRAIN_FRAME/page4/cb_Normal [x]", screen);
             Assert.Contains("FontEffect(Clone): PetInheritNull", screen);
@@ -497,7 +504,7 @@ public class GrowthJobTests : IDisposable
         using (var town = Town.Enter())
         {
             // Listing the pets makes the last one the sacrifice's target; with two pets none is left to offer.
-            string screen = town.Run("click btn_Pet", "frames 30", Pets, "frames 30", "click btn_xianji", "frames 10",
+            string screen = PetScreen(town, "click btn_xianji", "frames 10",
                 "click ID_PET_TRAIN_FRAME/page2/btn_selectPetList", "frames 10", "click ID_PET_TRAIN_FRAME/page2/btn_tunShi", "frames 30", "screen");
             Assert.Contains("FontEffect(Clone): NopetCanXianJI", screen);
             Assert.DoesNotContain("IN_PET_TUNSHI_FRAME", screen);
@@ -521,7 +528,7 @@ public class GrowthJobTests : IDisposable
         using (var town = Town.Enter())
         {
             // One slot past the opened ones (RoleDataRaw's 1) is locked; its stone (GameDefine 43) is short: the shop offers it.
-            string screen = town.Run("click btn_Pet", "frames 30", Pets, "frames 30", "click ID_PET_TRAIN_FRAME/btn_PetSkill", "frames 10",
+            string screen = PetScreen(town, "click ID_PET_TRAIN_FRAME/btn_PetSkill", "frames 10",
                 "click ID_PET_AVATAR_FRAME/slot2", "frames 30", "screen");
             Assert.Contains("ID_PET_AVATAR_FRAME/lb_PetName: Fang", screen);
             Assert.Contains("ID_PET_AVATAR_FRAME/slot2/lockSprite", screen);
