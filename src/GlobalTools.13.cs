@@ -427,7 +427,7 @@ public partial class GlobalTools
 			Hashtable skils = (Hashtable)htdata[(byte)1];
             int ListCount = skils.Count;
             // The bag is emptied first because this message is a full resync, not a delta.
-            Hero.MyHero.HeroPetSkillPack.ClearBag();
+            PetManager.MyPetManager.m_HeroPetSkillPack.ClearBag();
 			for(byte i = 0;i<ListCount;i++)
 			{
 				Hashtable single = (Hashtable)skils[i];

@@ -544,4 +544,27 @@ public class GrowthJobTests : IDisposable
             Assert.DoesNotContain("ID_PET_AVATAR_FRAME/slot2/lockSprite", screen);
         }
     }
+
+    [Fact]
+    public void PetSkillLevelsUpOnABookFedToItAndTheServersAnswer()
+    {
+        using (var town = Town.Enter())
+        {
+            // The server's skill books (item 21510, PetSkill 21510) and the first one worn in slot 0 (2 the book, 3 the slot).
+            string screen = PetScreen(town, "click ID_PET_TRAIN_FRAME/btn_PetSkill", "frames 10",
+                Event(245, "{0=10b,1={0={0=21510,1=2160,2=0,3=1b,4=0},1={0=21510,1=2161,2=0,3=1b,4=0}}}"), Event(245, "{0=6b,1=true,2=2160,3=0,4=-1}"),
+                "frames 10", "click ID_PET_AVATAR_FRAME/slot0", "frames 30", "screen");
+            Assert.Contains("ID_PET_AVATAR_FRAME/slot0/lb_Level: Lv.1", screen);
+            Assert.Contains("t_PetSkill/go_Btn/go_Two/btn_two0/loc: LevelUp", screen);
+
+            screen = town.Run("click btn_two0", "frames 10", "click ID_PET_SKILL_UPDATE_FRAME/dyContentPanel/list/0_template(Clone)/cb_Item", "frames 5", "screen");
+            Assert.Contains("ID_PET_SKILL_UPDATE_FRAME/lb_Exp: 0/100", screen);
+            Assert.Contains("ID_PET_SKILL_UPDATE_FRAME/dyContentPanel/list/0_template(Clone)/loc_ItemName: PetSkillBite", screen);
+            town.Run("click ID_PET_SKILL_UPDATE_FRAME/btn_UpdateSkill", "frames 10");
+            Assert.True(SentPet(PetOperateEvent.UpdateSkill, h => (int)h[OpParam.PetData_OperateParam] == 2160 && ((int[])h[OpParam.PetData_OperateParam2])[0] == 2161));
+            screen = town.Run(Event(245, "{0=7b,1=true,2=2160,3=2b,4=0,5=100}"), Event(245, "{0=12b,1=[2161]}"), "frames 30", "screen");
+            Assert.Contains("ID_PET_AVATAR_FRAME/slot0/lb_Level: Lv.2", screen);
+            Assert.Empty(PetManager.MyPetManager.m_PetSkillItems);
+        }
+    }
 }
