@@ -181,10 +181,18 @@ public class GrowthJobTests : IDisposable
     const string Pets = "reply 172 1={0={0=21001,1=501,2=3,3=40,4=0b,5=0b,6=2b,7=0,8=[1500,1500,1500,1500,1500,1500],9=0,10=[0],11=Fang,12=0},"
         + "1={0=21002,1=502,2=1,3=0,4=0b,5=0b,6=0b,7=0,8=[1600,1600,1600,1600,1600,1600],9=0,10=[0],11=Swift,12=0}}";
 
-    /// <summary>A pet request (Rasie_PetData) of that operation.</summary>
-    static bool SentPet(PetOperateEvent operation)
+    /// <summary>Opens the pet screen on the server's pets, then runs the lines.</summary>
+    static string PetScreen(Town town, params string[] lines)
     {
-        return Town.Sent(253, p => (byte)p[244] == OpCode.Rasie_PetData && (byte)((Hashtable)p[245])[OpParam.PetData_OperateType] == (byte)operation);
+        town.Run("click btn_Pet", "frames 30", Pets, "frames 30");
+        return town.Run(lines);
+    }
+
+    /// <summary>A pet request (Rasie_PetData) of that operation.</summary>
+    static bool SentPet(PetOperateEvent operation, Func<Hashtable, bool> match = null)
+    {
+        return Town.Sent(253, p => (byte)p[244] == OpCode.Rasie_PetData && (byte)((Hashtable)p[245])[OpParam.PetData_OperateType] == (byte)operation
+            && (match == null || match((Hashtable)p[245])));
     }
 
     [Fact]
@@ -390,6 +398,173 @@ public class GrowthJobTests : IDisposable
             Assert.Equal(8101, Hero.MyHero.myRoleData.FashionEquipments[0].ItemUID);
             Assert.True(Hero.MyHero.myRoleData.FashionEquipments[0].m_bEquipped);
             Assert.Contains("list/0_template(Clone)/go_attrs/attr0: +30", screen);
+        }
+    }
+
+    /// <summary>A pet's aptitude request (Rasie_PetData, MakeClass): cover 1 keeps the rolled set; type 0 rolls, 1 feeds.</summary>
+    static bool SentAptitude(byte cover, byte type)
+    {
+        return SentPet(PetOperateEvent.Recycle, h => (byte)h[OpParam.PetData_OperateParam2] == cover && (byte)h[OpParam.PetData_OperateParam3] == type);
+    }
+
+    [Fact]
+    public void PetFeedingRaisesAnAptitudeAndARolledAptitudeSetIsKeptOnTheServersAnswers()
+    {
+        using (var town = Town.Enter())
+        {
+            PetScreen(town, "click btn_feeding", "frames 10", "click ID_PET_TRAIN_FRAME/page7/ck_feeding", "click btn_use", "frames 30");
+            Assert.Contains("FontEffect(Clone): NotEnoughFeedingItem", town.Run("screen"));
+            Assert.False(SentAptitude(0, 1));
+
+            // A feeding potion and an aptitude potion (GameDefine 131 and 44) from the server.
+            town.Run("event 199 254=0 245={213=22b,214=0,215=47}", Event(3, "{1=2b,2=2150,3=2,4=2,5=21500,6={},7={},8={},9=-1,10=0b,20=0b}"),
+                Event(3, "{1=2b,2=2151,3=2,4=2,5=21501,6={},7={},8={},9=-1,10=0b,20=0b}"), "frames 10", "click btn_use", "frames 10");
+            Assert.True(SentAptitude(0, 1));
+            string screen = town.Run(Event(245, "{0=3b,1=501,2=0b,3=0,7=1b,4=0,5=[20,0,0,0,0,0],6=0,10=900,8=[1520,1500,1500,1500,1500,1500]}"), "frames 10", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/page7/attr12: +20", screen);
+
+            town.Run("click ID_PET_TRAIN_FRAME/page7/ck_quality", "click btn_use", "frames 10");
+            Assert.True(SentAptitude(0, 0));
+            screen = town.Run(Event(245, "{0=3b,1=501,2=0b,3=0,7=0b,4=[1800,1700,1600,1500,1400,1300]}"), "frames 10", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/page7/attr6: 1520", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/page7/attr12: 1800", screen);
+            town.Run("click btn_save", "frames 10");
+            Assert.True(SentAptitude(1, 0));
+            screen = town.Run(Event(245, "{0=3b,1=501,2=1b,3=0,7=0b}"), "frames 10", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/page7/attr6: 1800", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/page7/attr17: \n", screen.Replace("\r", ""));
+        }
+    }
+
+    [Fact]
+    public void PetGuardPageShowsTheServersSlotsAndGuardAndReleasesTheGuardOnItsAnswer()
+    {
+        using (var town = Town.Enter())
+        {
+            PetScreen(town, "click btn_shouhu", "frames 10");
+            Assert.True(SentPet(PetOperateEvent.GuardInfo));
+            // No guard slot open yet: the blood star can't take a pet.
+            string screen = town.Run(Event(245, "{0=19b,1=1}"), "frames 10", "click ID_PET_TRAIN_FRAME/page5/btn_select", "frames 30", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/page5/lb_name: BloodStar", screen);
+            Assert.Contains("FontEffect(Clone): PetClassAchieve30", screen);
+
+            screen = town.Run(Event(245, "{0=19b,1=5}"), Event(245, "{0=16b,1={0={0=21002,1=502,2=1,3=0,4=0b,5=0b,6=2b,7=0,8=[1600,1600,1600,1600,1600,1600],9=0,10=[0],11=Swift,12=4}}}"),
+                "frames 10", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/page5/lb_petName: SwiftLV1", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/page5/info_Blood/petInfo1: +6", screen);
+
+            town.Run("click ID_PET_TRAIN_FRAME/page5/btn_Cancel", "frames 10");
+            Assert.True(SentPet(PetOperateEvent.Create, h => (int)h[OpParam.PetData_OperateParam] == 0 && (int)h[OpParam.PetData_OperateParam2] == 502));
+            screen = town.Run(Event(245, "{0=18b,1=0,2=502}"), "frames 10", "screen");
+            Assert.DoesNotContain("page5/info_Blood", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/page5/lb_petName: \n", screen.Replace("\r", ""));
+        }
+    }
+
+    [Fact]
+    public void PetPiecesShowTheServersCountsAndCombineAPetOnlyWhenEnoughAreHeld()
+    {
+        using (var town = Town.Enter())
+        {
+            PetScreen(town, "click ID_PET_TRAIN_FRAME/btn_suipian", "frames 10");
+            Assert.True(SentPet(PetOperateEvent.Piece));
+            // The lynx (PetConfig 21500) takes ten of piece 21502; four held can't make it.
+            string screen = town.Run(Event(245, "{0=13b,1={21502=4}}"), "frames 10", "click 0_template(Clone)/cb_petElem", "frames 30", "screen");
+            Assert.Contains("ID_PET_TUJIAN_FRAME/petPiece/dyContentPanel/list/0_template(Clone)/pieceNum: 4/10", screen);
+            Assert.Contains("FontEffect(Clone): PetCombineLack", screen);
+            Assert.False(SentPet(PetOperateEvent.Combination));
+
+            screen = town.Run(Event(245, "{0=20b,1=21502,2=6,3=10}"), "frames 10", "click 0_template(Clone)/cb_petElem", "frames 10", "screen");
+            Assert.Contains("0_template(Clone)/pieceNum: 10/10", screen);
+            Assert.Contains("MessageBox/loc_Text: PetCombine", screen);
+            town.Run("click MessageBox/btn_Ok", "frames 10");
+            Assert.True(SentPet(PetOperateEvent.Combination, h => (int)h[OpParam.PetData_OperateParam] == 21500));
+            screen = town.Run(Event(245, "{0=11b,1=1b,2={0=21500,1=503,2=1,3=0,4=0b,5=0b,6=0b,7=0,8=[1100,1100,1100,1100,1100,1100],9=0,10=[0],11=Lynx}}"), "frames 30", "screen");
+            Assert.Contains("FontEffect(Clone): OnUsePetEgg", screen);
+            Assert.Contains(Hero.MyHero.myRoleData.m_Pets, pet => pet != null && pet.m_Name == "Lynx");
+        }
+    }
+
+    [Fact]
+    public void PetInheritPageRefusesToInheritWithNoPetsPut()
+    {
+        using (var town = Town.Enter())
+        {
+            string screen = PetScreen(town, "click btn_chuancheng", "frames 10",
+                "click ID_PET_TRAIN_FRAME/page4/btn_Inherit", "frames 30", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/page4/cb_Normal [x]", screen);
+            Assert.Contains("FontEffect(Clone): PetInheritNull", screen);
+            Assert.False(SentPet(PetOperateEvent.Inherit));
+        }
+    }
+
+    [Fact]
+    public void PetSacrificeFeedsAnotherPetToTheListsLastPetOnTheServersAnswer()
+    {
+        using (var town = Town.Enter())
+        {
+            // Listing the pets makes the last one the sacrifice's target; with two pets none is left to offer.
+            string screen = PetScreen(town, "click btn_xianji", "frames 10",
+                "click ID_PET_TRAIN_FRAME/page2/btn_selectPetList", "frames 10", "click ID_PET_TRAIN_FRAME/page2/btn_tunShi", "frames 30", "screen");
+            Assert.Contains("FontEffect(Clone): NopetCanXianJI", screen);
+            Assert.DoesNotContain("IN_PET_TUNSHI_FRAME", screen);
+
+            screen = town.Run(Event(245, "{0=11b,1=1b,2={0=21002,1=503,2=1,3=0,4=0b,5=0b,6=0b,7=0,8=[1600,1600,1600,1600,1600,1600],9=0,10=[0],11=Kit}}"), "frames 10",
+                "click ID_PET_TRAIN_FRAME/page2/btn_selectPetList", "frames 10", "click ID_PET_TRAIN_FRAME/page2/btn_tunShi", "frames 10",
+                "click IN_PET_TUNSHI_FRAME/dyContentPanel/list/0_template(Clone)/cb_Item", "frames 5", "screen");
+            Assert.Contains("IN_PET_TUNSHI_FRAME/loc_ItemName: Kit", screen);
+            Assert.Contains("IN_PET_TUNSHI_FRAME/dyContentPanel/list/0_template(Clone)/loc_ItemName: Swift", screen);
+            town.Run("click IN_PET_TUNSHI_FRAME/btn_UpdateSkill", "frames 10", "click MessageBox/btn_Ok", "frames 10");
+            Assert.True(SentPet(PetOperateEvent.Sacrifice, h => (int)h[OpParam.PetData_OperateParam] == 503 && ((int[])h[OpParam.PetData_OperateParam2])[0] == 502));
+            screen = town.Run(Event(245, "{0=2b,1=true,2=5,3=10,4=300,5=503}"), Event(245, "{0=15b,1={0i=502}}"), "frames 10", "screen");
+            Assert.Contains("page2/petList/dyContentPanel/list/2_template(Clone)/lb_PetLevel: Lv.5", screen);
+            Assert.DoesNotContain(Hero.MyHero.myRoleData.m_Pets, pet => pet != null && pet.m_nPetUID == 502);
+        }
+    }
+
+    [Fact]
+    public void PetSkillSlotOpensOnlyWithItsStoneAndOnTheServersAnswer()
+    {
+        using (var town = Town.Enter())
+        {
+            // One slot past the opened ones (RoleDataRaw's 1) is locked; its stone (GameDefine 43) is short: the shop offers it.
+            string screen = PetScreen(town, "click ID_PET_TRAIN_FRAME/btn_PetSkill", "frames 10",
+                "click ID_PET_AVATAR_FRAME/slot2", "frames 30", "screen");
+            Assert.Contains("ID_PET_AVATAR_FRAME/lb_PetName: Fang", screen);
+            Assert.Contains("ID_PET_AVATAR_FRAME/slot2/lockSprite", screen);
+            Assert.Contains("MessageBox/loc_Text: OpenPetSkillHoleDes", screen);
+            screen = town.Run("click MessageBox/btn_Ok", "frames 10", "screen");
+            Assert.Contains("ID_BUY_ITEM_FRAME/slot/icon [pet_skill_stone]", screen);
+            Assert.False(SentPet(PetOperateEvent.OpenSlot));
+
+            town.Run("click ID_BUY_ITEM_FRAME/btn_Close", "frames 5", "event 199 254=0 245={213=22b,214=0,215=47}",
+                Event(3, "{1=2b,2=2152,3=1,4=1,5=21503,6={},7={},8={},9=-1,10=0b,20=0b}"), "frames 10", "click ID_PET_AVATAR_FRAME/slot2", "frames 30", "click MessageBox/btn_Ok", "frames 10");
+            Assert.True(SentPet(PetOperateEvent.OpenSlot));
+            screen = town.Run(Event(245, "{0=5b,1=0,2=2b}"), "frames 30", "screen");
+            Assert.DoesNotContain("ID_PET_AVATAR_FRAME/slot2/lockSprite", screen);
+        }
+    }
+
+    [Fact]
+    public void PetSkillLevelsUpOnABookFedToItAndTheServersAnswer()
+    {
+        using (var town = Town.Enter())
+        {
+            // The server's skill books (item 21510, PetSkill 21510) and the first one worn in slot 0 (2 the book, 3 the slot).
+            string screen = PetScreen(town, "click ID_PET_TRAIN_FRAME/btn_PetSkill", "frames 10",
+                Event(245, "{0=10b,1={0={0=21510,1=2160,2=0,3=1b,4=0},1={0=21510,1=2161,2=0,3=1b,4=0}}}"), Event(245, "{0=6b,1=true,2=2160,3=0,4=-1}"),
+                "frames 10", "click ID_PET_AVATAR_FRAME/slot0", "frames 30", "screen");
+            Assert.Contains("ID_PET_AVATAR_FRAME/slot0/lb_Level: Lv.1", screen);
+            Assert.Contains("t_PetSkill/go_Btn/go_Two/btn_two0/loc: LevelUp", screen);
+
+            screen = town.Run("click btn_two0", "frames 10", "click ID_PET_SKILL_UPDATE_FRAME/dyContentPanel/list/0_template(Clone)/cb_Item", "frames 5", "screen");
+            Assert.Contains("ID_PET_SKILL_UPDATE_FRAME/lb_Exp: 0/100", screen);
+            Assert.Contains("ID_PET_SKILL_UPDATE_FRAME/dyContentPanel/list/0_template(Clone)/loc_ItemName: PetSkillBite", screen);
+            town.Run("click ID_PET_SKILL_UPDATE_FRAME/btn_UpdateSkill", "frames 10");
+            Assert.True(SentPet(PetOperateEvent.UpdateSkill, h => (int)h[OpParam.PetData_OperateParam] == 2160 && ((int[])h[OpParam.PetData_OperateParam2])[0] == 2161));
+            screen = town.Run(Event(245, "{0=7b,1=true,2=2160,3=2b,4=0,5=100}"), Event(245, "{0=12b,1=[2161]}"), "frames 30", "screen");
+            Assert.Contains("ID_PET_AVATAR_FRAME/slot0/lb_Level: Lv.2", screen);
+            Assert.Empty(PetManager.MyPetManager.m_PetSkillItems);
         }
     }
 
