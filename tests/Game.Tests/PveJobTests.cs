@@ -455,4 +455,22 @@ public class PveJobTests : IDisposable
             Assert.Null(Information(InformationType.BossDamageWard));
         }
     }
+    /// <summary>
+    /// In the team copy the server's join event (Lite's 255: the actor and his properties) gives
+    /// the second player: his model, of his class, stands beside the hero as a shadow player.
+    /// </summary>
+    [Fact]
+    public void TheTeammateOfTheServersJoinEventStandsInTheTeamCopy()
+    {
+        using (var town = new Town(Level20Flow))
+        {
+            town.Run(CreateTeam);
+            town.Run("event 22 254=0 245={1=2L,2=Robin,3=0,4=20,5=2}", "frames 20", "click btn_start", "frames 10", "click MessageBox/btn_Ok", "frames 30",
+                "reply 194 1=fuben2204 2=2204", "frames 300", "event 255 254=5 249={1=2L,2=2,3=Robin,4=0,5=0,6=0,9=20,12=1L}", "frames 30");
+            RoleData mate = UnityEngine.Object.FindObjectsOfType<RoleData>().Single(r => r.nPlayerId == 5);
+            Assert.False(mate.IsMaster);
+            Assert.Equal(2, mate.RoleType);
+            Assert.True(usePhoton.m_ShadowPlayerDict.ContainsKey(5));
+        }
+    }
 }
