@@ -338,6 +338,16 @@ public class CommonUIManager : MonoBehaviour
                 id = ID_FRAME.ID_REALLY_FUBEN_MAIN_FRAME;
             }
             IFrame frame = GetFrame(id);
+            // The trial's copies show their own HUD under the dungeon's member: PloyChoiceFrame (its rounds and strategy
+            // choice; the leave returns to the trial). Its object is named apart, so that a path from the root names one.
+            if (id == ID_FRAME.ID_REALLY_FUBEN_MAIN_FRAME && CopyManager.MyCopyManager.m_nCurrentCopyType == (int)CopyType.CopyType_Challenge)
+            {
+                foreach (PloyChoiceFrame trial in GetComponentsInChildren<PloyChoiceFrame>(true))
+                {
+                    frame = trial;
+                    frame.m_id = id;
+                }
+            }
             if (null != m_MainFrame && m_MainFrame != frame)
             {
                 m_MainFrame.Hide();

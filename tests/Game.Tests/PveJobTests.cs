@@ -473,4 +473,25 @@ public class PveJobTests : IDisposable
             Assert.True(usePhoton.m_ShadowPlayerDict.ContainsKey(5));
         }
     }
+    /// <summary>
+    /// The trial's copy shows its own HUD (PloyChoiceFrame): strategies dearer than the points are
+    /// refused; one strategy's round start goes to the server, whose answer sets the points left.
+    /// </summary>
+    [Fact]
+    public void TheTrialsHudChoosesAStrategyAndStartsItsRound()
+    {
+        using (var town = new Town(StaminaFlow))
+        {
+            town.Run(new[] { "reply 197 1={} 2=0", "frames 10" }.Concat(Trial).ToArray());
+            town.Run("click btn_Start", "frames 10", "event 36 254=0 245={1=1b,0=false,11=0,2=0,10=5,3=Robin,4=30}", "frames 10", "reply 224 1=fuben2207 2=2207", "frames 200");
+            string dear = town.Run("click btn_Open", "frames 5", "click check0", "click check1", "click check2", "frames 5", "screen", "click go_Choice/btn_Start", "frames 10", "screen");
+            Assert.Contains("go_Choice/lb_Cost: 6/5", dear);
+            Assert.Contains("FontEffect(Clone): NotEnoughStP", dear);
+            Assert.DoesNotContain(RaisedAll(142), d => (byte)d[OpParam.ShiLian_Type] == 2);
+            town.Run("click btn_Open", "frames 5", "click check0", "click go_Choice/btn_Start", "frames 10");
+            ExitGames.Client.Photon.Hashtable round = RaisedAll(142).First(d => (byte)d[OpParam.ShiLian_Type] == 2);
+            Assert.Equal(8, (int)round[OpParam.ShiLian_cost]);
+            Assert.Contains("ID_REALLY_FUBEN_MAIN_FRAME_TRIAL/lb_MyPV: 3", town.Run("event 36 254=0 245={1=2b,5=true,11=0,2=0,9=8,10=3,3=Robin,4=30}", "frames 30", "screen"));
+        }
+    }
 }
