@@ -494,4 +494,19 @@ public class PveJobTests : IDisposable
             Assert.Contains("ID_REALLY_FUBEN_MAIN_FRAME_TRIAL/lb_MyPV: 3", town.Run("event 36 254=0 245={1=2b,5=true,11=0,2=0,9=8,10=3,3=Robin,4=30}", "frames 30", "screen"));
         }
     }
+    /// <summary>
+    /// A tower floor's round comes from the scene's challenge creator: the hero starts at the
+    /// floor's place, the floor's two monsters fall and the floor counts as cleared with its grade.
+    /// </summary>
+    [Fact]
+    public void TheTowerFloorsRoundIsFoughtAndCleared()
+    {
+        using (var town = new Town(StaminaFlow))
+        {
+            town.Run(TowerFloors(1));
+            town.Run("click 0_floor(Clone)", "frames 10", "event 66 254=0 245={0=4b,1=0b}", "frames 10", "reply 224 1=fuben2206 2=2206", "frames 400");
+            Assert.Equal(2, CopyManager.MyCopyManager.m_CurrentCopyEvaluation.CopyKillNum);
+            Assert.True(Hero.MyHero.myRoleData.m_SingleCopyStatus[2206].m_nCopyLevel[0] >= 0);
+        }
+    }
 }
