@@ -455,4 +455,58 @@ public class PveJobTests : IDisposable
             Assert.Null(Information(InformationType.BossDamageWard));
         }
     }
+    /// <summary>
+    /// In the team copy the server's join event (Lite's 255: the actor and his properties) gives
+    /// the second player: his model, of his class, stands beside the hero as a shadow player.
+    /// </summary>
+    [Fact]
+    public void TheTeammateOfTheServersJoinEventStandsInTheTeamCopy()
+    {
+        using (var town = new Town(Level20Flow))
+        {
+            town.Run(CreateTeam);
+            town.Run("event 22 254=0 245={1=2L,2=Robin,3=0,4=20,5=2}", "frames 20", "click btn_start", "frames 10", "click MessageBox/btn_Ok", "frames 30",
+                "reply 194 1=fuben2204 2=2204", "frames 300", "event 255 254=5 249={1=2L,2=2,3=Robin,4=0,5=0,6=0,9=20,12=1L}", "frames 30");
+            RoleData mate = UnityEngine.Object.FindObjectsOfType<RoleData>().Single(r => r.nPlayerId == 5);
+            Assert.False(mate.IsMaster);
+            Assert.Equal(2, mate.RoleType);
+            Assert.True(usePhoton.m_ShadowPlayerDict.ContainsKey(5));
+        }
+    }
+    /// <summary>
+    /// The trial's copy shows its own HUD (PloyChoiceFrame): strategies dearer than the points are
+    /// refused; one strategy's round start goes to the server, whose answer sets the points left.
+    /// </summary>
+    [Fact]
+    public void TheTrialsHudChoosesAStrategyAndStartsItsRound()
+    {
+        using (var town = new Town(StaminaFlow))
+        {
+            town.Run(new[] { "reply 197 1={} 2=0", "frames 10" }.Concat(Trial).ToArray());
+            town.Run("click btn_Start", "frames 10", "event 36 254=0 245={1=1b,0=false,11=0,2=0,10=5,3=Robin,4=30}", "frames 10", "reply 224 1=fuben2207 2=2207", "frames 200");
+            string dear = town.Run("click btn_Open", "frames 5", "click check0", "click check1", "click check2", "frames 5", "screen", "click go_Choice/btn_Start", "frames 10", "screen");
+            Assert.Contains("go_Choice/lb_Cost: 6/5", dear);
+            Assert.Contains("FontEffect(Clone): NotEnoughStP", dear);
+            Assert.DoesNotContain(RaisedAll(142), d => (byte)d[OpParam.ShiLian_Type] == 2);
+            town.Run("click btn_Open", "frames 5", "click check0", "click go_Choice/btn_Start", "frames 10");
+            ExitGames.Client.Photon.Hashtable round = RaisedAll(142).First(d => (byte)d[OpParam.ShiLian_Type] == 2);
+            Assert.Equal(8, (int)round[OpParam.ShiLian_cost]);
+            Assert.Contains("ID_REALLY_FUBEN_MAIN_FRAME_TRIAL/lb_MyPV: 3", town.Run("event 36 254=0 245={1=2b,5=true,11=0,2=0,9=8,10=3,3=Robin,4=30}", "frames 30", "screen"));
+        }
+    }
+    /// <summary>
+    /// A tower floor's round comes from the scene's challenge creator: the hero starts at the
+    /// floor's place, the floor's two monsters fall and the floor counts as cleared with its grade.
+    /// </summary>
+    [Fact]
+    public void TheTowerFloorsRoundIsFoughtAndCleared()
+    {
+        using (var town = new Town(StaminaFlow))
+        {
+            town.Run(TowerFloors(1));
+            town.Run("click 0_floor(Clone)", "frames 10", "event 66 254=0 245={0=4b,1=0b}", "frames 10", "reply 224 1=fuben2206 2=2206", "frames 400");
+            Assert.Equal(2, CopyManager.MyCopyManager.m_CurrentCopyEvaluation.CopyKillNum);
+            Assert.True(Hero.MyHero.myRoleData.m_SingleCopyStatus[2206].m_nCopyLevel[0] >= 0);
+        }
+    }
 }
