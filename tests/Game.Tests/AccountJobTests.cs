@@ -17,48 +17,6 @@ public class AccountJobTests
 
     static readonly string[] LoginScreen = { "frames 3", "click btn_Agreen", "frames 250" };
 
-    /// <summary>
-    /// The scene change that the last test's Town.Dispose asked for (GoLogin) is never carried out;
-    /// left pending, the next boot would build no UI root. The copies of Resources/Prefab (the
-    /// NetworController that pumps the game server's answers) went with the last test's engine, so
-    /// the next boot makes them anew. A link that another test left open is closed (a new login
-    /// makes none while one is there), and its worker leaves within a pass.
-    /// </summary>
-    public AccountJobTests()
-    {
-        GameSceneManager.s_LoadScene = false;
-        PrefabManager.m_int = false;
-        Game.Instance.Disconnect();
-        PlatAccountPeer.Instance.DisconnectAll();
-        for (int i = 0; i < 200 && (Game.exitUpdate || PlatAccountPeer.PlatexitUpdate); i++)
-        {
-            System.Threading.Thread.Sleep(5);
-        }
-    }
-
-    /// <summary>
-    /// Runs the README's town flow from line `from` up to line `to`, each console answer given once
-    /// its request has reached the server (the peers' workers poll at their own pace). Lines 3 to
-    /// 14 lead from the login screen to the role screen (dl_xr_b) of a level-1 role.
-    /// </summary>
-    static void Flow(Town town, int from, int to)
-    {
-        foreach (string line in Town.Flow[from..to])
-        {
-            Answer(town, line);
-        }
-    }
-
-    /// <summary>A console line; a reply once its request has reached the server.</summary>
-    static string Answer(Town town, string line)
-    {
-        for (int i = 0; i < 100 && line.StartsWith("reply ") && !Town.Sent(byte.Parse(line.Split(' ')[1])); i++)
-        {
-            town.Run("frames 10");
-        }
-        return town.Run(line);
-    }
-
     /// <summary>The rename requests (a raised event of Raise_GetInformation, ChangName) sent with that name.</summary>
     static int Renames(string name)
     {
@@ -92,7 +50,7 @@ public class AccountJobTests
                 Assert.DoesNotContain("serverRoot/server2", shown);
                 Assert.Contains("lb_ServerName: Local" + NL, town.Run("click server1", "frames 5", "screen"));
 
-                Flow(town, 3, 14);
+                town.Answer(Town.Flow[3..14]);
                 Assert.True(Town.Sent(179, p => (int)p[4] == 1));
                 Assert.Equal("Local", PlayerPrefs.GetString("RecentSever"));
                 Assert.Equal("dl_xr_b", Application.loadedLevelName);
@@ -122,9 +80,8 @@ public class AccountJobTests
     [Fact]
     public void ATimedOutLinkReconnectsAndReloadsAndALinkTheServerDropsGoesBackToLogin()
     {
-        using (var town = new Town())
+        using (var town = Town.Enter())
         {
-            Flow(town, 0, Town.Flow.Length);
             Assert.Contains("UIRoot(Clone)/ReconnectWindow", town.Run("drop TimeoutDisconnect", "frames 30", "screen"));
             // The main loop makes the link anew and sends the account again.
             for (int i = 0; i < 100 && Count(248) < 2; i++)
@@ -160,7 +117,7 @@ public class AccountJobTests
         {
             town.Run("click btn_AccountManger", "click btn_register", "type registerUserNameIp knight77", "type registrPasswordIP secret7",
                 "type regsiterPasswordRepeat secret7", "click btn_registerOk", "frames 30");
-            Answer(town, "reply 233 rc=0");
+            town.Answer("reply 233 rc=0");
             Assert.True(Town.Sent(233, p => (string)p[0] == "knight77" && (string)p[1] == "secret7"));
             Assert.Contains("MessageBox/loc_Text: accountCreateOk" + NL, town.Run("frames 30", "screen"));
             Assert.Contains("ID_LOGIN_FRAME/btn_stGame" + NL, town.Run("click MessageBox/btn_Ok", "frames 5", "screen"));
@@ -173,7 +130,7 @@ public class AccountJobTests
             // The change form starts with the name just registered.
             town.Run("click btn_AccountManger", "click btn_ShowModyPass", "type mody_In_OldPassWord secret7", "type mody_In_newPassword secret88",
                 "click btn_OkMody", "frames 30");
-            Answer(town, "reply 177 rc=2");
+            town.Answer("reply 177 rc=2");
             Assert.True(Town.Sent(177, p => (string)p[0] == "knight77" && (string)p[1] == "secret7" && (string)p[2] == "secret88"));
             Assert.Contains("MessageBox/loc_Text: modify_auth_fail" + NL, town.Run("frames 30", "screen"));
         }
@@ -209,15 +166,14 @@ public class AccountJobTests
     [Fact]
     public void ALowRoleIsDeletedAfterItsConfirmBoxAndTheServersListComesBackWhereARoleOf15IsRefused()
     {
-        using (var town = new Town())
+        using (var town = new Town(Town.Flow[..14]))
         {
-            Flow(town, 0, 14);
             Assert.Contains("ID_MYROLE_FRAME/go_Message/loc_Tip: DeleteRoleTip" + NL, town.Run("click btn_delete", "frames 2", "screen"));
             town.Run("click go_Message/btn_Ok", "frames 5");
             Assert.True(Town.Sent(232, p => (string)p[1] == "knight"));
 
             // The deleted role's answer asks for the list again; the server lists the other role.
-            Answer(town, "reply 232 rc=0");
+            town.Answer("reply 232 rc=0");
             for (int i = 0; i < 100 && Count(247) < 2; i++)
             {
                 town.Run("frames 10");
@@ -267,9 +223,8 @@ public class AccountJobTests
     [Fact]
     public void TheServersGuideMessageOpensTheGuideScreenAtItsPage()
     {
-        using (var town = new Town())
+        using (var town = Town.Enter())
         {
-            Flow(town, 0, Town.Flow.Length);
             string shown = town.Run("event 66 254=0 245={0=33b,1=0b,2=1b}", "frames 10", "screen");
             Assert.Contains("ID_GUIDUI_FRAME/page1 []" + NL, shown);
             Assert.DoesNotContain("ID_GUIDUI_FRAME/page0", shown);
@@ -285,9 +240,8 @@ public class AccountJobTests
     {
         const string Cards = "event 3 254=0 245={1=2b,2=1801,3=2,4=2,5=18001,6={},7={},8={},9=-1,10=0b,20=0b}";
         const string OneCardLeft = "event 3 254=0 245={1=1b,2=1801,3=-1,4=1,5=18001,6={},7={},8={},9=-1,10=0b,20=0b}";
-        using (var town = new Town())
+        using (var town = Town.Enter())
         {
-            Flow(town, 0, Town.Flow.Length);
             string shown = town.Run(Cards, "frames 10", "click btn_Role", "frames 10", "screen");
             Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot0/icon [RenameCard]" + NL, shown);
             Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot0/label: 2" + NL, shown);

@@ -17,35 +17,7 @@ public class BillingRewardJobTests
 {
     public BillingRewardJobTests()
     {
-        // An earlier town's GoLogin leaves its scene load pending in this static: the next start would build no UI root.
-        GameSceneManager.s_LoadScene = false;
-        // ...an earlier test's game and account links may still be up, their worker threads on their way out.
-        Game.Instance.Disconnect();
-        PlatAccountPeer.Instance.DisconnectAll();
-        for (int i = 0; i < 200 && (Game.exitUpdate || PlatAccountPeer.PlatexitUpdate); i++)
-        {
-            Thread.Sleep(5);
-        }
-        // Each start hooks GameSceneManager on the multiplayer events again; the earlier starts' hooks and events go.
-        typeof(MultiplayManager).GetField("onMPEvent", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(MultiplayManager.Instance, null);
-        MultiplayManager.Instance.ClearEvent();
-        // ...and the kept prefabs (the network controller that runs the game's events) are made once a process.
-        PrefabManager.m_int = false;
-        // The managers outlive a start, as they outlive a login: the frames of an earlier test's UI root,
-        // gone with its engine, stay hooked on them (as on Hero.onAttrDataChanged, which Town clears), and
-        // their state goes too.
-        ListManager.MyListManager.onUpdatePlayer = null;
-        ListManager.MyListManager.onOpenUI = null;
-        DailyRegisterManager.MyManager.onRefreshUI = null;
-        ActivityManager.MyActivityManager.onRefreshUI = null;
-        ActivityManager.MyActivityManager.onOpenUI = null;
-        ActivityManager.MyActivityManager.onOpenPlayerListUI = null;
-        VIPManager.MyVIPManager.onRefreshDailyGift = null;
-        VIPManager.MyVIPManager.onRefreshVIPGiftStatus = null;
-        PayGiftManager.MyPayGiftManager.onUpdateFirstPayState = null;
-        PayGiftManager.MyPayGiftManager.onUpdatePayGift = null;
-        GiftManager.MyGiftManager.onCanGetGPReturn = null;
-        GiftManager.MyGiftManager.OnRefreshGemGift = null;
+        // The managers outlive a start, as they outlive a login: their state of an earlier test goes.
         DailyRegisterManager.MyManager.m_Status = 0;
         DailyRegisterManager.MyManager.m_GotGift = 0;
         DailyRegisterManager.MyManager.RegisterIndex = 0;
@@ -62,12 +34,6 @@ public class BillingRewardJobTests
         ActivityManager.MyActivityManager.IsExchangeCode = false;
         PaymentManager.IsPay = false;
         LocalTimeAdjustment.Localtimeadjustment.Now = new DateTime();
-        RaiseEventData stale;
-        do
-        {
-            EventDataQueue.Instance.DeRaiseData(out stale);
-        }
-        while (stale != null);
     }
 
     /// <summary>The README's flow with a role of server 2, the one it logs into (PayFor sends only a role of the server it plays on).</summary>

@@ -8,34 +8,8 @@ using Xunit;
 /// handler reads, changes what the screen shows.
 /// </summary>
 [Collection("Engine")]
-public class GrowthJobTests : IDisposable
+public class GrowthJobTests
 {
-    // A town is left by GoLogin mid scene load (s_LoadScene stays set with the engine gone: the next boot
-    // builds no UI root), and with the Resources/Prefab copies made (PrefabManager.m_int: the next boot makes
-    // no NetworController to pump the game's queues). Each test starts and ends with neither.
-    public GrowthJobTests()
-    {
-        Dispose();
-        // Frames of an earlier test's UI root, gone with its engine, stay subscribed to the managers where their OnLoad put them
-        // (never awake, they get no OnDestroy); a throwing one would stop the new frames' handlers.
-        SkillManager.MySkill.OnUpdateSkill = null;
-        SkillManager.MySkill.OnUpdateFocus = null;
-        SkillFrameManager.Instance.OnActivedSpecialEffect = null;
-        SkillFrameManager.Instance.OnCustomSkill = null;
-        SkillFocusManager.MyInstance.OnChangeFocusitemBg = null;
-        PetManager.MyPetManager.onOpenPetUI = null;
-        WingManager.MyWingManager.onOpenUI = null;
-        WingManager.MyWingManager.onUpdateWing = null;
-        WingManager.MyWingManager.onWingReturn = null;
-        AssistantManager.MyAssistantManager.onRefreshAssistant = null;
-    }
-
-    public void Dispose()
-    {
-        GameSceneManager.s_LoadScene = false;
-        PrefabManager.m_int = false;
-    }
-
     /// <summary>A server event as the console gives it: the sender's actor number and the event's table.</summary>
     static string Event(byte code, string table)
     {

@@ -10,7 +10,7 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 /// stand-in and its answer shows on screen. Then the harmless mistakes their code checks.
 /// </summary>
 [Collection("Engine")]
-public class ItemJobTests : IDisposable
+public class ItemJobTests
 {
     // The spend operations of the jobs (EnumInfo.cs NET_COST_OPERATE, internal to the game).
     const byte CostOperate_UseItem = 23;
@@ -23,41 +23,6 @@ public class ItemJobTests : IDisposable
     const byte CostOperate_CombineGem = 12;
     const byte CostOperate_UpEquip = 29;
     const byte CostOperate_ProduceEquip = 36;
-
-    public ItemJobTests()
-    {
-        AfterAnEarlierTown();
-    }
-
-    public void Dispose()
-    {
-        AfterAnEarlierTown();
-    }
-
-    /// <summary>
-    /// What a town of an earlier test in this process leaves that a new boot does not redo: the
-    /// scene load marked by its way back to login (Town.Dispose), the Resources/Prefab copies made
-    /// once (PrefabManager.m_int; the frame pump NetworController went with the old engine) and
-    /// the scene manager's handler, which each boot adds again.
-    /// </summary>
-    static void AfterAnEarlierTown()
-    {
-        GameSceneManager.s_LoadScene = false;
-        PrefabManager.m_int = false;
-        var field = typeof(MultiplayManager).GetField("onMPEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-        Delegate handlers = field.GetValue(MultiplayManager.Instance) as Delegate;
-        if (handlers != null)
-        {
-            foreach (Delegate h in handlers.GetInvocationList())
-            {
-                if (h.Target == GameSceneManager.instance)
-                {
-                    handlers = Delegate.Remove(handlers, h);
-                }
-            }
-            field.SetValue(MultiplayManager.Instance, handlers);
-        }
-    }
 
     /// <summary>The raised event with code reached the game server (OpRaiseEvent is Lite's operation 253).</summary>
     static bool Raised(byte code, Func<Hashtable, bool> match = null)

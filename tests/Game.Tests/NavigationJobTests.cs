@@ -23,15 +23,12 @@ public class NavigationJobTests
     }
 
     /// <summary>
-    /// What a new process of the start has, after the last start in this one: no scene load under
-    /// way (its return to the login screen loaded none before the engine was reset), the prefabs
-    /// (the network controller among them) not yet made, no tip shown or queued, no robots, the GM
-    /// console at its server list.
+    /// What a new process of the start has, after the last start in this one: beside Town's, no tip
+    /// shown or queued, no robots, the GM console at its server list.
     /// </summary>
     static void NewProcess()
     {
-        GameSceneManager.s_LoadScene = false;
-        PrefabManager.m_int = false;
+        Town.NewProcess();
         GameTipManager.instance = new GameTipManager();
         Robot_PlayerManager.Instance = new Robot_PlayerManager();
         GMPeer.Instance = new GMPeer();

@@ -9,7 +9,7 @@ using Xunit;
 /// servers.
 /// </summary>
 [Collection("Engine")]
-public class PveJobTests : IDisposable
+public class PveJobTests
 {
     /// <summary>The README's town flow with a role of 20 stamina (key 8 of the role's data).</summary>
     static readonly string[] StaminaFlow = Town.Flow.Select(l => l.Replace(Town.Role, Town.Role.Replace(",8=0,", ",8=20,"))).ToArray();
@@ -29,28 +29,6 @@ public class PveJobTests : IDisposable
 
     /// <summary>The first copy's tile, its detail's enter button and the confirm box.</summary>
     static readonly string[] EnterFirstCopy = { "click elem0/btn_enter", "frames 10", "click ID_NEW_FUBEN_FRAME_ELEM/btn_Enter", "frames 10" };
-
-    public PveJobTests()
-    {
-        Reset();
-    }
-
-    /// <summary>
-    /// A town left its way back to login behind (the scene load pending, the dropped link's event
-    /// queued), and the kept prefabs (the network loop) went with its engine: the next start
-    /// begins clean.
-    /// </summary>
-    static void Reset()
-    {
-        GameSceneManager.s_LoadScene = false;
-        MultiplayManager.Instance.ClearEvent();
-        PrefabManager.m_int = false;
-    }
-
-    public void Dispose()
-    {
-        Reset();
-    }
 
     /// <summary>The town flow with a hero of level 20 (key 4), who may enter team copies.</summary>
     static readonly string[] Level20Flow = Town.Flow.Select(l => l.Replace(Town.Role, Town.Role.Replace(",4=1,", ",4=20,"))).ToArray();
@@ -342,7 +320,6 @@ public class PveJobTests : IDisposable
         {
             Assert.Contains("FontEffect(Clone): CantGoInto", town.Run("touch FubenDoor_MUTI_MAN", "frames 30", "screen"));
         }
-        Reset();
         using (var town = new Town(Level20Flow))
         {
             town.Run(CreateTeam);

@@ -11,58 +11,24 @@ using Xunit;
 /// console's answers change what `screen` shows. Then the rules and error paths they rest on.
 /// </summary>
 [Collection("Engine")]
-public class PvpGuildJobTests : IDisposable
+public class PvpGuildJobTests
 {
-    /// <summary>
-    /// A town left by GoLogin leaves a scene load pending (GameSceneManager.s_LoadScene), and the
-    /// next start would build no UI root; PrefabManager keeps that it made the network controller,
-    /// gone with the engine; the network workers stop a little later, and a start before then
-    /// would not connect; a duel left unfinished holds back the next. Each test starts afresh.
-    /// </summary>
+    /// <summary>A duel left unfinished by an earlier test holds back the next: each test starts afresh.</summary>
     public PvpGuildJobTests()
     {
-        GameSceneManager.s_LoadScene = false;
-        PrefabManager.m_int = false;
         ArenaManager.MyArenaManager.Clean();
-        for (int i = 0; i < 200 && (Game.exitUpdate || PlatAccountPeer.PlatexitUpdate); i++)
-        {
-            System.Threading.Thread.Sleep(5);
-        }
     }
 
-    public void Dispose()
-    {
-        GameSceneManager.s_LoadScene = false;
-    }
-
-    /// <summary>
-    /// The README's town flow, each answer given once the client has asked (the replies go to the
-    /// peer that sent the request, and a busy machine may be slower than the flow's frames).
-    /// </summary>
+    /// <summary>The README's town flow (Town waits for each answer's request).</summary>
     static Town Enter()
     {
-        var town = new Town();
-        Run(town, Town.Flow);
-        return town;
+        return Town.Enter();
     }
 
-    /// <summary>Console lines; a `reply OP` waits (up to 600 frames) until operation OP was sent.</summary>
+    /// <summary>Console lines; a `reply OP` waits until operation OP was sent (Town.Answer).</summary>
     static string Run(Town town, params string[] lines)
     {
-        string shown = string.Empty;
-        foreach (string line in lines)
-        {
-            if (line.StartsWith("reply "))
-            {
-                byte op = byte.Parse(line.Split(' ')[1]);
-                for (int i = 0; i < 600 && !Town.Sent(op); i++)
-                {
-                    town.Run("frames 1");
-                }
-            }
-            shown += town.Run(line);
-        }
-        return shown;
+        return town.Answer(lines);
     }
 
     /// <summary>The console's guild reply: the guild event, success, then the data.</summary>

@@ -13,7 +13,7 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 /// checks, the mail kept on this machine.
 /// </summary>
 [Collection("Engine")]
-public class SocialShopJobTests : IDisposable
+public class SocialShopJobTests
 {
     // The server's word on the hero: level 20, and gems and gold (EV_UPDATE_SELFDATA).
     const string Level20 = "event 199 254=3 245={213=5b,214=0,215=20}";
@@ -22,40 +22,6 @@ public class SocialShopJobTests : IDisposable
 
     // Activities 1001 (the lottery) and 999 (the treasure god) open (EV_DYNAMIC_ACTIVE_STATUS).
     const string Activities = "event 55 254=3 245={0={1={0=1001,1=0,2=[0]},2={0=999,1=0,2=[0]}},1=638501547000000000L}";
-
-    /// <summary>
-    /// The town by the README's flow. What a closed town leaves in the statics (a login scene load
-    /// its engine never finished, the kept prefabs marked made, and the handlers that its frames
-    /// gave the managers when they were loaded) is cleared before and after each test, so that the
-    /// next town boots as the first did.
-    /// </summary>
-    static Town Enter()
-    {
-        ClearStatics();
-        return Town.Enter();
-    }
-
-    static void ClearStatics()
-    {
-        GameSceneManager.s_LoadScene = false;
-        PrefabManager.m_int = false;
-        RelationshipManager friends = RelationshipManager.MyRelationshipManager;
-        friends.onRefreshFriends = friends.onRefreshBadGuys = friends.onRefreshStrangers = null;
-        MailBoxManager.MyMailBoxManager.onRefreshMail = null;
-        ExchangeManager exchange = ExchangeManager.MyExchangeManager;
-        exchange.onFinishWorldTree = exchange.onOpenTreasureGodUI = exchange.onGotTreasureResult = exchange.onResreshTreasure = exchange.onResreshTreasureInfo = null;
-        GambleManager gamble = GambleManager.MyGambleManager;
-        gamble.onGetFinalIndex = gamble.onGetTenResult = gamble.onUpdateTime = gamble.onUpdateItem = null;
-        ChestManager chest = ChestManager.MyChestManager;
-        chest.onOpenChest = chest.onChestBeginRoll = chest.onGotChestItem = chest.onGotItemInChest = null;
-        GlobalTools.Instance.OnShowTarget = null;
-        ToolTipManager.instance = null;
-    }
-
-    public void Dispose()
-    {
-        ClearStatics();
-    }
 
     /// <summary>Whether the client raised event code to the server, with the data the match wants.</summary>
     static bool Raised(byte code, Func<Hashtable, bool> match = null)
@@ -80,7 +46,7 @@ public class SocialShopJobTests : IDisposable
     [Fact]
     public void ChatSendsOnTheWorldChannelAndTheServersLineShowsInTheSocialFrameAndTheTown()
     {
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
             town.Run("click chatScript", "frames 5", "type c_lb_Chat hello all", "click btn_Send", "frames 30");
             Assert.True(Raised(OpCode.Raise_Talk, h => (byte)h[OpParam.Talk_ChannelType] == 1 && (string)h[OpParam.Talk_Content] == "hello all"));
@@ -104,7 +70,7 @@ public class SocialShopJobTests : IDisposable
     [Fact]
     public void ChatRefusesTheNearbyChannelBelowLevel20AndTheSameTextWithinAMinute()
     {
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
             string screen = town.Run("click chatScript", "frames 5", "type channelSelectionPop NearChannel", "type c_lb_Chat hello", "click btn_Send", "frames 30", "screen");
             Assert.Contains("MessageBox/loc_Text: levelChatTip", screen);
@@ -128,7 +94,7 @@ public class SocialShopJobTests : IDisposable
     [Fact]
     public void FriendsListAddAndBlacklistGoToTheServerAndItsAnswersMoveTheRows()
     {
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
             string screen = town.Run("click chatScript", "frames 60",
                 "reply 199 1={1={0=11L,1=Arthur,2=30,3=1,5=0,6=1},2={0=12L,1=Morgan,2=25,3=0,5=1,6=3}}", "frames 30", "screen");
@@ -160,7 +126,7 @@ public class SocialShopJobTests : IDisposable
     [Fact]
     public void InspectingAFriendAsksTheServerAndItsAnswerOpensTheTargetFrame()
     {
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
             town.Run("click chatScript", "frames 60", "reply 199 1={1={0=11L,1=Arthur,2=30,3=1,5=0,6=1}}", "frames 30",
                 "click friendRoot/friendTemplate(Clone)", "click btn_TopInfo", "frames 30");
@@ -182,7 +148,7 @@ public class SocialShopJobTests : IDisposable
     [Fact]
     public void MailOpensFromTheTownTheServersMailShowsAndItsAttachmentIsTaken()
     {
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
             string screen = town.Run("event 53 254=3 245={224=2}", "frames 30", "screen");
             Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/lb_MessageNum: 2", screen);
@@ -212,7 +178,7 @@ public class SocialShopJobTests : IDisposable
     [Fact]
     public void InviteKeysAndTheRatingGoToTheServerAndItsAnswersShow()
     {
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
             town.Run("click btn_day12", "frames 30", "event 66 254=3 245={0=17b,1=true}", "frames 30", "click btn_FriendsAward", "frames 10");
             string screen = town.Run("click btn_Comfirm", "frames 30", "screen");
@@ -239,7 +205,7 @@ public class SocialShopJobTests : IDisposable
     [Fact]
     public void TheStoreSellsTwoItemsForGoldAndTheServersAnswerSpendsTheGoldAndAddsThem()
     {
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
             string screen = town.Run(Gold(500), "frames 30", "click btn_Store", "frames 10", "screen");
             Assert.Contains("ID_STORE_FRAME/dyPannel/root/0_template(Clone)/Money: 50", screen);
@@ -258,7 +224,7 @@ public class SocialShopJobTests : IDisposable
     [Fact]
     public void StoresCheckEachCurrencyBeforeBuyingAndTheDiamondStoreGivesVip6ItsRebate()
     {
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
             town.Run(Level20, Gold(40), "frames 30");
             // Gold short: a floating tip, nothing sent.
@@ -300,7 +266,7 @@ public class SocialShopJobTests : IDisposable
     [Fact]
     public void TheMallListsItsItemsPreviewsTheOutfitAndBuysThroughTheBuyFrame()
     {
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
             string screen = town.Run(Level20, Gems(100), "frames 30", "click btn_Mall", "frames 5", "click btn_Menu0", "frames 10", "screen");
             Assert.Contains("ID_MALL_FRAME/dyContentPanel/root/0_template(Clone)/lb_cost: 30", screen);
@@ -328,7 +294,7 @@ public class SocialShopJobTests : IDisposable
     [Fact]
     public void GoldExchangeWorldTreeAndStaminaSpendThroughTheServer()
     {
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
             string screen = town.Run(Level20, Gems(100), "frames 30", "click btn_Exchange", "frames 5", "screen");
             Assert.Contains("ID_EXCHAGE_FRAME/btn_exchange/loc: GoFree", screen);
@@ -359,7 +325,7 @@ public class SocialShopJobTests : IDisposable
     [Fact]
     public void TheLotteryDrawsThroughTheServerAndItsResultStopsTheWheelAndTakesTheReward()
     {
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
             string screen = town.Run(Activities, Level20, Gems(1000), "frames 30", "screen");
             Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/btn_Award", screen);
@@ -396,7 +362,7 @@ public class SocialShopJobTests : IDisposable
     [Fact]
     public void TheTreasureGodRollsTheServersResultAndTheRewardsFrameOpensFromTheDayButton()
     {
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
             town.Run(Activities, Level20, Gems(100), "frames 30", "click btn_DimandMachine", "frames 30");
             Assert.True(Raised(OpCode.Raise_GetActionData, h => (byte)h[OpParam.GetExtraData_Type] == 2));

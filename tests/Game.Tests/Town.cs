@@ -49,9 +49,18 @@ public sealed class Town : IDisposable
         var settings = UnityPlayer.Program.ReadSettings(new[] { "--data=" + Path.Combine(home, "data"), "--persistent=" + Path.Combine(home, "persistent"), "--framems=2", "--autoanswer=false" });
         Player = new UnityPlayer.Player(settings, m_Output);
         Player.Boot();
-        // The flow's answers: each `reply OP` once the client has sent OP (the login's peers poll at their own pace, as a
-        // person at the console waits for the request too).
-        foreach (string line in before)
+        Answer(before);
+    }
+
+    /// <summary>
+    /// Runs console lines as Run does, each `reply OP` once the client has sent OP once more than
+    /// this town has answered (the login's peers and the game's worker send at their own pace, as a
+    /// person at the console waits for the request too).
+    /// </summary>
+    public string Answer(params string[] lines)
+    {
+        m_Output.GetStringBuilder().Clear();
+        foreach (string line in lines)
         {
             if (line.StartsWith("reply "))
             {
@@ -63,6 +72,7 @@ public sealed class Town : IDisposable
             }
             Player.Execute(line);
         }
+        return m_Output.ToString();
     }
 
     /// <summary>A town reached by the README's flow.</summary>
