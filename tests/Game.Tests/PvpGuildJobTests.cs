@@ -13,12 +13,6 @@ using Xunit;
 [Collection("Engine")]
 public class PvpGuildJobTests
 {
-    /// <summary>A duel left unfinished by an earlier test holds back the next: each test starts afresh.</summary>
-    public PvpGuildJobTests()
-    {
-        ArenaManager.MyArenaManager.Clean();
-    }
-
     /// <summary>The README's town flow (Town waits for each answer's request).</summary>
     static Town Enter()
     {

@@ -84,7 +84,7 @@ public sealed class Town : IDisposable
     /// <summary>
     /// What an earlier start in this process left in the game's statics that a new process starts
     /// without: its way back to login, whose scene load its engine never ran (and the touches that a
-    /// switch holds back); the kept prefabs
+    /// switch holds back); a duel that its test left unfinished; the kept prefabs
     /// (the network loop among them) marked made; the links of its login and their workers; the
     /// scene manager's handler, which each boot adds again, and the events queued for it; the
     /// requests queued to be sent.
@@ -96,6 +96,8 @@ public sealed class Town : IDisposable
         // a scene switch, or a drag, that the earlier start left half done holds back the world's touches
         UICamera.CanTouch = true;
         UICamera.s_Draging = false;
+        // a duel left unfinished holds back the world's touches (TouchController) until it ends
+        ArenaManager.MyArenaManager.Clean();
         Game.Instance.Disconnect();
         PlatAccountPeer.Instance.DisconnectAll();
         for (int i = 0; i < 200 && (Game.exitUpdate || PlatAccountPeer.PlatexitUpdate); i++) Thread.Sleep(5);
