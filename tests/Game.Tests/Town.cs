@@ -49,9 +49,18 @@ public sealed class Town : IDisposable
         var settings = UnityPlayer.Program.ReadSettings(new[] { "--data=" + Path.Combine(home, "data"), "--persistent=" + Path.Combine(home, "persistent"), "--framems=2", "--autoanswer=false" });
         Player = new UnityPlayer.Player(settings, m_Output);
         Player.Boot();
-        // The flow's answers: each `reply OP` once the client has sent OP (the login's peers poll at their own pace, as a
-        // person at the console waits for the request too).
-        foreach (string line in before)
+        Answer(before);
+    }
+
+    /// <summary>
+    /// Runs console lines as Run does, each `reply OP` once the client has sent OP once more than
+    /// this town has answered (the login's peers and the game's worker send at their own pace, as a
+    /// person at the console waits for the request too).
+    /// </summary>
+    public string Answer(params string[] lines)
+    {
+        m_Output.GetStringBuilder().Clear();
+        foreach (string line in lines)
         {
             if (line.StartsWith("reply "))
             {
@@ -63,6 +72,7 @@ public sealed class Town : IDisposable
             }
             Player.Execute(line);
         }
+        return m_Output.ToString();
     }
 
     /// <summary>A town reached by the README's flow.</summary>
@@ -74,7 +84,7 @@ public sealed class Town : IDisposable
     /// <summary>
     /// What an earlier start in this process left in the game's statics that a new process starts
     /// without: its way back to login, whose scene load its engine never ran (and the touches that a
-    /// switch holds back); the kept prefabs
+    /// switch holds back); a duel that its test left unfinished; the kept prefabs
     /// (the network loop among them) marked made; the links of its login and their workers; the
     /// scene manager's handler, which each boot adds again, and the events queued for it; the
     /// requests queued to be sent.
@@ -86,6 +96,10 @@ public sealed class Town : IDisposable
         // a scene switch, or a drag, that the earlier start left half done holds back the world's touches
         UICamera.CanTouch = true;
         UICamera.s_Draging = false;
+        // a duel left unfinished holds back the world's touches (TouchController) until it ends, and its
+        // opponents would join the next controlled fight's
+        ArenaManager.MyArenaManager.Clean();
+        ArenaManager.MyArenaManager.m_MultiOpponents.Clear();
         Game.Instance.Disconnect();
         PlatAccountPeer.Instance.DisconnectAll();
         for (int i = 0; i < 200 && (Game.exitUpdate || PlatAccountPeer.PlatexitUpdate); i++) Thread.Sleep(5);
