@@ -28,14 +28,6 @@ public class AccountJobTests
         }
     }
 
-    static int Count(byte opCode)
-    {
-        lock (LocalServers.Received)
-        {
-            return LocalServers.Received.Count(r => r.opCode == opCode);
-        }
-    }
-
     [Fact]
     public void AServerPickedOnItsPageIsLoggedIntoAndLoggingOutAfterTheServerClockRanTimesTheLoginPageOut()
     {
@@ -61,7 +53,7 @@ public class AccountJobTests
                 Assert.False(Game.Instance.Connected);
                 shown = town.Run("click btn_stGame", "frames 5", "screen");
                 Assert.Contains("MessageBox/loc_Text: LoginTimeOut" + NL, shown);
-                Assert.Equal(1, Count(179));
+                Assert.Equal(1, Town.Count(179));
 
                 // Its OK loads the config again and comes back to the login screen.
                 shown = town.Run("click MessageBox/btn_Ok", "frames 300", "screen");
@@ -84,11 +76,11 @@ public class AccountJobTests
         {
             Assert.Contains("UIRoot(Clone)/ReconnectWindow", town.Run("drop TimeoutDisconnect", "frames 30", "screen"));
             // The main loop makes the link anew and sends the account again.
-            for (int i = 0; i < 100 && Count(248) < 2; i++)
+            for (int i = 0; i < 100 && Town.Count(248) < 2; i++)
             {
                 town.Run("frames 10");
             }
-            Assert.Equal(2, Count(248));
+            Assert.Equal(2, Town.Count(248));
             town.Run("reply 248 rc=1");
             // The reload is asked for once the reconnect has waited 10 seconds.
             DateTime start = DateTime.Now;
@@ -106,7 +98,7 @@ public class AccountJobTests
             Assert.Contains("MessageBox/loc_Text: returnlogin" + NL, shown);
             town.Run("click MessageBox/btn_Ok", "frames 250");
             Assert.Equal("RealLogin", Application.loadedLevelName);
-            Assert.Equal(2, Count(248));
+            Assert.Equal(2, Town.Count(248));
         }
     }
 
@@ -159,7 +151,7 @@ public class AccountJobTests
                 Assert.Contains("MessageBox/loc_Text: " + message + NL, shown);
                 town.Run("click MessageBox/btn_Ok");
             }
-            Assert.Equal(0, Count(233));
+            Assert.Equal(0, Town.Count(233));
         }
     }
 
@@ -174,7 +166,7 @@ public class AccountJobTests
 
             // The deleted role's answer asks for the list again; the server lists the other role.
             town.Answer("reply 232 rc=0");
-            for (int i = 0; i < 100 && Count(247) < 2; i++)
+            for (int i = 0; i < 100 && Town.Count(247) < 2; i++)
             {
                 town.Run("frames 10");
             }
@@ -185,7 +177,7 @@ public class AccountJobTests
 
             Assert.Contains("go_Message/loc_Tip: DeleteRoleNotAllowed" + NL, town.Run("click btn_delete", "frames 2", "screen"));
             Assert.DoesNotContain("go_Message", town.Run("click go_Message/btn_Ok", "frames 5", "screen"));
-            Assert.Equal(1, Count(232));
+            Assert.Equal(1, Town.Count(232));
         }
     }
 

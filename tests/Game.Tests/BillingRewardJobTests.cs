@@ -44,7 +44,7 @@ public class BillingRewardJobTests
     {
         for (int i = 0; i < 100; i++)
         {
-            if (Town.Sent(253, p => Convert.ToByte(p[244]) == code && (match == null || match((Hashtable)p[245]))))
+            if (Town.Raised(code, match))
             {
                 return true;
             }
@@ -76,10 +76,7 @@ public class BillingRewardJobTests
     static int Count(byte code)
     {
         Thread.Sleep(200);
-        lock (LocalServers.Received)
-        {
-            return LocalServers.Received.Count(r => r.opCode == 253 && Convert.ToByte(r.parameters[244]) == code);
-        }
+        return Town.RaisedCount(code);
     }
 
     [Fact]

@@ -30,12 +30,6 @@ public class GrowthJobTests
             && (skill == 0 || (int)p[OpParam.ResourceInfo_SkillID] == skill));
     }
 
-    /// <summary>A raised event (Lite's operation 253, the event code at key 244) with that event code.</summary>
-    static bool Raised(byte code)
-    {
-        return Town.Sent(253, p => (byte)p[244] == code);
-    }
-
     [Fact]
     public void SkillScreenLevelsUpASkillOnTheServersAnswerAfterRefusingWithoutGold()
     {
@@ -80,9 +74,9 @@ public class GrowthJobTests
             // Charge into the first chosen slot; closing the screen saves the slots.
             screen = town.Run("click custom0/btn_ChooseSkill", "click skill1/btn", "frames 30", "screen");
             Assert.Contains("ID_SKILL_BASE_FRAME/custom0/lb_focuslevel: Charge", screen);
-            Assert.False(Raised(OpCode.Raise_SaveSkill));
+            Assert.False(Town.Raised(OpCode.Raise_SaveSkill));
             town.Run("click UIRoot(Clone)/btn_Close", "frames 30");
-            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_SaveSkill));
+            Assert.True(Town.Raised(OpCode.Raise_SaveSkill));
         }
     }
 
@@ -95,7 +89,7 @@ public class GrowthJobTests
     /// <summary>A cost request (NetLogic.CostMoneyAndOther: the raised Raise_Use_Item, its table at key 245) of that type.</summary>
     static bool SentCost(int type)
     {
-        return Town.Sent(253, p => (byte)p[244] == OpCode.Raise_Use_Item && Convert.ToInt32(((Hashtable)p[245])[OpParam.UseItem_type]) == type);
+        return Town.Raised(OpCode.Raise_Use_Item, h => Convert.ToInt32(h[OpParam.UseItem_type]) == type);
     }
 
     [Fact]
@@ -165,8 +159,8 @@ public class GrowthJobTests
     /// <summary>A pet request (Rasie_PetData) of that operation.</summary>
     static bool SentPet(PetOperateEvent operation, Func<Hashtable, bool> match = null)
     {
-        return Town.Sent(253, p => (byte)p[244] == OpCode.Rasie_PetData && (byte)((Hashtable)p[245])[OpParam.PetData_OperateType] == (byte)operation
-            && (match == null || match((Hashtable)p[245])));
+        return Town.Raised(OpCode.Rasie_PetData, h => (byte)h[OpParam.PetData_OperateType] == (byte)operation
+            && (match == null || match(h)));
     }
 
     [Fact]
@@ -205,7 +199,7 @@ public class GrowthJobTests
     /// <summary>A wing request (Raise_Wings) of that operation (0 open, 1 upgrade, 2 feather).</summary>
     static bool SentWing(byte operation)
     {
-        return Town.Sent(253, p => (byte)p[244] == OpCode.Raise_Wings && (byte)((Hashtable)p[245])[OpParam.Wings_operatetype] == operation);
+        return Town.Raised(OpCode.Raise_Wings, h => (byte)h[OpParam.Wings_operatetype] == operation);
     }
 
     [Fact]
@@ -267,7 +261,7 @@ public class GrowthJobTests
             wolf.BeginDie();
             screen = town.Run("frames 30", "screen");
             Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: KillWolf(1/1)", screen);
-            Assert.True(Raised(OpCode.Raise_TaskSubmit));
+            Assert.True(Town.Raised(OpCode.Raise_TaskSubmit));
 
             // The next mission, a new-player step of skill training: its trace opens the training screen.
             screen = town.Run("reply 196 1={0=2,1=0}", "frames 30", "click task/btn_Task", "frames 30", "screen");
@@ -282,7 +276,7 @@ public class GrowthJobTests
         using (var town = Town.Enter())
         {
             town.Run("click btn_Action", "frames 30");
-            Assert.True(Raised(OpCode.Raise_Achievement));
+            Assert.True(Town.Raised(OpCode.Raise_Achievement));
             // EV_COMMON_EVENT, EventCodes_MissionInfo: 1 the mission, 2 its reward state (1 completed), 3 the count.
             string screen = town.Run(Event(236, "{0=1b,1={1=21001,2=1b,3=3}}"), Event(236, "{0=1b,1={1=21002,2=0b,3=0}}"), "frames 30", "screen");
             Assert.Contains("list/0_template(Clone)/lb_Title: BranchHuntWolves", screen);
@@ -362,12 +356,12 @@ public class GrowthJobTests
             Assert.Contains("list/0_template(Clone)/lb_FashionName: SetMoonlight", screen);
             // A piece not owned is not worn.
             Assert.Contains("FontEffect(Clone): FashionNotExist", screen);
-            Assert.False(Raised(OpCode.Raise_ChangeEquip));
+            Assert.False(Town.Raised(OpCode.Raise_ChangeEquip));
 
             // The coat from the server (an item event with the fashion part at 11: int keys 0 unexpired, 1 the end, year 3500).
             town.Run(Event(3, "{1=2b,2=8101,3=1,4=1,5=21201,6={},7={},8={},9=-1,10=0b,20=0b,11={0i=true,1i=1104177312000000000L}}"), "frames 40",
                 "click btn_ChangeFashion", "frames 30");
-            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_ChangeEquip && (int)((Hashtable)p[245])[OpParam.ChangeEquip_ItemUid] == 8101));
+            Assert.True(Town.Raised(OpCode.Raise_ChangeEquip, h => (int)h[OpParam.ChangeEquip_ItemUid] == 8101));
             screen = town.Run(Event(69, "{2=8101,3=true}"), "frames 40", "click btn_PartsAndAttr", "frames 30", "screen");
             Assert.Equal(8101, Hero.MyHero.myRoleData.FashionEquipments[0].ItemUID);
             Assert.True(Hero.MyHero.myRoleData.FashionEquipments[0].m_bEquipped);
@@ -557,7 +551,7 @@ public class GrowthJobTests
             Assert.False(SentWing(2));
 
             town.Run("click ID_WING_BAG_FRAME/grid/slot0", "click ID_WING_BAG_FRAME/grid/slot0", "frames 30");
-            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_Wings && Equals(((Hashtable)p[245])[OpParam.Wings_uid], 2101)));
+            Assert.True(Town.Raised(OpCode.Raise_Wings, h => Equals(h[OpParam.Wings_uid], 2101)));
             // The server takes the feather from the bag and sends the wing's feathers (0 = 3: 2 their item ids by slot).
             screen = town.Run(Event(6, "{1=1b,2=2101,4=0,5=21411}"), Event(64, "{0=3b,1={0=21410,1=0b,2=[21411]}}"), "frames 30", "screen");
             Assert.Contains("ID_WING_FEATHER_FRAME/slot0/icon [feather_swift]", screen);
@@ -582,8 +576,8 @@ public class GrowthJobTests
             Assert.False(SentCost(29)); // cost type 29, CostOperate_UpEquip
 
             town.Run(Event(3, "{1=1b,2=2103,3=1,4=2,5=21420,6={},7={},8={},9=-1,10=0b,20=0b}"), "frames 30", "click ID_FASHION_INTENSIFY_FRAME/btn_Intensify", "frames 30");
-            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_Use_Item && Equals(((Hashtable)p[245])[OpParam.UseItem_type], (byte)29)
-                && Equals(((Hashtable)p[245])[OpParam.UseItem_param], 8101)));
+            Assert.True(Town.Raised(OpCode.Raise_Use_Item, h => Equals(h[OpParam.UseItem_type], (byte)29)
+                && Equals(h[OpParam.UseItem_param], 8101)));
             // The server uses the silks up and sends the coat at upgrade level 1 (20 = 1: upgraded).
             screen = town.Run(Event(3, "{1=1b,2=2103,3=0,4=0,5=21420,6={},7={},8={},9=-1,10=0b,20=0b}"), Event(3, Coat.Replace("LEVEL", "1").Replace("RESULT", "1")),
                 "frames 30", "click btn_PartsAndAttr", "frames 30", "screen");
@@ -603,10 +597,10 @@ public class GrowthJobTests
             string screen = town.Run("click ID_SOUL_STONE_BAG_FRAME/slot0", "frames 30", "click t_SoulStone/go_Btn/go_Two/btn_two0", "frames 30", "screen");
             Assert.Contains("ToolTipManager/Tooltip0/t_SoulStone/go_Btn/go_Two/btn_two0: Equip", screen);
             Assert.Contains("FontEffect(Clone): SoulTip2", screen);
-            Assert.False(Raised(OpCode.Raise_ByStoneChape));
+            Assert.False(Town.Raised(OpCode.Raise_ByStoneChape));
 
             town.Run(SelfData(ItemOPType.IOT_EXP, 25), "frames 30", "click ID_SOUL_STONE_BAG_FRAME/slot0", "frames 30", "click t_SoulStone/go_Btn/go_Two/btn_two0", "frames 30");
-            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_ByStoneChape && Equals(((Hashtable)p[245])[OpParam.Raise_ByStoneChape_itemguid], 9001)));
+            Assert.True(Town.Raised(OpCode.Raise_ByStoneChape, h => Equals(h[OpParam.Raise_ByStoneChape_itemguid], 9001)));
             // The server's stone update with its slot (6: 1 the slot, 2 the experience, 3 the level) takes it out of the bag.
             screen = town.Run(Event(4, "{1=1b,2=9001,4=1,5=21001,6={1=0,2=0,3=1}}"), "frames 30", "screen");
             Assert.Contains("ID_SOUL_STONE_BAG_FRAME/slot0/m_name: " + Environment.NewLine, screen);
@@ -628,8 +622,8 @@ public class GrowthJobTests
             Assert.Contains("ID_NPC_FRAME/root/elem0/cotent: ReportToElder", screen);
             Assert.Contains("ID_NPC_FRAME/root/elem1/cotent: PowerRoad", screen);
             screen = town.Run("click ID_NPC_FRAME/root/elem0", "frames 30", "screen");
-            Assert.True(Town.Sent(253, p => (byte)p[244] == OpCode.Raise_TaskSubmit && Equals(((Hashtable)p[245])[OpParam.TaskSubmit_missionid], 2101)
-                && Equals(((Hashtable)p[245])[OpParam.TaskSubmit_missionstatus], 1)));
+            Assert.True(Town.Raised(OpCode.Raise_TaskSubmit, h => Equals(h[OpParam.TaskSubmit_missionid], 2101)
+                && Equals(h[OpParam.TaskSubmit_missionstatus], 1)));
             Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: Mission2102", screen);
             Assert.DoesNotContain("ID_NPC_FRAME", screen);
         }

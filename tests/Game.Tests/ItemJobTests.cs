@@ -25,21 +25,16 @@ public class ItemJobTests
     const byte CostOperate_ProduceEquip = 36;
 
     /// <summary>The raised event with code reached the game server (OpRaiseEvent is Lite's operation 253).</summary>
-    static bool Raised(byte code, Func<Hashtable, bool> match = null)
-    {
-        return Town.Sent(253, p => Convert.ToByte(p[244]) == code && (match == null || match((Hashtable)p[245])));
-    }
-
     /// <summary>The spend request (NetLogic.CostMoneyAndOther) of this type with this first parameter.</summary>
     static bool Cost(byte type, int param, int param2 = -1)
     {
-        return Raised(OpCode.Raise_Use_Item, h => Convert.ToByte(h[OpParam.UseItem_type]) == type && (int)h[OpParam.UseItem_param] == param
+        return Town.Raised(OpCode.Raise_Use_Item, h => Convert.ToByte(h[OpParam.UseItem_type]) == type && (int)h[OpParam.UseItem_param] == param
             && (param2 == -1 || (int)h[OpParam.UseItem_param2] == param2));
     }
 
     static bool Information(InformationType type, int param2)
     {
-        return Raised(OpCode.Raise_GetInformation, h => Convert.ToByte(h[OpParam.Information_Type]) == (byte)type
+        return Town.Raised(OpCode.Raise_GetInformation, h => Convert.ToByte(h[OpParam.Information_Type]) == (byte)type
             && (Convert.ToInt32(h[OpParam.Information_Param]) == param2 || (h.ContainsKey(OpParam.Information_Param2) && Convert.ToInt32(h[OpParam.Information_Param2]) == param2)));
     }
 
@@ -130,8 +125,8 @@ public class ItemJobTests
             "event 3 254=0 245={1=1b,2=2001,3=0,4=0,5=20001,9=1,10=0b,20=1b,6={},7={},8={}}",
             "event 3 254=0 245={1=2b,2=2001,3=1,4=1,5=20001,9=-1,10=0b,20=0b,6={},7={},8={1=0,2=0}}", "frames 10", "screen"
         },
-            (() => Raised(OpCode.Raise_ChangeEquip, h => Convert.ToByte(h[OpParam.ChangeEquip_EquipType]) == (byte)ChangeEquipWay.Equip && (int)h[OpParam.ChangeEquip_ItemUid] == 2002), "the helm put on"),
-            (() => Raised(OpCode.Raise_ChangeEquip, h => Convert.ToByte(h[OpParam.ChangeEquip_EquipType]) == (byte)ChangeEquipWay.UnEquip && (int)h[OpParam.ChangeEquip_ItemUid] == 2001), "the sword taken off"));
+            (() => Town.Raised(OpCode.Raise_ChangeEquip, h => Convert.ToByte(h[OpParam.ChangeEquip_EquipType]) == (byte)ChangeEquipWay.Equip && (int)h[OpParam.ChangeEquip_ItemUid] == 2002), "the helm put on"),
+            (() => Town.Raised(OpCode.Raise_ChangeEquip, h => Convert.ToByte(h[OpParam.ChangeEquip_EquipType]) == (byte)ChangeEquipWay.UnEquip && (int)h[OpParam.ChangeEquip_ItemUid] == 2001), "the sword taken off"));
         Assert.Contains("ID_ROLE_FRAME/slot_Head/icon [icon_item_helm]", screen);
         Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot0/icon [icon_item_sword]", screen);
     }
@@ -218,7 +213,7 @@ public class ItemJobTests
             "frames 10", "screen"
         },
             (() => Cost((byte)COST_ID.COSTID_REFRESH, 2002), "the helm washed"),
-            (() => Raised(OpCode.Raise_EquipExtraAttr, h => (int)h[OpParam.EquipExtraAttr_uid] == 2002), "the result kept"));
+            (() => Town.Raised(OpCode.Raise_EquipExtraAttr, h => (int)h[OpParam.EquipExtraAttr_uid] == 2002), "the result kept"));
         Assert.Contains("ID_REFRESH_EQ_FRAME/attrs/kv0/key: ArmorClass", screen);
         Assert.Contains("ID_REFRESH_EQ_FRAME/attrs/kv0/value: 26", screen);
         Assert.Contains("ID_REFRESH_EQ_FRAME/costs/go_Gold/lb_Gold: 100", screen);
@@ -244,7 +239,7 @@ public class ItemJobTests
             "event 3 254=0 245={1=1b,2=2030,3=1,4=1,5=20030,9=1,10=0b,20=0b,6={1=5,2=36,3=8,4=22,5=50,6=2},7={},8={}}",
             "event 199 254=0 245={213=3b,214=0,215=80}", "frames 10", "screen"
         },
-            (() => Raised(OpCode.Raise_ZhuangbeiZhuling, h => (int)h[OpParam.Raise_ZhuangbeiZhuling_uid] == 2030), "the seal worn"),
+            (() => Town.Raised(OpCode.Raise_ZhuangbeiZhuling, h => (int)h[OpParam.Raise_ZhuangbeiZhuling_uid] == 2030), "the seal worn"),
             (() => Cost((byte)COST_ID.COSTID_REFRESHSEAL, 2030), "its attribute refreshed"),
             (() => Cost((byte)COST_ID.COSTID_OPENSEALSLOT, 2), "its second attribute slot opened"));
         Assert.Contains("ID_ITEM_FUWEN_FRAME/dyPannel/grid/0_card(Clone)/lb_Name: seal_attack", screen);

@@ -13,18 +13,6 @@ using Xunit;
 [Collection("Engine")]
 public class PvpGuildJobTests
 {
-    /// <summary>The README's town flow (Town waits for each answer's request).</summary>
-    static Town Enter()
-    {
-        return Town.Enter();
-    }
-
-    /// <summary>Console lines; a `reply OP` waits until operation OP was sent (Town.Answer).</summary>
-    static string Run(Town town, params string[] lines)
-    {
-        return town.Answer(lines);
-    }
-
     /// <summary>The console's guild reply: the guild event, success, then the data.</summary>
     static string GuildReply(GuildEventEnum ev, string data = "")
     {
@@ -42,24 +30,24 @@ public class PvpGuildJobTests
     public void Job37FoundingAGuildOpensItsMembersAndTheChairmanPromotesAMemberAndEditsTheNotice()
     {
         string screen;
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
-            Run(town, "click btn_Guild", "frames 30", GuildReply(GuildEventEnum.SeachGuildList, "18={1={2=7,1=Knights,4=12,8=Arthur}}"), "frames 30",
+            town.Answer("click btn_Guild", "frames 30", GuildReply(GuildEventEnum.SeachGuildList, "18={1={2=7,1=Knights,4=12,8=Arthur}}"), "frames 30",
                 "click btn_CreateUnion", "frames 5", "click ID_CREATE_GUILD_FRAME/btn_OK", "frames 20");
-            Assert.Contains("FontEffect(Clone): InputUnionName", Run(town, "screen"));
+            Assert.Contains("FontEffect(Clone): InputUnionName", town.Answer("screen"));
             Assert.False(SentGuild(GuildEventEnum.CreateGuild));
 
-            Run(town, "type in_UnionName Camelot", "click ID_CREATE_GUILD_FRAME/btn_OK", "frames 20");
+            town.Answer("type in_UnionName Camelot", "click ID_CREATE_GUILD_FRAME/btn_OK", "frames 20");
             Assert.True(SentGuild(GuildEventEnum.CreateGuild, p => (string)p[(byte)OpCustomParamCode.Name] == "Camelot"));
-            Run(town, GuildReply(GuildEventEnum.CreateGuild, "18={1={2=12,1=Camelot,4=2,8=knight,13=Welcome}}"), "frames 20");
+            town.Answer(GuildReply(GuildEventEnum.CreateGuild, "18={1={2=12,1=Camelot,4=2,8=knight,13=Welcome}}"), "frames 20");
             Assert.True(SentGuild(GuildEventEnum.GetGuildMemberList, p => (int)p[(byte)OpCustomParamCode.GuildID] == 12));
-            Run(town, GuildReply(GuildEventEnum.GetGuildMemberList, Members), "frames 20",
+            town.Answer(GuildReply(GuildEventEnum.GetGuildMemberList, Members), "frames 20",
                 "click item(Clone)/my#2", "click btn_Promotion", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.Promotion, p => (long)p[(byte)OpCustomParamCode.RoleID] == 5L));
 
-            Run(town, "click btn_ModifyPurpose", "frames 3", "type in_Purpose Quest", "click ID_UP_GUILD_PURPOSE_FRAME/btn_OK", "frames 10");
+            town.Answer("click btn_ModifyPurpose", "frames 3", "type in_Purpose Quest", "click ID_UP_GUILD_PURPOSE_FRAME/btn_OK", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.ModifyGuildAnnouncement, p => (string)p[(byte)OpCustomParamCode.Purpose] == "Quest"));
-            screen = Run(town, GuildReply(GuildEventEnum.ModifyGuildAnnouncement, "13=Quest"), "frames 10", "screen");
+            screen = town.Answer(GuildReply(GuildEventEnum.ModifyGuildAnnouncement, "13=Quest"), "frames 10", "screen");
         }
         Assert.Contains("ID_GUILD_MEMBER_LIST_FRAME/lab_name: Camelot", screen);
         Assert.Contains("ID_GUILD_MEMBER_LIST_FRAME/rows/item(Clone)/lab_RoleNale: Gawain", screen);
@@ -81,29 +69,24 @@ public class PvpGuildJobTests
     /// <summary>The server's word that the hero is level 10: he then outmatches the level-3 opponents above and wins the duel.</summary>
     const string Level10 = "event 199 254=0 245={213=5b,214=0,215=10}";
 
-    static bool SentEvent(byte code, Func<ExitGames.Client.Photon.Hashtable, bool> match)
-    {
-        return Town.Sent(253, p => Convert.ToByte(p[244]) == code && match((ExitGames.Client.Photon.Hashtable)p[245]));
-    }
-
     [Fact]
     public void Job33AnArenaChallengeIsFoughtInTheTownAndItsWinnerReported()
     {
         string screen;
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
-            screen = Run(town, "click btn_Tournar", "frames 20", ArenaInfo, "frames 20", "screen");
+            screen = town.Answer("click btn_Tournar", "frames 20", ArenaInfo, "frames 20", "screen");
             Assert.Contains("ID_TOURNAMENT_FRAME/slots/slot0/lb_name: Mordred", screen);
             Assert.Contains("ID_TOURNAMENT_FRAME/slots/slot1/lb_name: Morgana", screen);
 
-            Run(town, Level10, "frames 5", "click slot0", "frames 10");
-            Assert.True(SentEvent(OpCode.Raise_PKStart, t => (long)t[OpParam.PKStart_ChallangerID] == 9L));
-            Run(town, "event 31 254=0 245={0=0b,4=true,1=9L}", "frames 10");
+            town.Answer(Level10, "frames 5", "click slot0", "frames 10");
+            Assert.True(Town.Raised(OpCode.Raise_PKStart, t => (long)t[OpParam.PKStart_ChallangerID] == 9L));
+            town.Answer("event 31 254=0 245={0=0b,4=true,1=9L}", "frames 10");
             Assert.True(Town.Sent(OpCode.Raise_OtherDateInfo, p => (long)p[(byte)E_GETOTHERROLEDATA.ROLE_ID] == 9L));
-            screen = Run(town, Opponent(9, "Mordred", PKType.PK_Arena), "frames 2000", "screen");
+            screen = town.Answer(Opponent(9, "Mordred", PKType.PK_Arena), "frames 2000", "screen");
             Assert.Equal("Mordred", ArenaManager.MyArenaManager.m_Opponent.RoleName);
-            Assert.True(SentEvent(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 9L));
-            Run(town, "click ID_TOURNAMENT_STATUS/btn_close", "frames 5");
+            Assert.True(Town.Raised(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 9L));
+            town.Answer("click ID_TOURNAMENT_STATUS/btn_close", "frames 5");
             Assert.True(ArenaManager.MyArenaManager.pkEnd);
         }
         Assert.Contains("ID_TOURNAMENT_STATUS/go_Result/go_ResultTour/loc_text: FightingWin", screen);
@@ -113,15 +96,15 @@ public class PvpGuildJobTests
     public void Job36AnArchangelDuelIsFoughtAgainstTheOpponentTheServerFoundAndItsRecordShowsTheWin()
     {
         string screen;
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
-            screen = Run(town, Level10, "frames 5", "click btn_Archangel", "frames 10", "reply 161 1=8b 2=1b 5=3 4=0", "frames 10", "screen");
+            screen = town.Answer(Level10, "frames 5", "click btn_Archangel", "frames 10", "reply 161 1=8b 2=1b 5=3 4=0", "frames 10", "screen");
             Assert.Contains("ID_ARCHANGE_FRAME/lb_remaing: RemainingTimes", screen);
-            Run(town, "click ID_ARCHANGE_FRAME/btn_search", "frames 10", "reply 161 1=3b 2=1b 6=21L", "frames 10");
+            town.Answer("click ID_ARCHANGE_FRAME/btn_search", "frames 10", "reply 161 1=3b 2=1b 6=21L", "frames 10");
             Assert.True(Town.Sent(OpCode.Raise_OtherDateInfo, p => (long)p[(byte)E_GETOTHERROLEDATA.ROLE_ID] == 21L && (byte)p[(byte)E_GETOTHERROLEDATA.ROLE_DATA_OPERATETYPE] == (byte)PKType.PK_Angell));
-            Run(town, Opponent(21, "Galahad", PKType.PK_Angell), "frames 2000");
+            town.Answer(Opponent(21, "Galahad", PKType.PK_Angell), "frames 2000");
             Assert.True(Town.Sent(OpCode.Raise_Angell_CustomOpCode, p => Convert.ToByte(p[(byte)AngellCustomCode.EventKey]) == (byte)Lite.Angell.AngellRequestCode.Angell_CombatEnd && (int)p[(byte)AngellCustomCode.IsWin] == 1));
-            screen = Run(town, "reply 161 1=7b 2=1b 10=1", "frames 10", "screen");
+            screen = town.Answer("reply 161 1=7b 2=1b 10=1", "frames 10", "screen");
         }
         Assert.Contains("go_resultAngell/lb_Angellresult: FightingWin", screen);
     }
@@ -130,21 +113,21 @@ public class PvpGuildJobTests
     public void Job34AMineHeldByAnotherIsFoughtForOnceTheHeroHasARobLeft()
     {
         string screen;
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
-            screen = Run(town, "click btn_LootMine", "frames 10",
+            screen = town.Answer("click btn_LootMine", "frames 10",
                 "event 34 254=0 245={1=1b,4=0,9=10,10=30,11=7200,2={1={2=0,10=0b,12=0b,14=100,3=31L,4=Lancelot,16=,18=,20=-1},2={2=1,10=1b,12=0b,14=50,3=33L,4=Percival,16=,18=,20=-1}}}",
                 "frames 10", "click slot0/btn", "frames 20", "screen");
             Assert.Contains("ID_LOOTMINE_FRAME/MineSlots/slot0/lb_Name: Lancelot", screen);
             Assert.Contains("ID_LOOTMINE_FRAME/MineSlots/slot1/lb_Name: Percival", screen);
             Assert.Contains("FontEffect(Clone): NotEnoughRobTime", screen);
-            Assert.False(SentEvent(OpCode.Raise_PKStart, t => true));
+            Assert.False(Town.Raised(OpCode.Raise_PKStart, t => true));
 
-            Run(town, "event 199 254=0 245={213=23b,214=0,215=3}", Level10, "frames 5", "click slot0/btn", "frames 10");
-            Assert.True(SentEvent(OpCode.Raise_PKStart, t => (byte)t[OpParam.PKStart_Type] == (byte)PKType.PK_Mine && (long)t[OpParam.PKStart_ChallangerID] == 31L));
-            Run(town, "event 31 254=0 245={0=6b,4=true,1=31L}", "frames 10", Opponent(31, "Lancelot", PKType.PK_Mine), "frames 2000");
-            Assert.True(SentEvent(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 31L));
-            screen = Run(town, "screen");
+            town.Answer("event 199 254=0 245={213=23b,214=0,215=3}", Level10, "frames 5", "click slot0/btn", "frames 10");
+            Assert.True(Town.Raised(OpCode.Raise_PKStart, t => (byte)t[OpParam.PKStart_Type] == (byte)PKType.PK_Mine && (long)t[OpParam.PKStart_ChallangerID] == 31L));
+            town.Answer("event 31 254=0 245={0=6b,4=true,1=31L}", "frames 10", Opponent(31, "Lancelot", PKType.PK_Mine), "frames 2000");
+            Assert.True(Town.Raised(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 31L));
+            screen = town.Answer("screen");
         }
         Assert.Contains("go_ResultMine/loc_MineText: MineFightWin", screen);
     }
@@ -153,23 +136,23 @@ public class PvpGuildJobTests
     public void Job35APieceIsRobbedFromATargetTheServerNamesOnceTheHeroIsLevel25()
     {
         string screen;
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
-            screen = Run(town, "click btn_RobTreasure", "frames 10",
+            screen = town.Answer("click btn_RobTreasure", "frames 10",
                 "event 48 254=0 245={0=1b,2=0,4=0b,5=false,8=0b,9={0={10=0b,1=0L,2=1b,3=0b,4=1b},1={10=0b,1=0L,2=0b,3=0b,4=0b,5=1b}}}",
                 "frames 20", "click go_Three/ss1", "click ID_ROB_TREASURE_BOX_FRAME/btn_Refresh", "frames 20", "screen");
             Assert.Contains("menuPannel/root/0_menu(Clone)/loc_Name: RobChestBronze", screen);
             Assert.Contains("menuPannel/root/1_menu(Clone)/loc_Name: RobChestSilver", screen);
             Assert.Contains("FontEffect(Clone): RefreshPlayerFail", screen);
 
-            screen = Run(town, "event 199 254=0 245={213=5b,214=0,215=25}", "frames 5", "click ID_ROB_TREASURE_BOX_FRAME/btn_Refresh", "frames 10",
+            screen = town.Answer("event 199 254=0 245={213=5b,214=0,215=25}", "frames 5", "click ID_ROB_TREASURE_BOX_FRAME/btn_Refresh", "frames 10",
                 "event 48 254=0 245={0=2b,15={0={4=41L,1=26,3=300,2=Tristan,5=1b,6=0b,7=0},1={4=43L,1=27,3=310,2=Isolde,5=3b,6=1b,7=0}}}", "frames 10", "screen");
             Assert.Contains("players/pl_Slot1/lb_Name: Isolde", screen);
-            Run(town, "click pl_Slot0/btn_Rob", "frames 10");
-            Assert.True(SentEvent(OpCode.Raise_PKStart, t => (byte)t[OpParam.PKStart_Type] == (byte)PKType.PK_Chest && (long)t[OpParam.PKStart_ChallangerID] == 41L && (byte)t[OpParam.PKStart_ChestType] == 1));
-            Run(town, "event 31 254=0 245={0=3b,4=true,1=41L}", "frames 10", Opponent(41, "Tristan", PKType.PK_Chest), "frames 2000");
-            Assert.True(SentEvent(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 41L));
-            screen = Run(town, "event 49 254=0 245={0=0b,1=true,2=0b,3=1b}", "frames 10", "screen");
+            town.Answer("click pl_Slot0/btn_Rob", "frames 10");
+            Assert.True(Town.Raised(OpCode.Raise_PKStart, t => (byte)t[OpParam.PKStart_Type] == (byte)PKType.PK_Chest && (long)t[OpParam.PKStart_ChallangerID] == 41L && (byte)t[OpParam.PKStart_ChestType] == 1));
+            town.Answer("event 31 254=0 245={0=3b,4=true,1=41L}", "frames 10", Opponent(41, "Tristan", PKType.PK_Chest), "frames 2000");
+            Assert.True(Town.Raised(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 41L));
+            screen = town.Answer("event 49 254=0 245={0=0b,1=true,2=0b,3=1b}", "frames 10", "screen");
         }
         Assert.Contains("go_ResultRob/loc_RobResult: RobTreasureFightWin", screen);
     }
@@ -177,7 +160,7 @@ public class PvpGuildJobTests
     /// <summary>The hero founds Camelot and its member list (knight the chairman, Gawain) opens.</summary>
     static void FoundCamelot(Town town)
     {
-        Run(town, "click btn_Guild", "frames 30", GuildReply(GuildEventEnum.SeachGuildList, "18={1={2=7,1=Knights,4=12,8=Arthur}}"), "frames 30",
+        town.Answer("click btn_Guild", "frames 30", GuildReply(GuildEventEnum.SeachGuildList, "18={1={2=7,1=Knights,4=12,8=Arthur}}"), "frames 30",
             "click btn_CreateUnion", "frames 5", "type in_UnionName Camelot", "click ID_CREATE_GUILD_FRAME/btn_OK", "frames 10",
             GuildReply(GuildEventEnum.CreateGuild, "18={1={2=12,1=Camelot,4=2,8=knight,13=Welcome}}"), "frames 10",
             GuildReply(GuildEventEnum.GetGuildMemberList, Members), "frames 10");
@@ -187,32 +170,32 @@ public class PvpGuildJobTests
     public void Job38TheMemberDonatesOnceADayClaimsBlessingsBlessesAMemberAndSignsIn()
     {
         string screen;
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
             FoundCamelot(town);
-            Run(town, "click ID_GUILD_MEMBER_LIST_FRAME/btn_Donate", "frames 5", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 10");
+            town.Answer("click ID_GUILD_MEMBER_LIST_FRAME/btn_Donate", "frames 5", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.Donation));
-            screen = Run(town, GuildReply(GuildEventEnum.Donation, "58=1 16=40"), "frames 10", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 20", "screen");
+            screen = town.Answer(GuildReply(GuildEventEnum.Donation, "58=1 16=40"), "frames 10", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 20", "screen");
             Assert.Contains("ID_GUILD_DONATE_FRAME/lab_MyContribution: 40", screen);
             Assert.Contains("FontEffect(Clone): NotDonateCount", screen);
 
-            Run(town, "click ID_GUILD_DONATE_FRAME/btn_Close", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Blessing", "frames 10");
-            screen = Run(town, GuildReply(GuildEventEnum.GetZhuFuInfo, "30=2 31=30"), "frames 10", "screen");
+            town.Answer("click ID_GUILD_DONATE_FRAME/btn_Close", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Blessing", "frames 10");
+            screen = town.Answer(GuildReply(GuildEventEnum.GetZhuFuInfo, "30=2 31=30"), "frames 10", "screen");
             Assert.Contains("ID_GET_GUILD_BLESSING_FRAME/lab_contValue: 30/100", screen);
-            Run(town, "click ID_GET_GUILD_BLESSING_FRAME/btn_OK", "frames 10");
+            town.Answer("click ID_GET_GUILD_BLESSING_FRAME/btn_OK", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.GetZhuFuContribution));
-            Run(town, GuildReply(GuildEventEnum.GetZhuFuContribution, "16=70"), "frames 10", "click ID_GET_GUILD_BLESSING_FRAME/btn_Close", "frames 3",
+            town.Answer(GuildReply(GuildEventEnum.GetZhuFuContribution, "16=70"), "frames 10", "click ID_GET_GUILD_BLESSING_FRAME/btn_Close", "frames 3",
                 "click item(Clone)/btn_sendbless", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.UseZhuFu, p => (long)p[(byte)OpGuildOpParam.ZhufuroleID] == 5L));
-            screen = Run(town, GuildReply(GuildEventEnum.UseZhuFu, "32=5L"), "frames 10", "screen");
+            screen = town.Answer(GuildReply(GuildEventEnum.UseZhuFu, "32=5L"), "frames 10", "screen");
             Assert.Contains("rows/item(Clone)/sp_blessstat [NoBlessing]", screen);
 
-            Run(town, GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
+            town.Answer(GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
                 "click ID_GUILD_ACTIVITY_REAME/btn_GuildActive", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.GetIsSign));
-            Run(town, GuildReply(GuildEventEnum.GetIsSign, "53=0 45=4"), "frames 10", "click btn_Sign", "frames 10");
+            town.Answer(GuildReply(GuildEventEnum.GetIsSign, "53=0 45=4"), "frames 10", "click btn_Sign", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.Sign));
-            screen = Run(town, GuildReply(GuildEventEnum.Sign, "45=5"), "frames 10", "click btn_Sign", "frames 20", "screen");
+            screen = town.Answer(GuildReply(GuildEventEnum.Sign, "45=5"), "frames 10", "click btn_Sign", "frames 20", "screen");
         }
         Assert.Contains("ID_GUILD_ACTIVITY_REAME/Contents/active/lab_SignNum: 5", screen);
         Assert.Contains("FontEffect(Clone): AlreadyGuildSign", screen);
@@ -222,27 +205,27 @@ public class PvpGuildJobTests
     public void Job39TheGuildWarShowsTheCastlesAndAMemberOfAnotherGuildIsFoughtAndTheBossRoomAskedFor()
     {
         string screen;
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
             FoundCamelot(town);
-            Run(town, Level10, GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
+            town.Answer(Level10, GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
                 "click ID_GUILD_ACTIVITY_REAME/btn_GuildBoss", "frames 10",
                 "event 67 254=0 245={0=12b,1={3=true,4=1,5=false,6=2,7=0,8=60000,9=600000,10=-1}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/Contents/boss/btn_Go", "frames 10");
             Assert.True(Town.Sent((byte)E_OP_TYPE.ENTER_GUILD_BOSS_ROOM));
 
-            Run(town, "click ID_GUILD_ACTIVITY_REAME/btn_GuildWar", "frames 10");
+            town.Answer("click ID_GUILD_ACTIVITY_REAME/btn_GuildWar", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.GetGuildCastleList));
-            screen = Run(town, GuildReply(GuildEventEnum.GetGuildCastleList, "18={1={110=0,2=7,1=Knights},2={110=1}}"), "frames 10", "screen");
+            screen = town.Answer(GuildReply(GuildEventEnum.GetGuildCastleList, "18={1={110=0,2=7,1=Knights},2={110=1}}"), "frames 10", "screen");
             Assert.Contains("castles/castle0/opengroup/lb_guildname: Knights", screen);
             Assert.Contains("castles/castle1/opengroup/lb_minename: CastleGoblinHall", screen);
 
-            Run(town, "click ID_GUILD_ACTIVITY_REAME/Contents/war/btn_War", "frames 10",
+            town.Answer("click ID_GUILD_ACTIVITY_REAME/Contents/war/btn_War", "frames 10",
                 GuildReply(GuildEventEnum.GetGuildCombatList, "91=0 74={1={2=7,1=Knights,32=51L,33=Bedivere,101=3,105=1,104=0},2={2=9,1=Rangers,32=53L,33=Robin,101=2,105=3,104=1}}"),
                 "frames 10", "click Slot0", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.GuildCombatStart, p => (long)p[(byte)OpCustomParamCode.RoleID] == 51L));
-            Run(town, GuildReply(GuildEventEnum.GuildCombatStart, "32=51L"), "frames 10", Opponent(51, "Bedivere", PKType.PK_Guild), "frames 2000");
+            town.Answer(GuildReply(GuildEventEnum.GuildCombatStart, "32=51L"), "frames 10", Opponent(51, "Bedivere", PKType.PK_Guild), "frames 2000");
             Assert.True(SentGuild(GuildEventEnum.GuildCombatSettlement, p => (int)p[(byte)OpCustomParamCode.IsWinGuild] == 1 && (long)p[(byte)OpCustomParamCode.GuildCombatJJ] == 51L));
-            screen = Run(town, GuildReply(GuildEventEnum.GuildCombatSettlement, "72=1"), "frames 10", "screen");
+            screen = town.Answer(GuildReply(GuildEventEnum.GuildCombatSettlement, "72=1"), "frames 10", "screen");
         }
         Assert.Contains("go_resultGuild/loc_GuildResult: FightingWin", screen);
     }
@@ -251,22 +234,22 @@ public class PvpGuildJobTests
     public void Job38TheGuildStoreSellsForContributionOnly()
     {
         string screen;
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
             FoundCamelot(town);
-            Run(town, "click ID_GUILD_MEMBER_LIST_FRAME/btn_Store", "frames 10");
+            town.Answer("click ID_GUILD_MEMBER_LIST_FRAME/btn_Store", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.GetGuildShopItem));
-            screen = Run(town, GuildReply(GuildEventEnum.GetGuildShopItem, "23={1={57=23001,16=30,53=0},2={57=23002,16=80,53=0}} 50=3600"), "frames 10",
+            screen = town.Answer(GuildReply(GuildEventEnum.GetGuildShopItem, "23={1={57=23001,16=30,53=0},2={57=23002,16=80,53=0}} 50=3600"), "frames 10",
                 "click slot1/btn_Buy", "frames 20", "screen");
             Assert.Contains("slots/slot0/lb_ItemName: RobChestBronze", screen);
             Assert.Contains("slots/slot1/lb_cost: 80", screen);
             Assert.Contains("FontEffect(Clone): NotEnoughGuildContribution", screen);
             Assert.False(SentGuild(GuildEventEnum.BuyShop));
 
-            Run(town, "click ID_GUILD_STORE_FRAME/btn_Donate", "frames 5", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 10",
+            town.Answer("click ID_GUILD_STORE_FRAME/btn_Donate", "frames 5", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 10",
                 GuildReply(GuildEventEnum.Donation, "58=1 16=40"), "frames 10", "click ID_GUILD_DONATE_FRAME/btn_Close", "click slot0/btn_Buy", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.BuyShop, p => (int)p[(byte)GuildParameters.ItemID] == 23001));
-            screen = Run(town, GuildReply(GuildEventEnum.BuyShop), "frames 10", "screen");
+            screen = town.Answer(GuildReply(GuildEventEnum.BuyShop), "frames 10", "screen");
         }
         Assert.Contains("slots/slot0/btn_Buy/lab_btnTitle: btn_Buyed", screen);
         Assert.Contains("slots/slot1/btn_Buy/lab_btnTitle: btn_Buy" + Environment.NewLine, screen);
@@ -276,15 +259,15 @@ public class PvpGuildJobTests
     public void Job33AnotherPlayerIsChallengedFromHisTargetFrameAndTheLevel1HeroLosesTheDuel()
     {
         string screen;
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
-            Run(town, "click chatScript", "frames 60", "reply 199 1={1={0=11L,1=Arthur,2=30,3=1,5=0,6=1}}", "frames 30",
+            town.Answer("click chatScript", "frames 60", "reply 199 1={1={0=11L,1=Arthur,2=30,3=1,5=0,6=1}}", "frames 30",
                 "click friendRoot/friendTemplate(Clone)", "click btn_TopInfo", "frames 30",
                 "event 16 254=3 245={0=11L,1=Arthur,2=1,3=0,4=30,5=1200,6=2,7=5,8=0,9=Knights,10={0=0,1=0,2=0,3=0,4=0,5=0},36={}}", "frames 30",
                 "click ID_TARGET_FRAME/btn_PK", "frames 10");
-            Assert.True(SentEvent(OpCode.Raise_PKStart, t => (byte)t[OpParam.PKStart_Type] == (byte)PKType.PK_Arena && (long)t[OpParam.PKStart_ChallangerID] == 11L));
-            screen = Run(town, "event 31 254=0 245={0=0b,4=true,1=11L}", "frames 10", Opponent(11, "Arthur", PKType.PK_Arena), "frames 2000", "screen");
-            Assert.True(SentEvent(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 11L && (long)t[OpParam.PKEnd_LossId] == 1L));
+            Assert.True(Town.Raised(OpCode.Raise_PKStart, t => (byte)t[OpParam.PKStart_Type] == (byte)PKType.PK_Arena && (long)t[OpParam.PKStart_ChallangerID] == 11L));
+            screen = town.Answer("event 31 254=0 245={0=0b,4=true,1=11L}", "frames 10", Opponent(11, "Arthur", PKType.PK_Arena), "frames 2000", "screen");
+            Assert.True(Town.Raised(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 11L && (long)t[OpParam.PKEnd_LossId] == 1L));
         }
         Assert.Contains("ID_TOURNAMENT_STATUS/go_Result/go_ResultTour/loc_text: FightingFail", screen);
     }
@@ -293,18 +276,18 @@ public class PvpGuildJobTests
     public void Job39GuildHuntingIsAskedForAndEnteredOnlyWhileTheServerHasItOpen()
     {
         string screen;
-        using (var town = Enter())
+        using (var town = Town.Enter())
         {
             FoundCamelot(town);
-            Run(town, GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
+            town.Answer(GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
                 "click ID_GUILD_ACTIVITY_REAME/btn_GuildHunting", "frames 10");
-            Assert.True(SentEvent(OpCode.Raise_WorldCopy, t => (byte)t[OpParam.WorldCopy_Type] == (byte)WorldCopyCode.GuildMonsterOpen));
-            screen = Run(town, "event 67 254=0 245={0=23b,1={0=2201,1=0L,2=1,3=0,4=false,5=0}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/btn_hunting", "frames 10", "screen");
+            Assert.True(Town.Raised(OpCode.Raise_WorldCopy, t => (byte)t[OpParam.WorldCopy_Type] == (byte)WorldCopyCode.GuildMonsterOpen));
+            screen = town.Answer("event 67 254=0 245={0=23b,1={0=2201,1=0L,2=1,3=0,4=false,5=0}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/btn_hunting", "frames 10", "screen");
             Assert.Contains("FontEffect(Clone): GuildHuntingNotOpen", screen);
-            Assert.False(SentEvent(OpCode.Raise_WorldCopy, t => (byte)t[OpParam.WorldCopy_Type] == (byte)WorldCopyCode.EnterGuildMonster));
+            Assert.False(Town.Raised(OpCode.Raise_WorldCopy, t => (byte)t[OpParam.WorldCopy_Type] == (byte)WorldCopyCode.EnterGuildMonster));
 
-            screen = Run(town, "event 67 254=0 245={0=23b,1={0=2201,1=0L,2=1,3=0,4=true,5=0}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/btn_hunting", "frames 10", "screen");
-            Assert.True(SentEvent(OpCode.Raise_WorldCopy, t => (byte)t[OpParam.WorldCopy_Type] == (byte)WorldCopyCode.EnterGuildMonster));
+            screen = town.Answer("event 67 254=0 245={0=23b,1={0=2201,1=0L,2=1,3=0,4=true,5=0}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/btn_hunting", "frames 10", "screen");
+            Assert.True(Town.Raised(OpCode.Raise_WorldCopy, t => (byte)t[OpParam.WorldCopy_Type] == (byte)WorldCopyCode.EnterGuildMonster));
         }
         Assert.Contains("ID_GUILD_ACTIVITY_REAME/lb_hunting: hunting", screen);
         Assert.True(GuildManager.Instance.isGuildHuntingOpend);

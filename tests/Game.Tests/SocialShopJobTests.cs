@@ -24,22 +24,9 @@ public class SocialShopJobTests
     const string Activities = "event 55 254=3 245={0={1={0=1001,1=0,2=[0]},2={0=999,1=0,2=[0]}},1=638501547000000000L}";
 
     /// <summary>Whether the client raised event code to the server, with the data the match wants.</summary>
-    static bool Raised(byte code, Func<Hashtable, bool> match = null)
-    {
-        return Town.Sent(253, p => Convert.ToByte(p[244]) == code && (match == null || match((Hashtable)p[245])));
-    }
-
-    static int Count(byte code)
-    {
-        lock (LocalServers.Received)
-        {
-            return LocalServers.Received.Count(r => r.opCode == 253 && Convert.ToByte(r.parameters[244]) == code);
-        }
-    }
-
     static bool Spent(byte type, int param, int? param2 = null)
     {
-        return Raised(OpCode.Raise_Use_Item, h => Convert.ToByte(h[OpParam.UseItem_type]) == type && (int)h[OpParam.UseItem_param] == param
+        return Town.Raised(OpCode.Raise_Use_Item, h => Convert.ToByte(h[OpParam.UseItem_type]) == type && (int)h[OpParam.UseItem_param] == param
             && (param2 == null || (h.ContainsKey(OpParam.UseItem_param2) && (int)h[OpParam.UseItem_param2] == param2)));
     }
 
@@ -49,7 +36,7 @@ public class SocialShopJobTests
         using (var town = Town.Enter())
         {
             town.Run("click chatScript", "frames 5", "type c_lb_Chat hello all", "click btn_Send", "frames 30");
-            Assert.True(Raised(OpCode.Raise_Talk, h => (byte)h[OpParam.Talk_ChannelType] == 1 && (string)h[OpParam.Talk_Content] == "hello all"));
+            Assert.True(Town.Raised(OpCode.Raise_Talk, h => (byte)h[OpParam.Talk_ChannelType] == 1 && (string)h[OpParam.Talk_Content] == "hello all"));
             string screen = town.Run("event 105 254=3 245={1=1b,3=\"hello all\",6=knight}", "frames 30", "screen");
             Assert.Contains("ID_SOCIAL_FRAME/chatPannel/root/0/WorldChannel_fknight:hello all: WorldChannel_fknight:hello all", screen);
             Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/chatScript/lb_Chat: WorldChannel_fknight:hello all", screen);
@@ -59,9 +46,9 @@ public class SocialShopJobTests
             // An item of the bag, double-clicked, goes as a link; the link shown asks for the item and shows it.
             town.Run("click btn_bag", "frames 30", "reply 238 1={1={2=9001,4=1,5=24005,6={},7={},8={},10=0b}} 2={} 3={} 4={}", "frames 30",
                 "frames 320", "click go_Bag/bagPannel/root/0_template(Clone)", "click go_Bag/bagPannel/root/0_template(Clone)", "frames 30");
-            Assert.True(Raised(OpCode.Raise_Talk, h => ((string)h[OpParam.Talk_Content]).StartsWith("#2<2,1,9001>")));
+            Assert.True(Town.Raised(OpCode.Raise_Talk, h => ((string)h[OpParam.Talk_Content]).StartsWith("#2<2,1,9001>")));
             town.Run("event 105 254=3 245={1=1b,3=\"#2<2,1,9001>[5a9ae8]【Item24005】[-]#\",6=knight}", "frames 30", "click 2,1,9001", "frames 30");
-            Assert.True(Raised(OpCode.Raise_LinkItem, h => (int)h[OpParam.Raise_LinkItem_itemuid] == 9001));
+            Assert.True(Town.Raised(OpCode.Raise_LinkItem, h => (int)h[OpParam.Raise_LinkItem_itemuid] == 9001));
             screen = town.Run("event 11 254=3 245={5=24005,6={},7={},8={}}", "frames 10", "screen");
             Assert.Contains("ToolTipManager/Tooltip0/t_Equip/lb_Name: Item24005", screen);
         }
@@ -74,20 +61,20 @@ public class SocialShopJobTests
         {
             string screen = town.Run("click chatScript", "frames 5", "type channelSelectionPop NearChannel", "type c_lb_Chat hello", "click btn_Send", "frames 30", "screen");
             Assert.Contains("MessageBox/loc_Text: levelChatTip", screen);
-            Assert.False(Raised(OpCode.Raise_Talk));
+            Assert.False(Town.Raised(OpCode.Raise_Talk));
 
             // Level 20 may talk nearby.
             town.Run("click MessageBox/btn_Ok", Level20, "frames 320", "type c_lb_Chat hello", "click btn_Send", "frames 30");
-            Assert.True(Raised(OpCode.Raise_Talk, h => (byte)h[OpParam.Talk_ChannelType] == 2));
+            Assert.True(Town.Raised(OpCode.Raise_Talk, h => (byte)h[OpParam.Talk_ChannelType] == 2));
 
             // The same text again after the frame's 10 s wait, but within the minute: refused.
             screen = town.Run("type channelSelectionPop WorldChannel", "type c_lb_Chat hello", "frames 320", "click btn_Send", "frames 30", "screen");
             Assert.Contains("MessageBox/loc_Text: sameChatTip", screen);
-            Assert.Equal(1, Count(OpCode.Raise_Talk));
+            Assert.Equal(1, Town.RaisedCount(OpCode.Raise_Talk));
 
             // Other text goes.
             town.Run("click MessageBox/btn_Ok", "frames 320", "type c_lb_Chat hi there", "click btn_Send", "frames 30");
-            Assert.Equal(2, Count(OpCode.Raise_Talk));
+            Assert.Equal(2, Town.RaisedCount(OpCode.Raise_Talk));
         }
     }
 
@@ -104,18 +91,18 @@ public class SocialShopJobTests
 
             // An empty name sends nothing and the box stays.
             screen = town.Run("click addFriendBox/btn_Ok", "frames 30", "screen");
-            Assert.False(Raised(162));
+            Assert.False(Town.Raised(162));
             Assert.Contains("ID_SOCIAL_FRAME/addFriendBox/btn_Ok", screen);
 
             town.Run("type addFriendBox/input Percival", "click addFriendBox/btn_Ok", "frames 30");
-            Assert.True(Raised(162, h => (byte)h[OpParam.FriendOpertae] == 1 && (string)h[OpParam.FriendName] == "Percival"));
+            Assert.True(Town.Raised(162, h => (byte)h[OpParam.FriendOpertae] == 1 && (string)h[OpParam.FriendName] == "Percival"));
             screen = town.Run("event 14 254=3 245={7=1b,8=0b,0=13L,1=Percival,2=22,3=1,5=0,6=2}", "frames 30", "screen");
             Assert.Contains("ID_SOCIAL_FRAME/friendRoot/friendTemplate(Clone)/up: Percival", screen);
             Assert.DoesNotContain("ID_SOCIAL_FRAME/addFriendBox/btn_Ok", screen);
 
             // The first row's menu: to the blacklist.
             town.Run("click friendRoot/friendTemplate(Clone)", "click btn_TopBlack", "frames 30");
-            Assert.True(Raised(163, h => (byte)h[OpParam.FriendOpertae] == 1 && (string)h[OpParam.FriendName] == "Arthur"));
+            Assert.True(Town.Raised(163, h => (byte)h[OpParam.FriendOpertae] == 1 && (string)h[OpParam.FriendName] == "Arthur"));
             screen = town.Run("event 15 254=3 245={7=1b,8=1b,0=11L,1=Arthur,2=30,3=1,5=0,6=1}", "frames 30", "screen");
             Assert.Contains("ID_SOCIAL_FRAME/badguyRoot/friendTemplate(Clone)/up: Arthur", screen);
             Assert.Contains("ID_SOCIAL_FRAME/lb_blacknum: BlackPlayer(1/1)", screen);
@@ -130,7 +117,7 @@ public class SocialShopJobTests
         {
             town.Run("click chatScript", "frames 60", "reply 199 1={1={0=11L,1=Arthur,2=30,3=1,5=0,6=1}}", "frames 30",
                 "click friendRoot/friendTemplate(Clone)", "click btn_TopInfo", "frames 30");
-            Assert.True(Raised(OpCode.Raise_AskOtherPeopleInfo, h => (string)h[OpParam.FriendName] == "Arthur"));
+            Assert.True(Town.Raised(OpCode.Raise_AskOtherPeopleInfo, h => (string)h[OpParam.FriendName] == "Arthur"));
             string screen = town.Run("event 16 254=3 245={0=11L,1=Arthur,2=1,3=0,4=30,5=1200,6=2,7=5,8=0,9=Knights,10={0=0,1=0,2=0,3=0,4=0,5=0},36={}}", "frames 30", "screen");
             Assert.Contains("ID_TARGET_FRAME/lb_name: Arthur", screen);
             Assert.Contains("ID_TARGET_FRAME/lb_fp: 1200", screen);
@@ -153,7 +140,7 @@ public class SocialShopJobTests
             string screen = town.Run("event 53 254=3 245={224=2}", "frames 30", "screen");
             Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/lb_MessageNum: 2", screen);
             town.Run("click btn_Message", "frames 30");
-            Assert.True(Raised(OpCode.Raise_GetMsg, h => (byte)h[OpParam.GetMsg_Type] == (byte)MsgEventViction.GET));
+            Assert.True(Town.Raised(OpCode.Raise_GetMsg, h => (byte)h[OpParam.GetMsg_Type] == (byte)MsgEventViction.GET));
             screen = town.Run("event 50 254=3 245={2=1b,6={0={0=2401,1=1b,2=System,3=0b,4=0b,5=0,6=0b,7=1,8=638501547000000000L,9=0L,10=\"Arena reward: 500 gold\"},"
                 + "1={0=2402,1=2b,2=Arthur,3=0b,4=0b,5=120,6=0b,7=0,8=638501547000000000L,9=11L,10=\"{0} won against you and took {1} gold\"}}}", "frames 30", "screen");
             Assert.Contains("ID_MESSAGE_FRAME/ms/ms0/lb_Des: Arthur won against you and took 120 gold", screen);
@@ -163,7 +150,7 @@ public class SocialShopJobTests
             Assert.Contains("ID_MESSAGE_FRAME/ms/ms0/btn/loc_btn_text: Obtain", screen);
 
             town.Run("click ms/ms0/btn", "frames 30");
-            Assert.True(Raised(OpCode.Raise_GetMsg, h => (byte)h[OpParam.GetMsg_Type] == (byte)MsgEventViction.GetReward && (int)h[OpParam.GetMsg_MsgId] == 2401));
+            Assert.True(Town.Raised(OpCode.Raise_GetMsg, h => (byte)h[OpParam.GetMsg_Type] == (byte)MsgEventViction.GetReward && (int)h[OpParam.GetMsg_MsgId] == 2401));
             screen = town.Run("event 50 254=3 245={2=3b,3=true,4=2401}", Gold(500), "frames 30", "screen");
             Assert.DoesNotContain("Arena reward", screen);
             Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/lb_God: 500", screen);
@@ -185,7 +172,7 @@ public class SocialShopJobTests
             Assert.Contains("FontEffect(Clone): InvoteCodeIsNull", screen);
 
             town.Run("type ip_TypeTip abc123", "click btn_Comfirm", "frames 30");
-            Assert.True(Raised(OpCode.Raise_GetInformation, h => (byte)h[OpParam.Information_Type] == (byte)InformationType.UseAskKey && (string)h[OpParam.Information_Param] == "abc123"));
+            Assert.True(Town.Raised(OpCode.Raise_GetInformation, h => (byte)h[OpParam.Information_Type] == (byte)InformationType.UseAskKey && (string)h[OpParam.Information_Param] == "abc123"));
             screen = town.Run("event 66 254=3 245={0=15b,1=0,2=1b,3=ABC123}", "frames 30", "screen");
             Assert.Contains("ID_FRIENDS_AWARD_FRAME/m_inivtecode: inivteCode", screen);
             Assert.DoesNotContain("ID_FRIENDS_AWARD_FRAME/btn_Comfirm", screen);
@@ -233,7 +220,7 @@ public class SocialShopJobTests
             // Gems short: the box that offers a payment.
             screen = town.Run("click dyPannel/root/1_template(Clone)/btn_buy", "frames 5", "click btn_OK", "frames 30", "screen");
             Assert.Contains("MessageBox/loc_Text: GemLackTip", screen);
-            Assert.False(Raised(OpCode.Raise_Use_Item));
+            Assert.False(Town.Raised(OpCode.Raise_Use_Item));
 
             // The other currencies are checked the same way, from the hero's own counts.
             InvGameItem item = InvGameItem.createNewItem(24001, 1);
@@ -243,7 +230,7 @@ public class SocialShopJobTests
             UIStore.BuyItem(1, item, AddStoreRow(24091, CostMoneyType.COST_COURAGEMEDAL));
             Hero.MyHero.myRoleData.ArenaPoint = 0;
             UIStore.BuyItem(1, item, AddStoreRow(24092, CostMoneyType.COST_ARENAPOINT));
-            Assert.False(Raised(OpCode.Raise_Use_Item));
+            Assert.False(Town.Raised(OpCode.Raise_Use_Item));
             Hero.MyHero.myRoleData.Energy = 10;
             UIStore.BuyItem(1, item, 24090);
             town.Run("frames 30");
@@ -311,7 +298,7 @@ public class SocialShopJobTests
             Assert.Contains("ID_WORLD_TREE_FRAME/go_Clear/lb_Clear: ToolTipSKillCoolTime: 09:", screen);
             // During the cool-down a shake only shortens it.
             town.Run("click btn_Shake", "frames 30");
-            Assert.Equal(2, Count(OpCode.Raise_Use_Item));
+            Assert.Equal(2, Town.RaisedCount(OpCode.Raise_Use_Item));
 
             screen = town.Run("click btn_BuyPhysics", "frames 5", "screen");
             Assert.Contains("MessageBox/loc_Text: BuyGPTip", screen);
@@ -334,7 +321,7 @@ public class SocialShopJobTests
             Assert.Contains("ID_LOTTERY_FRAME/lb_Once: 20", screen);
 
             town.Run("click btn_once", "frames 30");
-            Assert.True(Raised(OpCode.Raise_Gamble_Request));
+            Assert.True(Town.Raised(OpCode.Raise_Gamble_Request));
             town.Run("event 35 254=3 245={1={0=245b}}", "frames 420");
             // The wheel stopped on the server's slot and asks for its reward.
             Assert.True(Spent(19, 1));
@@ -355,7 +342,7 @@ public class SocialShopJobTests
             // Not enough gems: refused before the server.
             screen = town.Run(Gems(5), "frames 30", "click btn_once", "frames 30", "screen");
             Assert.Contains("FontEffect(Clone): NotEnoughGem", screen);
-            Assert.Equal(1, Count(OpCode.Raise_Gamble_Request));
+            Assert.Equal(1, Town.RaisedCount(OpCode.Raise_Gamble_Request));
         }
     }
 
@@ -365,11 +352,11 @@ public class SocialShopJobTests
         using (var town = Town.Enter())
         {
             town.Run(Activities, Level20, Gems(100), "frames 30", "click btn_DimandMachine", "frames 30");
-            Assert.True(Raised(OpCode.Raise_GetActionData, h => (byte)h[OpParam.GetExtraData_Type] == 2));
+            Assert.True(Town.Raised(OpCode.Raise_GetActionData, h => (byte)h[OpParam.GetExtraData_Type] == 2));
             string screen = town.Run("event 62 254=3 245={0=8b,1={}}", "frames 30", "screen");
             Assert.Contains("ID_DIMAND_MACHINE_FRAME/go_Info/lb_Need: 10", screen);
             town.Run("click btn_Start", "frames 30");
-            Assert.True(Raised(OpCode.Raise_GetTreasureReward));
+            Assert.True(Town.Raised(OpCode.Raise_GetTreasureReward));
             screen = town.Run("event 56 254=3 245={1=999,2=1,3=12345,5=0}", "frames 250", "screen");
             Assert.Contains("ID_DIMAND_MACHINE_FRAME/reels/reel0/lb0: 1", screen);
             Assert.Contains("ID_DIMAND_MACHINE_FRAME/reels/reel4/lb0: 5", screen);
@@ -382,7 +369,7 @@ public class SocialShopJobTests
             Assert.Contains("ID_TREASURE_FRAME/loc_Tile: Item24007", screen);
 
             town.Run("click btn_day12", "frames 30");
-            Assert.True(Raised(OpCode.Raise_GetInformation, h => (byte)h[OpParam.Information_Type] == (byte)InformationType.OpenWardUI));
+            Assert.True(Town.Raised(OpCode.Raise_GetInformation, h => (byte)h[OpParam.Information_Type] == (byte)InformationType.OpenWardUI));
             screen = town.Run("event 66 254=3 245={0=17b,1=true}", "frames 30", "screen");
             Assert.Contains("UIRoot(Clone)/ID_DAILY_AWARD_FRAME" + Environment.NewLine, screen);
         }

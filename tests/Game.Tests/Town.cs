@@ -147,12 +147,28 @@ public sealed class Town : IDisposable
         return m_Output.ToString();
     }
 
-    static int Count(byte opCode)
+    /// <summary>How many times the server stand-in received the operation.</summary>
+    public static int Count(byte opCode)
     {
         lock (LocalServers.Received)
         {
             return LocalServers.Received.Count(r => r.opCode == opCode);
         }
+    }
+
+    /// <summary>How many events of that code the client raised (Lite's operation 253, the code at key 244).</summary>
+    public static int RaisedCount(byte code)
+    {
+        lock (LocalServers.Received)
+        {
+            return LocalServers.Received.Count(r => r.opCode == 253 && Convert.ToByte(r.parameters[244]) == code);
+        }
+    }
+
+    /// <summary>Whether the client raised an event of that code (with its table at key 245 matching, when given).</summary>
+    public static bool Raised(byte code, Func<Hashtable, bool> match = null)
+    {
+        return Sent(253, p => Convert.ToByte(p[244]) == code && (match == null || match((Hashtable)p[245])));
     }
 
     /// <summary>Whether the server stand-in received the operation (with the parameter key → value, when given).</summary>
