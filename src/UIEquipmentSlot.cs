@@ -92,9 +92,7 @@ public class UIEquipmentSlot : UIItemSlot
         Hero.MyHero.HeroBackpack.DeleteItemByUID(item.ItemUID);
         if (old != null)
         {
-            Hero.MyHero.AttrData.onBaseAttrCallback -= old.GetBaseAttrData;
-            Hero.MyHero.AttrData.onAttrCallback -= old.GetAttrData;
-            old.m_bEquipped = false;
+            TakeOff(old);
         }
         items[nIndex] = item;
         item.m_bEquipped = true;
@@ -106,6 +104,16 @@ public class UIEquipmentSlot : UIItemSlot
         }
         Hero.MyHero.RefreshPlayerEquipment();
         Hero.MyHero.RefreshMainFrameAttr();
+    }
+
+    /// <summary>
+    /// Offline: the item no longer counts as worn, nor adds to the hero's attributes.
+    /// </summary>
+    static void TakeOff(InvGameItem item)
+    {
+        Hero.MyHero.AttrData.onBaseAttrCallback -= item.GetBaseAttrData;
+        Hero.MyHero.AttrData.onAttrCallback -= item.GetAttrData;
+        item.m_bEquipped = false;
     }
 
     protected override void UpdateItem()
@@ -160,9 +168,7 @@ public class UIEquipmentSlot : UIItemSlot
         if (Hero.MyHero.HeroBackpack.AddItem(item))
         {
             Hero.MyHero.myRoleData.Equipments[(int)slot - 1] = null;
-            item.m_bEquipped = false;
-            Hero.MyHero.AttrData.onBaseAttrCallback -= item.GetBaseAttrData;
-            Hero.MyHero.AttrData.onAttrCallback -= item.GetAttrData;
+            TakeOff(item);
             Hero.MyHero.RefreshPlayerEquipment();
             Hero.MyHero.RefreshMainFrameAttr();
         }
