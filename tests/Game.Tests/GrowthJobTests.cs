@@ -112,6 +112,18 @@ public class GrowthJobTests
             Assert.Contains("ID_TITLE_FRAME/loc_curTitle: PeerageBaron", screen);
             Assert.Contains("ID_TITLE_FRAME/nextGo/lb_exp: 0/300", screen);
             Assert.Contains("ID_TITLE_FRAME/contentPannel/list/2_template(Clone)/loc_Name: PeerageKnight", screen);
+
+            // Each rank reads the next one's row (HeroPeerage); the title frame counts eighteen, 0 to 17.
+            screen = town.Run(SelfData(ItemOPType.IOT_HERO_PEERAGE_LEVEL, 2), SelfData(ItemOPType.IOT_HERO_PEERAGE_EXP, 50), "frames 30", "screen");
+            Assert.Contains("ID_TITLE_FRAME/loc_curTitle: PeerageViscount", screen);
+            Assert.Contains("ID_TITLE_FRAME/nextGo/lb_exp: 50/600", screen);
+            screen = town.Run(SelfData(ItemOPType.IOT_HERO_PEERAGE_LEVEL, 17), SelfData(ItemOPType.IOT_HERO_PEERAGE_EXP, 0), "frames 30",
+                "click btn_ctr0", "frames 30", "screen");
+            Assert.Contains("ID_TITLE_FRAME/loc_curTitle: PeerageEmperor", screen);
+            Assert.DoesNotContain("ID_TITLE_FRAME/nextGo", screen);
+            Assert.Contains("ID_TITLE_FRAME/contentPannel/list/17_template(Clone)/loc_Name: PeerageKnight", screen);
+            Assert.Contains("FontEffect(Clone): PeeragMax", screen);
+            Assert.DoesNotContain("MessageBox", screen);
         }
     }
 
@@ -193,6 +205,24 @@ public class GrowthJobTests
             Assert.Contains("FontEffect(Clone): PetClassMax", screen);
             Assert.Contains("FontEffect(Clone): PetProxiMax", screen);
             Assert.False(SentPet(PetOperateEvent.Affection));
+        }
+    }
+
+    [Fact]
+    public void PetClosenessBelowTheCapOpensTheShopOnItsFruitAndIsAskedWithIt()
+    {
+        using (var town = Town.Enter())
+        {
+            // Fang at closeness 0: short of GameDefine 44's fruit (item and store 21504), the shop opens on it.
+            string screen = town.Run("click btn_Pet", "frames 30", Pets.Replace("6=2b", "6=0b"), "frames 30", "click ID_PET_TRAIN_FRAME/btn_Train", "frames 30", "screen");
+            Assert.Contains("ID_BUY_ITEM_FRAME/slot/icon [pet_fruit]", screen);
+            Assert.False(SentPet(PetOperateEvent.Affection));
+
+            town.Run("click ID_BUY_ITEM_FRAME/btn_Close", "frames 5", "event 199 254=0 245={213=22b,214=0,215=47}",
+                Event(3, "{1=2b,2=2154,3=1,4=1,5=21504,6={},7={},8={},9=-1,10=0b,20=0b}"), "frames 10", "click ID_PET_TRAIN_FRAME/btn_Train", "frames 10");
+            Assert.True(SentPet(PetOperateEvent.Affection, h => (int)h[OpParam.PetData_OperateParam] == 501));
+            screen = town.Run(Event(245, "{0=4b,1=501,2=1b,3=20,4=1b,5=50}"), "frames 30", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/lb_TransformLV: Lv.1", screen);
         }
     }
 
@@ -384,11 +414,21 @@ public class GrowthJobTests
             Assert.Contains("FontEffect(Clone): NotEnoughFeedingItem", town.Run("screen"));
             Assert.False(SentAptitude(0, 1));
 
+            // Without the aptitude potion the roll opens the shop on it (GameDefine 44's store 21500); it is bought with gems.
+            string screen = town.Run("click ID_PET_TRAIN_FRAME/page7/ck_quality", "click btn_use", "frames 30", "click btn_Plus", "frames 30", "screen");
+            Assert.Contains("ID_BUY_ITEM_FRAME/slot/icon [pet_potion]", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughGem", screen);
+            Assert.False(SentAptitude(0, 0));
+            town.Run("event 199 254=0 245={213=3b,214=0,215=100}", "frames 10", "click ID_BUY_ITEM_FRAME/btn_OK", "frames 10");
+            Assert.True(Town.Raised(OpCode.Raise_Use_Item, h => Convert.ToByte(h[OpParam.UseItem_type]) == (byte)CostMoneyAndGetItemType.COST_COUNT
+                && (int)h[OpParam.UseItem_param] == 21500));
+            town.Run("click ID_PET_TRAIN_FRAME/page7/ck_feeding");
+
             // A feeding potion and an aptitude potion (GameDefine 131 and 44) from the server.
             town.Run("event 199 254=0 245={213=22b,214=0,215=47}", Event(3, "{1=2b,2=2150,3=2,4=2,5=21500,6={},7={},8={},9=-1,10=0b,20=0b}"),
                 Event(3, "{1=2b,2=2151,3=2,4=2,5=21501,6={},7={},8={},9=-1,10=0b,20=0b}"), "frames 10", "click btn_use", "frames 10");
             Assert.True(SentAptitude(0, 1));
-            string screen = town.Run(Event(245, "{0=3b,1=501,2=0b,3=0,7=1b,4=0,5=[20,0,0,0,0,0],6=0,10=900,8=[1520,1500,1500,1500,1500,1500]}"), "frames 10", "screen");
+            screen = town.Run(Event(245, "{0=3b,1=501,2=0b,3=0,7=1b,4=0,5=[20,0,0,0,0,0],6=0,10=900,8=[1520,1500,1500,1500,1500,1500]}"), "frames 10", "screen");
             Assert.Contains("ID_PET_TRAIN_FRAME/page7/attr12: +20", screen);
 
             town.Run("click ID_PET_TRAIN_FRAME/page7/ck_quality", "click btn_use", "frames 10");
@@ -420,6 +460,12 @@ public class GrowthJobTests
                 "frames 10", "screen");
             Assert.Contains("ID_PET_TRAIN_FRAME/page5/lb_petName: SwiftLV1", screen);
             Assert.Contains("ID_PET_TRAIN_FRAME/page5/info_Blood/petInfo1: +6", screen);
+            // The other stars: defence's slot is open, dodge's (the fifth) is not; back on the blood star.
+            screen = town.Run("click ID_PET_TRAIN_FRAME/page5/btn2_name", "frames 10", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/page5/lb_name: FangStar", screen);
+            screen = town.Run("click ID_PET_TRAIN_FRAME/page5/btn5_name", "frames 30", "click ID_PET_TRAIN_FRAME/page5/btn1_name", "frames 10", "screen");
+            Assert.Contains("FontEffect(Clone): PetClassAchieve35", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/page5/lb_name: BloodStar", screen);
 
             town.Run("click ID_PET_TRAIN_FRAME/page5/btn_Cancel", "frames 10");
             Assert.True(SentPet(PetOperateEvent.Create, h => (int)h[OpParam.PetData_OperateParam] == 0 && (int)h[OpParam.PetData_OperateParam2] == 502));
@@ -568,7 +614,7 @@ public class GrowthJobTests
             // The coat from the server, worn (as in the wardrobe's test), and one of the two silks its upgrade takes (ItemUpgradeConfig).
             const string Coat = "{1=1b,2=8101,3=0,4=1,5=21201,6={},7={},8={},9=-1,10=LEVELb,20=RESULTb,11={0i=true,1i=1104177312000000000L}}";
             town.Run("click btn_Fashion", "frames 30", Event(3, Coat.Replace("LEVEL", "0").Replace("RESULT", "0")), "frames 30",
-                "click btn_ChangeFashion", "frames 30", Event(69, "{2=8101,3=true}"), "frames 30",
+                "click btn_ChangeFashion", "frames 30", Event(69, "{2=8101,3=true}"), "frames 30", "click btn_PartsAndAttr", "frames 30",
                 Event(3, "{1=2b,2=2103,3=1,4=1,5=21420,6={},7={},8={},9=-1,10=0b,20=0b}"), "frames 30");
             string screen = town.Run("click ID_FASHION_AVATAR_FRAME/btn_FashionIntensify", "frames 30", "click ID_FASHION_INTENSIFY_FRAME/btn_Intensify", "frames 30", "screen");
             Assert.Contains("ID_FASHION_INTENSIFY_FRAME/material/lb_materialNum: 1/2", screen);
@@ -581,6 +627,8 @@ public class GrowthJobTests
             // The server uses the silks up and sends the coat at upgrade level 1 (20 = 1: upgraded).
             screen = town.Run(Event(3, "{1=1b,2=2103,3=0,4=0,5=21420,6={},7={},8={},9=-1,10=0b,20=0b}"), Event(3, Coat.Replace("LEVEL", "1").Replace("RESULT", "1")),
                 "frames 30", "click btn_PartsAndAttr", "frames 30", "screen");
+            Assert.DoesNotContain("go_attrs/attr0", screen);
+            screen = town.Run("click btn_PartsAndAttr", "frames 30", "screen");
             Assert.Contains("ID_FASHION_INTENSIFY_FRAME/material/lb_materialNum: 0/2", screen);
             Assert.Contains("list/0_template(Clone)/go_attrs/attr0: +45", screen);
         }
