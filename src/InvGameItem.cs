@@ -495,11 +495,11 @@ public class InvGameItem
     }
 
     /// <summary>
-    /// What the extra attributes add to a base value, for the strengthen view.
+    /// The base value without the extra attributes, for the strengthen view's next level.
     /// </summary>
     public int GetBaseAttrDataForRoleEX(ItemAddAttr nIndex)
     {
-        return GetAttrData(nIndex);
+        return GetBaseAttrDataForRole(nIndex, false);
     }
 
     public int GetBaseAttrDataForUI(ItemAddAttr nIndex)
@@ -592,11 +592,11 @@ public class InvGameItem
 
     /// <summary>
     /// Difference of each base attribute to the item worn in the same slot (a positive value is
-    /// better), in the order Attack, ArmorClass, HP, AllRes.
+    /// better), in the order of the tooltip's compare rows: HP, ArmorClass, Attack (its Damage).
     /// </summary>
     public int[] CompareEquip()
     {
-        ItemAddAttr[] attrs = { ItemAddAttr.ItemAttr_Attack, ItemAddAttr.ItemAttr_ArmorClass, ItemAddAttr.ItemAttr_HP, ItemAddAttr.ItemAttr_AllRes };
+        ItemAddAttr[] attrs = { ItemAddAttr.ItemAttr_HP, ItemAddAttr.ItemAttr_ArmorClass, ItemAddAttr.ItemAttr_Attack };
         int[] values = new int[attrs.Length];
         InvGameItem worn = null;
         int nSlot = baseItem.EQslot;

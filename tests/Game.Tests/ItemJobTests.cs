@@ -110,7 +110,10 @@ public class ItemJobTests
         Assert.Contains("ID_STORE_FRAME/OneKeySell_click", screen);
     }
 
-    /// <summary>#10 Equip from the bag and take off (the equipment list the town asks for, the server's item events).</summary>
+    /// <summary>
+    /// #10 Equip from the bag and take off (the equipment list the town asks for, the server's item
+    /// events); the orange blade's tooltip compares it with the worn sword, row by row.
+    /// </summary>
     [Fact]
     public void EquipmentGoesOnFromTheBagAndComesOff()
     {
@@ -118,8 +121,9 @@ public class ItemJobTests
         {
             "event 199 254=0 245={213=22b,214=0,215=47}",
             "reply 228 1=1b 2={1={2=2001,4=1,5=20001,9=1,10=0b,6={},7={},8={1=0,2=0}}}",
-            "event 3 254=0 245={1=2b,2=2002,3=1,4=1,5=20002,9=-1,10=0b,20=0b,6={},7={},8={1=0}}", "frames 10", "click btn_Role",
-            "frames 3", "click slot0", "frames 20", "click btn_two0", "frames 3",
+            "event 3 254=0 245={1=2b,2=2002,3=1,4=1,5=20002,9=-1,10=0b,20=0b,6={},7={},8={1=0}}",
+            "event 3 254=0 245={1=2b,2=2040,3=1,4=1,5=20040,9=-1,10=0b,20=0b,6={},7={},8={}}", "frames 10", "click btn_Role",
+            "frames 3", "click slot1", "frames 20", "screen", "click slot0", "frames 20", "click btn_two0", "frames 3",
             "event 3 254=0 245={1=2b,2=2002,3=1,4=1,5=20002,9=2,10=0b,20=0b,6={},7={},8={1=0}}", "frames 5", "click slot_Weapon",
             "frames 20", "click btn_One", "frames 3",
             "event 3 254=0 245={1=1b,2=2001,3=0,4=0,5=20001,9=1,10=0b,20=1b,6={},7={},8={}}",
@@ -127,6 +131,10 @@ public class ItemJobTests
         },
             (() => Town.Raised(OpCode.Raise_ChangeEquip, h => Convert.ToByte(h[OpParam.ChangeEquip_EquipType]) == (byte)ChangeEquipWay.Equip && (int)h[OpParam.ChangeEquip_ItemUid] == 2002), "the helm put on"),
             (() => Town.Raised(OpCode.Raise_ChangeEquip, h => Convert.ToByte(h[OpParam.ChangeEquip_EquipType]) == (byte)ChangeEquipWay.UnEquip && (int)h[OpParam.ChangeEquip_ItemUid] == 2001), "the sword taken off"));
+        Assert.Contains("Tooltip0/t_Equip/go_Compare/compare0/key: HP", screen);
+        Assert.Contains("Tooltip0/t_Equip/go_Compare/compare2/key: Damage", screen);
+        Assert.Contains("Tooltip0/t_Equip/go_Compare/compare2/value: [00ff00]+150[-]", screen);
+        Assert.Contains("Tooltip0/t_Equip/go_Btn/go_Two/btn_two0: Equip", screen);
         Assert.Contains("ID_ROLE_FRAME/slot_Head/icon [icon_item_helm]", screen);
         Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot0/icon [icon_item_sword]", screen);
     }
@@ -164,6 +172,7 @@ public class ItemJobTests
         },
             (() => Cost(CostOperate_UpSoul, (int)SoulSlot.SOUL_WEAPON), "the weapon slot strengthened"));
         Assert.Contains("ID_STRENGHT_LEVEL_DETIAL_FRAME/curGo/currentEffect: Attack  +50[00ff00](5%)[-]", screen);
+        Assert.Contains("ID_STRENGHT_LEVEL_DETIAL_FRAME/nextGo/nextEffect: Attack  +50[00ff00](10%)[-]", screen);
         Assert.Contains("ID_STRENGHT_LEVEL_DETIAL_FRAME/costGo/cost: 600", screen);
         Assert.Contains("lb_God: 4500", screen);
     }
