@@ -57,12 +57,12 @@ public class GemConversionFrame : IFrame
         btn_convert.onClick += delegate(GameObject go)
         {
             InvGameItem gem = SocketGemManager.MySocketGemManager.needConvertGem;
-            InvGameItem target = SocketGemManager.MySocketGemManager.tempConvertGem;
+            InvGameItem target = SocketGemManager.MySocketGemManager.selectedItem;
             if (null == gem.baseItem || null == target.baseItem)
             {
                 return;
             }
-            NetLogic.Instance.BaoshiZhuanhuan(42, gem.ItemUID, ItemNum, InlaidStones.dic[target.baseItem.uid].AttrType);
+            NetLogic.Instance.BaoshiZhuanhuan(42, gem.ItemUID, ItemNum, SocketGemManager.MySocketGemManager.selectedType);
         };
         btn_Close.onClick += delegate(GameObject go)
         {

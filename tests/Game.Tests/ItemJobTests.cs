@@ -207,6 +207,41 @@ public class ItemJobTests
         Assert.Contains("lb_God: 900", screen);
     }
 
+    /// <summary>
+    /// #13 Gem conversion, opened by the activity centre's gem activity (type 18): the bag's gems
+    /// fill the gem bag, the one put in offers the other attributes of its quality; without a
+    /// target nothing is sent, with the HP gem picked two attack gems are asked to become HP gems
+    /// and the server's gem events show the new gem in the gem bag.
+    /// </summary>
+    [Fact]
+    public void GemsConvertInTheGemActivity()
+    {
+        Func<Hashtable, bool> conversion = h => Convert.ToByte(h[OpParam.Information_Type]) == (byte)InformationType.GemChange;
+        using (var town = Town.Enter())
+        {
+            string screen = town.Run(
+                "event 199 254=0 245={213=22b,214=0,215=47}",
+                "event 3 254=0 245={1=2b,2=2010,3=5,4=5,5=20010,9=-1,10=0b,20=0b,6={},7={},8={}}", "frames 5",
+                "click btn_Activity", "frames 5", "event 55 254=0 245={0={1={0=1041,1=0,2=[0]}},1=0L}", "frames 10",
+                "click ID_ACTIVITY_CENTER_FRAME/m_offset/elem(Clone)/btn_Enter", "frames 10", "screen",
+                "click ID_GEM_BAG_FRAME/grid/slot0", "frames 20", "click btn_One", "frames 5", "click btn_Add",
+                "click btn_convert", "frames 10");
+            Assert.Contains("ID_GEM_BAG_FRAME/grid/slot0/icon [icon_gem_attack_1]", screen);
+            Assert.False(Town.Raised(OpCode.Raise_GetInformation, conversion), "a conversion without a target");
+            screen = town.Run("click items/slot22/CurItem", "frames 3", "screen", "click btn_convert", "frames 10",
+                "event 5 254=0 245={1=1b,2=2010,4=3,5=20010}", "event 5 254=0 245={1=2b,2=2014,4=2,5=20012}", "frames 10",
+                "screen");
+            Assert.True(Town.Raised(OpCode.Raise_GetInformation, h => conversion(h) && (int)h[OpParam.Information_Param] == 42
+                && (int)h[OpParam.Information_Param2] == 2010 && (int)h[OpParam.Information_Param3] == 2
+                && (int)h[OpParam.Information_Param4] == 22), "no conversion of two attack gems into HP gems");
+            Assert.Contains("ID_GEM_CONVERSION_FRAME/needGem/icon [icon_gem_attack_1]", screen);
+            Assert.Contains("ID_GEM_CONVERSION_FRAME/items/slot22/icon [icon_gem_hp_1]", screen);
+            Assert.Contains("ID_GEM_CONVERSION_FRAME/lb_Num: 2", screen);
+            Assert.Contains("ID_GEM_BAG_FRAME/grid/slot0/label: 3", screen);
+            Assert.Contains("ID_GEM_BAG_FRAME/grid/slot1/icon [icon_gem_hp_1]", screen);
+        }
+    }
+
     /// <summary>#14 Wash an equipment's attributes, keep the result.</summary>
     [Fact]
     public void EquipmentAttributesWashAndKeep()
