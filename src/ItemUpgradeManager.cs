@@ -160,6 +160,7 @@ public class ItemUpgradeManager
         {
             itemDestination = item;
         }
+        ShowInheritItems();
         if (onRefreshInherit != null)
         {
             onRefreshInherit();
@@ -170,6 +171,20 @@ public class ItemUpgradeManager
     {
         itemSource = null;
         itemDestination = null;
+        ShowInheritItems();
+    }
+
+    /// <summary>
+    /// The inherit frame's two slots show the items put in, the giving one first.
+    /// </summary>
+    void ShowInheritItems()
+    {
+        InheritFrame frame = CommonUIManager.Instance.GetFrame(ID_FRAME.ID_INHERIT_FRAME) as InheritFrame;
+        if (null != frame)
+        {
+            frame.m_Items[0].Item = itemSource;
+            frame.m_Items[1].Item = itemDestination;
+        }
     }
 
     /// <summary>

@@ -313,6 +313,8 @@ public class ItemJobTests
             (() => Cost(CostOperate_UpEquip, 2040), "the blade upgraded"),
             (() => Information(InformationType.EquipInherit, 2001), "the sword's attributes inherited"));
         Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot0/icon [icon_item_orange_blade_2]", screen);
+        Assert.Contains("ID_INHERIT_FRAME/item0/icon [icon_item_sword]", screen);
+        Assert.Contains("ID_INHERIT_FRAME/item1/icon [icon_item_orange_blade_2]", screen);
         Assert.Contains("ID_INHERIT_FRAME/lb_Cost: 5000", screen);
     }
 
@@ -379,6 +381,9 @@ public class ItemJobTests
         },
             (() => Information(InformationType.Jewelry, 2), "the ring advanced"));
         Assert.Contains("ID_JEWELRY_ADVANCED_FRAME/successRateNum: 50%", screen);
+        Assert.Contains("ID_JEWELRY_ADVANCED_FRAME/item2/icon [icon_jewel_stone]", screen);
+        Assert.Contains("ID_JEWELRY_ADVANCED_FRAME/item2/label: 3", screen);
+        Assert.Contains("ID_JEWELRY_ADVANCED_FRAME/item3/icon [icon_jewel_ring_2]", screen);
         Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot0/icon [icon_jewel_ring_2]", screen);
         Assert.Contains("FontEffect(Clone): LOrderSuccess", screen);
     }
