@@ -110,7 +110,10 @@ public class ItemJobTests
         Assert.Contains("ID_STORE_FRAME/OneKeySell_click", screen);
     }
 
-    /// <summary>#10 Equip from the bag and take off (the equipment list the town asks for, the server's item events).</summary>
+    /// <summary>
+    /// #10 Equip from the bag and take off (the equipment list the town asks for, the server's item
+    /// events); the orange blade's tooltip compares it with the worn sword, row by row.
+    /// </summary>
     [Fact]
     public void EquipmentGoesOnFromTheBagAndComesOff()
     {
@@ -118,8 +121,9 @@ public class ItemJobTests
         {
             "event 199 254=0 245={213=22b,214=0,215=47}",
             "reply 228 1=1b 2={1={2=2001,4=1,5=20001,9=1,10=0b,6={},7={},8={1=0,2=0}}}",
-            "event 3 254=0 245={1=2b,2=2002,3=1,4=1,5=20002,9=-1,10=0b,20=0b,6={},7={},8={1=0}}", "frames 10", "click btn_Role",
-            "frames 3", "click slot0", "frames 20", "click btn_two0", "frames 3",
+            "event 3 254=0 245={1=2b,2=2002,3=1,4=1,5=20002,9=-1,10=0b,20=0b,6={},7={},8={1=0}}",
+            "event 3 254=0 245={1=2b,2=2040,3=1,4=1,5=20040,9=-1,10=0b,20=0b,6={},7={},8={}}", "frames 10", "click btn_Role",
+            "frames 3", "click slot1", "frames 20", "screen", "click slot0", "frames 20", "click btn_two0", "frames 3",
             "event 3 254=0 245={1=2b,2=2002,3=1,4=1,5=20002,9=2,10=0b,20=0b,6={},7={},8={1=0}}", "frames 5", "click slot_Weapon",
             "frames 20", "click btn_One", "frames 3",
             "event 3 254=0 245={1=1b,2=2001,3=0,4=0,5=20001,9=1,10=0b,20=1b,6={},7={},8={}}",
@@ -127,6 +131,10 @@ public class ItemJobTests
         },
             (() => Town.Raised(OpCode.Raise_ChangeEquip, h => Convert.ToByte(h[OpParam.ChangeEquip_EquipType]) == (byte)ChangeEquipWay.Equip && (int)h[OpParam.ChangeEquip_ItemUid] == 2002), "the helm put on"),
             (() => Town.Raised(OpCode.Raise_ChangeEquip, h => Convert.ToByte(h[OpParam.ChangeEquip_EquipType]) == (byte)ChangeEquipWay.UnEquip && (int)h[OpParam.ChangeEquip_ItemUid] == 2001), "the sword taken off"));
+        Assert.Contains("Tooltip0/t_Equip/go_Compare/compare0/key: HP", screen);
+        Assert.Contains("Tooltip0/t_Equip/go_Compare/compare2/key: Damage", screen);
+        Assert.Contains("Tooltip0/t_Equip/go_Compare/compare2/value: [00ff00]+150[-]", screen);
+        Assert.Contains("Tooltip0/t_Equip/go_Btn/go_Two/btn_two0: Equip", screen);
         Assert.Contains("ID_ROLE_FRAME/slot_Head/icon [icon_item_helm]", screen);
         Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot0/icon [icon_item_sword]", screen);
     }
@@ -164,6 +172,7 @@ public class ItemJobTests
         },
             (() => Cost(CostOperate_UpSoul, (int)SoulSlot.SOUL_WEAPON), "the weapon slot strengthened"));
         Assert.Contains("ID_STRENGHT_LEVEL_DETIAL_FRAME/curGo/currentEffect: Attack  +50[00ff00](5%)[-]", screen);
+        Assert.Contains("ID_STRENGHT_LEVEL_DETIAL_FRAME/nextGo/nextEffect: Attack  +50[00ff00](10%)[-]", screen);
         Assert.Contains("ID_STRENGHT_LEVEL_DETIAL_FRAME/costGo/cost: 600", screen);
         Assert.Contains("lb_God: 4500", screen);
     }
@@ -196,6 +205,41 @@ public class ItemJobTests
         Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot1/icon [icon_gem_attack_2]", screen);
         Assert.Contains("page0/slot0/label: 2", screen);
         Assert.Contains("lb_God: 900", screen);
+    }
+
+    /// <summary>
+    /// #13 Gem conversion, opened by the activity centre's gem activity (type 18): the bag's gems
+    /// fill the gem bag, the one put in offers the other attributes of its quality; without a
+    /// target nothing is sent, with the HP gem picked two attack gems are asked to become HP gems
+    /// and the server's gem events show the new gem in the gem bag.
+    /// </summary>
+    [Fact]
+    public void GemsConvertInTheGemActivity()
+    {
+        Func<Hashtable, bool> conversion = h => Convert.ToByte(h[OpParam.Information_Type]) == (byte)InformationType.GemChange;
+        using (var town = Town.Enter())
+        {
+            string screen = town.Run(
+                "event 199 254=0 245={213=22b,214=0,215=47}",
+                "event 3 254=0 245={1=2b,2=2010,3=5,4=5,5=20010,9=-1,10=0b,20=0b,6={},7={},8={}}", "frames 5",
+                "click btn_Activity", "frames 5", "event 55 254=0 245={0={1={0=1041,1=0,2=[0]}},1=0L}", "frames 10",
+                "click ID_ACTIVITY_CENTER_FRAME/m_offset/elem(Clone)/btn_Enter", "frames 10", "screen",
+                "click ID_GEM_BAG_FRAME/grid/slot0", "frames 20", "click btn_One", "frames 5", "click btn_Add",
+                "click btn_convert", "frames 10");
+            Assert.Contains("ID_GEM_BAG_FRAME/grid/slot0/icon [icon_gem_attack_1]", screen);
+            Assert.False(Town.Raised(OpCode.Raise_GetInformation, conversion), "a conversion without a target");
+            screen = town.Run("click items/slot22/CurItem", "frames 3", "screen", "click btn_convert", "frames 10",
+                "event 5 254=0 245={1=1b,2=2010,4=3,5=20010}", "event 5 254=0 245={1=2b,2=2014,4=2,5=20012}", "frames 10",
+                "screen");
+            Assert.True(Town.Raised(OpCode.Raise_GetInformation, h => conversion(h) && (int)h[OpParam.Information_Param] == 42
+                && (int)h[OpParam.Information_Param2] == 2010 && (int)h[OpParam.Information_Param3] == 2
+                && (int)h[OpParam.Information_Param4] == 22), "no conversion of two attack gems into HP gems");
+            Assert.Contains("ID_GEM_CONVERSION_FRAME/needGem/icon [icon_gem_attack_1]", screen);
+            Assert.Contains("ID_GEM_CONVERSION_FRAME/items/slot22/icon [icon_gem_hp_1]", screen);
+            Assert.Contains("ID_GEM_CONVERSION_FRAME/lb_Num: 2", screen);
+            Assert.Contains("ID_GEM_BAG_FRAME/grid/slot0/label: 3", screen);
+            Assert.Contains("ID_GEM_BAG_FRAME/grid/slot1/icon [icon_gem_hp_1]", screen);
+        }
     }
 
     /// <summary>#14 Wash an equipment's attributes, keep the result.</summary>
@@ -269,6 +313,8 @@ public class ItemJobTests
             (() => Cost(CostOperate_UpEquip, 2040), "the blade upgraded"),
             (() => Information(InformationType.EquipInherit, 2001), "the sword's attributes inherited"));
         Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot0/icon [icon_item_orange_blade_2]", screen);
+        Assert.Contains("ID_INHERIT_FRAME/item0/icon [icon_item_sword]", screen);
+        Assert.Contains("ID_INHERIT_FRAME/item1/icon [icon_item_orange_blade_2]", screen);
         Assert.Contains("ID_INHERIT_FRAME/lb_Cost: 5000", screen);
     }
 
@@ -335,6 +381,9 @@ public class ItemJobTests
         },
             (() => Information(InformationType.Jewelry, 2), "the ring advanced"));
         Assert.Contains("ID_JEWELRY_ADVANCED_FRAME/successRateNum: 50%", screen);
+        Assert.Contains("ID_JEWELRY_ADVANCED_FRAME/item2/icon [icon_jewel_stone]", screen);
+        Assert.Contains("ID_JEWELRY_ADVANCED_FRAME/item2/label: 3", screen);
+        Assert.Contains("ID_JEWELRY_ADVANCED_FRAME/item3/icon [icon_jewel_ring_2]", screen);
         Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot0/icon [icon_jewel_ring_2]", screen);
         Assert.Contains("FontEffect(Clone): LOrderSuccess", screen);
     }
