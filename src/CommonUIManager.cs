@@ -313,8 +313,8 @@ public class CommonUIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// true shows the main frame that fits the scene: the guider's in the tutorial, the dungeon's
-    /// inside a copy, else the city's; false hides it.
+    /// true shows the main frame that fits the scene: the guider's in the tutorial, the guild copies'
+    /// or the dungeon's inside a copy, else the city's; false hides it.
     /// </summary>
     public bool MainFrameEnable
     {
@@ -332,6 +332,11 @@ public class CommonUIManager : MonoBehaviour
             if (Game.Instance.IsGuider)
             {
                 id = ID_FRAME.ID_REALY_GUIDER_MAIN_FRAME;
+            }
+            else if (CopyManager.MyCopyManager.m_nCurrentCopyType == 10 || CopyManager.MyCopyManager.m_nCurrentCopyType == 12 || CopyManager.MyCopyManager.m_nCurrentCopyType == 14)
+            {
+                // the guild boss, monster and guard copies: the HUD that enters and leaves their battles (WorldBossFubenFrame)
+                id = ID_FRAME.ID_WORLD_BOSS_FUBEN_FRAME;
             }
             else if (CopyManager.MyCopyManager.m_nCurrentCopyID > 0)
             {

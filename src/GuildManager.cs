@@ -688,6 +688,11 @@ public class GuildManager
                     GuildMemberInfo member = ReadMember(table);
                     dic_GuildMemberList[member.m_memberID] = member;
                 }
+                // the hero's own duty, as the boss's opening checks it
+                if (FindMember(Hero.MyHero.RoleId) != null)
+                {
+                    Hero.MyHero.RoleLoginData.guildDuty = FindMember(Hero.MyHero.RoleId).m_duty;
+                }
                 if (ev == GuildEventEnum.GetGuildMemberList)
                 {
                     // An open member frame is redrawn; otherwise it opens (and draws itself).
@@ -894,6 +899,13 @@ public class GuildManager
                 if (GuildPKManager.MyManager.onOpenGuildCastleFrame != null)
                 {
                     GuildPKManager.MyManager.onOpenGuildCastleFrame();
+                }
+                break;
+            case GuildEventEnum.IsOpenGuildCastle:
+                // The castle picked on the war tab may be defended or fought: the tab opens its window.
+                if (GuildActivityFrame.Instance != null && GuildActivityFrame.Instance.gameObject.activeInHierarchy)
+                {
+                    GuildActivityFrame.Instance.ProcessWarIsOpenFirst();
                 }
                 break;
             case GuildEventEnum.GuildCombatSettlement:
