@@ -32,8 +32,16 @@ public class PvpGuildJobTests
         string screen;
         using (var town = Town.Enter())
         {
-            town.Answer("click btn_Guild", "frames 30", GuildReply(GuildEventEnum.SeachGuildList, "18={1={2=7,1=Knights,4=12,8=Arthur}}"), "frames 30",
-                "click btn_CreateUnion", "frames 5", "click ID_CREATE_GUILD_FRAME/btn_OK", "frames 20");
+            screen = town.Answer("click btn_Guild", "frames 30", GuildReply(GuildEventEnum.SeachGuildList, "18={1={2=7,1=Knights,4=12,8=Arthur}}"), "frames 30",
+                "click btn_CreateUnion", "frames 20", "screen");
+            Assert.Contains("ID_GUILD_LIST_FRAME/item0/lab_UnionNum: 12/20", screen);
+            Assert.Contains("ID_GUILD_LIST_FRAME/lab_Gem_num: 50", screen);
+            Assert.Contains("ID_GUILD_LIST_FRAME/lab_Gold_num: 5000", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughLevel", screen);
+            Assert.DoesNotContain("ID_CREATE_GUILD_FRAME", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughGem", town.Answer(Level10, "frames 5", "click btn_CreateUnion", "frames 40", "screen"));
+
+            town.Answer(Gems50, Gold5000, "frames 5", "click btn_CreateUnion", "frames 5", "click ID_CREATE_GUILD_FRAME/btn_OK", "frames 20");
             Assert.Contains("FontEffect(Clone): InputUnionName", town.Answer("screen"));
             Assert.False(SentGuild(GuildEventEnum.CreateGuild));
 
@@ -90,6 +98,10 @@ public class PvpGuildJobTests
             Assert.True(ArenaManager.MyArenaManager.pkEnd);
         }
         Assert.Contains("ID_TOURNAMENT_STATUS/go_Result/go_ResultTour/loc_text: FightingWin", screen);
+        // the win's reward (GameDefine_ArenaEnd_*, the win's column)
+        Assert.Contains("ID_TOURNAMENT_STATUS/lb_gold_Num: 500", screen);
+        Assert.Contains("ID_TOURNAMENT_STATUS/lb_AP_Num: 10", screen);
+        Assert.Contains("ID_TOURNAMENT_STATUS/lb_PeerageNum: 20", screen);
     }
 
     [Fact]
@@ -98,9 +110,15 @@ public class PvpGuildJobTests
         string screen;
         using (var town = Town.Enter())
         {
-            screen = town.Answer(Level10, "frames 5", "click btn_Archangel", "frames 10", "reply 161 1=8b 2=1b 5=3 4=0", "frames 10", "screen");
+            // no fight left: the next is bought for 20 gems (GameDefine_Angell_BuyCountGem), which the new role lacks
+            screen = town.Answer(Level10, "frames 5", "click btn_Archangel", "frames 10", "reply 161 1=8b 2=1b 5=0 4=0", "frames 10",
+                "click ID_ARCHANGE_FRAME/btn_search", "frames 20", "screen");
             Assert.Contains("ID_ARCHANGE_FRAME/lb_remaing: RemainingTimes", screen);
-            town.Answer("click ID_ARCHANGE_FRAME/btn_search", "frames 10", "reply 161 1=3b 2=1b 6=21L", "frames 10");
+            Assert.Contains("FontEffect(Clone): NotEnoughGem", screen);
+            Assert.DoesNotContain("MessageBox", screen);
+            screen = town.Answer("event 199 254=0 245={213=3b,214=0,215=20}", "frames 5", "click ID_ARCHANGE_FRAME/btn_search", "frames 10", "screen");
+            Assert.Contains("MessageBox/loc_Text: CostGemBuyCombatCount", screen);
+            town.Answer("click MessageBox/btn_Ok", "frames 10", "reply 161 1=3b 2=1b 6=21L", "frames 10");
             Assert.True(Town.Sent(OpCode.Raise_OtherDateInfo, p => (long)p[(byte)E_GETOTHERROLEDATA.ROLE_ID] == 21L && (byte)p[(byte)E_GETOTHERROLEDATA.ROLE_DATA_OPERATETYPE] == (byte)PKType.PK_Angell));
             town.Answer(Opponent(21, "Galahad", PKType.PK_Angell), "frames 2000");
             Assert.True(Town.Sent(OpCode.Raise_Angell_CustomOpCode, p => Convert.ToByte(p[(byte)AngellCustomCode.EventKey]) == (byte)Lite.Angell.AngellRequestCode.Angell_CombatEnd && (int)p[(byte)AngellCustomCode.IsWin] == 1));
@@ -130,6 +148,8 @@ public class PvpGuildJobTests
             screen = town.Answer("screen");
         }
         Assert.Contains("go_ResultMine/loc_MineText: MineFightWin", screen);
+        // the loot of Lancelot's mine, of the first kind (GameDefine_HolePkMoney)
+        Assert.Contains("go_ResultMine/lb_MineGold: 3000", screen);
     }
 
     [Fact]
@@ -157,10 +177,13 @@ public class PvpGuildJobTests
         Assert.Contains("go_ResultRob/loc_RobResult: RobTreasureFightWin", screen);
     }
 
-    /// <summary>The hero founds Camelot and its member list (knight the chairman, Gawain) opens.</summary>
+    /// <summary>What founding a guild asks besides level 10 (GameDefine_Guild): 50 gems and 5000 gold, as the server gives them.</summary>
+    const string Gems50 = "event 199 254=0 245={213=3b,214=0,215=50}", Gold5000 = "event 199 254=0 245={213=6b,214=0,215=5000}";
+
+    /// <summary>The hero (level 10) founds Camelot and its member list (knight the chairman, Gawain) opens.</summary>
     static void FoundCamelot(Town town)
     {
-        town.Answer("click btn_Guild", "frames 30", GuildReply(GuildEventEnum.SeachGuildList, "18={1={2=7,1=Knights,4=12,8=Arthur}}"), "frames 30",
+        town.Answer(Level10, Gems50, Gold5000, "click btn_Guild", "frames 30", GuildReply(GuildEventEnum.SeachGuildList, "18={1={2=7,1=Knights,4=12,8=Arthur}}"), "frames 30",
             "click btn_CreateUnion", "frames 5", "type in_UnionName Camelot", "click ID_CREATE_GUILD_FRAME/btn_OK", "frames 10",
             GuildReply(GuildEventEnum.CreateGuild, "18={1={2=12,1=Camelot,4=2,8=knight,13=Welcome}}"), "frames 10",
             GuildReply(GuildEventEnum.GetGuildMemberList, Members), "frames 10");
@@ -173,10 +196,17 @@ public class PvpGuildJobTests
         using (var town = Town.Enter())
         {
             FoundCamelot(town);
-            town.Answer("click ID_GUILD_MEMBER_LIST_FRAME/btn_Donate", "frames 5", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 10");
+            // the day's first donation costs 1000 gold for 100 guild gold and 40 contribution, the next 12 gems for 110 and 44 (GameDefine_GuildDonation*)
+            screen = town.Answer("click ID_GUILD_MEMBER_LIST_FRAME/btn_Donate", "frames 5", "screen", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 10");
+            Assert.Contains("ID_GUILD_DONATE_FRAME/lab_GemNum: 1000", screen);
+            Assert.Contains("ID_GUILD_DONATE_FRAME/spr_Icon [Gold]", screen);
+            Assert.Contains("ID_GUILD_DONATE_FRAME/lab_GuildMoney: 100", screen);
+            Assert.Contains("ID_GUILD_DONATE_FRAME/lab_Contribution: 40", screen);
             Assert.True(SentGuild(GuildEventEnum.Donation));
             screen = town.Answer(GuildReply(GuildEventEnum.Donation, "58=1 16=40"), "frames 10", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 20", "screen");
             Assert.Contains("ID_GUILD_DONATE_FRAME/lab_MyContribution: 40", screen);
+            Assert.Contains("ID_GUILD_DONATE_FRAME/lab_GemNum: 12", screen);
+            Assert.Contains("ID_GUILD_DONATE_FRAME/lab_GuildMoney: 110", screen);
             Assert.Contains("FontEffect(Clone): NotDonateCount", screen);
 
             town.Answer("click ID_GUILD_DONATE_FRAME/btn_Close", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Blessing", "frames 10");
@@ -202,22 +232,57 @@ public class PvpGuildJobTests
     }
 
     [Fact]
-    public void Job39TheGuildWarShowsTheCastlesAndAMemberOfAnotherGuildIsFoughtAndTheBossRoomAskedFor()
+    public void Job39TheFounderOpensTheGuildBossAndEntersItsRoomUnderTheGuildCopiesHUD()
     {
         string screen;
         using (var town = Town.Enter())
         {
             FoundCamelot(town);
-            town.Answer(Level10, GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
+            // the day's first opening is paid from the guild's gold (GameDefine_GuildOpenBoss: 1000), which the new guild lacks
+            screen = town.Answer(GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
                 "click ID_GUILD_ACTIVITY_REAME/btn_GuildBoss", "frames 10",
-                "event 67 254=0 245={0=12b,1={3=true,4=1,5=false,6=2,7=0,8=60000,9=600000,10=-1}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/Contents/boss/btn_Go", "frames 10");
-            Assert.True(Town.Sent((byte)E_OP_TYPE.ENTER_GUILD_BOSS_ROOM));
+                "event 67 254=0 245={0=12b,1={3=false,4=0,5=false,6=2,7=0,8=60000,9=600000,10=-1}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/Contents/boss/btn_Open", "frames 10", "screen");
+            Assert.Contains("Contents/boss/lb_CostGold: 1000", screen);
+            Assert.Contains("FontEffect(Clone): guildGoldInsufficient", screen);
+            Assert.DoesNotContain("NoOperateRight", screen);
+            // the second is paid with 50 of the hero's gems
+            screen = town.Answer("event 67 254=0 245={0=12b,1={3=false,4=1,5=false,6=2,7=0,8=60000,9=600000,10=-1}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/Contents/boss/btn_Open", "frames 10", "screen");
+            Assert.Contains("MessageBox/loc_Text: ConfirmCostGemOpenGuildBoss", screen);
+            town.Answer("click MessageBox/btn_Ok", "frames 10");
+            Assert.True(Town.Raised(OpCode.Raise_WorldCopy, t => (byte)t[OpParam.WorldCopy_Type] == (byte)WorldCopyCode.OPenBattle));
 
-            town.Answer("click ID_GUILD_ACTIVITY_REAME/btn_GuildWar", "frames 10");
+            town.Answer("event 67 254=0 245={0=12b,1={3=true,4=2,5=false,6=2,7=0,8=60000,9=600000,10=-1}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/Contents/boss/btn_Go", "frames 10");
+            Assert.True(Town.Sent((byte)E_OP_TYPE.ENTER_GUILD_BOSS_ROOM));
+            screen = town.Answer("reply 165 1=fuben2209 2=2209", "frames 200", "screen");
+        }
+        Assert.Equal("fuben2209", Application.loadedLevelName);
+        Assert.Contains("ID_WORLD_BOSS_FUBEN_FRAME/lb_Name: knight", screen);
+        Assert.DoesNotContain("ID_REALLY_FUBEN_MAIN_FRAME", screen);
+    }
+
+    [Fact]
+    public void Job39TheGuildWarShowsTheCastlesTheOwnCastlesDefendersAndAMemberOfAnotherGuildIsFought()
+    {
+        string screen;
+        using (var town = Town.Enter())
+        {
+            FoundCamelot(town);
+            town.Answer(GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
+                "click ID_GUILD_ACTIVITY_REAME/btn_GuildWar", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.GetGuildCastleList));
-            screen = town.Answer(GuildReply(GuildEventEnum.GetGuildCastleList, "18={1={110=0,2=7,1=Knights},2={110=1}}"), "frames 10", "screen");
+            screen = town.Answer(GuildReply(GuildEventEnum.GetGuildCastleList, "18={1={110=0,2=7,1=Knights},2={110=1,2=12,1=Camelot}}"), "frames 10", "screen");
             Assert.Contains("castles/castle0/opengroup/lb_guildname: Knights", screen);
             Assert.Contains("castles/castle1/opengroup/lb_minename: CastleGoblinHall", screen);
+
+            // the own castle's defenders are picked from the members; another guild's castle is fought only in the war's time
+            town.Answer("click castle1/btn", "frames 5", "click btn_defendchallenge", "frames 10");
+            Assert.True(SentGuild(GuildEventEnum.IsOpenGuildCastle, p => (int)p[(byte)OpGuildCastle.Castle_KuangqiId] == 1));
+            screen = town.Answer(GuildReply(GuildEventEnum.IsOpenGuildCastle), "frames 10", "screen");
+            Assert.Contains("defendchallengewindow/lb_title: DefendMember", screen);
+            Assert.Contains("defendchallengewindow/item1/lb_membername: Gawain", screen);
+            screen = town.Answer("click castle0/btn", "frames 5", "click btn_defendchallenge", "frames 10", GuildReply(GuildEventEnum.IsOpenGuildCastle), "frames 10", "screen");
+            Assert.Contains("FontEffect(Clone): CantFightCastle", screen);
+            Assert.DoesNotContain("defendchallengewindow", screen);
 
             town.Answer("click ID_GUILD_ACTIVITY_REAME/Contents/war/btn_War", "frames 10",
                 GuildReply(GuildEventEnum.GetGuildCombatList, "91=0 74={1={2=7,1=Knights,32=51L,33=Bedivere,101=3,105=1,104=0},2={2=9,1=Rangers,32=53L,33=Robin,101=2,105=3,104=1}}"),
@@ -270,6 +335,7 @@ public class PvpGuildJobTests
             Assert.True(Town.Raised(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 11L && (long)t[OpParam.PKEnd_LossId] == 1L));
         }
         Assert.Contains("ID_TOURNAMENT_STATUS/go_Result/go_ResultTour/loc_text: FightingFail", screen);
+        Assert.Contains("ID_TOURNAMENT_STATUS/lb_gold_Num: 100", screen);
     }
 
     [Fact]
