@@ -441,9 +441,10 @@ public class GuildSkillMenuFrame : IFrame
 
         if (active)
         {
-            // Each activation highlights the first tab without changing SkillType, so the
-            // highlight can disagree with the list shown.
-            Change(0);
+            // Each activation fills the lists from the role data and draws the first tab.
+            GuildSkillManager.MyGuildSkillManager.Init();
+            Index = -1;
+            OnBtnPersonalSkill(null);
         }
     }
 
