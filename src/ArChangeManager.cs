@@ -195,12 +195,14 @@ public class ArChangeManager
                 break;
             case AngellRequestCode.AngellShop_OpenUI:
             case AngellRequestCode.AngellShop_Refresh:
+            case AngellRequestCode.AngellShop_Buy:
+                // the buy's answer, as the opening's, carries the shop's list: a bought item at 0
                 {
                     Dictionary<int, int> items = new Dictionary<int, int>();
                     object list;
                     if (reply.TryGetValue((byte)AngellParameters.ShopItemList, out list) && list is Hashtable)
                     {
-                        foreach (KeyValuePair<object, object> e in (Hashtable)list)
+                        foreach (System.Collections.DictionaryEntry e in (Hashtable)list)
                         {
                             items[Convert.ToInt32(e.Key)] = Convert.ToInt32(e.Value);
                         }
@@ -210,7 +212,6 @@ public class ArChangeManager
                     AngellShopManager.Instance.SetRemainTime(ToInt(reply, AngellParameters.ResidueSeconds, 60));
                 }
                 break;
-            case AngellRequestCode.AngellShop_Buy:
             case AngellRequestCode.BaoXiangShop_Buy:
                 boughtItemIdSet.Add(ToInt(reply, AngellParameters.BuyItemID, -1));
                 AngellShopManager.Instance.RefreshTreasureBoxAmazShopItems();
