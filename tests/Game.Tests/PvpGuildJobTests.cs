@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ExitGames.Client.Photon;
 using Lite.Guild;
 using UnityEngine;
@@ -291,5 +292,85 @@ public class PvpGuildJobTests
         }
         Assert.Contains("ID_GUILD_ACTIVITY_REAME/lb_hunting: hunting", screen);
         Assert.True(GuildManager.Instance.isGuildHuntingOpend);
+    }
+
+    /// <summary>A guild skill's answer: the skill, its kind (1 the member's own) and, for a raise, the new level.</summary>
+    static string SkillReply(GuildEventEnum ev, string level = "")
+    {
+        return GuildReply(ev, (byte)GuildParameters.skillID + "=1001 " + (byte)GuildParameters.skillType + "=1b " + level);
+    }
+
+    static bool SentSkill(GuildEventEnum ev, int skill)
+    {
+        return SentGuild(ev, p => (int)p[(byte)OpCustomParamCode.GuildSkillID] == skill);
+    }
+
+    [Fact]
+    public void Job38TheMembersGuildSkillsAreListedAndOneIsLearnedAndRaisedWhileTheOtherWantsGold()
+    {
+        string screen;
+        using (var town = Town.Enter())
+        {
+            FoundCamelot(town);
+            town.Answer("click ID_GUILD_MEMBER_LIST_FRAME/btn_Donate", "frames 5", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 10",
+                GuildReply(GuildEventEnum.Donation, "58=1 16=40"), "frames 10", "click ID_GUILD_DONATE_FRAME/btn_Close", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Skill", "frames 10");
+            screen = town.Answer("click m_Grid/item(Clone)/btn#2", "frames 5", "click m_SkillDetail/btn_Learning", "frames 5", "click MessageBox/btn_Ok", "frames 30", "screen");
+            Assert.Contains("GuildSkillFrame/m_Grid/item(Clone)/lb_name: GuildSkillAttack", screen);
+            Assert.Contains("m_SkillDetail/obj_personal/obj_cost1/lb_cost1num: 500", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
+            Assert.False(SentSkill(GuildEventEnum.OpenSkill, 1002));
+
+            string[] learn = { "click m_Grid/item(Clone)/btn", "frames 5", "click m_SkillDetail/btn_Learning", "frames 5", "click MessageBox/btn_Ok", "frames 10" };
+            town.Answer(learn);
+            Assert.True(SentSkill(GuildEventEnum.OpenSkill, 1001));
+            town.Answer(SkillReply(GuildEventEnum.OpenSkill), "frames 10");
+            town.Answer(learn);
+            Assert.True(SentSkill(GuildEventEnum.UpLevelSkill, 1001));
+            screen = town.Answer(SkillReply(GuildEventEnum.UpLevelSkill, (byte)GuildParameters.skillLevel + "=1"), "frames 10", "screen");
+        }
+        Assert.Contains("m_Grid/item(Clone)/lb_name: GuildSkillAttack LV.1", screen);
+        Assert.Contains("m_Grid/item(Clone)/panel_level/lb_minandmaxlevel: 1 / 10", screen);
+    }
+
+    static bool SentAngell(Lite.Angell.AngellRequestCode code, int item = -1)
+    {
+        return Town.Sent(OpCode.Raise_Angell_CustomOpCode, p => Convert.ToByte(p[(byte)AngellCustomCode.EventKey]) == (byte)code && (item < 0 || (int)p[(byte)AngellCustomCode.ItemId] == item));
+    }
+
+    [Fact]
+    public void Job36TheElderOffersTheAngelShopFromLevel10AndTheTreasureStoreTheGoodsPickedInCopy2023()
+    {
+        string screen;
+        string[] buy = { "click slot0/btn_buy", "frames 5", "click MessageBox/btn_Ok", "frames 30" };
+        using (var town = new Town(Town.Flow.Select(l => l.Replace(Town.Role, Town.Role.Replace(",8=0,", ",8=20,"))).ToArray()))
+        {
+            screen = town.Answer("touch Npc1900", "frames 5", "click ID_NPC_FRAME/root/elem1", "frames 30", "screen");
+            Assert.Contains("FontEffect(Clone): AngellShopOpenLvLimitTip", screen);
+            Assert.False(SentAngell(Lite.Angell.AngellRequestCode.AngellShop_OpenUI));
+            town.Answer(Level10, "frames 5", "touch Npc1900", "frames 5", "click ID_NPC_FRAME/root/elem1", "frames 10");
+            Assert.True(SentAngell(Lite.Angell.AngellRequestCode.AngellShop_OpenUI));
+            town.Answer("reply 161 1=9b 2=1b 9={1=1,2=1} 12=0 4=3600", "frames 10");
+            screen = town.Answer(buy.Concat(new[] { "screen" }).ToArray());
+            Assert.Contains("ID_ANGELLSHOP_FRAME/slots/slot0/name: Item24001", screen);
+            Assert.Contains("ID_ANGELLSHOP_FRAME/slots/slot1/Money: 30", screen);
+            Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
+            Assert.False(SentAngell(Lite.Angell.AngellRequestCode.AngellShop_Buy));
+            town.Answer(new[] { "event 199 254=0 245={213=4b,214=0,215=500}", "frames 5" }.Concat(buy).ToArray());
+            Assert.True(SentAngell(Lite.Angell.AngellRequestCode.AngellShop_Buy, 1));
+            screen = town.Answer("reply 161 1=11b 2=1b 3=1 9={1=0,2=1} 12=0 4=3500", "frames 10", "screen");
+            Assert.Contains("ID_ANGELLSHOP_FRAME/slots/slot0/btn_buy/lb_btnTitle: btn_Buyed", screen);
+
+            town.Answer("touch FubenDoor_NORMAL", "frames 30", "reply 197 1={} 2=0", "frames 30", "click elem_Hero/btn_enter", "frames 10",
+                "click ID_NEW_FUBEN_FRAME_ELEM/btn_Enter", "frames 10", "click MessageBox/btn_Ok", "frames 10",
+                "reply 224 1=fuben2023 2=2023", "frames 300", "click btn_Leaver", "frames 5", "click MessageBox/btn_Ok", "frames 30",
+                "reply 231 1=zhucheng", "frames 300", "touch Npc1900", "frames 5", "click ID_NPC_FRAME/root/elem2", "frames 10");
+            Assert.True(Town.Sent((byte)E_OP_TYPE.ENTER_SINGLE_COPY, p => (int)p[(byte)INTO_MATCH_ROOM.IMR_COPY_ID] == 2023));
+            screen = town.Answer(buy.Concat(new[] { "screen" }).ToArray());
+            Assert.Contains("ID_TREASUREAMAZSTORE_FRAME/slots/slot0/name: Item24002", screen);
+            Assert.Contains("ID_TREASUREAMAZSTORE_FRAME/slots/slot1/Money: 60", screen);
+            Assert.True(SentAngell(Lite.Angell.AngellRequestCode.BaoXiangShop_Buy, 3));
+            screen = town.Answer("reply 161 1=12b 2=1b 3=3", "frames 10", "screen");
+        }
+        Assert.Contains("ID_TREASUREAMAZSTORE_FRAME/slots/slot0/btn_buy/lb_btnTitle: btn_Buyed", screen);
     }
 }
