@@ -380,7 +380,8 @@ public class PvpGuildJobTests
             FoundCamelot(town);
             town.Answer("click ID_GUILD_MEMBER_LIST_FRAME/btn_Donate", "frames 5", "click ID_GUILD_DONATE_FRAME/btn_Donate", "frames 10",
                 GuildReply(GuildEventEnum.Donation, "58=1 16=40"), "frames 10", "click ID_GUILD_DONATE_FRAME/btn_Close", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Skill", "frames 10");
-            screen = town.Answer("click m_Grid/item(Clone)/btn#2", "frames 5", "click m_SkillDetail/btn_Learning", "frames 5", "click MessageBox/btn_Ok", "frames 30", "screen");
+            // the founding's gold spent: the server's gold 0
+            screen = town.Answer("event 199 254=0 245={213=6b,214=0,215=0}", "frames 5", "click m_Grid/item(Clone)/btn#2", "frames 5", "click m_SkillDetail/btn_Learning", "frames 5", "click MessageBox/btn_Ok", "frames 30", "screen");
             Assert.Contains("GuildSkillFrame/m_Grid/item(Clone)/lb_name: GuildSkillAttack", screen);
             Assert.Contains("m_SkillDetail/obj_personal/obj_cost1/lb_cost1num: 500", screen);
             Assert.Contains("FontEffect(Clone): NotEnoughMoney", screen);
