@@ -17,6 +17,7 @@ public class GuiderMainFrame : IFrame
         base.OnLoad();
         btn_Leaver.onClick += delegate(GameObject go)
         {
+            CommonUIManager.Instance.HideAll(true);
             Game.Instance.GoLogin(false);
         };
     }

@@ -138,6 +138,9 @@ public class LoginFrame : IFrame {
 
 	void OnMPEventHandler(MPEventArgs args)
 	{
+		// The frame stays in the UI root: once the role screen is up or a role is being created, the role list is theirs
+		if (Game.Instance.bInSelectFrame || Game.bCreateRole)
+			return;
 		switch(args.Type)
 		{
 		case MPETypes.NO_ACCOUNT:

@@ -23,7 +23,6 @@ public class MyRoleFrame : IFrame
     public float speed = 100.0f;
     private void Start()
     {
-        MultiplayManager.Instance.onMPEvent += OnMPEventHandler;
         btn_st.onClick += OnStGame;
         btn_delete.onClick += OnDeleteRole;
         btn_Return.onClick += delegate(GameObject go)
@@ -53,10 +52,13 @@ public class MyRoleFrame : IFrame
     protected override void OnActive(bool active)
     {
         base.OnActive(active);
+        // the role list is this screen's while it is shown (role creation takes it over)
+        MultiplayManager.Instance.onMPEvent -= OnMPEventHandler;
         if (!active)
         {
             return;
         }
+        MultiplayManager.Instance.onMPEvent += OnMPEventHandler;
         GlobalTools.Instance.chatRecordList.Clear();
         Game.Instance.bInSelectFrame = true;
         lb_Name.text = Hero.MyHero.RoleLoginData.Name;

@@ -38,6 +38,21 @@ public class UIHintManager : MonoBehaviour
     void Awake()
     {
         instance = this;
+        GameSceneManager.onLeaveScene -= OnLeaveScene;
+        GameSceneManager.onLeaveScene += OnLeaveScene;
+    }
+
+    /// <summary>
+    /// The hints are those of the scene that gave them (its triggers, the tutorial's steps): a
+    /// scene left takes them along.
+    /// </summary>
+    static void OnLeaveScene()
+    {
+        s_Hints.Clear();
+        if (null != instance)
+        {
+            instance.loc_Hint.Key = string.Empty;
+        }
     }
 
     void OnDestroy()

@@ -60,6 +60,11 @@ public class AccountJobTests
                 Assert.Equal("RealLogin", Application.loadedLevelName);
                 Assert.Contains("ID_LOGIN_FRAME/btn_stGame" + NL, shown);
                 Assert.DoesNotContain("LoginTimeOut", shown);
+
+                // The login scene built again hands on the account server's answer: the game server is asked again.
+                town.Answer(Town.Flow[3..14]);
+                Assert.Equal(2, Town.Count(248));
+                Assert.Equal("dl_xr_b", Application.loadedLevelName);
             }
         }
         finally
@@ -174,10 +179,34 @@ public class AccountJobTests
             Assert.Equal("dl_xr_b", Application.loadedLevelName);
             Assert.Contains("ID_MYROLE_FRAME/lb_Name: lancelot" + NL, shown);
             Assert.DoesNotContain("go_Message", shown);
+            // Only the enter button enters the game.
+            Assert.Equal(0, Town.Count(231));
 
             Assert.Contains("go_Message/loc_Tip: DeleteRoleNotAllowed" + NL, town.Run("click btn_delete", "frames 2", "screen"));
             Assert.DoesNotContain("go_Message", town.Run("click go_Message/btn_Ok", "frames 5", "screen"));
             Assert.Equal(1, Town.Count(232));
+        }
+    }
+
+    [Fact]
+    public void TheLastRoleDeletedLeadsToRoleCreationWhoseNewRoleEntersTheGameOnce()
+    {
+        using (var town = new Town(Town.Flow[..14]))
+        {
+            town.Run("click btn_delete", "frames 2", "click go_Message/btn_Ok", "frames 5");
+            town.Answer("reply 232 rc=0");
+            for (int i = 0; i < 100 && Town.Count(247) < 2; i++)
+            {
+                town.Run("frames 10");
+            }
+            Assert.Contains("ID_SELECT_ROLE_FRAME", town.Answer("reply 247", "frames 250", "screen"));
+            Assert.Equal("dl_dt_a", Application.loadedLevelName);
+
+            town.Answer("touch Role1", "frames 40", "reply 190 1=Lancelot", "frames 30", "type roleNameInput knight", "click btn_create", "frames 30",
+                "reply 246 rc=1", "frames 30", "reply 247 0=1L 1=knight 2=1 3=0 4=1", "frames 30");
+            Assert.Equal(1, Town.Count(231));
+            town.Answer("reply 231 1=zhucheng 254=3 " + Town.Role, "frames 250");
+            Assert.Equal("zhucheng", Application.loadedLevelName);
         }
     }
 
@@ -204,11 +233,21 @@ public class AccountJobTests
             Assert.DoesNotContain("storyFrame0", shown);
             Assert.Contains("ID_REALY_GUIDER_MAIN_FRAME/btn_Leaver" + NL, shown);
             Assert.DoesNotContain("ID_REALY_GUIDER_MAIN_FRAME/skill", shown);
-            Assert.Equal("ClickGround", UIHintManager.instance.loc_Hint.key);
+            Assert.Contains("UIHintManager/loc_Hint: ClickGround" + NL, shown);
 
-            town.Run("click btn_Leaver", "frames 250");
+            shown = town.Run("click btn_Leaver", "frames 250", "screen");
             Assert.Equal("RealLogin", Application.loadedLevelName);
             Assert.False(Game.Instance.IsGuider);
+            Assert.Contains("ID_LOGIN_FRAME" + NL, shown);
+            Assert.DoesNotContain("ID_REALY_GUIDER_MAIN_FRAME", shown);
+            Assert.DoesNotContain("ClickGround", shown);
+
+            // Again with the second class: its preset gear and its class's skills.
+            town.Run("click btn_New", "frames 250", "touch Role2", "frames 40", "type roleNameInput hero", "click btn_StartGuider", "frames 150");
+            Assert.Equal(new[] { 160213, 722001, 723001, 724001, 725001, 726001, 727001 },
+                Hero.MyHero.myRoleData.Equipments.Take(7).Select(e => (int)e.baseItem.uid));
+            Assert.Same(Hero.MyHero.heroObj, Hero.MyHero.m_Controller.gameObject);
+            Assert.Equal(new[] { 20100, 20200 }, Hero.MyHero.myRoleData.PlayerSkill.Take(2).Select(k => k.m_nSkillID));
         }
     }
 

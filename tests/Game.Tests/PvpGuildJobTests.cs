@@ -61,9 +61,9 @@ public class PvpGuildJobTests
     /// An opponent's data as the other-role reply carries it (GlobalTools' GetOtherData_* tables:
     /// level, role type, name), for the kind of fight the request named.
     /// </summary>
-    static string Opponent(long id, string name, PKType type)
+    static string Opponent(long id, string name, PKType type, int roleType = 1)
     {
-        return "reply 192 10=" + (byte)type + "b 1=" + id + "L 3={} 4={} 8={} 7={1=3,2=-1,3=0,4=0,5=0,6=0,7=0,8=0,9=1,10=" + name + ",11=0,12=} 5={} 9={} 6={} 12={} 13={} 15={}";
+        return "reply 192 10=" + (byte)type + "b 1=" + id + "L 3={} 4={} 8={} 7={1=3,2=-1,3=0,4=0,5=0,6=0,7=0,8=0,9=" + roleType + ",10=" + name + ",11=0,12=} 5={} 9={} 6={} 12={} 13={} 15={}";
     }
 
     /// <summary>The server's word that the hero is level 10: he then outmatches the level-3 opponents above and wins the duel.</summary>
@@ -79,13 +79,15 @@ public class PvpGuildJobTests
             Assert.Contains("ID_TOURNAMENT_FRAME/slots/slot0/lb_name: Mordred", screen);
             Assert.Contains("ID_TOURNAMENT_FRAME/slots/slot1/lb_name: Morgana", screen);
 
-            town.Answer(Level10, "frames 5", "click slot0", "frames 10");
-            Assert.True(Town.Raised(OpCode.Raise_PKStart, t => (long)t[OpParam.PKStart_ChallangerID] == 9L));
-            town.Answer("event 31 254=0 245={0=0b,4=true,1=9L}", "frames 10");
-            Assert.True(Town.Sent(OpCode.Raise_OtherDateInfo, p => (long)p[(byte)E_GETOTHERROLEDATA.ROLE_ID] == 9L));
-            screen = town.Answer(Opponent(9, "Mordred", PKType.PK_Arena), "frames 2000", "screen");
-            Assert.Equal("Mordred", ArenaManager.MyArenaManager.m_Opponent.RoleName);
-            Assert.True(Town.Raised(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 9L));
+            // Morgana, of class 3 (the list's 8 and the other-role reply's 9), fights with her class's skills.
+            town.Answer(Level10, "frames 5", "click slot1", "frames 10");
+            Assert.True(Town.Raised(OpCode.Raise_PKStart, t => (long)t[OpParam.PKStart_ChallangerID] == 11L));
+            town.Answer("event 31 254=0 245={0=0b,4=true,1=11L}", "frames 10");
+            Assert.True(Town.Sent(OpCode.Raise_OtherDateInfo, p => (long)p[(byte)E_GETOTHERROLEDATA.ROLE_ID] == 11L));
+            screen = town.Answer(Opponent(11, "Morgana", PKType.PK_Arena, 3), "frames 2000", "screen");
+            Assert.Equal("Morgana", ArenaManager.MyArenaManager.m_Opponent.RoleName);
+            Assert.True(Hero.MyHero.HP < Hero.MyHero.MaxHP, "her blows land on the hero");
+            Assert.True(Town.Raised(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 11L));
             town.Answer("click ID_TOURNAMENT_STATUS/btn_close", "frames 5");
             Assert.True(ArenaManager.MyArenaManager.pkEnd);
         }
