@@ -225,9 +225,13 @@ public class Game : IPhotonPeerListener
         return m_GameMode == GameMode.MODE_NET;
     }
 
+    /// <summary>
+    /// In any copy of net play (not the town): CheckNeedToSend then sorts the copy into multi or
+    /// single by its kind and the room's members.
+    /// </summary>
     public bool IsMultiCopy()
     {
-        return m_GameMode == GameMode.MODE_NET && MultiplayManager.Instance.SceneType == SCENETYPE.SCENETYPE_MULTIPLAY_COPY;
+        return m_GameMode == GameMode.MODE_NET && MultiplayManager.Instance.SceneType != SCENETYPE.SCENETYPE_MAIN;
     }
 
     /// <summary>

@@ -96,6 +96,10 @@ public class MissionLogic_Agent
         if (Hero.MyHero.myRoleData.FindMissionByID(missionId, out data))
         {
             data.nStatus = (byte)status;
+            if (data.nStatus == EMissionStatus.finished)
+            {
+                data.nParam[0] = info.nParam1;
+            }
         }
         if (Hero.onMissionChanged != null)
         {

@@ -132,6 +132,14 @@ public class PveJobTests
             Assert.Contains("ID_NEW_FUBEN_FRAME_ELEM/lb_title: Copy2202", lowLevel);
             Assert.Contains("FontEffect(Clone): CopyLevelLow", lowLevel);
             Assert.False(Town.Sent((byte)E_OP_TYPE.ENTER_SINGLE_COPY));
+
+            // At level 5 with stamina the second copy is entered and loads its monsters (SceneMonsterConfig 2202).
+            town.Run("event 199 254=0 245={213=5b,214=0,215=5}", "event 199 254=0 245={213=21b,214=0,215=20}", "frames 10");
+            town.Run(Enter(1, 2202).Take(Enter(1, 2202).Length - 2).ToArray());
+            Assert.True(SentEnter(2202));
+            town.Run("reply 224 1=fuben2201 2=2202", "frames 200");
+            Assert.Equal(2202, CopyManager.MyCopyManager.m_nCurrentCopyID);
+            Assert.Equal(new[] { 40, 40 }, MonsterHealth());
         }
     }
 
@@ -148,6 +156,8 @@ public class PveJobTests
     {
         using (var town = new Town(StaminaFlow))
         {
+            // The server's current mission: kill the two monsters 2201 of this copy.
+            town.Run("reply 196 1={0=1,1=0}", "frames 10");
             town.Run(Enter(0, 2201));
             Assert.Equal(new[] { 40, 40 }, MonsterHealth());
             town.Run("touch Monster2201(Clone)", "frames 30");
@@ -156,10 +166,12 @@ public class PveJobTests
             town.Run("click skill0", "frames 30");
             Assert.Equal(2, CopyManager.MyCopyManager.m_CurrentCopyEvaluation.CopyKillNum);
             Assert.Equal(2201, (int)Raised(233)[(byte)OpParam.Material_Refresh_Material_dropid]);
+            Assert.Equal(1, Convert.ToInt32(Raised(OpCode.Raise_TaskSubmit)[OpParam.TaskSubmit_missionstatus]));
 
             town.Run("event 198 254=0 245={205={1={206=1,207=22001}},208=0,209=0,210=[0f,3f,0f]}", "frames 20");
             Assert.Empty(DropItemInfo.s_DropItemSets);
-            Assert.NotNull(Raised(135));
+            // The pick-up (135) is one of the messages CheckNeedToSend holds in a copy played alone.
+            Assert.Null(Raised(135));
             string end = town.Run("frames 130", "screen");
             Assert.Contains("UIRoot(Clone)/UICopySuccess: CopySuccess", end);
             var status = Raised(165);
@@ -176,6 +188,7 @@ public class PveJobTests
             string list = town.Run("reply 197 1={1={0=2201,1=[3,-1,-1],2=3,3=1,4=[1,0,0],5=0}} 2=0", "frames 30", "click elem0/btn_enter", "frames 10", "screen");
             Assert.Equal("zhucheng", Application.loadedLevelName);
             Assert.Contains("ID_NEW_FUBEN_FRAME/elem0/star2 [activity_14]", list);
+            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: KillMonsters(2/2)", list);
             Assert.Contains("ID_NEW_FUBEN_FRAME_ELEM/sp_pj [A]", list);
 
             // The claim (Raise_GetInformation) is one of the requests CheckNeedToSend lets out of
@@ -206,6 +219,13 @@ public class PveJobTests
             string noGems = town.Run("click btn_GemRelive", "frames 30", "screen");
             Assert.Contains("FontEffect(Clone): NotEnoughGem", noGems);
             Assert.Equal(0, Hero.MyHero.HP);
+
+            // With gems the paid revive waits for the server; its answer (event 41) brings the hero
+            // back by the monster, shielded by the revive's buff 401 while it strikes on.
+            town.Run("event 199 254=0 245={213=3b,214=0,215=50}", "frames 5", "click btn_GemRelive", "frames 10");
+            Assert.Equal(0, Hero.MyHero.HP);
+            town.Run("event 41 254=0 245={0=true,1=1b}", "frames 60");
+            Assert.InRange(Hero.MyHero.HP, Hero.MyHero.MaxHP - 60, Hero.MyHero.MaxHP);
 
             string back = town.Run("frames 450", "click btn_FreeRelive", "frames 10", "screen");
             Assert.Equal(Hero.MyHero.MaxHP, Hero.MyHero.HP);
@@ -413,6 +433,8 @@ public class PveJobTests
             Assert.Equal("fuben2208", Application.loadedLevelName);
             town.Run("touch Monster2201(Clone)", "frames 60");
             Assert.InRange(MonsterHealth()[0], 1, 99999);
+            // The boss room counts as a copy of net play: the hero's blows on the boss go to the server.
+            Assert.Equal(0, Convert.ToInt32(Raised((byte)ExitGames.Client.Photon.Lite.EventCode.ATTACK_MASTERCOPYMONSTERPLAYER)[(byte)EvendMasterAttackMulticopyMonsterPlayerProcParamType.EventMonstertId]));
             town.Run("event 67 254=0 245={0=2b,1={0=0L}}", "frames 30");
             Assert.Equal(1, CopyManager.MyCopyManager.m_CurrentCopyEvaluation.CopyKillNum);
             Assert.Contains("UIRoot(Clone)/UICopyTimeOver: CopyTimeOver", town.Run("event 67 254=0 245={0=6b,1={}}", "frames 10", "screen"));
@@ -473,7 +495,8 @@ public class PveJobTests
     }
     /// <summary>
     /// A tower floor's round comes from the scene's challenge creator: the hero starts at the
-    /// floor's place, the floor's two monsters fall and the floor counts as cleared with its grade.
+    /// floor's place, the floor's two monsters fall and the floor counts as cleared with its grade;
+    /// its end goes to the server. The second floor has its own round (ChallengeConfig 2203).
     /// </summary>
     [Fact]
     public void TheTowerFloorsRoundIsFoughtAndCleared()
@@ -481,9 +504,12 @@ public class PveJobTests
         using (var town = new Town(StaminaFlow))
         {
             town.Run(TowerFloors(1));
-            town.Run("click 0_floor(Clone)", "frames 10", "event 66 254=0 245={0=4b,1=0b}", "frames 10", "reply 224 1=fuben2206 2=2206", "frames 400");
+            town.Run("click 1_floor(Clone)", "frames 10", "event 66 254=0 245={0=4b,1=1b}", "frames 10", "reply 224 1=fuben2206 2=2206", "frames 400");
             Assert.Equal(2, CopyManager.MyCopyManager.m_CurrentCopyEvaluation.CopyKillNum);
             Assert.True(Hero.MyHero.myRoleData.m_SingleCopyStatus[2206].m_nCopyLevel[0] >= 0);
+            var end = Information(InformationType.FinishTower);
+            Assert.Equal(1, (byte)end[(byte)OpParam.Information_Param]);
+            Assert.Equal(CopyManager.MyCopyManager.m_CurrentCopyEvaluation.m_nStar, (byte)end[(byte)OpParam.Information_Param2]);
         }
     }
 }
