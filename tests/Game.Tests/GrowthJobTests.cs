@@ -234,34 +234,17 @@ public class GrowthJobTests
         }
     }
 
-    /// <summary>A wolf of monster type 21001 in the scene, as the region manager would spawn it.</summary>
-    static MonsterAI Wolf()
-    {
-        UnityEngine.GameObject go = new UnityEngine.GameObject("wolf");
-        go.layer = 9;
-        go.AddComponent<UnityEngine.BoxCollider>();
-        go.AddComponent<UnityEngine.NavMeshAgent>();
-        go.AddComponent<Health>();
-        MonsterAI ai = go.AddComponent<MonsterAI>();
-        ai.m_MonsterType = 21001;
-        return ai;
-    }
-
     [Fact]
-    public void MissionFromTheServerIsCountedByTheKillAndItsTraceOpensTheNextMissionsScreen()
+    public void MissionFromTheServerShowsItsCountAndItsTraceOpensTheNextMissionsScreen()
     {
         using (var town = Town.Enter())
         {
             // The server's word on the current mission (GET_MISSIONINFO: 0 the mission, 1 its status).
+            // The kill mission aims at copy 2201's two monsters (their kills: PveJobTests); one the server gives as finished shows its count reached.
             string screen = town.Run("reply 196 1={0=1,1=0}", "frames 30", "screen");
-            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: KillWolf(0/1)", screen);
-
-            MonsterAI wolf = Wolf();
-            town.Run("frames 5");
-            wolf.BeginDie();
-            screen = town.Run("frames 30", "screen");
-            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: KillWolf(1/1)", screen);
-            Assert.True(Town.Raised(OpCode.Raise_TaskSubmit));
+            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: KillMonsters(0/2)", screen);
+            screen = town.Run("reply 196 1={0=1,1=1}", "frames 30", "screen");
+            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: KillMonsters(2/2)", screen);
 
             // The next mission, a new-player step of skill training: its trace opens the training screen.
             screen = town.Run("reply 196 1={0=2,1=0}", "frames 30", "click task/btn_Task", "frames 30", "screen");

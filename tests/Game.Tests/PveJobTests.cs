@@ -134,8 +134,8 @@ public class PveJobTests
             Assert.False(Town.Sent((byte)E_OP_TYPE.ENTER_SINGLE_COPY));
 
             // At level 5 with stamina the second copy is entered and loads its monsters (SceneMonsterConfig 2202).
-            town.Run("event 199 254=0 245={213=5b,214=0,215=5}", "event 199 254=0 245={213=21b,214=0,215=20}", "frames 10");
-            town.Run(Enter(1, 2202).Take(Enter(1, 2202).Length - 2).ToArray());
+            town.Run("click MessageBox/btn_Cancel", "event 199 254=0 245={213=5b,214=0,215=5}", "event 199 254=0 245={213=21b,214=0,215=20}", "frames 10",
+                "click ID_NEW_FUBEN_FRAME_ELEM/btn_Enter", "frames 10", "click MessageBox/btn_Ok", "frames 10");
             Assert.True(SentEnter(2202));
             town.Run("reply 224 1=fuben2201 2=2202", "frames 200");
             Assert.Equal(2202, CopyManager.MyCopyManager.m_nCurrentCopyID);
