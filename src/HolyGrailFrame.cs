@@ -18,6 +18,20 @@ public class HolyGrailFrame : IFrame {
     {
         base.OnLoad();
         btn_close.onClick = OnClose;
+        GlobalTools.Instance.OnShowHolyGrail += OnShowHolyGrail;
+    }
+
+    /// <summary>
+    /// The top player's answer to the grail's question (ListManager's GetTop1Name) opens the frame.
+    /// </summary>
+    void OnShowHolyGrail()
+    {
+        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_HolyGrail_Frame);
+    }
+
+    void OnDestroy()
+    {
+        GlobalTools.Instance.OnShowHolyGrail -= OnShowHolyGrail;
     }
 
     private void OnClose(GameObject go)

@@ -60,6 +60,11 @@ public class Robot_logic : IPhotonPeerListener
                 }
                 peer.Service();
             }
+            // What NetLogic queued for a robot in the game (the match sign-up) goes on a robot's link.
+            if (m_GameCurStatus == RobotGameStatus.eInGame)
+            {
+                SendQueued();
+            }
             Thread.Sleep(10);
         }
     }
@@ -104,6 +109,7 @@ public class Robot_logic : IPhotonPeerListener
                 if (peer != null && Connected)
                 {
                     peer.OpRaiseEvent(red.ID, red.HashData, red.bReliable, 0, EventCaching.DoNotCache, red.sendGroup);
+                    UTools.__LogInfo(Account + " raised event " + red.ID);
                 }
             }
             EventDataQueue.Instance.DeRaiseData(out red);

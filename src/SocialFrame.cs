@@ -153,6 +153,7 @@ public partial class SocialFrame : IFrame
     {
         btn_Frend.onClick += (GameObject go) => { lb_Friend.text = lb_Friend.text=="-"?"+":"-"; Game.Instance.GetFriends(); ShowSocial(); };
         btn_BadGuy.onClick += (GameObject go) => { lb_BagGuy.text = lb_BagGuy.text == "-" ? "+" : "-"; Game.Instance.GetBadGuys(); ShowSocial(); };
+        btn_AddFriend.onClick += (GameObject go) => { addFriendBox.Show(); };
         
         if (GuildManager.Instance.IsGuildChat)
         {
@@ -1330,6 +1331,8 @@ public partial class SocialFrame : IFrame
     public UITableCol tb_SocialRoot;
     public UIEventListener btn_Frend;
     public UIEventListener btn_BadGuy;
+    public UIEventListener btn_AddFriend;
+    public UIAddFriendBox addFriendBox;
     private bool mRefreshCol = false;
 
     public UIDraggablePanel friendPannel;

@@ -122,7 +122,7 @@ public class NavigationJobTests
             Assert.True(Vector3.Distance(Hero.MyHero.heroObj.transform.position, new Vector3(-8, 0, 8)) <= 2.01f);
             Assert.Equal(13, Convert.ToInt32(Raised(OpCode.Raise_TopList).Single()[OpParam.TopList_type]));
 
-            string shown = town.Run("event 63 254=3 245={0=22b,1={0=5L,1=Arthur,2=12000,5={},7=1,8=0}}", "frames 5", "click btn_HolyGrail", "frames 2", "screen");
+            string shown = town.Run("event 63 254=3 245={0=22b,1={0=5L,1=Arthur,2=12000,5={},7=1,8=0}}", "frames 5", "screen");
             Assert.Contains("ID_HolyGrail_Frame/lb_userName: Arthur", shown);
             Assert.Contains("ID_HolyGrail_Frame/lb_fp: 12000", shown);
             // The model the frame shows: every part empty, the weapon's too (it has no fashion slot).
