@@ -272,6 +272,18 @@ public class BillingRewardJobTests
             string shown = town.Run("click ID_DAILY_REGISTER_FRAME/btn_Renew", "frames 20", "screen");
             Assert.Contains("FontEffect(Clone): NoNeedToRenew", shown);
             Assert.DoesNotContain("ID_SET_ACCOUNT_FRAME", shown);
+
+            // On day 4 three days are missed: each costs GameDefine 154's gems, which 0 gems can't pay.
+            Answer(town, "event 66 254=0 245={0=23b,1=0001-01-04T10:00:00,2=1b}");
+            Func<int> signIns = () => { Count(OpCode.Raise_GetInformation); lock (LocalServers.Received) return LocalServers.Received.Count(r => r.opCode == 253
+                && Convert.ToByte(r.parameters[244]) == OpCode.Raise_GetInformation && Convert.ToByte(((Hashtable)r.parameters[245])[OpParam.Information_Type]) == (byte)InformationType.DayReward); };
+            int asked = signIns();
+            shown = town.Run("click ID_DAILY_REGISTER_FRAME/btn_Renew", "frames 5", "click ID_SET_ACCOUNT_FRAME/btn_Max", "click ID_SET_ACCOUNT_FRAME/btn_OK", "frames 10", "screen");
+            Assert.Contains("MessageBox/loc_Text: NotEnoughGemtoRenewGotoPayFrame", shown);
+            Assert.Equal(asked, signIns());
+            Answer(town, "click MessageBox/btn_Cancel", "event 199 254=0 245={213=3b,214=30,215=30}");
+            town.Run("click ID_DAILY_REGISTER_FRAME/btn_Renew", "frames 5", "click ID_SET_ACCOUNT_FRAME/btn_Max", "click ID_SET_ACCOUNT_FRAME/btn_OK", "frames 10");
+            Assert.Equal(asked + 3, signIns());
         }
     }
 

@@ -266,8 +266,11 @@ public class NavigationJobTests
         Assert.DoesNotContain("gui: _1(", Start(Tool("Robot"), "field 2 1", "field 3 1", "gui Start", "frames 10", "screen"));
         lock (LocalServers.Received) Assert.Empty(LocalServers.Received);
 
+        // A new process has no tables: the robots' scene loads them.
+        NpcStore.dic.Clear();
         string shown = Start(Tool("Robot"), "gui Start", "frames 5", "field 1 127.0.0.1:5055", "field 2 1", "field 3 2", "gui Start", "frames 10", "screen",
             "gui _1( 2)", "frames 2", "reply 248 rc=1", "frames 20", "reply 247 0=11L 1=_1 2=1 3=0 4=1", "frames 20", "reply 231 1=zhucheng", "frames 20", "screen",
+            "gui _1( 9)", "frames 2", "gui baoming", "frames 20",
             "gui _2( 2)", "frames 2", "reply 248 rc=0", "frames 20", "screen");
         Assert.Contains("gui:  Robot count:2" + Environment.NewLine + "gui:  LogIn count:" + Environment.NewLine + "gui: _1( 2)" + Environment.NewLine + "gui: _2( 2)", shown);
         Assert.Contains("gui: _1( 9)", shown);
@@ -279,5 +282,8 @@ public class NavigationJobTests
             Assert.Equal(11L, LocalServers.Received.Single(r => r.opCode == 231).parameters[0]);
             Assert.Equal("_2", LocalServers.Received.Single(r => r.opCode == (byte)E_OP_TYPE.CREATE_ACCOUNT).parameters[0]);
         }
+        // In the game the robot buys from a store of the tables, and its match sign-up goes out too.
+        Assert.Contains(Raised(OpCode.Raise_Use_Item), h => NpcStore.dic.ContainsKey((int)h[OpParam.UseItem_param]));
+        Assert.Equal(11L, Raised(OpCode.Raise_MatchSingUp).Single()[OpParam.MatchSingUp_roleids] is Hashtable ids ? ids[(byte)0] : null);
     }
 }

@@ -126,6 +126,8 @@ public class PveJobTests
 
             string noStamina = town.Run("click ID_NEW_FUBEN_FRAME_ELEM/btn_Enter", "frames 30", "screen");
             Assert.Contains("FontEffect(Clone): NotEnoughGP", noStamina);
+            // VIP 0 may still buy stamina (5 a day): the offer to buy it.
+            Assert.Contains("MessageBox/loc_Text: BuyGPTip", noStamina);
             Assert.DoesNotContain("OnEnterCopyTip", noStamina);
 
             string lowLevel = town.Run("click elem1/btn_enter", "frames 10", "click ID_NEW_FUBEN_FRAME_ELEM/btn_Enter", "frames 30", "screen");

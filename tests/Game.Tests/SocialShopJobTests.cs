@@ -89,8 +89,9 @@ public class SocialShopJobTests
             Assert.Contains("ID_SOCIAL_FRAME/friendRoot/friendTemplate(Clone)/up: Morgan", screen);
             Assert.Contains("ID_SOCIAL_FRAME/lb_friendnum: MyFriends(1/2)", screen);
 
-            // An empty name sends nothing and the box stays.
-            screen = town.Run("click addFriendBox/btn_Ok", "frames 30", "screen");
+            // The frame's add button shows the box; an empty name sends nothing and the box stays.
+            Assert.DoesNotContain("ID_SOCIAL_FRAME/addFriendBox/btn_Ok", screen);
+            screen = town.Run("click btn_AddFriend", "frames 2", "click addFriendBox/btn_Ok", "frames 30", "screen");
             Assert.False(Town.Raised(162));
             Assert.Contains("ID_SOCIAL_FRAME/addFriendBox/btn_Ok", screen);
 
@@ -99,6 +100,10 @@ public class SocialShopJobTests
             screen = town.Run("event 14 254=3 245={7=1b,8=0b,0=13L,1=Percival,2=22,3=1,5=0,6=2}", "frames 30", "screen");
             Assert.Contains("ID_SOCIAL_FRAME/friendRoot/friendTemplate(Clone)/up: Percival", screen);
             Assert.DoesNotContain("ID_SOCIAL_FRAME/addFriendBox/btn_Ok", screen);
+
+            // After its OK the box is shown again for another friend.
+            town.Run("click btn_AddFriend", "frames 2", "type addFriendBox/input Gawain", "click addFriendBox/btn_Ok", "frames 30");
+            Assert.True(Town.Raised(162, h => (byte)h[OpParam.FriendOpertae] == 1 && (string)h[OpParam.FriendName] == "Gawain"));
 
             // The first row's menu: to the blacklist.
             town.Run("click friendRoot/friendTemplate(Clone)", "click btn_TopBlack", "frames 30");
@@ -255,16 +260,27 @@ public class SocialShopJobTests
     {
         using (var town = Town.Enter())
         {
-            string screen = town.Run(Level20, Gems(100), "frames 30", "click btn_Mall", "frames 5", "click btn_Menu0", "frames 10", "screen");
+            // A pet egg in the bag (of 48 open slots, room left to buy): its tooltip.
+            string screen = town.Run("event 199 254=3 245={213=22b,214=0,215=47}", "event 3 254=3 245={1=2b,2=2401,3=1,4=1,5=24006,6={},7={},8={},9=-1,10=0b,20=0b}", "frames 10", "click btn_Role", "frames 10", "click slot0", "frames 10", "screen");
+            Assert.Contains("ToolTipManager/Tooltip0/petItem/loc_Name: Item24006", screen);
+
+            screen = town.Run("click btn_Close", Level20, Gems(100), "frames 30", "click btn_Mall", "frames 5", "click btn_Menu0", "frames 10", "screen");
             Assert.Contains("ID_MALL_FRAME/dyContentPanel/root/0_template(Clone)/lb_cost: 30", screen);
             Assert.Contains("ID_MALL_FRAME/dyContentPanel/root/1_template(Clone)/icon [chongwudan]", screen);
 
+            screen = town.Run("click dyContentPanel/root/1_template(Clone)", "frames 30", "screen");
+            Assert.Contains("ID_MALL_FRAME/tooltip/petItem/loc_Name: Item24006", screen);
+            Assert.Contains("ID_MALL_FRAME/tooltip/petItem/lb_InteligNum: 1000~2000", screen);
             screen = town.Run("click dyContentPanel/root/0_template(Clone)", "frames 30", "screen");
             Assert.Contains("ID_MALL_FRAME/tooltip/t_Equip/lb_Name: Item24005", screen);
             town.Run("click btn_Preview", "frames 10");
             InGameDummy dummy = UnityPlayer.Player.Find("UIRoot(Clone)/ID_MALL_FRAME/dumyPreview").GetComponent<InGameDummy>();
             Assert.True(dummy.gameObject.activeInHierarchy);
             Assert.Equal("Dummy1001(Clone)", dummy.mDummyPosition.GetChild(0).name);
+
+            // With the preview open, the pet egg previews its pet.
+            town.Run("click dyContentPanel/root/1_template(Clone)", "frames 30");
+            Assert.Equal("pet24001(Clone)", dummy.mDummyPosition.GetChild(dummy.mDummyPosition.childCount - 1).name);
 
             town.Run("click dyContentPanel/root/1_template(Clone)/btn_Buy", "frames 5", "click btn_OK", "frames 30");
             Assert.True(Spent((byte)CostMoneyAndGetItemType.COST_COUNT, 24007, 1));
