@@ -115,7 +115,7 @@ public class CommonUIManager : MonoBehaviour
 
     /// <summary>
     /// Runs the frame's OnLoad once. A frame whose OnLoad needs what the preload does not have yet
-    /// (the role's data) loads again when it is first shown.
+    /// (the ornament box, the box being opened) loads again when it is first shown.
     /// </summary>
     void Load(IFrame frame)
     {
@@ -137,7 +137,8 @@ public class CommonUIManager : MonoBehaviour
 
     /// <summary>
     /// Before the config tables are in: registers the frames; one shown now loads then, the rest in
-    /// LoadUI (some fill themselves from the tables in OnLoad, e.g. PaymentFrame).
+    /// LoadUI once the role's data is in (some fill themselves from the tables or the role in OnLoad,
+    /// e.g. PaymentFrame, LotteryFrame).
     /// </summary>
     public void LoadNormal()
     {

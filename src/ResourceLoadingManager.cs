@@ -234,8 +234,6 @@ public class ResourceLoadingManager
 
     static private void EnterLogin()
     {
-        // The config tables are in: the screens that LoadNormal only registered load now.
-        CommonUIManager.Instance.LoadUI();
         SKBonjour.StartCrashHander(LoginInfo.Instance.Get("ClientMessage"));
         PushManager.myPushMgr.InitPushService();
         // 界面保持

@@ -128,6 +128,8 @@ public class usePhoton : MonoBehaviour
                 CreateLocalPlayer(Game.Instance.GuiderRoleType, Game.Instance.GuiderSex);
             else if (Game.Instance.m_GameMode == GameMode.MODE_FREEDOM || Game.Instance.m_GameMode == GameMode.MODE_DEFAULT)
             { CreateLocalPlayer(2, 0); }
+            // The role's data is in (the login's, or the local player's): the frames not shown yet load now.
+            CommonUIManager.Instance.LoadUI();
 
             // Reset before the master player is queued; CreateMasterRoleComment sets it again when
             // that player is spawned.

@@ -114,11 +114,15 @@ public class UICamera : MonoBehaviour
 
 	/// <summary>
 	/// What a tap on the object does: it goes down on it (OnPress(true), and it becomes the
-	/// selected object), comes up on it (OnPress(false)) and so is clicked (OnClick).
+	/// selected object), comes up on it (OnPress(false)) and so is clicked (OnClick). An object
+	/// whose collider is switched off is not hit, as on a device.
 	/// </summary>
 	public static void Tap(GameObject go)
 	{
 		if (go == null || !CanTouch) return;
+		Collider col = go.GetComponent<Collider>();
+		Collider2D col2 = go.GetComponent<Collider2D>();
+		if ((col != null && !col.enabled) || (col2 != null && !col2.enabled)) return;
 		UICamera cam = FindCameraForLayer(go.layer);
 		currentCamera = cam != null ? cam.cachedCamera : null;
 		MouseOrTouch touch = new MouseOrTouch();

@@ -134,6 +134,8 @@ public class BillingRewardJobTests
             Answer(town, "event 199 254=0 245={213=26b,214=0,215=0}");
             string shown = town.Run("screen");
             Assert.Contains("ID_VIP_FRAME/myVip: VIP.1", shown);
+            Assert.Contains("dyPanel/root/0_template(Clone)/loc_Title: VIPDesTitle", shown);
+            Assert.Contains("dyPanel/root/11_template(Clone)/loc_Des: VIPDes12", shown);
 
             town.Run("click ID_VIP_FRAME/btn_DayObtian", "frames 10");
             Assert.True(Raised(OpCode.Raise_Use_Item, d => Int(d, OpParam.UseItem_type) == 14 && Int(d, OpParam.UseItem_param2) == 7));
@@ -157,6 +159,8 @@ public class BillingRewardJobTests
             Assert.Equal(0, Count(OpCode.Raise_Use_Item));
             Assert.Contains("0_template(Clone)/lb_atCost: 50", shown);
             Assert.Contains("1_template(Clone)/lb_bfcost: 200", shown);
+            Assert.Contains("0_template(Clone)/slot0/icon [StaminaPotion]", shown);
+            Assert.Contains("1_template(Clone)/slot1/icon [GoldBag]", shown);
 
             Answer(town, "event 199 254=0 245={213=3b,214=100,215=100}");
             town.Run(Buy, "frames 5");
@@ -165,6 +169,9 @@ public class BillingRewardJobTests
             shown = town.Run("screen");
             Assert.Contains("0_template(Clone)/btn/loc_btn: btn_Buyed", shown);
             Assert.Contains("1_template(Clone)/btn/loc_btn: btn_Buy", shown);
+            // The bought gift's button has its collider off: a tap on it does not reach it.
+            town.Run(Buy, "frames 5");
+            Assert.Equal(1, Count(OpCode.Raise_Use_Item));
         }
     }
 
@@ -197,6 +204,7 @@ public class BillingRewardJobTests
             shown = town.Run("screen");
             Assert.Contains("ID_RECHARGER_FRAME/lb_page: 2/2", shown);
             Assert.Contains("ID_RECHARGER_FRAME/lb_all: 500", shown);
+            Assert.Contains("ID_RECHARGER_FRAME/slot0/icon [StaminaPotion]", shown);
             town.Run("click ID_RECHARGER_FRAME/btn_obtain", "frames 5");
             Assert.Equal(1, Count(OpCode.Raise_Use_Item));
             shown = town.Run("click ID_RECHARGER_FRAME/btn_Left", "frames 3", "screen");
@@ -352,6 +360,12 @@ public class BillingRewardJobTests
             Assert.Contains("ID_BAG_CONTENT_FRAME/loc_Title: btn_Ten_Lot", shown);
             Assert.Contains("ID_BAG_CONTENT_FRAME/slot1/icon [GoldBag]", shown);
             Assert.Contains("ID_BAG_CONTENT_FRAME/slot2/label: 2", shown);
+
+            town.Run("click ID_BAG_CONTENT_FRAME/btn_Close", "frames 5", "event 199 254=0 245={213=3b,214=100,215=100}", "click ID_WISHING_TREE_FRAME/btn_GemTen", "frames 5");
+            Answer(town, "event 66 254=0 245={0=34b,1=true,2=1b,3=0,4=[2503,2501],5=15}");
+            shown = town.Run("frames 120", "screen");
+            Assert.Contains("ID_BAG_CONTENT_FRAME/slot1/icon [StaminaPotion]", shown);
+            Assert.DoesNotContain("ID_BAG_CONTENT_FRAME/slot2/icon", shown);
         }
     }
 

@@ -341,7 +341,8 @@ public class SocialShopJobTests
 
             // Not enough gems: refused before the server.
             screen = town.Run(Gems(5), "frames 30", "click btn_once", "frames 30", "screen");
-            Assert.Contains("FontEffect(Clone): NotEnoughGem", screen);
+            // once: the button has one handler
+            Assert.Single(screen.Split('\n'), l => l.EndsWith("FontEffect(Clone): NotEnoughGem"));
             Assert.Equal(1, Town.RaisedCount(OpCode.Raise_Gamble_Request));
         }
     }
