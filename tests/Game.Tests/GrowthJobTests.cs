@@ -471,14 +471,16 @@ public class GrowthJobTests
     {
         using (var town = Town.Enter())
         {
-            // Listing the pets makes the last one the sacrifice's target; with two pets none is left to offer.
+            // Listing the pets makes the last one the sacrifice's target; a checked row lets the swallow button be tapped; with two pets none is left to offer.
             string screen = PetScreen(town, "click btn_xianji", "frames 10",
-                "click ID_PET_TRAIN_FRAME/page2/btn_selectPetList", "frames 10", "click ID_PET_TRAIN_FRAME/page2/btn_tunShi", "frames 30", "screen");
+                "click ID_PET_TRAIN_FRAME/page2/btn_selectPetList", "frames 10", "click ID_PET_TRAIN_FRAME/page2/petList/dyContentPanel/list/1_template(Clone)/cb_PetElem",
+                "click ID_PET_TRAIN_FRAME/page2/btn_tunShi", "frames 30", "screen");
             Assert.Contains("FontEffect(Clone): NopetCanXianJI", screen);
             Assert.DoesNotContain("IN_PET_TUNSHI_FRAME", screen);
 
             screen = town.Run(Event(245, "{0=11b,1=1b,2={0=21002,1=503,2=1,3=0,4=0b,5=0b,6=0b,7=0,8=[1600,1600,1600,1600,1600,1600],9=0,10=[0],11=Kit}}"), "frames 10",
-                "click ID_PET_TRAIN_FRAME/page2/btn_selectPetList", "frames 10", "click ID_PET_TRAIN_FRAME/page2/btn_tunShi", "frames 10",
+                "click ID_PET_TRAIN_FRAME/page2/btn_selectPetList", "frames 10", "click ID_PET_TRAIN_FRAME/page2/petList/dyContentPanel/list/2_template(Clone)/cb_PetElem",
+                "click ID_PET_TRAIN_FRAME/page2/btn_tunShi", "frames 10",
                 "click IN_PET_TUNSHI_FRAME/dyContentPanel/list/0_template(Clone)/cb_Item", "frames 5", "screen");
             Assert.Contains("IN_PET_TUNSHI_FRAME/loc_ItemName: Kit", screen);
             Assert.Contains("IN_PET_TUNSHI_FRAME/dyContentPanel/list/0_template(Clone)/loc_ItemName: Swift", screen);

@@ -214,7 +214,7 @@ public class ItemJobTests
         },
             (() => Cost((byte)COST_ID.COSTID_REFRESH, 2002), "the helm washed"),
             (() => Town.Raised(OpCode.Raise_EquipExtraAttr, h => (int)h[OpParam.EquipExtraAttr_uid] == 2002), "the result kept"),
-            (() => Town.RaisedCount(OpCode.Raise_Use_Item) == 1 && Town.RaisedCount(OpCode.Raise_EquipExtraAttr) == 1, "the wash and the keep once each"));
+            (() => Town.RaisedCount(OpCode.Raise_Use_Item) == 2 && Town.RaisedCount(OpCode.Raise_EquipExtraAttr) == 1, "the helm chosen (51), washed (50) and kept once each"));
         Assert.Contains("ID_REFRESH_EQ_FRAME/attrs/kv0/key: ArmorClass", screen);
         Assert.Contains("ID_REFRESH_EQ_FRAME/attrs/kv0/value: 26", screen);
         Assert.Contains("ID_REFRESH_EQ_FRAME/costs/go_Gold/lb_Gold: 100", screen);
