@@ -71,6 +71,9 @@ public class GemConvertItemSlot : UIStorageSlot
                 SocketGemManager.MySocketGemManager.selectedItem = observedItem;                
                 // Throws if the item's uid has no InlaidStones entry.
                 SocketGemManager.MySocketGemManager.selectedType = (int)InlaidStones.dic[observedItem.baseItem.uid].AttrType;
+                // The target is picked: convert, disabled by SocketGemManager.Replace until now, can be tapped.
+                GemConversionFrame.MyGemConversionFrame.btn_convert.gameObject.GetComponent<BoxCollider2D>().enabled = true;
+                GemConversionFrame.Gray(GemConversionFrame.MyGemConversionFrame.sp_btnconvert, false);
             }
             else
             {
