@@ -689,9 +689,10 @@ public class GuildManager
                     dic_GuildMemberList[member.m_memberID] = member;
                 }
                 // the hero's own duty, as the boss's opening checks it
-                if (FindMember(Hero.MyHero.RoleId) != null)
+                GuildMemberInfo self = FindMember(Hero.MyHero.RoleId);
+                if (self != null)
                 {
-                    Hero.MyHero.RoleLoginData.guildDuty = FindMember(Hero.MyHero.RoleId).m_duty;
+                    Hero.MyHero.RoleLoginData.guildDuty = self.m_duty;
                 }
                 if (ev == GuildEventEnum.GetGuildMemberList)
                 {

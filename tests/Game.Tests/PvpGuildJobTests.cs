@@ -184,6 +184,13 @@ public class PvpGuildJobTests
     const string Gems50 = "event 199 254=0 245={213=3b,214=0,215=50}", Gold5000 = "event 199 254=0 245={213=6b,214=0,215=5000}";
 
     /// <summary>The hero (level 10) founds Camelot and its member list (knight the chairman, Gawain) opens.</summary>
+    /// <summary>The guild's activity state (the server's answer), the member list's activity button and the activity frame's tab.</summary>
+    static string[] ActivityTab(string tab)
+    {
+        return new[] { GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
+            "click ID_GUILD_ACTIVITY_REAME/" + tab, "frames 10" };
+    }
+
     static void FoundCamelot(Town town)
     {
         town.Answer(Level10, Gems50, Gold5000, "click btn_Guild", "frames 30", GuildReply(GuildEventEnum.SeachGuildList, "18={1={2=7,1=Knights,4=12,8=Arthur}}"), "frames 30",
@@ -223,8 +230,7 @@ public class PvpGuildJobTests
             screen = town.Answer(GuildReply(GuildEventEnum.UseZhuFu, "32=5L"), "frames 10", "screen");
             Assert.Contains("rows/item(Clone)/sp_blessstat [NoBlessing]", screen);
 
-            town.Answer(GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
-                "click ID_GUILD_ACTIVITY_REAME/btn_GuildActive", "frames 10");
+            town.Answer(ActivityTab("btn_GuildActive"));
             Assert.True(SentGuild(GuildEventEnum.GetIsSign));
             town.Answer(GuildReply(GuildEventEnum.GetIsSign, "53=0 45=4"), "frames 10", "click btn_Sign", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.Sign));
@@ -242,9 +248,8 @@ public class PvpGuildJobTests
         {
             FoundCamelot(town);
             // the day's first opening is paid from the guild's gold (GameDefine_GuildOpenBoss: 1000), which the new guild lacks
-            screen = town.Answer(GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
-                "click ID_GUILD_ACTIVITY_REAME/btn_GuildBoss", "frames 10",
-                "event 67 254=0 245={0=12b,1={3=false,4=0,5=false,6=2,7=0,8=60000,9=600000,10=-1}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/Contents/boss/btn_Open", "frames 10", "screen");
+            town.Answer(ActivityTab("btn_GuildBoss"));
+            screen = town.Answer("event 67 254=0 245={0=12b,1={3=false,4=0,5=false,6=2,7=0,8=60000,9=600000,10=-1}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/Contents/boss/btn_Open", "frames 10", "screen");
             Assert.Contains("Contents/boss/lb_CostGold: 1000", screen);
             Assert.Contains("FontEffect(Clone): guildGoldInsufficient", screen);
             Assert.DoesNotContain("NoOperateRight", screen);
@@ -270,8 +275,7 @@ public class PvpGuildJobTests
         using (var town = Town.Enter())
         {
             FoundCamelot(town);
-            town.Answer(GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
-                "click ID_GUILD_ACTIVITY_REAME/btn_GuildWar", "frames 10");
+            town.Answer(ActivityTab("btn_GuildWar"));
             Assert.True(SentGuild(GuildEventEnum.GetGuildCastleList));
             screen = town.Answer(GuildReply(GuildEventEnum.GetGuildCastleList, "18={1={110=0,2=7,1=Knights},2={110=1,2=12,1=Camelot}}"), "frames 10", "screen");
             Assert.Contains("castles/castle0/opengroup/lb_guildname: Knights", screen);
@@ -348,8 +352,7 @@ public class PvpGuildJobTests
         using (var town = Town.Enter())
         {
             FoundCamelot(town);
-            town.Answer(GuildReply(GuildEventEnum.GetGuildActiveInfo, "37=2300 39=1 40=3"), "frames 5", "click ID_GUILD_MEMBER_LIST_FRAME/btn_Activity", "frames 10",
-                "click ID_GUILD_ACTIVITY_REAME/btn_GuildHunting", "frames 10");
+            town.Answer(ActivityTab("btn_GuildHunting"));
             Assert.True(Town.Raised(OpCode.Raise_WorldCopy, t => (byte)t[OpParam.WorldCopy_Type] == (byte)WorldCopyCode.GuildMonsterOpen));
             screen = town.Answer("event 67 254=0 245={0=23b,1={0=2201,1=0L,2=1,3=0,4=false,5=0}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/btn_hunting", "frames 10", "screen");
             Assert.Contains("FontEffect(Clone): GuildHuntingNotOpen", screen);
