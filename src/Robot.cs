@@ -179,6 +179,7 @@ public class Robot : MonoBehaviour {
 						long id=Robot_PlayerManager.Instance.m_UserData[st.m_Robotlogic.Account][0].RoleID;
 						long[] ids=new long[1]{id};
 						NetLogic.Instance.MatchSingUp(1001, ids, -1);	
+						st.m_Robotlogic.SendQueued();
 					}
 					
 					st.status=9;
@@ -188,6 +189,7 @@ public class Robot : MonoBehaviour {
 					if(Robot_PlayerManager.Instance.m_UserData.ContainsKey(st.m_Robotlogic.Account))
 					{
 						NetLogic.Instance.MatchReady( st.m_Robotlogic.nReadyId,true, 1);	
+						st.m_Robotlogic.SendQueued();
 					}
 					
 					st.status=9;

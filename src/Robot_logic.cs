@@ -60,11 +60,6 @@ public class Robot_logic : IPhotonPeerListener
                 }
                 peer.Service();
             }
-            // What NetLogic queued for a robot in the game (the match sign-up) goes on a robot's link.
-            if (m_GameCurStatus == RobotGameStatus.eInGame)
-            {
-                SendQueued();
-            }
             Thread.Sleep(10);
         }
     }
@@ -96,9 +91,10 @@ public class Robot_logic : IPhotonPeerListener
     }
 
     /// <summary>
-    /// Sends what NetLogic queued, as Game's worker does for the player's own link.
+    /// Sends what NetLogic queued, as Game's worker does for the player's own link; called by the
+    /// robot right after it queues, so that it goes out on this robot's link.
     /// </summary>
-    void SendQueued()
+    public void SendQueued()
     {
         RaiseEventData red;
         EventDataQueue.Instance.DeRaiseData(out red);

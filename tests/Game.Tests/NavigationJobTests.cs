@@ -266,24 +266,40 @@ public class NavigationJobTests
         Assert.DoesNotContain("gui: _1(", Start(Tool("Robot"), "field 2 1", "field 3 1", "gui Start", "frames 10", "screen"));
         lock (LocalServers.Received) Assert.Empty(LocalServers.Received);
 
-        // A new process has no tables: the robots' scene loads them.
+        // A new process has no tables: the robots' scene loads them. _2's login is refused first.
         NpcStore.dic.Clear();
-        string shown = Start(Tool("Robot"), "gui Start", "frames 5", "field 1 127.0.0.1:5055", "field 2 1", "field 3 2", "gui Start", "frames 10", "screen",
-            "gui _1( 2)", "frames 2", "reply 248 rc=1", "frames 20", "reply 247 0=11L 1=_1 2=1 3=0 4=1", "frames 20", "reply 231 1=zhucheng", "frames 20", "screen",
-            "gui _1( 9)", "frames 2", "gui baoming", "frames 20",
-            "gui _2( 2)", "frames 2", "reply 248 rc=0", "frames 20", "screen");
-        Assert.Contains("gui:  Robot count:2" + Environment.NewLine + "gui:  LogIn count:" + Environment.NewLine + "gui: _1( 2)" + Environment.NewLine + "gui: _2( 2)", shown);
+        Func<string, string[]> enter = robot => new[] { "gui _" + robot + "( 2)", "frames 2", "reply 248 rc=1", "frames 20", "reply 247 0=" + robot + robot + "L 1=_" + robot + " 2=1 3=0 4=1", "frames 20", "reply 231 1=zhucheng", "frames 20" };
+        Func<string, string[]> match = robot => new[] { "gui _" + robot + "( 9)", "frames 2", "gui baoming", "frames 20", "gui _" + robot + "( 9)", "frames 2", "gui zhunbei", "frames 20" };
+        // Each robot logs the events it raises on its link.
+        StringWriter log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(TextWriter.Synchronized(log));
+        string shown;
+        try
+        {
+            shown = Start(Tool("Robot"), new[] { "gui Start", "frames 5", "field 1 127.0.0.1:5055", "field 2 1", "field 3 3", "gui Start", "frames 10", "screen" }
+                .Concat(enter("1")).Concat(new[] { "screen", "gui _2( 2)", "frames 2", "reply 248 rc=0", "frames 20", "screen", "reply 233", "frames 20" })
+                .Concat(enter("2")).Concat(enter("3")).Concat(match("1")).Concat(match("2")).Concat(match("3")).ToArray());
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Contains("gui:  Robot count:3" + Environment.NewLine + "gui:  LogIn count:" + Environment.NewLine + "gui: _1( 2)" + Environment.NewLine + "gui: _2( 2)" + Environment.NewLine + "gui: _3( 2)", shown);
         Assert.Contains("gui: _1( 9)", shown);
-        // A refused login makes the account once.
+        // A refused login makes the account once, then logs in.
         Assert.Contains("gui: _2( 11)", shown);
         lock (LocalServers.Received)
         {
-            Assert.Equal(new[] { "_1", "_2", "_1", "_2" }, LocalServers.Received.Where(r => r.opCode == 248).Select(r => (string)r.parameters[0]));
-            Assert.Equal(11L, LocalServers.Received.Single(r => r.opCode == 231).parameters[0]);
+            Assert.Equal(new[] { "_1", "_2", "_3", "_1", "_2", "_2", "_2", "_3" }, LocalServers.Received.Where(r => r.opCode == 248).Select(r => (string)r.parameters[0]));
+            Assert.Equal(new object[] { 11L, 22L, 33L }, LocalServers.Received.Where(r => r.opCode == 231).Select(r => r.parameters[0]));
             Assert.Equal("_2", LocalServers.Received.Single(r => r.opCode == (byte)E_OP_TYPE.CREATE_ACCOUNT).parameters[0]);
         }
-        // In the game the robot buys from a store of the tables, and its match sign-up goes out too.
+        // In the game each robot buys from a store of the tables, and its match sign-up (its own
+        // role) and ready go out on its own link.
         Assert.Contains(Raised(OpCode.Raise_Use_Item), h => NpcStore.dic.ContainsKey((int)h[OpParam.UseItem_param]));
-        Assert.Equal(11L, Raised(OpCode.Raise_MatchSingUp).Single()[OpParam.MatchSingUp_roleids] is Hashtable ids ? ids[(byte)0] : null);
+        Assert.Equal(new object[] { 11L, 22L, 33L }, Raised(OpCode.Raise_MatchSingUp).Select(h => ((Hashtable)h[OpParam.MatchSingUp_roleids])[(byte)0]));
+        foreach (byte code in new[] { OpCode.Raise_MatchSingUp, OpCode.Raise_MatchReady })
+            Assert.Equal(new[] { "_1", "_2", "_3" }, log.ToString().Split(Environment.NewLine).Where(l => l.EndsWith(" raised event " + code)).Select(l => l.Split(' ')[0]));
     }
 }
