@@ -87,6 +87,7 @@ public class PvpGuildJobTests
             screen = town.Answer("click btn_Tournar", "frames 20", ArenaInfo, "frames 20", "screen");
             Assert.Contains("ID_TOURNAMENT_FRAME/slots/slot0/lb_name: Mordred", screen);
             Assert.Contains("ID_TOURNAMENT_FRAME/slots/slot1/lb_name: Morgana", screen);
+            Assert.Contains("ID_TOURNAMENT_FRAME/lb_TotalPKPoint: 0/2", screen);
 
             // Morgana, of class 3 (the list's 8 and the other-role reply's 9), fights with her class's skills.
             town.Answer(Level10, "frames 5", "click slot1", "frames 10");
@@ -410,7 +411,7 @@ public class PvpGuildJobTests
     }
 
     [Fact]
-    public void Job36TheElderOffersTheAngelShopFromLevel10AndTheTreasureStoreTheGoodsPickedInCopy2023()
+    public void Job36TheElderOffersTheAngelShopFromLevel10AndCopy2023sNpcTheTreasureStoreOfTheGoodsPickedThere()
     {
         string screen;
         string[] buy = { "click slot0/btn_buy", "frames 5", "click MessageBox/btn_Ok", "frames 30" };
@@ -418,6 +419,7 @@ public class PvpGuildJobTests
         {
             screen = town.Answer("touch Npc1900", "frames 5", "click ID_NPC_FRAME/root/elem1", "frames 30", "screen");
             Assert.Contains("FontEffect(Clone): AngellShopOpenLvLimitTip", screen);
+            Assert.DoesNotContain("TreasureAmazStore", screen);
             Assert.False(SentAngell(Lite.Angell.AngellRequestCode.AngellShop_OpenUI));
             town.Answer(Level10, "frames 5", "touch Npc1900", "frames 5", "click ID_NPC_FRAME/root/elem1", "frames 10");
             Assert.True(SentAngell(Lite.Angell.AngellRequestCode.AngellShop_OpenUI));
@@ -434,8 +436,7 @@ public class PvpGuildJobTests
 
             town.Answer("touch FubenDoor_NORMAL", "frames 30", "reply 197 1={} 2=0", "frames 30", "click elem_Hero/btn_enter", "frames 10",
                 "click ID_NEW_FUBEN_FRAME_ELEM/btn_Enter", "frames 10", "click MessageBox/btn_Ok", "frames 10",
-                "reply 224 1=fuben2023 2=2023", "frames 300", "click btn_Leaver", "frames 5", "click MessageBox/btn_Ok", "frames 30",
-                "reply 231 1=zhucheng", "frames 300", "touch Npc1900", "frames 5", "click ID_NPC_FRAME/root/elem2", "frames 10");
+                "reply 224 1=fuben2023 2=2023", "frames 300", "touch Npc1902", "frames 5", "click ID_NPC_FRAME/root/elem0", "frames 10");
             Assert.True(Town.Sent((byte)E_OP_TYPE.ENTER_SINGLE_COPY, p => (int)p[(byte)INTO_MATCH_ROOM.IMR_COPY_ID] == 2023));
             screen = town.Answer(buy.Concat(new[] { "screen" }).ToArray());
             Assert.Contains("ID_TREASUREAMAZSTORE_FRAME/slots/slot0/name: Item24002", screen);
