@@ -546,12 +546,16 @@ public partial class GlobalTools
     }
 
     /// <summary>
-    /// The result code is not read. Both inheritance slots are always cleared.
+    /// The result code is not read. Both inheritance slots are always cleared, and the inherit frame
+    /// shows them empty.
     /// </summary>
     private void EquipInherit(int nret)
     {
-        ItemUpgradeManager.MyItemUpgradeManager.itemSource = null;
-        ItemUpgradeManager.MyItemUpgradeManager.itemDestination = null;
+        ItemUpgradeManager.MyItemUpgradeManager.OpenInheritUI();
+        if (ItemUpgradeManager.MyItemUpgradeManager.onRefreshInherit != null)
+        {
+            ItemUpgradeManager.MyItemUpgradeManager.onRefreshInherit();
+        }
     }
 
     /// <summary>

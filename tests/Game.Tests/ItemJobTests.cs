@@ -210,8 +210,9 @@ public class ItemJobTests
     /// <summary>
     /// #13 Gem conversion, opened by the activity centre's gem activity (type 18): the bag's gems
     /// fill the gem bag, the one put in offers the other attributes of its quality; without a
-    /// target nothing is sent, with the HP gem picked two attack gems are asked to become HP gems
-    /// and the server's gem events show the new gem in the gem bag.
+    /// target, or with a tap on the attack target (its own kind, whose slot takes no tap), nothing
+    /// is sent; with the HP gem picked two attack gems are asked to become HP gems and the server's
+    /// gem events show the new gem in the gem bag.
     /// </summary>
     [Fact]
     public void GemsConvertInTheGemActivity()
@@ -225,10 +226,10 @@ public class ItemJobTests
                 "click btn_Activity", "frames 5", "event 55 254=0 245={0={1={0=1041,1=0,2=[0]}},1=0L}", "frames 10",
                 "click ID_ACTIVITY_CENTER_FRAME/m_offset/elem(Clone)/btn_Enter", "frames 10", "screen",
                 "click ID_GEM_BAG_FRAME/grid/slot0", "frames 20", "click btn_One", "frames 5", "click btn_Add",
-                "click btn_convert", "frames 10");
+                "click btn_convert", "frames 10", "click items/slot5", "frames 3", "click btn_convert", "frames 10");
             Assert.Contains("ID_GEM_BAG_FRAME/grid/slot0/icon [icon_gem_attack_1]", screen);
             Assert.False(Town.Raised(OpCode.Raise_GetInformation, conversion), "a conversion without a target");
-            screen = town.Run("click items/slot22/CurItem", "frames 3", "screen", "click btn_convert", "frames 10",
+            screen = town.Run("click items/slot22", "frames 3", "screen", "click btn_convert", "frames 10",
                 "event 5 254=0 245={1=1b,2=2010,4=3,5=20010}", "event 5 254=0 245={1=2b,2=2014,4=2,5=20012}", "frames 10",
                 "screen");
             Assert.True(Town.Raised(OpCode.Raise_GetInformation, h => conversion(h) && (int)h[OpParam.Information_Param] == 42
@@ -292,31 +293,36 @@ public class ItemJobTests
         Assert.Contains("ID_ITEM_FUWEN_OPEN_FRAME/rows/row1/infor/kv/key: HP", screen);
     }
 
-    /// <summary>#16 Upgrade orange equipment, inherit attributes (from the orange store).</summary>
+    /// <summary>#16 Upgrade orange equipment, inherit attributes (from the orange store); the server's answer empties the slots.</summary>
     [Fact]
     public void OrangeEquipmentUpgradesAndPassesAttributesOn()
     {
-        string screen = Run(new[]
+        using (var town = Town.Enter())
         {
-            "event 199 254=0 245={213=22b,214=0,215=47}",
-            "event 3 254=0 245={1=2b,2=2040,3=1,4=1,5=20040,9=-1,10=0b,20=0b,6={1=5,2=20,3=2},7={},8={}}",
-            "event 3 254=0 245={1=2b,2=2042,3=2,4=2,5=20042,9=-1,10=0b,20=0b,6={},7={},8={}}",
-            "event 3 254=0 245={1=2b,2=2001,3=1,4=1,5=20001,9=-1,10=0b,20=0b,6={1=5,2=30,3=2},7={},8={1=0,2=0}}",
-            "event 199 254=0 245={213=5b,214=0,215=30}", "frames 12", "click btn_Role", "frames 3", "click btn_OrangeStore",
-            "frames 3", "click btn_levelUp", "frames 3", "click slot0", "frames 20", "click btn_One", "frames 3", "click btn_LU",
-            "frames 3", "event 3 254=0 245={1=1b,2=2040,3=0,4=0,5=20040,9=-1,10=0b,20=1b,6={},7={},8={}}",
-            "event 3 254=0 245={1=2b,2=2041,3=1,4=1,5=20041,9=-1,10=0b,20=0b,6={1=5,2=20,3=2},7={},8={}}",
-            "event 3 254=0 245={1=1b,2=2042,3=0,4=0,5=20042,9=-1,10=0b,20=0b,6={},7={},8={}}", "frames 10", "click btn_Inherit",
-            "frames 3", "click slot2", "frames 20", "click btn_One", "frames 3", "click slot0", "frames 20", "click btn_One",
-            "frames 3", "click ID_INHERIT_FRAME/btn_Inherit", "frames 3",
-            "event 3 254=0 245={1=1b,2=2041,3=1,4=1,5=20041,9=-1,10=0b,20=0b,6={1=5,2=30,3=2},7={},8={}}", "frames 10", "screen"
-        },
-            (() => Cost(CostOperate_UpEquip, 2040), "the blade upgraded"),
-            (() => Information(InformationType.EquipInherit, 2001), "the sword's attributes inherited"));
-        Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot0/icon [icon_item_orange_blade_2]", screen);
-        Assert.Contains("ID_INHERIT_FRAME/item0/icon [icon_item_sword]", screen);
-        Assert.Contains("ID_INHERIT_FRAME/item1/icon [icon_item_orange_blade_2]", screen);
-        Assert.Contains("ID_INHERIT_FRAME/lb_Cost: 5000", screen);
+            string screen = town.Run(
+                "event 199 254=0 245={213=22b,214=0,215=47}",
+                "event 3 254=0 245={1=2b,2=2040,3=1,4=1,5=20040,9=-1,10=0b,20=0b,6={1=5,2=20,3=2},7={},8={}}",
+                "event 3 254=0 245={1=2b,2=2042,3=2,4=2,5=20042,9=-1,10=0b,20=0b,6={},7={},8={}}",
+                "event 3 254=0 245={1=2b,2=2001,3=1,4=1,5=20001,9=-1,10=0b,20=0b,6={1=5,2=30,3=2},7={},8={1=0,2=0}}",
+                "event 199 254=0 245={213=5b,214=0,215=30}", "frames 12", "click btn_Role", "frames 3", "click btn_OrangeStore",
+                "frames 3", "click btn_levelUp", "frames 3", "click slot0", "frames 20", "click btn_One", "frames 3", "click btn_LU",
+                "frames 3", "event 3 254=0 245={1=1b,2=2040,3=0,4=0,5=20040,9=-1,10=0b,20=1b,6={},7={},8={}}",
+                "event 3 254=0 245={1=2b,2=2041,3=1,4=1,5=20041,9=-1,10=0b,20=0b,6={1=5,2=20,3=2},7={},8={}}",
+                "event 3 254=0 245={1=1b,2=2042,3=0,4=0,5=20042,9=-1,10=0b,20=0b,6={},7={},8={}}", "frames 10", "click btn_Inherit",
+                "frames 3", "click slot2", "frames 20", "click btn_One", "frames 3", "click slot0", "frames 20", "click btn_One",
+                "frames 3", "click ID_INHERIT_FRAME/btn_Inherit", "frames 3",
+                "event 3 254=0 245={1=1b,2=2041,3=1,4=1,5=20041,9=-1,10=0b,20=0b,6={1=5,2=30,3=2},7={},8={}}", "frames 10", "screen");
+            Assert.True(Cost(CostOperate_UpEquip, 2040), "no request for the blade upgraded");
+            Assert.True(Information(InformationType.EquipInherit, 2001), "no request for the sword's attributes inherited");
+            Assert.Contains("ID_PACKAGE_FRAME/dyPannel/grid/page0/slot0/icon [icon_item_orange_blade_2]", screen);
+            Assert.Contains("ID_INHERIT_FRAME/item0/icon [icon_item_sword]", screen);
+            Assert.Contains("ID_INHERIT_FRAME/item1/icon [icon_item_orange_blade_2]", screen);
+            Assert.Contains("ID_INHERIT_FRAME/lb_Cost: 5000", screen);
+            screen = town.Run("event 66 254=0 245={0=12b,1=0}", "frames 10", "screen");
+            Assert.DoesNotContain("ID_INHERIT_FRAME/item0/icon", screen);
+            Assert.DoesNotContain("ID_INHERIT_FRAME/item1/icon", screen);
+            Assert.Contains("ID_INHERIT_FRAME/lb_Cost: 0", screen);
+        }
     }
 
     /// <summary>#16 Craft from a print.</summary>
