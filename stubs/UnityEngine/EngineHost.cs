@@ -357,6 +357,8 @@ namespace UnityEngine
 
 		internal static void EnabledChanged(Behaviour b)
 		{
+			// an agent switched on again starts without the stop it had before
+			if (b.m_Enabled && b is NavMeshAgent) ((NavMeshAgent)b).Resume();
 			MonoBehaviour mb = b as MonoBehaviour;
 			if ((object)mb == null || mb.m_Destroyed || (object)mb.m_GameObject == null || mb.m_GameObject.m_IsAsset || !mb.m_GameObject.activeInHierarchy) return;
 			if (!mb.m_Awoken) return;

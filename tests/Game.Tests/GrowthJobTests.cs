@@ -265,7 +265,7 @@ public class GrowthJobTests
     }
 
     [Fact]
-    public void MissionFromTheServerShowsItsCountAndItsTraceOpensTheNextMissionsScreen()
+    public void MissionFromTheServerShowsItsCountIsHandedInByItsTraceAndTheNextOnesTraceOpensItsScreen()
     {
         using (var town = Town.Enter())
         {
@@ -276,8 +276,15 @@ public class GrowthJobTests
             screen = town.Run("reply 196 1={0=1,1=1}", "frames 30", "screen");
             Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: KillMonsters(2/2)", screen);
 
+            // The finished one's trace walks the hero to its NPC 1900, whose frame hands it in.
+            screen = town.Run("click task/btn_Task", "frames 150", "screen");
+            Assert.Contains("ID_NPC_FRAME/root/elem0/cotent: KillMonsters({0}/{1})", screen);
+            town.Run("click ID_NPC_FRAME/root/elem0", "frames 30");
+            Assert.True(Town.Raised(OpCode.Raise_TaskSubmit, h => Equals(h[OpParam.TaskSubmit_missionid], 1)
+                && Equals(h[OpParam.TaskSubmit_missionstatus], 1)));
+
             // The next mission, a new-player step of skill training: its trace opens the training screen.
-            screen = town.Run("reply 196 1={0=2,1=0}", "frames 30", "click task/btn_Task", "frames 30", "screen");
+            screen = town.Run("click task/btn_Task", "frames 30", "screen");
             Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/task/taskLable: TrainSkill(0/1)", screen);
             Assert.Contains("UIRoot(Clone)/ID_TRAINNING_FRAME" + Environment.NewLine, screen);
         }

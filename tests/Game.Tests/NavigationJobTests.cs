@@ -109,7 +109,7 @@ public class NavigationJobTests
     }
 
     [Fact]
-    public void TouchedNpcTalksAtOnceAndTheTouchedGrailIsWalkedToAndShowsTheTopPlayer()
+    public void TouchedNpcTalksAtOnceAndTheTouchedGrailIsWalkedToAndShowsTheTopPlayerAndTheMapWalksOnToTheNpc()
     {
         using (var town = Town.Enter())
         {
@@ -127,6 +127,10 @@ public class NavigationJobTests
             Assert.Contains("ID_HolyGrail_Frame/lb_fp: 12000", shown);
             // The model the frame shows: every part empty, the weapon's too (it has no fashion slot).
             Assert.Equal(new[] { 1, 1, 1, 1, 1, 1 }, OtherRoleInfo.Instance.DressingModels);
+
+            // The agent that the grail's walk stopped and switched off walks again: the map takes the hero on to NPC 1900.
+            string talk = town.Run("click ID_HolyGrail_Frame/btn_close", "click btn_Map", "frames 5", "click 0_slot(Clone)", "frames 150", "screen");
+            Assert.Contains("ID_NPC_FRAME/titleKey: npc_1900_talk", talk);
         }
     }
 
