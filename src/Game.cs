@@ -226,12 +226,14 @@ public class Game : IPhotonPeerListener
     }
 
     /// <summary>
-    /// In any copy of net play (not the town): CheckNeedToSend then sorts the copy into multi or
-    /// single by its kind and the room's members.
+    /// In a room copy of net play (team copy, world boss, guild battle, guild guard: the scene
+    /// types SetRoomInfo gives them) or a tower floor: CheckNeedToSend then sorts the copy into
+    /// multi or single by its kind and the room's members. A story copy is none of these.
     /// </summary>
     public bool IsMultiCopy()
     {
-        return m_GameMode == GameMode.MODE_NET && MultiplayManager.Instance.SceneType != SCENETYPE.SCENETYPE_MAIN;
+        return m_GameMode == GameMode.MODE_NET && (MultiplayManager.Instance.SceneType != SCENETYPE.SCENETYPE_MAIN && MultiplayManager.Instance.SceneType != SCENETYPE.SCENETYPE_SINGLE_COPY
+            || CopyManager.MyCopyManager.m_nCurrentCopyType == (int)CopyType.CopyType_SMT);
     }
 
     /// <summary>

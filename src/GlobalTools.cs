@@ -198,7 +198,7 @@ public partial class GlobalTools
 	}
 	
 	/// <summary>
-	/// Decides whether a message id belongs in the current scene type. Inside a copy of net play,
+	/// Decides whether a message id belongs in the current scene type. In a copy IsMultiCopy names,
 	/// the scene type is first normalised to multi or single copy, so the checks below see one of
 	/// those two types.
 	/// </summary>

@@ -168,12 +168,14 @@ public class PveJobTests
             town.Run("click skill0", "frames 30");
             Assert.Equal(2, CopyManager.MyCopyManager.m_CurrentCopyEvaluation.CopyKillNum);
             Assert.Equal(2201, (int)Raised(233)[(byte)OpParam.Material_Refresh_Material_dropid]);
+            // A copy played alone asks the server for each kill's drop (134).
+            Assert.Equal(2201, (int)Raised(OpCode.Raise_DropItem)[(byte)OpParam.DropItem_Dropid]);
             Assert.Equal(1, Convert.ToInt32(Raised(OpCode.Raise_TaskSubmit)[OpParam.TaskSubmit_missionstatus]));
 
             town.Run("event 198 254=0 245={205={1={206=1,207=22001}},208=0,209=0,210=[0f,3f,0f]}", "frames 20");
             Assert.Empty(DropItemInfo.s_DropItemSets);
-            // The pick-up (135) is one of the messages CheckNeedToSend holds in a copy played alone.
-            Assert.Null(Raised(135));
+            // The pick-up goes to the server (135: an item, the drop's id).
+            Assert.Contains(RaisedAll(OpCode.Raise_GetDropItem), d => (byte)d[(byte)OpParam.GetDropItem_type] == 248 && (int)d[(byte)OpParam.GetDropItem_itemidx] == 1);
             string end = town.Run("frames 130", "screen");
             Assert.Contains("UIRoot(Clone)/UICopySuccess: CopySuccess", end);
             var status = Raised(165);
@@ -221,10 +223,12 @@ public class PveJobTests
             string noGems = town.Run("click btn_GemRelive", "frames 30", "screen");
             Assert.Contains("FontEffect(Clone): NotEnoughGem", noGems);
             Assert.Equal(0, Hero.MyHero.HP);
+            Assert.Null(Raised(OpCode.Raise_Revive));
 
-            // With gems the paid revive waits for the server; its answer (event 41) brings the hero
-            // back by the monster, shielded by the revive's buff 401 while it strikes on.
+            // With gems the paid revive asks the server (192) and waits; its answer (event 41) brings
+            // the hero back by the monster, shielded by the revive's buff 401 while it strikes on.
             town.Run("event 199 254=0 245={213=3b,214=0,215=50}", "frames 5", "click btn_GemRelive", "frames 10");
+            Assert.NotNull(Raised(OpCode.Raise_Revive));
             Assert.Equal(0, Hero.MyHero.HP);
             town.Run("event 41 254=0 245={0=true,1=1b}", "frames 60");
             Assert.InRange(Hero.MyHero.HP, Hero.MyHero.MaxHP - 60, Hero.MyHero.MaxHP);
