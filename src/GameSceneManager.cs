@@ -24,7 +24,7 @@ public class GameSceneManager
 
     public void Init()
     {
-        // Each call adds another handler, so calling Init twice would run every event twice.
+        MultiplayManager.Instance.onMPEvent -= OnMPEventHandler;
         MultiplayManager.Instance.onMPEvent += new MultiplayManager.OnEventHandler(OnMPEventHandler);
     }
 

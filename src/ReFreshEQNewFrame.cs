@@ -292,7 +292,7 @@ public class ReFreshEQNewFrame : IFrame
     /// <param name="type"></param>
     void OnAttrDataChanged(Hero.E_ATTR_DATA type)
     {
-
+        if (!bActive) return;
         if (type == Hero.E_ATTR_DATA.ENERGY)
         {
             lb_energy.text = Hero.MyHero.Energy.ToString();

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using ExitGames.Client.Photon;
 using UnityEngine;
@@ -64,6 +65,8 @@ public class AccountJobTests
                 // The login scene built again hands on the account server's answer: the game server is asked again.
                 town.Answer(Town.Flow[3..14]);
                 Assert.Equal(2, Town.Count(248));
+                // The reload's scene manager hooks its handler once: the role list is asked for once.
+                Assert.Equal(2, Town.Count(247));
                 Assert.Equal("dl_xr_b", Application.loadedLevelName);
             }
         }
@@ -86,7 +89,7 @@ public class AccountJobTests
                 town.Run("frames 10");
             }
             Assert.Equal(2, Town.Count(248));
-            town.Run("reply 248 rc=1");
+            town.Answer("reply 248 rc=1");
             // The reload is asked for once the reconnect has waited 10 seconds.
             DateTime start = DateTime.Now;
             while (!Town.Sent(183) && (DateTime.Now - start).TotalSeconds < 30)
@@ -101,9 +104,23 @@ public class AccountJobTests
 
             shown = town.Run("drop DisconnectByServer", "frames 30", "screen");
             Assert.Contains("MessageBox/loc_Text: returnlogin" + NL, shown);
-            town.Run("click MessageBox/btn_Ok", "frames 250");
+            // The town's last frames before the login scene refill the hero made anew: nothing throws.
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                town.Run("click MessageBox/btn_Ok", "frames 250");
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.DoesNotContain("Exception", log.ToString());
             Assert.Equal("RealLogin", Application.loadedLevelName);
             Assert.Equal(2, Town.Count(248));
+            town.Answer(Town.Flow[3..]);
+            Assert.Equal("zhucheng", Application.loadedLevelName);
         }
     }
 

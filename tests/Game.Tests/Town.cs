@@ -86,8 +86,7 @@ public sealed class Town : IDisposable
     /// without: its way back to login, whose scene load its engine never ran (and the touches that a
     /// switch holds back); a duel that its test left unfinished; the kept prefabs
     /// (the network loop among them) marked made; the links of its login and their workers; the
-    /// scene manager's handler, which each boot adds again, and the events queued for it; the
-    /// requests queued to be sent.
+    /// events queued for the scene manager; the requests queued to be sent.
     /// </summary>
     public static void NewProcess()
     {
@@ -103,10 +102,6 @@ public sealed class Town : IDisposable
         Game.Instance.Disconnect();
         PlatAccountPeer.Instance.DisconnectAll();
         for (int i = 0; i < 200 && (Game.exitUpdate || PlatAccountPeer.PlatexitUpdate); i++) Thread.Sleep(5);
-        FieldInfo field = typeof(MultiplayManager).GetField("onMPEvent", BindingFlags.NonPublic | BindingFlags.Instance);
-        Delegate handlers = (Delegate)field.GetValue(MultiplayManager.Instance);
-        if (handlers != null)
-            field.SetValue(MultiplayManager.Instance, handlers.GetInvocationList().Where(h => h.Target != GameSceneManager.instance).Aggregate((Delegate)null, Delegate.Combine));
         MultiplayManager.Instance.ClearEvent();
         RaiseEventData stale;
         do EventDataQueue.Instance.DeRaiseData(out stale); while (stale != null);
