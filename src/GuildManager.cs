@@ -903,10 +903,35 @@ public class GuildManager
                 }
                 break;
             case GuildEventEnum.IsOpenGuildCastle:
-                // The castle picked on the war tab may be defended or fought: the tab opens its window.
+                // The castle picked on the war tab may be defended or fought: the server says whether the war is on
+                // and the castle's state (0 free to fight, 1 taken), and the tab opens its window.
+                object open, status;
+                reply.TryGetValue((byte)OpGuildCastle.Status, out status);
+                GuildPKManager.MyManager.ReachWarTime = reply.TryGetValue((byte)OpGuildCastle.WarOpen, out open) && (bool)open;
+                GuildPKManager.MyManager.CastleStatus = ToInt(status);
                 if (GuildActivityFrame.Instance != null && GuildActivityFrame.Instance.gameObject.activeInHierarchy)
                 {
                     GuildActivityFrame.Instance.ProcessWarIsOpenFirst();
+                }
+                break;
+            case GuildEventEnum.GetFangshouRoleList:
+                // The guardians of the castle to fight, each with its state (GuardType); the tab then opens the challenge window.
+                GuildPKManager.MyManager.m_GuardianInfo.Clear();
+                foreach (Hashtable t in Tables(Param(reply, GuildParameters.guildMemberList)))
+                {
+                    PKPlayerInfo guardian = new PKPlayerInfo();
+                    guardian.m_nPlayerID = ToLong(t[(byte)GuildParameters.roleID]);
+                    guardian.m_PlayerName = t[(byte)GuildParameters.roleName] as string;
+                    guardian.m_nPlayerLevel = ToInt(t[(byte)GuildParameters.roleLevel]);
+                    guardian.m_nFightPower = ToInt(t[(byte)GuildParameters.battlePow]);
+                    guardian.m_nPlayerType = ToInt(t[(byte)GuildParameters.RoleType]);
+                    guardian.m_nSex = ToInt(t[(byte)GuildParameters.Sex]);
+                    guardian.status = (GuardType)ToInt(t[(byte)OpGuildCastle.Status]);
+                    GuildPKManager.MyManager.m_GuardianInfo.Add(guardian);
+                }
+                if (GuildActivityFrame.Instance != null && GuildActivityFrame.Instance.gameObject.activeInHierarchy)
+                {
+                    GuildActivityFrame.Instance.ProcessWarIsOpenSecond();
                 }
                 break;
             case GuildEventEnum.GuildCombatSettlement:

@@ -287,9 +287,21 @@ public class PvpGuildJobTests
             screen = town.Answer(GuildReply(GuildEventEnum.IsOpenGuildCastle), "frames 10", "screen");
             Assert.Contains("defendchallengewindow/lb_title: DefendMember", screen);
             Assert.Contains("defendchallengewindow/item1/lb_membername: Gawain", screen);
-            screen = town.Answer("click castle0/btn", "frames 5", "click btn_defendchallenge", "frames 10", GuildReply(GuildEventEnum.IsOpenGuildCastle), "frames 10", "screen");
+            string[] fight = { "click castle0/btn", "frames 5", "click btn_defendchallenge", "frames 10" };
+            screen = town.Answer(fight.Concat(new[] { GuildReply(GuildEventEnum.IsOpenGuildCastle), "frames 30", "screen" }).ToArray());
             Assert.Contains("FontEffect(Clone): CantFightCastle", screen);
             Assert.DoesNotContain("defendchallengewindow", screen);
+            // in the war's time (the answer's 19) a castle taken (20=1) is refused; the guardians of one held are asked and listed to challenge
+            Assert.Contains("FontEffect(Clone): CastleHadOccupied", town.Answer(fight.Concat(new[] { GuildReply(GuildEventEnum.IsOpenGuildCastle, "19=true 20=1"), "frames 30", "screen" }).ToArray()));
+            town.Answer(fight.Concat(new[] { GuildReply(GuildEventEnum.IsOpenGuildCastle, "19=true 20=0"), "frames 10" }).ToArray());
+            Assert.True(SentGuild(GuildEventEnum.GetFangshouRoleList, p => (int)p[(byte)OpGuildCastle.Castle_KuangqiId] == 0));
+            screen = town.Answer(GuildReply(GuildEventEnum.GetFangshouRoleList, "19={1={32=51L,33=Bedivere,34=3,20=0}}"), "frames 10", "screen");
+            Assert.Contains("defendchallengewindow/lb_title: Knights", screen);
+            Assert.Contains("defendchallengewindow/item0/lb_membername: Bedivere", screen);
+            // a castle no guild holds: straight to its boss copy (3202)
+            town.Run(GuildReply(GuildEventEnum.GetGuildCastleList, "18={1={110=0}}"), "frames 10");
+            town.Answer(fight.Concat(new[] { GuildReply(GuildEventEnum.IsOpenGuildCastle, "19=true 20=0"), "frames 10", "click MessageBox/btn_Ok", "frames 10" }).ToArray());
+            Assert.True(Town.Sent((byte)E_OP_TYPE.ENTER_GUILD_COMBAT_BOSS_ROOM));
 
             town.Answer("click ID_GUILD_ACTIVITY_REAME/Contents/war/btn_War", "frames 10",
                 GuildReply(GuildEventEnum.GetGuildCombatList, "91=0 74={1={2=7,1=Knights,32=51L,33=Bedivere,101=3,105=1,104=0},2={2=9,1=Rangers,32=53L,33=Robin,101=2,105=3,104=1}}"),
@@ -358,8 +370,16 @@ public class PvpGuildJobTests
             Assert.Contains("FontEffect(Clone): GuildHuntingNotOpen", screen);
             Assert.False(Town.Raised(OpCode.Raise_WorldCopy, t => (byte)t[OpParam.WorldCopy_Type] == (byte)WorldCopyCode.EnterGuildMonster));
 
-            screen = town.Answer("event 67 254=0 245={0=23b,1={0=2201,1=0L,2=1,3=0,4=true,5=0}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/btn_hunting", "frames 10", "screen");
+            screen = town.Answer("event 67 254=0 245={0=23b,1={0=2210,1=0L,2=1,3=600,4=true,5=0}}", "frames 10", "click ID_GUILD_ACTIVITY_REAME/btn_hunting", "frames 10", "screen");
             Assert.True(Town.Raised(OpCode.Raise_WorldCopy, t => (byte)t[OpParam.WorldCopy_Type] == (byte)WorldCopyCode.EnterGuildMonster));
+
+            // let in (message 24), the hero asks for the room (op 157), whose answer loads the guild monster copy (type 12);
+            // the server's monster (message 28) is made and the hero's blows on it go out
+            town.Answer("event 67 254=0 245={0=24b,1={0=1,1=60000}}", "frames 10", "reply 157 1=fuben2210 2=2210", "frames 200");
+            Assert.Equal((int)CopyType.COPY_TYPE_GUILD_MONSTER, CopyManager.MyCopyManager.m_nCurrentCopyType);
+            town.Answer("event 67 254=0 245={0=28b,1={0=0,1=0,2=100000L,3=100000L,4=2210,5=2210,6=5}}", "frames 10", "touch Monster2201(Clone)", "frames 60");
+            Assert.True(RegionManager.Instance.m_AllMonster[0].m_hl.m_IsGuildMonster);
+            Assert.True(Town.Raised((byte)EVENTID.EVENTID_GUILD, t => (byte)t[(byte)GuildEventParam.COPYID] == 25));
         }
         Assert.Contains("ID_GUILD_ACTIVITY_REAME/lb_hunting: hunting", screen);
         Assert.True(GuildManager.Instance.isGuildHuntingOpend);
