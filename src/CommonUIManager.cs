@@ -102,14 +102,24 @@ public class CommonUIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Registers the frames and runs each frame's OnLoad once.
+    /// The main frames (the heads-up screens of the city, the tutorial and the copies) load when their scene first shows
+    /// them (MainFrameEnable): each one's OnEnterScene closes the other frames, which only its own scenes want.
+    /// </summary>
+    static readonly ID_FRAME[] s_MainFrames = { ID_FRAME.ID_REALLY_CITY_MAIN_FRAME, ID_FRAME.ID_REALY_GUIDER_MAIN_FRAME,
+        ID_FRAME.ID_REALLY_FUBEN_MAIN_FRAME, ID_FRAME.ID_WORLD_BOSS_FUBEN_FRAME, ID_FRAME.ID_AION_FUBEN_FRAME };
+
+    /// <summary>
+    /// Registers the frames and runs OnLoad once for each but the main frames.
     /// </summary>
     void LoadFrames()
     {
         Collect();
         foreach (IFrame frame in m_Frames.Values)
         {
-            Load(frame);
+            if (Array.IndexOf(s_MainFrames, frame.m_id) < 0)
+            {
+                Load(frame);
+            }
         }
     }
 

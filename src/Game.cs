@@ -709,6 +709,8 @@ public class Game : IPhotonPeerListener
         m_GameAccountStatus = GameAccountStatus.GAME_ACCOUNT_STATUS_NONE;
         MultiplayManager.Instance.ClearEvent();
         Hero.HeroRecycle();
+        // the login scene is entered without the scene switch, which drops what belongs to the scene left (the role screens)
+        CommonUIManager.Instance.ClearFrame();
         GameSceneManager.LoadScene(StringDefine.LEVEL_LOGIN, false);
     }
     #endregion

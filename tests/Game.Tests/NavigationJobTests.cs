@@ -157,7 +157,7 @@ public class NavigationJobTests
             Assert.DoesNotContain("btn_Tip", town.Run("screen"));
             string tip = town.Run("event 199 254=3 245={213=5b,214=100,215=2}", "frames 5", "screen");
             Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/lb_lv: 2", tip);
-            Assert.Contains("ID_REALLY_CITY_MAIN_FRAME/btn_Tip/loc_Des: tip_2_desc", tip);
+            Assert.Contains("UIRoot(Clone)/btn_Tip/loc_Des: tip_2_desc", tip);
             Assert.DoesNotContain("btn_Tip", town.Run("click btn_Tip", "frames 2", "screen"));
             Assert.True(CommonUIManager.Instance.GetFrame(ID_FRAME.ID_NPC_MAP_FRAME).bActive);
         }

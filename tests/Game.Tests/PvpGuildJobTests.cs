@@ -378,6 +378,8 @@ public class PvpGuildJobTests
             // the server's monster (message 28) is made and the hero's blows on it go out
             town.Answer("event 67 254=0 245={0=24b,1={0=1,1=60000}}", "frames 10", "reply 157 1=fuben2210 2=2210", "frames 200");
             Assert.Equal((int)CopyType.COPY_TYPE_GUILD_MONSTER, CopyManager.MyCopyManager.m_nCurrentCopyType);
+            // the HUD asks for the room's monster once the loading screen hands the scene over
+            Assert.True(Town.Raised(OpCode.Raise_WorldCopy, t => (byte)t[OpParam.WorldCopy_Type] == (byte)WorldCopyCode.RichManRoom));
             town.Answer("event 67 254=0 245={0=28b,1={0=0,1=0,2=100000L,3=100000L,4=2210,5=2210,6=5}}", "frames 10", "touch Monster2201(Clone)", "frames 60");
             Assert.True(RegionManager.Instance.m_AllMonster[0].m_hl.m_IsGuildMonster);
             Assert.True(Town.Raised((byte)EVENTID.EVENTID_GUILD, t => (byte)t[(byte)GuildEventParam.COPYID] == 25));
