@@ -135,7 +135,8 @@ namespace ExitGames.Client.Photon
                 }
                 Received.Add((peer.m_AppName, opCode, CopyParameters(parameters)));
                 m_LastSender[opCode] = peer;
-                if (!AutoAnswer)
+                // the link's heartbeat (Ping, 249) is answered as a live server does, also while the console answers the rest
+                if (!AutoAnswer && opCode != 249)
                 {
                     return;
                 }
