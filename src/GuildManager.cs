@@ -909,7 +909,14 @@ public class GuildManager
                 reply.TryGetValue((byte)OpGuildCastle.Status, out status);
                 GuildPKManager.MyManager.ReachWarTime = reply.TryGetValue((byte)OpGuildCastle.WarOpen, out open) && (bool)open;
                 GuildPKManager.MyManager.CastleStatus = ToInt(status);
-                if (GuildActivityFrame.Instance != null && GuildActivityFrame.Instance.gameObject.activeInHierarchy)
+                // a guardian's tap (DefendChallengeItem) asked it: its challenge goes out now, or is refused out of the war's time
+                GuildPKManager.voidDelgate fight = GuildPKManager.MyManager.OnFightOpponentHandler;
+                GuildPKManager.MyManager.OnFightOpponentHandler = null;
+                if (fight != null)
+                {
+                    fight();
+                }
+                else if (GuildActivityFrame.Instance != null && GuildActivityFrame.Instance.gameObject.activeInHierarchy)
                 {
                     GuildActivityFrame.Instance.ProcessWarIsOpenFirst();
                 }

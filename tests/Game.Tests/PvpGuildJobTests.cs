@@ -299,6 +299,9 @@ public class PvpGuildJobTests
             screen = town.Answer(GuildReply(GuildEventEnum.GetFangshouRoleList, "19={1={32=51L,33=Bedivere,34=3,20=0}}"), "frames 10", "screen");
             Assert.Contains("defendchallengewindow/lb_title: Knights", screen);
             Assert.Contains("defendchallengewindow/item0/lb_membername: Bedivere", screen);
+            // a guardian's tap asks the castle's question again; its answer sends the challenge
+            town.Answer("click item0/btn_item", "frames 5", GuildReply(GuildEventEnum.IsOpenGuildCastle, "19=true 20=0"), "frames 10");
+            Assert.True(Town.Raised(OpCode.Raise_PKStart, t => (long)t[OpParam.PKStart_ChallangerID] == 51L && (int)t[OpParam.PKStart_CastleId] == 0));
             // a castle no guild holds: straight to its boss copy (3202)
             town.Run(GuildReply(GuildEventEnum.GetGuildCastleList, "18={1={110=0}}"), "frames 10");
             town.Answer(fight.Concat(new[] { GuildReply(GuildEventEnum.IsOpenGuildCastle, "19=true 20=0"), "frames 10", "click MessageBox/btn_Ok", "frames 10" }).ToArray());
