@@ -345,8 +345,21 @@ public class Robot_logic : IPhotonPeerListener
         }
     }
 
+    /// <summary>
+    /// The match group's update names the id that the robot's ready answers (below 8388608, as
+    /// GlobalTools.UpdateMatchInfo reads it; a larger one is the group's leader).
+    /// </summary>
     public void OnEvent(EventData eventData)
     {
+        if (eventData.Code == Constants.EV_CLIENT_MATCHGROUPUPDATE)
+        {
+            Hashtable match = (Hashtable)eventData[Constants.OV_ACTPRIM_BROADCASTED_STATE];
+            long id = (long)match[(byte)matchReplyProperties.LeaderID];
+            if (id < 8388608L)
+            {
+                nReadyId = id;
+            }
+        }
     }
 
     public void DebugReturn(DebugLevel level, string debug)

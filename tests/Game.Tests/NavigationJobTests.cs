@@ -283,7 +283,9 @@ public class NavigationJobTests
         {
             shown = Start(Tool("Robot"), new[] { "gui Start", "frames 5", "field 1 127.0.0.1:5055", "field 2 1", "field 3 3", "gui Start", "frames 10", "screen" }
                 .Concat(enter("1")).Concat(new[] { "screen", "gui _2( 2)", "frames 2", "reply 248 rc=0", "frames 20", "screen", "reply 233", "frames 20" })
-                .Concat(enter("2")).Concat(enter("3")).Concat(match("1")).Concat(match("2")).Concat(match("3")).ToArray());
+                .Concat(enter("2")).Concat(enter("3")).Concat(match("1")).Concat(match("2"))
+                // the server's match update on _3's link names the ready id that _3's ready answers
+                .Concat(new[] { "event 44 254=0 245={0=0b,1=7L,2=1b,3=1001,4={}}", "frames 5" }).Concat(match("3")).ToArray());
         }
         finally
         {
@@ -303,6 +305,7 @@ public class NavigationJobTests
         // role) and ready go out on its own link.
         Assert.Contains(Raised(OpCode.Raise_Use_Item), h => NpcStore.dic.ContainsKey((int)h[OpParam.UseItem_param]));
         Assert.Equal(new object[] { 11L, 22L, 33L }, Raised(OpCode.Raise_MatchSingUp).Select(h => ((Hashtable)h[OpParam.MatchSingUp_roleids])[(byte)0]));
+        Assert.Equal(new object[] { 0L, 0L, 7L }, Raised(OpCode.Raise_MatchReady).Select(h => h[OpParam.MatchReady_index]));
         foreach (byte code in new[] { OpCode.Raise_MatchSingUp, OpCode.Raise_MatchReady })
             Assert.Equal(new[] { "_1", "_2", "_3" }, log.ToString().Split(Environment.NewLine).Where(l => l.EndsWith(" raised event " + code)).Select(l => l.Split(' ')[0]));
     }
