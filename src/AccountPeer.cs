@@ -109,6 +109,7 @@ public class AccountPeer : ExitGames.Client.Photon.IPhotonPeerListener
             peer.TrafficStatsEnabled = true;
             UTools.__LogInfo("init Connect");
             peer.DebugOut = DebugLevel.ERROR;
+            dtConnect = LocalTimeAdjustment.Localtimeadjustment.Now;
             bool connect = peer.Connect(LoginServerIp, AppName);
             m_GameCurStatus = GameStatus.GAME_STATUS_CONNECT_SERVER;
             ThreadPool.QueueUserWorkItem(new WaitCallback(Update), 1);
@@ -249,6 +250,7 @@ public class AccountPeer : ExitGames.Client.Photon.IPhotonPeerListener
             // OnOperationResponse with code 5.
             case StatusCode.Connect:
                 Connected = true;
+                dtConnect = null;
                 GetServerListInfo();
                 break;
             case StatusCode.QueueOutgoingReliableWarning:
