@@ -573,9 +573,8 @@ public class SingleActivity
 		{
 			if(ActivityConfig.dic[m_nID].nType == 10)
 			{
-                // This compares LimitType, not LimitNum, against the hero's level, unlike
-                // IsCanOpenUI.
-                if (ActivityConfig.dic[m_nID].LimitType > Hero.MyHero.Level)
+                // This compares LimitNum against the hero's level, as IsCanOpenUI does.
+                if (ActivityConfig.dic[m_nID].LimitType == 0 && ActivityConfig.dic[m_nID].LimitNum > Hero.MyHero.Level)
                 {
                     UIFontEffectManager.AddFontEffect("LevelLow", null, true, 3, 0.2f, 0.0f, 0.3f, 0, false, false, 0, 20, 20);
                     return;
@@ -877,10 +876,10 @@ public class ActivityManager
 				}
 				// Once m_bGiftShine is true this block is skipped, so ShineTag stays false and the
 				// final assignment below turns the shine off on the next pass.
-				if(!m_bGiftShine &&  ActivityConfig.dic[activity.m_nID].nTimeType != -1)
+				if(!m_bGiftShine &&  ActivityConfig.dic[activity.m_nID].nTimeType != -1 && activity.m_BeginTime.HasValue)
 				{
-					// m_BeginTime is only set when nTimeType is 1, so any other nTimeType apart
-					// from -1 reaches .Value on a null and throws InvalidOperationException.
+					// m_BeginTime is only set when nTimeType is 1; activities without a begin
+					// time are skipped here.
 					TimeSpan tial = LocalTimeAdjustment.Localtimeadjustment.Now - activity.m_BeginTime.Value;
 					if(tial.TotalDays < 1)
 					{
