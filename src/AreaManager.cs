@@ -95,11 +95,15 @@ public class AreaManager : MonoBehaviour
     }
 
     /// <summary>
-    /// areaId must name a child area. An unknown id gives a null area.
+    /// areaId must name a child area or the default area. An unknown id gives a null area.
     /// </summary>
     public bool RemovePlayer(int areaId, long playerId)
     {
         AreaDefine area = GetArea(areaId);
+        if (area == null && m_DefaultArea != null && m_DefaultArea.m_AreaId == areaId)
+        {
+            area = m_DefaultArea;
+        }
         return area.LeavePoint(playerId);
     }
 }
