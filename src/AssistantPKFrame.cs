@@ -75,22 +75,25 @@ public class AssistantPKFrame : IFrame
     /// to show.
     /// </summary>
     public static  AssistantType mCurType;
+    // Set when a fight or help request was started, so hiding the screen keeps the copy state.
+    private bool mKeepCopy = false;
 	#endregion
 
 	#region 函数
 
     /// <summary>
-    /// Hiding the screen by any route clears the copy state and sends the player back to the main
-    /// city, not only the close button.
+    /// Hiding the screen by any route other than starting a fight or help request clears the copy
+    /// state and sends the player back to the main city, not only the close button.
     /// </summary>
     protected override void OnActive(bool active)
     {
         base.OnActive(active);
         if (bActive == true)
         {
+            mKeepCopy = false;
             Refresh();
         }
-        else
+        else if (!mKeepCopy)
         {
             CopyManager.MyCopyManager.m_nCurrentChallenge = -1;
             CopyManager.MyCopyManager.m_nCurrentTurn = -1;
@@ -148,6 +151,7 @@ public class AssistantPKFrame : IFrame
                 // The screen only closes after a request was sent; with too few points the early
                 // return keeps it open.
                 SidekickManager.MyManager.ApplySidekick(SidekickCostType.Type_Mine, selectedid);
+                mKeepCopy = true;
             }
             else
             {
@@ -198,6 +202,7 @@ public class AssistantPKFrame : IFrame
                     if (SidekickManager.MyManager.m_nActivepoint >= cost)
                     {
                         SidekickManager.MyManager.ApplySidekick(SidekickCostType.Type_pk_active, selectedid);
+                        mKeepCopy = true;
                     }
                     else
                     {
@@ -210,6 +215,7 @@ public class AssistantPKFrame : IFrame
                     if (SidekickManager.MyManager.m_nLeftAssistTime > 0)
                     {
                         SidekickManager.MyManager.ApplySidekick(SidekickCostType.Type_pk_Time, selectedid);
+                        mKeepCopy = true;
                     }
                     else if (SidekickManager.MyManager.m_nBuyAssistTime > 0)
                     {
@@ -233,6 +239,7 @@ public class AssistantPKFrame : IFrame
                     if (SidekickManager.MyManager.m_nActivepoint >= cost)
                     {
                         SidekickManager.MyManager.ApplySidekick(SidekickCostType.Type_Copy_active, selectedid);
+                        mKeepCopy = true;
                     }
                     else
                     {
@@ -245,6 +252,7 @@ public class AssistantPKFrame : IFrame
                     if (SidekickManager.MyManager.m_nLeftAssistTime > 0)
                     {
                         SidekickManager.MyManager.ApplySidekick(SidekickCostType.Type_Copy_Time, selectedid);
+                        mKeepCopy = true;
                     }
                     else if (SidekickManager.MyManager.m_nBuyAssistTime > 0)
                     {
@@ -341,6 +349,7 @@ public class AssistantPKFrame : IFrame
     void Enter()
     {
         SidekickManager.MyManager.CleanSidekick();
+        mKeepCopy = true;
         if (SidekickManager.MyManager.onClickEnter!=null)
             SidekickManager.MyManager.onClickEnter();
     }
