@@ -27,6 +27,7 @@ public class Blizzard : MonoBehaviour {
 
     void OnEnable() {
         m_Emit = true;
+        m_EmitCount = 0;
         m_BeginTime = Time.time;
         m_EndTime = m_BeginTime + m_LifeTime;
         m_NextWaveTime = m_BeginTime + m_Interval;
