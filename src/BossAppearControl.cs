@@ -241,7 +241,10 @@ public class BossAppearControl : MonoBehaviour
         m_CameraToControl.transform.rotation = Quaternion.LookRotation(tmp);
 
         m_CameraPosIdx = 0; //允许下个位置出现
-        m_ccl.SetFade(false, gameObject, "CameraFadeOutOk");
+        if (m_ccl)
+        {
+            m_ccl.SetFade(false, gameObject, "CameraFadeOutOk");
+        }
         m_ControlState = 2; //准备开始出场动画
 		
 		//如果出场动作不是0, 那么就对BOSS等待状态赋值
