@@ -135,6 +135,10 @@ public class BuffManager : MonoBehaviour
 		for (int i = 0; i < nLastIndex; ++i )
 		{
 			// Every active buff gets a veto; a single false from any logic blocks the new buff.
+			if (m_BuffList[i].m_buffLogic == null)
+			{
+				continue;
+			}
 			result &= m_BuffList[i].m_buffLogic.buffimmunology(nBuffid, m_BuffList[i].m_LogicData);
 		}
 		return result;
@@ -432,10 +436,9 @@ public class BuffManager : MonoBehaviour
 	//布尔状态调用
 	public void CleanBuff()
 	{
-		// Scans the whole array, including slots beyond nLastIndex, so stale entries left by
-		// earlier removals also get BeforeDisappear and their effect removed again. BUFF_FOREVER
+		// Scans only the live entries below nLastIndex. BUFF_FOREVER
 		// entries keep their id, but nLastIndex is reset to 0 regardless.
-		for (int i = 0; i < m_BuffList.Length; ++i)
+		for (int i = 0; i < nLastIndex; ++i)
 		{
 			if (m_BuffList[i].m_Id != 0)
 			{
