@@ -204,9 +204,9 @@ public class CameraController : MonoBehaviour
                 if (m_ObjectFollow.transform.position != lastPos || ForceUpdate)
                 {
                     ForceUpdate = false;
-                    // The transform is cached on first use and is not refreshed here when
+                    // The transform is cached on first use and is refreshed here when
                     // m_ObjectFollow is reassigned.
-                    if (null == m_FollowTr)
+                    if (null == m_FollowTr || m_FollowTr.gameObject != m_ObjectFollow)
                     {
                         m_FollowTr = m_ObjectFollow.transform;
                     }
@@ -400,7 +400,7 @@ public class CameraController : MonoBehaviour
     {
         if (null != m_ObjectFollow)
         {
-            if (null == m_FollowTr)
+            if (null == m_FollowTr || m_FollowTr.gameObject != m_ObjectFollow)
             {
                 m_FollowTr = m_ObjectFollow.transform;
             }
