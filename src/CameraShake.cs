@@ -63,6 +63,10 @@ public class CameraShake : MonoBehaviour
         if (shakeing)
         {
             shakeing = false;
+            OffsetX = 0f;
+            OffsetY = 0f;
+            OffsetZ = 0f;
+            DirX = DirY = DirZ = 1;
         }
     }
 
@@ -123,7 +127,7 @@ public class CameraShake : MonoBehaviour
 
                 }
 
-                if (shakeType == 1)
+                if (shakeType == 1 || shakeType == 4)
                 {
                     if (OffsetX >= shakeWidth && DirX > 0 || OffsetX <= -shakeWidth && DirX < 0)
                         DirX = -1 * DirX;
@@ -135,9 +139,8 @@ public class CameraShake : MonoBehaviour
                 }
                 else if (shakeType == 5)
                 {
-                    // Depth only flips once it reaches the positive limit, never at a negative
-                    // one.
-                    if (OffsetZ >= shakeDepth)
+                    // Depth flips once it reaches the positive or the negative limit.
+                    if (OffsetZ >= shakeDepth && DirZ > 0 || OffsetZ <= -shakeDepth && DirZ < 0)
                         DirZ = -1 * DirZ;
                 }
 
@@ -148,9 +151,9 @@ public class CameraShake : MonoBehaviour
                 OffsetY += speedY * DirY;
                 OffsetZ += speedZ * DirZ;
 
-                // Offsets accumulate and are added to the position each frame, so the drift grows
-                // with the offset rather than oscillating around the start.
-                Vector3 updateNum = transform.up * OffsetY + transform.right * OffsetX + transform.forward * OffsetZ;
+                // Only this frame's step is added to the position, so the camera oscillates
+                // around the start by the offset.
+                Vector3 updateNum = transform.up * (speedY * DirY) + transform.right * (speedX * DirX) + transform.forward * (speedZ * DirZ);
 
                 cameTrans.position += updateNum;
                 transform.position = cameTrans.position;
