@@ -115,12 +115,13 @@ public class ChallengeMonsterCreator : MonoBehaviour {
     }
 
     /// <summary>
-    /// Challenge turn stages count rounds by turn and tower stages count them by floor. Every other
+    /// Challenge and challenge turn stages count rounds by turn and tower stages count them by floor. Every other
     /// type is treated as round 0.
     /// </summary>
     int CurrentTurn {
         get {
             switch (CopyManager.MyCopyManager.m_nCurrentCopyType) {
+            case (int)GameCopyType.TYPE_CHALLENGE:
             case (int)GameCopyType.TYPE_CHALLENGE_TURN:
                 return CopyManager.MyCopyManager.m_nCurrentTurn;
             case (int)GameCopyType.TYPE_SMTOWER:
@@ -459,6 +460,7 @@ public class ChallengeMonsterCreator : MonoBehaviour {
     /// spawning. The RebornPointData built here is not kept.
     /// </summary>
     void AddWaveMonsterResource(int waveid) {
+        if (!ChallengeMonsterConfig.dic.ContainsKey(waveid)) { return; }
         if (ChallengeMonsterConfig.dic[waveid].m_nMonsterID1 != -1) {
             RebornPointData data1 = new RebornPointData();
             data1.m_MonsterType = ChallengeMonsterConfig.dic[waveid].m_nMonsterID1;
