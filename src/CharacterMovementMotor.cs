@@ -213,7 +213,7 @@ public class CharacterMovementMotor : MovementMotor {
             }
 
             // LookRotation needs a non-zero vector, which this branch guarantees.
-            m_localTrans.rotation = Quaternion.LookRotation(movementDirection);
+            m_localTrans.rotation = Quaternion.LookRotation(m_moveDirection);
             //需要调整速度
         }
         else if (m_SpeedAddjuest != 0)
@@ -299,6 +299,7 @@ public class CharacterMovementMotor : MovementMotor {
 
             // Clamped at PI. From then on the parabola height Sin(PI) is 0 and jumpDrop hands
             // control to gravity.
+            bool dropBefore = jumpDrop;
             if (currentAgnle > Mathf.PI)
             {
                 currentAgnle = Mathf.PI;
@@ -343,7 +344,7 @@ public class CharacterMovementMotor : MovementMotor {
                 m_localTrans.forward.normalized * UpDisX +
                 m_localTrans.up.normalized * UpDisY;
 
-            if (!jumpDrop)
+            if (!dropBefore)
             {
                 UTools.__LogInfo(" jump.. ing + " + (pos3 - m_localTrans.position).ToString());
                 m_controller.Move(pos3 - m_localTrans.position);
