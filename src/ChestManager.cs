@@ -376,9 +376,9 @@ public class ChestManager
 		if (TreasureConfig.dic.ContainsKey(ID))
 		{
 			int ChestID = TreasureConfig.dic[ID].CaseID;
-			// Looks the item up by passing a config item ID into a GUID lookup. When nothing is
+			// Looks the item up by its config item ID. When nothing is
 			// found, a fresh single item stands in so the UI has something to show.
-			InvGameItem gameItem = Hero.MyHero.HeroBackpack.GetBackPackItemByGuid(ChestID);
+			InvGameItem gameItem = Hero.MyHero.HeroBackpack.FindItemById(ChestID);
 
 			if (gameItem != null)
 			{
