@@ -624,7 +624,7 @@ public class CopyManager
                 {
                     // Offline, a revive uses a free one while any remain and otherwise deducts
                     // m_nReviveNeedGem gems.
-                    FreeRevive++;
+                    m_FreeReviveTime++;
                 }
                 else
                 {
@@ -2252,10 +2252,10 @@ public class CopyManager
         HandleType type = htype;
         if (Game.Instance.NetWorkOk())
         {
-            // A run is sent only when the interval is under 10 seconds, or when it is longer and
-            // more than 20 real seconds have passed since the sweep began. Otherwise the call
-            // returns without sending, and the head of the queue stays for the next call.
-            if (((LocalTimeAdjustment.Localtimeadjustment.Now - begintime).TotalSeconds > 20 && cleanouttime > 10) || cleanouttime < 10)
+            // A run is sent only when the interval is under 10 seconds, or when it is 10 or longer
+            // and more than 20 real seconds have passed since the sweep began. Otherwise the call
+            // is rescheduled without sending, and the head of the queue stays for the next call.
+            if (((LocalTimeAdjustment.Localtimeadjustment.Now - begintime).TotalSeconds > 20 && cleanouttime >= 10) || cleanouttime < 10)
             {
                 cleanoutbegin = Time.time;
 
@@ -2264,6 +2264,10 @@ public class CopyManager
                 // the runs left.
                 CleanoutCopy.RemoveAt(0);
                 m_nCleanoutTime = CleanoutCopy.Count;
+            }
+            else
+            {
+                Hero.MyHero.m_Controller.Invoke("DoCleanout", cleanouttime);
             }
         }
     }
@@ -2361,6 +2365,7 @@ public class CopyManager
                         Hero.MyHero.myRoleData.m_SingleCopyStatus[m_CopyCanCleanout[i]].m_bActive = false;
                         m_CopyCanCleanout.RemoveAt(i);
                         --i;
+                        break;
                     }
 
                     if (!ContinueCleanout)
@@ -2405,7 +2410,11 @@ public class CopyManager
     {
            // Stamina from both pools divided by the cost of one pass over every sweepable copy,
            // capped at m_nReviveNeedGem (10). 95 points at 10 per copy with 3 copies gives 95/30 =
-           // 3. An empty sweep list makes the divisor zero.
+           // 3. An empty sweep list gives 0.
+           if (m_CopyCanCleanout.Count == 0)
+           {
+               return 0;
+           }
            int MaxCopyTimes = (Hero.MyHero.GamePoint01 + Hero.MyHero.GamePoint02) / GetNeedGamePoint(copy);
            return MaxCopyTimes > m_nReviveNeedGem ? m_nReviveNeedGem : MaxCopyTimes; 
     }
