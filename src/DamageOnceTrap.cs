@@ -102,13 +102,15 @@ public class DamageOnceTrap : DamageTrap//一次攻击机关
     }
 
     /// <summary>
-    /// Collider entry also deals a hit here, separately from the range check in DoAttack.
+    /// Collider entry also deals a hit here; the target is recorded so the range check in DoAttack does not hit it again.
     /// </summary>
     void OnTriggerEnter(Collider obj)
     {
         if (obj == null)
             return;
         if (obj.gameObject.layer != m_TargetLayer)
+            return;
+        if (m_LastTarget.Contains(obj.gameObject))
             return;
 
         if (m_AttackType > AttackType.None)
@@ -119,5 +121,6 @@ public class DamageOnceTrap : DamageTrap//一次攻击机关
         {
             DoNoDefAttack(obj.gameObject);
         }
+        m_LastTarget.Add(obj.gameObject);
     }
 }
