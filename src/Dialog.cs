@@ -46,29 +46,29 @@ public class Dialog
 				int.TryParse(str[0],out config.dialogId); //dialogId
 			}
 
-			if(!string.IsNullOrEmpty(str[1]))
+			if(str.Length > 1 && !string.IsNullOrEmpty(str[1]))
 			{
 				int.TryParse(str[1],out config.count); //count
 			}
 
 
-			// Columns 2 to 9 are read without length checks; every row needs at least ten cells or
-			// parsing throws.
-			config.content1 = str[2]; //content1
+			// Columns 2 to 9 that are missing from a shorter row are read as empty
+			// strings.
+			config.content1 = str.Length > 2 ? str[2] : ""; //content1
 
-			config.content2 = str[3]; //content2
+			config.content2 = str.Length > 3 ? str[3] : ""; //content2
 
-			config.content3 = str[4]; //content3
+			config.content3 = str.Length > 4 ? str[4] : ""; //content3
 
-			config.content4 = str[5]; //content4
+			config.content4 = str.Length > 5 ? str[5] : ""; //content4
 
-			config.content5 = str[6]; //content5
+			config.content5 = str.Length > 6 ? str[6] : ""; //content5
 
-			config.content6 = str[7]; //content6
+			config.content6 = str.Length > 7 ? str[7] : ""; //content6
 
-			config.content7 = str[8]; //content7
+			config.content7 = str.Length > 8 ? str[8] : ""; //content7
 
-			config.content8 = str[9]; //content8
+			config.content8 = str.Length > 9 ? str[9] : ""; //content8
 
 			dic[config.dialogId] = config;
 		}
