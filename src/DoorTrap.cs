@@ -39,7 +39,7 @@ public class DoorTrap : ActionTrap//简单开门机关
         {
             m_Transform.collider.enabled = false;
             // Translate is relative and in local space, so the door moves each time it changes
-            // state; the collider is never re-enabled on close.
+            // state; the collider is re-enabled on close.
             m_Transform.Translate(m_OpenMoveDir);
             if (m_CurrOpenEffect != null)
             {
@@ -53,6 +53,7 @@ public class DoorTrap : ActionTrap//简单开门机关
         }
         else
         {
+            m_Transform.collider.enabled = true;
             m_Transform.Translate(m_CloseMoveDir);
 
             if (m_CurrOpenEffect != null)
