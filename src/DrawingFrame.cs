@@ -144,10 +144,11 @@ public class DrawingFrame : IFrame
     private void ShowResult()
     {
         InvGameItem tmp = ItemProduceManager.MyItemProduceManager.GetProduct();
-        // A null product is only logged; the lines below still read its fields.
+        // A null product is only logged and the slot is left as it is.
         if (tmp == null)
         {
             UTools.__LogInfo("ffffff");
+            return;
         }
         loc_Title.Key = ItemProduceManager.MyItemProduceManager.GetPrintName();
         equiSlot.loc_Name.Key = tmp.name;
