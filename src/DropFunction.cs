@@ -29,9 +29,8 @@ public class DropFunction : MonoBehaviour
     Transform PetTransform;
     public void FixedUpdateDropFunction()
     {
-        // Dereferences Hero.MyHero before the null check below, so that check never catches a
-        // missing hero here.
-        if (Hero.MyHero.InCity) return;
+        // Skips the city check when there is no hero; the null check below then returns.
+        if (Hero.MyHero != null && Hero.MyHero.InCity) return;
         //判断主角状态
         if (Hero.MyHero != null)
         {
@@ -253,8 +252,8 @@ public class DropFunction : MonoBehaviour
                     }
                 }
             }
-            // This runs for gold only when m_jumping is set, since the gold path returns earlier.
-            if (info && info.m_disPrefab && !GameSceneManager.s_LoadScene)
+            // This does not run for gold, since the gold path returns earlier.
+            if (tFlag && info && info.m_disPrefab && !GameSceneManager.s_LoadScene)
             {
                 Instantiate(info.m_disPrefab, info.transform.position, Quaternion.identity);
             }
