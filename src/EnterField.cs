@@ -48,7 +48,11 @@ public class EnterField : MonoBehaviour
             num.y = m_SpeedY;
             num.z = m_SpeedZ;
 
-            cmTransNow.position += num;
+            Vector3 pos = cmTransNow.position;
+            pos.x = Mathf.MoveTowards(pos.x, cmTrans.position.x, Mathf.Abs(num.x));
+            pos.y = Mathf.MoveTowards(pos.y, cmTrans.position.y, Mathf.Abs(num.y));
+            pos.z = Mathf.MoveTowards(pos.z, cmTrans.position.z, Mathf.Abs(num.z));
+            cmTransNow.position = pos;
 
             // Snaps to the target within 0.5 units so the exact equality check below can end the
             // move.

@@ -32,6 +32,7 @@ namespace UnityEngine
 		public static int Clamp(int value, int min, int max) { if (value < min) value = min; else if (value > max) value = max; return value; }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 		public static float Repeat(float t, float length) { return t - Floor(t / length) * length; }
+		public static float MoveTowards(float current, float target, float maxDelta) { return Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta; }
 		public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Abs(t - length); }
 
 		public static bool Approximately(float a, float b)
