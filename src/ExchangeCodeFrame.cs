@@ -133,6 +133,8 @@ public class ExchangeCodeFrame : IFrame
                 ActivityManager.MyActivityManager.VipGiftBuyCount++;
             }
             
+            if (i >= children.Count)
+                continue;
             UIExchangeCodeElement o = children[i].GetComponent<UIExchangeCodeElement>();
             if (o != null)
                 o.Refresh();
