@@ -264,7 +264,11 @@ public class FashionManager
                 {
                     continue;
                 }
-                // Assumes every set has at least part+1 pieces; a shorter set throws here.
+                // A set with fewer than part+1 pieces is skipped.
+                if (part >= set.Equipments.Count)
+                {
+                    continue;
+                }
                 if (set.m_SetId == setid && set.Equipments[part].m_bActive == true && set.Equipments[part].m_bUnexpired == true)
                 {
                     Hero.MyHero.myRoleData.FashionEquipments[part] = set.Equipments[part];
@@ -331,6 +335,10 @@ public class FashionManager
             foreach (SingleSet set in m_CurrentSet)
             {
                 if (set == null)
+                {
+                    continue;
+                }
+                if (part >= set.Equipments.Count)
                 {
                     continue;
                 }
