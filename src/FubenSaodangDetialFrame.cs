@@ -352,6 +352,9 @@ public class FubenSaodangDetialFrame : IFrame
         numLeft.RepacleText = new string[1] { CopyManager.MyCopyManager.m_nCleanoutTime.ToString() };
         numLeft.Key = "SaoDangNumLeft";
 
+        if (CopyManager.m_CopyCanCleanout.Count == 0)
+            return;
+
         byte count = 0;
         int maxNum = CopyManager.MyCopyManager.GetMaxCleanoutNum(CopyManager.m_CopyCanCleanout[0]);
         int needGP = CopyManager.MyCopyManager.GetNeedGamePoint(CopyManager.m_CopyCanCleanout[0], maxNum);
