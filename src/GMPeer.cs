@@ -300,7 +300,8 @@ public class GMPeer : IPhotonPeerListener
 			case StatusCode.DisconnectByServer:
 			case StatusCode.DisconnectByServerUserLimit:
 			case StatusCode.DisconnectByServerLogic://服务器主动断开连接
-                    Disconnect();
+                    this.peer = null; // 服务循环在 peer 为空时自行退出
+                    EventDataQueue.Instance.ClearEventData();//断开连接后 清空发送队列
                     GM.nStatus = 0;
                     Connected = false;
                         UTools.__LogInfo("OnStatusChanged: " + statusCode);
