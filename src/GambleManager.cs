@@ -308,7 +308,11 @@ public class GambleManager
         }
 
 
-        // Reached only when the network is down. It then rolls rewards and grants them locally.
+        // Reached only when the network is down. A draw needs the server to charge its cost, so it reports failure.
+        if (!Game.Instance.NetWorkOk())
+        {
+            return false;
+        }
         List<GambleConfig> mConfig = new List<GambleConfig>();
         foreach (int id in GambleConfig.dic.Keys)
         {
