@@ -27,6 +27,7 @@ public class GameConfig
     public static void DestroyInstance()
     {
         mInstance = null;
+        isInit = false;
     }
 
     #endregion
@@ -96,8 +97,8 @@ public class GameConfig
     }
 
     /// <summary>
-    /// isInit is static and DestroyInstance leaves it set, so a new instance after destruction
-    /// skips Init and its database fields stay null.
+    /// isInit is static and DestroyInstance clears it, so a new instance after destruction
+    /// runs Init again and fills its database fields.
     /// </summary>
     public void Start()
     {
