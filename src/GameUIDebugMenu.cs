@@ -50,8 +50,9 @@ public class GameUIDebugMenu : MonoBehaviour {
 	{
 		mMenuPanel.SetActive(true);
 		
-		// Opening the debug panel also forces the HUD back to the main status.
-		GameUIHUD.Instance.SetCurStatue(GameUIHUD.E_UISTATUS.E_MAINHUD);
+		// Opening the debug panel also forces the HUD, when present, back to the main status.
+		if (GameUIHUD.Instance != null)
+			GameUIHUD.Instance.SetCurStatue(GameUIHUD.E_UISTATUS.E_MAINHUD);
 		
 	}
 }
