@@ -29,10 +29,11 @@ public class GameUIHUD : MonoBehaviour {
 	
 	private static GameUIHUD mInstance;
 	private E_UISTATUS mCurStatus;
+	private bool mStarted;
 	
 	
 	/// <summary>
-	/// Null before Start and again after this object is disabled or destroyed.
+	/// Null before Start, while this object is disabled, and after it is destroyed.
 	/// </summary>
 	public static GameUIHUD Instance
 	{
@@ -42,6 +43,7 @@ public class GameUIHUD : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		mInstance = this;
+		mStarted = true;
 		
 		//默认显示主按钮
 		SetCurStatue(E_UISTATUS.E_MAINHUD);
@@ -52,6 +54,12 @@ public class GameUIHUD : MonoBehaviour {
     /// </summary>
     void OnDisable() {
         mInstance = null;
+    }
+    void OnEnable() {
+        if (mStarted)
+        {
+            mInstance = this;
+        }
     }
     void OnDestroy()
     {
