@@ -174,6 +174,9 @@ public class GiftManager
         }
         int nNeedSlot = 0;  //道具栏需要空位
         int nItemType = 0;
+        List<int> NeedSlotbox = new List<int>();
+        List<int> ItemTypebox = new List<int>();
+        List<int> GiftCountbox = new List<int>();
 
         foreach (Gift giftItem in GiftBoxes[nBoxid])
         {
@@ -183,28 +186,36 @@ public class GiftManager
                 {
 
                     itemconfig itemCfg = itemconfig.dic[(int)giftItem.m_GType];
+                    int nItemSlot = 0;
                     if (itemCfg.numberOfStack > 1)
                     {
-                        // Stackable items need nBoxNum / stack size slots, at least 1. Example:
-                        // stack 99 and 10 boxes gives 10/99 = 0, raised to 1.
-                        nNeedSlot += nBoxNum / itemCfg.numberOfStack < 1 ? 1:nBoxNum / itemCfg.numberOfStack;
+                        // Stackable items need the units of all boxes divided by the stack size,
+                        // rounded up. Example: 5 units, stack 99 and 10 boxes gives 50 units in 1 slot.
+                        nItemSlot = (giftItem.m_GNum * nBoxNum + itemCfg.numberOfStack - 1) / itemCfg.numberOfStack;
                     }
                     else
                     {
-                        // Non-stacking items need one slot per unit. The multiply applies to the
-                        // running total, so earlier items in the box are multiplied again too;
-                        // with items of 2 and 3 units and 2 boxes, the total is ((2*2)+3)*2 = 14.
-                        nNeedSlot += giftItem.m_GNum;
-                        nNeedSlot *= nBoxNum;
+                        // Non-stacking items need one slot per unit in every box.
+                        nItemSlot = giftItem.m_GNum * nBoxNum;
                     }
-                    // Only the last item's type is kept, so every slot is checked against that one
-                    // backpack.
+                    nNeedSlot += nItemSlot;
+                    // Slots are kept per backpack, and each backpack is checked against its own room.
                     nItemType = itemCfg.type;
+                    int nPackIndex = ItemTypebox.FindIndex(t => Hero.MyHero.BackpackType(t) == Hero.MyHero.BackpackType(nItemType));
+                    if (nPackIndex < 0)
+                    {
+                        NeedSlotbox.Add(0);
+                        GiftCountbox.Add(0);
+                        ItemTypebox.Add(nItemType);
+                        nPackIndex = ItemTypebox.Count - 1;
+                    }
+                    NeedSlotbox[nPackIndex] += nItemSlot;
+                    GiftCountbox[nPackIndex]++;
                 }
             }
         }
-        // A random box yields one item per box opened, so the need becomes min(nBoxNum, number of
-        // gifts) and replaces the sum above.
+        // A random box yields one item per box opened, so each backpack needs min(nBoxNum, number
+        // of its gifts), which replaces the sums above.
         if (GiftConfig.dic[nBoxid].isRandom == 1)
         {
             if (nBoxNum < GiftBoxes[nBoxid].Count)
@@ -215,12 +226,19 @@ public class GiftManager
             {
                 nNeedSlot = GiftBoxes[nBoxid].Count;
             }
+            for (int j = 0; j < NeedSlotbox.Count; j++)
+            {
+                NeedSlotbox[j] = Math.Min(nBoxNum, GiftCountbox[j]);
+            }
         }
-        if (nNeedSlot > Hero.MyHero.EmptySlot(nItemType))
+        for (int j = 0; j < ItemTypebox.Count; j++)
         {
-            //不能领取，没有剩余道具栏空间
-            UIFontEffectManager.AddFontEffect("NotEnoughEmptySlot", null, true, 3, 0.2f, 0, 0.3f, 0, false);
-            return false;
+            if (NeedSlotbox[j] > Hero.MyHero.EmptySlot(ItemTypebox[j]))
+            {
+                //不能领取，没有剩余道具栏空间
+                UIFontEffectManager.AddFontEffect("NotEnoughEmptySlot", null, true, 3, 0.2f, 0, 0.3f, 0, false);
+                return false;
+            }
         }
         return true;
     }
@@ -263,7 +281,7 @@ public class GiftManager
                             }
                             if (itemCfg.numberOfStack > 1)
                             {
-                                nNeedSlot += nBoxNum / itemCfg.numberOfStack < 1 ? 1:nBoxNum / itemCfg.numberOfStack;
+                                nNeedSlot += (giftItem.m_GNum * nBoxNum + itemCfg.numberOfStack - 1) / itemCfg.numberOfStack;
                             }
                             else
                             {
@@ -508,7 +526,7 @@ public class GiftManager
                         else
                             bEnEable = true;
                     }
-                    else if (dt.Hour > 19)
+                    else if (dt.Hour >= 19)
                     {
                         if ((nGet >> 1 & 1) == 1)
                         {
