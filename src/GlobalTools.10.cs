@@ -187,53 +187,53 @@ public partial class GlobalTools
         {
             if (ListConfig.dic[ID].Type == 1)
             {
-                // The rank count is divided by 5 in integer arithmetic before Ceiling, then 1 is
-                // subtracted for a zero-based last page. For example, 23 gives 23/5 = 4,
-                // Ceiling(4) = 4, and the last page is 3.
-                ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)(maxrank_tower / 5)) - 1);
+                // The rank count is divided by 5 in floating point before Ceiling, then 1 is
+                // subtracted for a zero-based last page. For example, 23 gives 23/5 = 4.6,
+                // Ceiling(4.6) = 5, and the last page is 4.
+                ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)maxrank_tower / 5) - 1);
             }
             if (ListConfig.dic[ID].Type == 2)
             {
-                ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)(maxrank_worldboss / 5)) - 1);
+                ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)maxrank_worldboss / 5) - 1);
             }
             if (ListConfig.dic[ID].Type == 3)
             {
-                ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)(maxrank_shilian / 5)) - 1);
+                ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)maxrank_shilian / 5) - 1);
             }
             if (ListConfig.dic[ID].Type == 9)
             {
-                ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)(maxrank_petrank / 5)) - 1);
+                ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)maxrank_petrank / 5) - 1);
             }
             if (ListConfig.dic[ID].Type == 8)
             {
-                ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)(maxrank_petfight / 5)) - 1);
+                ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)maxrank_petfight / 5) - 1);
             }
             if (ListConfig.dic[ID].Type == 10)
             {
-                ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)(maxrank_tanbao / 5)) - 1);
+                ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)maxrank_tanbao / 5) - 1);
             }
             if (ListConfig.dic[ID].Type == 11)
             {
-                ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)(maxrank_singleboss / 5)) - 1);
+                ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)maxrank_singleboss / 5) - 1);
             }
             if (ListConfig.dic[ID].Type == 12)
             {
-                ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)(maxrank_type12 / 5)) - 1);
+                ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)maxrank_type12 / 5) - 1);
             }
             if (ListConfig.dic[ID].Type == 4)
             {
                 // A type 4 entry with a Param other than 0 to 2 gets no page limit.
                 if (ListConfig.dic[ID].Param == 0)
                 {
-                    ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)(maxpage_level / 5)) - 1);
+                    ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)maxpage_level / 5) - 1);
                 }
                 if (ListConfig.dic[ID].Param == 1)
                 {
-                    ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)(maxpage_guildlevel / 5)) - 1);
+                    ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)maxpage_guildlevel / 5) - 1);
                 }
                 if (ListConfig.dic[ID].Param == 2)
                 {
-                    ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)(maxpage_FightingVal / 5)) - 1);
+                    ListManager.MyListManager.m_MaxPage.Add(ID, (int)Math.Ceiling((double)maxpage_FightingVal / 5) - 1);
                 }
             }
         }
