@@ -131,6 +131,10 @@ public partial class GlobalTools
 				{
 					Hero.MyHero.myRoleData.m_Pets[i] = Hero.MyHero.myRoleData.m_Pets[i+1];
 				}
+				else if(index > -1 && (i+1) == Hero.MyHero.myRoleData.m_Pets.Length)
+				{
+					Hero.MyHero.myRoleData.m_Pets[i] = null;
+				}
 			}
 			//update Pet data
 			for(int i=0;i<Hero.MyHero.myRoleData.m_Pets.Length;i++)
@@ -201,7 +205,8 @@ public partial class GlobalTools
 						int currt = (int)htdata[(byte)4];
 						int[] modifed = (int[])htdata[(byte)5];
 						int seal = (int)htdata[(byte)6];
-                        int PetFightPower = (int)htdata[(byte)10];
+                        bool hasFightPower = htdata.ContainsKey((byte)10);
+                        int PetFightPower = hasFightPower ? (int)htdata[(byte)10] : 0;
 						int[] originals = (int[])htdata[(byte)8];
 						for(int i=0;i<Hero.MyHero.myRoleData.m_Pets.Length;i++)
 						{
@@ -210,7 +215,8 @@ public partial class GlobalTools
 								Hero.MyHero.myRoleData.m_Pets[i].m_nTempQualifications = null;
 								Hero.MyHero.myRoleData.m_Pets[i].m_nTempAddQualifications= modifed;
 								Hero.MyHero.myRoleData.m_Pets[i].m_nQualifications = originals;
-                                Hero.MyHero.myRoleData.m_Pets[i].PetFightPower = PetFightPower;
+                                if (hasFightPower)
+                                    Hero.MyHero.myRoleData.m_Pets[i].PetFightPower = PetFightPower;
 								break;	
 							}
 						}
