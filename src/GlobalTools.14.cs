@@ -87,9 +87,9 @@ public partial class GlobalTools
                     item.mPetSkill.m_nExp = exp;
                 }
                 // A null item from createNewItem is still stored in the slot, and the type check
-                // on the next line then dereferences it.
+                // on the next line is skipped for it.
                 Hero.MyHero.myRoleData.m_PetSkill[slot] = item;
-                if ((int)Hero.MyHero.myRoleData.m_PetSkill[slot].mPetSkill.m_SkillConfig.nType == (int)PetSkillType.SelfPassive)
+                if (item != null && (int)Hero.MyHero.myRoleData.m_PetSkill[slot].mPetSkill.m_SkillConfig.nType == (int)PetSkillType.SelfPassive)
                 {
                     // Passive skills add their attribute callback each time this reply arrives,
                     // with no matching removal in this method.
