@@ -183,14 +183,30 @@ public partial class GlobalTools
     {
         if (list == null)
             return;
-        // Only the clear runs under the mutex; the incoming list is not read, so a type of 1
-        // empties the blocked list and any other value empties the strangers.
+        // Only the clear runs under the mutex; a type of 1 empties the blocked list and refills
+        // it from the message, and any other value empties the strangers.
         Game.EnterMutex();
         if (bType == 1)
             RelationshipManager.MyRelationshipManager.m_BadGuys.Clear();
         else
             RelationshipManager.MyRelationshipManager.m_Strangers.Clear();
         Game.RealseMutex();
+        if (bType == 1)
+        {
+            foreach (DictionaryEntry entry in list)
+            {
+                Hashtable hVal = (Hashtable)entry.Value;
+                Friend f = new Friend();
+                f.m_nRoleID = (long)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Handle];
+                f.m_Name = (string)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Name];
+                f.m_nLevel = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Level];
+                f.m_nRoleType = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Attr3];
+                f.m_nSex = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Attr2];
+                int tempStatus = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Attr0];
+                f.m_bOnline = tempStatus > 0;
+                RelationshipManager.MyRelationshipManager.AddBadGuy(f);
+            }
+        }
         if (bType == 1)
             Game.Instance.AddNewEvent(GameETypes.UI_BADGUYS);
         else
@@ -308,6 +324,8 @@ public partial class GlobalTools
         // The other player's data is rebuilt under the game mutex, and OnShowTarget runs only
         // after the mutex is released.
         Game.EnterMutex();
+        try
+        {
         // Clear first so gear from a previously viewed player does not survive when this message
         // has fewer items.
         OtherRoleInfo.Instance.Clear();
@@ -456,7 +474,11 @@ public partial class GlobalTools
             }
         }
 
-        Game.RealseMutex();
+        }
+        finally
+        {
+            Game.RealseMutex();
+        }
         if (OnShowTarget != null)
         {
             OnShowTarget();
@@ -519,8 +541,7 @@ public partial class GlobalTools
             return;
         if (Hero.MyHero.myRoleData.m_SingleCopyStatus == null)
             return;
-        // The star total is rebuilt on each message and only counts copies that were already
-        // known, so a newly added copy adds no stars.
+        // The star total is rebuilt on each message and counts both known and newly added copies.
         CopyManager.MyCopyManager.nCopyClearanceStarCount = 0;
 
         foreach (DictionaryEntry entry in list)
@@ -552,6 +573,7 @@ public partial class GlobalTools
                     m_nEnterTime = nEnterTime,
                     m_nRewardStatus = nRewardStatus
                 });
+                CopyManager.MyCopyManager.nCopyClearanceStarCount += nStar;
             }
         }
         Game.Instance.AddNewEvent(GameETypes.UI_FUBEN);
