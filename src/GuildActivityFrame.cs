@@ -249,9 +249,9 @@ public class GuildActivityFrame : IFrame
 				if (giftcfg.AwardID4[0] != 0)
 				{
 					TotalItemNum[3].text = giftcfg.AwardNum4.ToString();
-					// The fourth slot passes AwardID3's item for its icon and tooltip, although
+					// The fourth slot passes AwardID4's item for its icon and tooltip, and
 					// its count comes from AwardNum4.
-					SetItemInfo(giftcfg.AwardID3[0], 3);
+					SetItemInfo(giftcfg.AwardID4[0], 3);
 					
 				}
 			}
@@ -957,6 +957,8 @@ public class GuildActivityFrame : IFrame
 			lab_TaskRingNum.text = CurrRingsNum.ToString() + "/" + TotalRingsNum.ToString();
 			lb_missionDes.text = Localization.Localize(currMissionInfo.Description[0]);
 			right_Buttom.SetActive(true);
+			btn_Complete.collider2D.enabled = true;
+			NGUITools.GrayGameObject(btn_Complete.gameObject, false);
 			if ((int)SceneDefine.instance.DefineCoefficients(GameDefineNum.GameDefine_GuildTaskNeedGem, 2) != -1)
 			{
 				// The gem cost of finishing all remaining rings counts the current ring too.
@@ -1040,7 +1042,7 @@ public class GuildActivityFrame : IFrame
 					if (giftcfg.AwardID4[0] != 0)
 					{
 						CurrItemNum[3].text = giftcfg.AwardNum4.ToString();
-						SetCurrItemInfo(giftcfg.AwardID3[0], 3);
+						SetCurrItemInfo(giftcfg.AwardID4[0], 3);
 					}
 					else
 					{
@@ -1091,10 +1093,12 @@ public class GuildActivityFrame : IFrame
     private void OnStoreOpenCallBack()
     {
     	StoreFrame frame = CommonUIManager.Instance.GetFrame(ID_FRAME.ID_STORE_FRAME) as StoreFrame;
-    	// The store opens with page 0. If LoadSellItem found no entries for page 0, this indexer
-    	// throws.
+    	// The store opens with page 0, empty if LoadSellItem found no entries for page 0.
+    	List<SellItem> items;
+    	if (!SellList.TryGetValue(0, out items))
+    		items = new List<SellItem>();
     	if(frame!=null)
-    	frame.UpdateItems(SellList[0], StoreFrame.STORE_TYPE.MY_LEVEL, npcId);
+    	frame.UpdateItems(items, StoreFrame.STORE_TYPE.MY_LEVEL, npcId);
     }
     
     private void OnClickBtnInstructions(GameObject go)
@@ -2157,9 +2161,9 @@ public class GuildActivityFrame : IFrame
     	// Three countdowns share one 1-second tick, checked in a fixed order: entry window first,
     	// then the lottery countdown, then boss end. Each counter is decremented past zero to -1
     	// on its zero tick, so the zero branch's one-time work (deactivating the boss, resetting
-    	// roll state, reopening the button) runs exactly once. Once all three are at or below zero
-    	// the labels hide and nothing more is decremented.
-    	if (curTime <= 0 && bossEndLeftTime <= 0 && leftTime <= 0)
+    	// roll state, reopening the button) runs exactly once. Once the boss-end counter is below
+    	// zero and the other two are at or below zero, the labels hide and nothing more is decremented.
+    	if (curTime <= 0 && bossEndLeftTime < 0 && leftTime <= 0)
 		{
 			lb_Countdown.gameObject.SetActive(false);
 			lb_CountdownTitle.gameObject.SetActive(false);
@@ -2217,6 +2221,7 @@ public class GuildActivityFrame : IFrame
 			GuildManager.Instance.m_bGuildBossActivated = false;
 			lb_btn_open.text = Localization.Localize("Open");
 			NGUITools.GrayGameObject(btn_Open.gameObject,false);
+			GuildManager.Instance.m_nBossEndLeftSecond--;
 		}
 		
 		// Only a positive remaining time is shown. Example: 125 seconds becomes TimeSpan
