@@ -44,7 +44,7 @@ public class GuildBossItem : MonoBehaviour
     void OnShowBag()
     {
         BagContentFrame frame = CommonUIManager.Instance.GetFrame(ID_FRAME.ID_BAG_CONTENT_FRAME) as BagContentFrame;
-        System.Collections.Generic.List<InvGameItem> items = m_GuildBossGift.GetGiftItem();
+        System.Collections.Generic.List<InvGameItem> items = m_GuildBossGift != null ? m_GuildBossGift.GetGiftItem() : new System.Collections.Generic.List<InvGameItem>();
         frame.Set(items, null);
     }
 
