@@ -58,7 +58,7 @@ public class GuildPersonalSkillFrame : IFrame
         // Resets the scroll panel to the top before items are reused, so an earlier scroll offset
         // does not carry over.
         m_offset.clipRange = new Vector4(152f, -142f, 655f, 415f);
-        Dictionary<int, GuildPersonalSkill> dic = null;
+        Dictionary<int, GuildPersonalSkill> dic = new Dictionary<int, GuildPersonalSkill>();
         switch (GuildSkillManager.MyGuildSkillManager.SkillType)
         {
             case GuildSkillType.oneSkill:
@@ -70,7 +70,7 @@ public class GuildPersonalSkillFrame : IFrame
         }
         GuildSkillItem item = null;
         int i = 0;
-        // With a SkillType other than oneSkill or allSkill dic stays null and this throws.
+        // With a SkillType other than oneSkill or allSkill dic stays empty and no items are shown.
         foreach (GuildPersonalSkill data in dic.Values)
         {
             // Existing items are reused in order; new ones are spawned 150 units apart, e.g. the
@@ -101,10 +101,14 @@ public class GuildPersonalSkillFrame : IFrame
     }
 
     /// <summary>
-    /// Only gold is refreshed here, whatever the skill type and whichever attribute changed.
+    /// Only gold is refreshed here, and only for the skill type that shows gold, whichever attribute changed.
     /// </summary>
     public void OnAttrDataChanged(Hero.E_ATTR_DATA type)
     {
+        if (GuildSkillManager.MyGuildSkillManager.SkillType != GuildSkillType.oneSkill)
+        {
+            return;
+        }
         // Above 10,000,000 values are shown in thousands, truncated: 12,345,678 becomes 12345K.
         if (Hero.MyHero.Gold > 10000000)
         {
