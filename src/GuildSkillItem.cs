@@ -93,6 +93,8 @@ public class GuildSkillItem : MonoBehaviour
                 {
                     obj_all.SetActive(false);
                     obj_personal.SetActive(true);
+                    obj_cost1.SetActive(true);
+                    obj_cost2.SetActive(true);
                     if (m_GuildPersonalSkill.m_bOpened)
                     {
                         current_per.gameObject.SetActive(true);
@@ -156,7 +158,7 @@ public class GuildSkillItem : MonoBehaviour
                             next_per.gameObject.SetActive(false);
                             // At max level the whole cost rows are hidden, while the branches
                             // above only toggle the icon and label inside them. These containers
-                            // are never switched back on in this method.
+                            // are switched back on at the start of this case.
                             obj_cost1.SetActive(false);
                             obj_cost2.SetActive(false);
                         }
