@@ -92,8 +92,8 @@ public class HeroBackpack
     public int SortById(InvGameItem a, InvGameItem b)
     {
         // Orders by base item id, so items of one kind end up next to each other. Equal ids
-        // compare as 1, never 0.
-        return a.baseItem.uid >= b.baseItem.uid ? 1 : -1;
+        // compare as 0.
+        return ((int)a.baseItem.uid).CompareTo((int)b.baseItem.uid);
     }
     /// <summary>
     /// Rebuilds every slot from list order after sorting. Items past the 80th get no slot, and
@@ -604,18 +604,23 @@ public class HeroBackpack
                         // Moves at most as many held-over items as there are empty open slots. For
                         // example, 5 held and 3 empty allow 3 moves.
                         BackpackEmptyNum = TempBackpackNum >= BackpackEmptyNum ? BackpackEmptyNum : TempBackpackNum;
+                        int idx = 0;
                         for (int i = 0; i < BackpackEmptyNum; i++)
                         {
                             // The held-over list shrinks as items are moved, so the index can pass
                             // its end.
-                            if (i > Hero.MyHero.myRoleData.TempBackpackItems.Count - 1)
+                            if (idx > Hero.MyHero.myRoleData.TempBackpackItems.Count - 1)
                             {
                                 break;
                             }
-                            if (Hero.MyHero.myRoleData.TempBackpackItems[i] != null)
+                            if (Hero.MyHero.myRoleData.TempBackpackItems[idx] != null)
                             {
-                                AddItem(Hero.MyHero.myRoleData.TempBackpackItems[i]);
-                                Hero.MyHero.myRoleData.TempBackpackItems.RemoveAt(i);
+                                AddItem(Hero.MyHero.myRoleData.TempBackpackItems[idx]);
+                                Hero.MyHero.myRoleData.TempBackpackItems.RemoveAt(idx);
+                            }
+                            else
+                            {
+                                idx++;
                             }
                            
                            
