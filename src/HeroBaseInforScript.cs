@@ -28,6 +28,9 @@ public class HeroBaseInforScript : MonoBehaviour
     void OnDestroy()
     {
         GameSceneManager.onEnterScene -= OnEnterScene;
+        Hero.onAttrDataChanged -= OnAttrDataChanged;
+        if (Hero.MyHero != null && Hero.MyHero.AttrData != null)
+            Hero.MyHero.AttrData.onAttrCallback -= OnAttrChanged;
     }
 
     void OnEnterScene()
