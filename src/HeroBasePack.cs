@@ -75,8 +75,8 @@ public class HeroBasePack
     }
     public int SortById(InvGameItem a, InvGameItem b)
     {
-        // Never returns 0, so items with equal uid have no fixed relative order after sorting.
-        return a.baseItem.uid >= b.baseItem.uid ? 1 : -1;
+        // Equal uids compare as 0.
+        return ((int)a.baseItem.uid).CompareTo((int)b.baseItem.uid);
     }
     /// <summary>
     /// 整理背包
@@ -317,7 +317,7 @@ public class HeroBasePack
         int index = 0;
 
         // Stacking onto an existing entry is tried first. A new slot is used only when that fails.
-        if (AddStackItemByUID(item.ItemUID))
+        if (item.m_ItemNum > 1 ? AddStackItemByItem(item) : AddStackItemByUID(item.ItemUID))
         {
             return true;
         }
@@ -374,8 +374,8 @@ public class HeroBasePack
             }
         }
 
-        // Returns the sum when it is at least the hero's gold, otherwise -1.
-        if (ret >= Hero.MyHero.Gold)
+        // Returns the sum when the hero's gold covers it, otherwise -1.
+        if (ret <= Hero.MyHero.Gold)
         {
             return ret;
         }
