@@ -72,7 +72,7 @@ public class HeroDepository
 
     public int SortById(InvGameItem a, InvGameItem b)
     {
-        return a.baseItem.uid >= b.baseItem.uid ? 1 : -1;
+        return a.baseItem.uid == b.baseItem.uid ? 0 : (a.baseItem.uid > b.baseItem.uid ? 1 : -1);
     }
     public void SortItems()
     {
