@@ -21,6 +21,7 @@ public class HeroExpDatabase
 		}
 		this.m_ExpData = new int[999];
 		int index = 0;
+		bool headerSkipped = false;
 		foreach (CSVHelper.CsvRow current in rows)
 		{
 			string[] array = current.ToArray();
@@ -28,11 +29,16 @@ public class HeroExpDatabase
 			{
 				continue;
 			}
+			if (!headerSkipped)
+			{
+				headerSkipped = true;
+				continue;
+			}
 			if (index >= 999)
 			{
 				return;
 			}
-			// Stores column 1 of each non-empty row, header included, at consecutive indexes. A
+			// Stores column 1 of each non-empty row after the header at consecutive indexes. A
 			// value that does not parse becomes 0.
 			int.TryParse(array[1], out this.m_ExpData[index]);
 			index++;
