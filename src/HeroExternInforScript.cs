@@ -43,6 +43,11 @@ public class HeroExternInforScript : MonoBehaviour
         OnAttrDataChanged(Hero.E_ATTR_DATA.GOLD);
 	}
 
+    void OnDestroy()
+    {
+        Hero.onAttrDataChanged -= OnAttrDataChanged;
+    }
+
     void OnAttrDataChanged(Hero.E_ATTR_DATA type)
     {
         if (Hero.MyHero.myRoleData == null)
