@@ -71,12 +71,12 @@ public class HeroListFrame : IFrame
     void OnDragRankFinish()
     {
         // A negative y means the list was dragged upward past its end, which asks for the next
-        // page; any other value, including zero, asks for the previous page.
+        // page; a positive value asks for the previous page, and zero asks for nothing.
         float y = rankPannel.constraintDirection.y;
         if (y < 0){
             ArenaManager.MyArenaManager.ApplyRankNextPage();
         }
-        else
+        else if (y > 0)
         {
             ArenaManager.MyArenaManager.ApplyRankPrevPage();
         }
