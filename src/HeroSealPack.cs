@@ -68,7 +68,7 @@ public class HeroSealPack
 
     public int SortById(InvGameItem a, InvGameItem b)
     {
-        return ((int)a.baseItem.uid) >= ((int)b.baseItem.uid) ? 1 : -1;
+        return ((int)a.baseItem.uid).CompareTo((int)b.baseItem.uid);
     }
 
     public void SortItems()
@@ -226,9 +226,9 @@ public class HeroSealPack
     {
         int index = 0;
 
-        // Stacking onto an entry with the same UID adds only one to its count, whatever
-        // item.m_ItemNum is. A slot is taken only when no such entry has room.
-        if (AddStackItemByUID(item.ItemUID))
+        // Stacking onto an entry with the same UID adds item.m_ItemNum to its count. A slot is
+        // taken only when no such entry has room.
+        if (item.m_ItemNum > 1 ? AddStackItemByItem(item) : AddStackItemByUID(item.ItemUID))
             return true;
 
 
@@ -271,7 +271,7 @@ public class HeroSealPack
 				totalNum = totalNum + BASE_MONEY + ADD_MONEY * (i - FIRSTSLOT);
 			}
 		}
-		if(totalNum >= Hero.MyHero.Gold)
+		if(totalNum <= Hero.MyHero.Gold)
 		{
 			return totalNum;
 		}
