@@ -79,8 +79,12 @@ public class HeroSoulPack
     //按品质排序，品质高者靠前
     public int SortById(InvGameItem a, InvGameItem b)
     {
-        // Never returns 0, so equal qualities also sort as 1; higher quality ends up first.
-        return a.baseItem.quality <= b.baseItem.quality ? 1 : -1;
+        // Equal qualities return 0; higher quality ends up first.
+        if (a.baseItem.quality == b.baseItem.quality)
+        {
+            return 0;
+        }
+        return a.baseItem.quality < b.baseItem.quality ? 1 : -1;
     }
     /// <summary>
     /// 整理背包中的物品
@@ -271,7 +275,7 @@ public class HeroSoulPack
         int index=0;
         // Stacking onto an existing entry is tried first, so a new slot is only used when no stack
         // has room.
-        if (AddStackItemByUID(item.ItemUID))
+        if (AddStackItemByItem(item))
         {
             return true;
         }
@@ -338,7 +342,7 @@ public class HeroSoulPack
                 openNeedMoney += BASE_MONEY + ADD_MONEY * (i - FIRSTSLOT);
             }
         }
-        return openNeedMoney >= Hero.MyHero.Gold ? openNeedMoney : -1;
+        return openNeedMoney <= Hero.MyHero.Gold ? openNeedMoney : -1;
     }
     //解锁格子
     public void OpenSlot(int nIndex)
