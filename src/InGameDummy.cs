@@ -148,6 +148,8 @@ public class InGameDummy : MonoBehaviour
         if (null != mChild)
         {
             Destroy(mChild);
+            mChild = null;
+            mCurrentDress = null;
         }
 
         // Nothing is made while a scene is loading; the old model is still removed above.
