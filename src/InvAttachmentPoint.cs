@@ -15,7 +15,10 @@ public class InvAttachmentPoint : MonoBehaviour
             mPrefab = prefab;
          
             if (mChild != null)
+            {
                 ObjectPool.poolHandle.DestroyObject(mChild, false);
+                mChild = null;
+            }
 
             if (mPrefab != null)
             {
