@@ -36,10 +36,10 @@ public class Joystick : MonoBehaviour {
 	{
         gui = GetComponent<GUITexture>();
         defaultRect = gui.pixelInset;
-        // The knob centre and travel are 80% of the texture size. For a 100-pixel texture at x 0,
-        // the centre is at 80 and full deflection is 80 pixels.
-        guiTouchOffset.x = defaultRect.width * 0.8f;
-        guiTouchOffset.y = defaultRect.height * 0.8f;
+        // The knob centre and travel are half the texture size. For a 100-pixel texture at x 0,
+        // the centre is at 50 and full deflection is 50 pixels.
+        guiTouchOffset.x = defaultRect.width * 0.5f;
+        guiTouchOffset.y = defaultRect.height * 0.5f;
         guiCenter.x = defaultRect.x + guiTouchOffset.x;
         guiCenter.y = defaultRect.y + guiTouchOffset.y;
 	}
