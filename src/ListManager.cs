@@ -366,8 +366,10 @@ public class ListManager
     public void SetHolyGrail( long roleid,string name,int battlepower,Hashtable equips,Hashtable wing, int type, int sex)
     {
         // The mutex is held while OtherRoleInfo is rebuilt, so readers never see a half-filled
-        // role. Every cast below throws on a malformed table, and an exception skips RealseMutex.
+        // role. Every cast below throws on a malformed table, and the finally block still calls RealseMutex.
         Game.EnterMutex();
+        try
+        {
 
         // Clearing first guarantees that slots left out of this message show as empty rather than
         // as the previous player's gear.
@@ -493,7 +495,11 @@ public class ListManager
             }
         }
 
-        Game.RealseMutex();
+        }
+        finally
+        {
+            Game.RealseMutex();
+        }
         
     }
 
