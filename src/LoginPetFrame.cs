@@ -35,8 +35,12 @@ public class LoginPetFrame : IFrame
         if (active)
         { 
             // The activity to show is whichever the activity manager has selected when the page
-            // opens; Index keeps its last value between openings.
+            // opens; Index keeps its last value between openings unless it lies past this activity's gift days.
             m_ac = ActivityManager.MyActivityManager.m_SelectAc;
+            if (Index >= m_ac.GetGiftNum())
+            {
+                Index = 0;
+            }
             OnRefreshUI(m_ac.m_nID);
         }
     }
