@@ -133,8 +133,9 @@ public class LootMineFrame : IFrame
 
     private void OnRefreshLeftTime()
     {
-        // Each call adds another repeating CountTime, so calling it twice makes the hours count
-        // down twice as fast.
+        // Each call replaces any running CountTime with a new one, so the hours count down once
+        // per hour.
+        CancelInvoke("CountTime");
         InvokeRepeating("CountTime", 0f, 3600f);
     }
     //计时方法
