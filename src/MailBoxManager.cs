@@ -301,12 +301,12 @@ public class MailBoxManager
                 {
 	                if (args.args != null)
 	                {
-		                // The success flag is read but not checked, so the gift is cleared locally
-		                // either way.
+		                // The gift is cleared locally only when the server reports success.
 		                var issuccess = (bool)args.args[0];
 		                var mailid = (int)args.args[1];
 
-										UpdateSystemMailStatus(mailid);
+										if (issuccess)
+											UpdateSystemMailStatus(mailid);
 										if (onRefreshMail != null)
 			                onRefreshMail();
 	                }
