@@ -973,7 +973,7 @@ public class MainFrame : IFrame
         // rather than now.
         repositionBtn = true;
 
-        btn_Share.gameObject.SetActive(true);
+        btn_Share.gameObject.SetActive(LoginInfo.Instance.Get("KamcordOpen") != "0");
     }
 
     public void UpdateExchageFx()
