@@ -242,7 +242,7 @@ public class MallManager
     public void NextPage()
     {
         int pageNum = m_nPageNum;
-        if (nItemPage + 1 > pageNum)
+        if (nItemPage + 1 >= pageNum)
         {
 
             return;
