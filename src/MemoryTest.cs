@@ -40,7 +40,7 @@ public class MemoryTest : MonoBehaviour {
 			// Removes up to 5 from the end of the list and stops at zero.
 			for(int i = 0 ;i < 5 && nCount >0;i++)
 			{
-				RoleTransformDict.Instance.RemoveLeaveRole(nCount+5-1-i);
+				RoleTransformDict.Instance.RemoveLeaveRole(nCount+5);
 				nCount--;
 				m_TransHandle.RemoveAt(nCount);
 			}
