@@ -1802,7 +1802,7 @@ public class MonsterAI : AnimateMsgAccepter
                 {
                     m_PatrolStep = -m_PatrolStep;
                 }
-                m_NextPatrolPos += m_PatrolStep;
+                m_NextPatrolPos = Mathf.Clamp(m_NextPatrolPos + m_PatrolStep, 0, m_PatrolPosList.Length - 1);
             }
             else
             {
@@ -3149,12 +3149,13 @@ public class MonsterAI : AnimateMsgAccepter
         // This reads the point sent by NetSendPatrolInfo as x and z.
         float[] gg = (float[])ht[(byte)45];
         this.m_PatrolNewPos.x = gg[0];
-        this.m_PatrolNewPos.y = this.m_PosBorn.y;
+        this.m_PatrolNewPos.y = this.m_localTrans.position.y;
         this.m_PatrolNewPos.z = gg[1];
 
         AgentRunOrMove(false);
         m_bPatrolArrived = false;
         RunNavAgent();
+        NavAgent_Desti(m_PatrolNewPos, m_PatrolStopDis, m_walkSpeed);
     }
 
     bool PerformSkills()
