@@ -37,8 +37,8 @@ public static class MonsterAttrCalc
 
 	public static int GetMonsterDefPower(int monsterLevel)
 	{
-		int baseValue = MonsterAttrCalc.m_Data[1];
-		int growth = MonsterAttrCalc.m_Data[2];
+		int baseValue = MonsterAttrCalc.m_Data[5];
+		int growth = MonsterAttrCalc.m_Data[6];
 		int extra = MonsterAttrCalc.m_Data[15];
 		return extra + (baseValue + growth * monsterLevel) * 2;
 	}
