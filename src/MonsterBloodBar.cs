@@ -8,6 +8,7 @@ public class MonsterBloodBar : MonoBehaviour {
     public UILabel lb_name;
     public UISlider2 slider;
     public GameObject bossBloodBar;
+    private Health currentHealth;
     void Start()
     {
         GlobalTools.Instance.OnMonsterApear += OnMonsterApear;
@@ -19,8 +20,13 @@ public class MonsterBloodBar : MonoBehaviour {
     {
         gameObject.SetActive(true);
 
-        // Subscriptions are only removed on death, so a monster that never dies keeps this bar
-        // subscribed.
+        // Subscriptions are removed on death or when a newer monster appears.
+        if (currentHealth != null)
+        {
+            currentHealth.OnHurt -= OnHurt;
+            currentHealth.OnDie -= OnDie;
+        }
+        currentHealth = h;
         h.OnHurt += OnHurt;
         h.OnDie += OnDie;
 
