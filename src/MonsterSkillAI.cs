@@ -706,9 +706,9 @@ public class MonsterSkillAI : MonoBehaviour
         Transform[] transforms = this.GetComponentsInChildren<Transform>();
         foreach (Transform trans in transforms)
         {
-            // m_CurrSkillData is read when the load finishes, so a DoSkillEnd run before that
-            // throws here. The first child named sz_bindNode is used, otherwise the root.
-            if (trans.name == m_CurrSkillData.sz_bindNode)
+            // m_CurrSkillData is read when the load finishes; with no current skill the root is
+            // used. The first child named sz_bindNode is used, otherwise the root.
+            if (null != m_CurrSkillData && trans.name == m_CurrSkillData.sz_bindNode)
             {
                 attachTransform = trans;
                 break;
