@@ -170,9 +170,11 @@ public class NpcManager {
     public void AutoRunToNpc(int NpcId, bool OpenFrame = false) {
         Transform mTarget = null;
         // Ids below the door count are treated as door indexes, not NPC ids; an unregistered door
-        // slot is null and throws.
+        // slot is null and yields no target.
         if (NpcId < doors.Length) {
-            mTarget = doors[NpcId].transform;
+            if (doors[NpcId] != null) {
+                mTarget = doors[NpcId].transform;
+            }
         } else {
             Npc npc = NpcManager.Instance().getNpc(NpcId);
             if (npc != null) {
