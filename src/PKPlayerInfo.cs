@@ -45,7 +45,7 @@ public class PKPlayerInfo
         {
             return "LittleChance";
         }
-        else if (samePercent >= 0.41f && samePercent <= 0.59f)
+        else if (samePercent > 0.4f && samePercent < 0.6f)
         {
             return "NormalChance";
         }
