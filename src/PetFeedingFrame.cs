@@ -326,6 +326,10 @@ public class PetFeedingFrame : MonoBehaviour {
     public void UpdateAttr()
     {
         SinglePet _CurPet = Hero.MyHero.myRoleData.m_Pets[curPetIndex];
+        isShowAddEffect = false;
+        addNums.Clear();
+        finalNums.Clear();
+        finalNumbers.Clear();
         petQualitityPotionNum.RepacleText = new string[] { PetManager.MyPetManager.QualificationItemNumInPack.ToString() };
         petQualitityPotionNum.Key = "QualitityPotion";
 
@@ -342,8 +346,8 @@ public class PetFeedingFrame : MonoBehaviour {
         // rating. A zero gain writes the final rating straight away.
         if (_CurPet.finalAddQualification(PetQualiType.MaxHealth) != 0)
         {
-            // The animation state is a single set of fields. Each later rating with a nonzero gain
-            // overwrites what an earlier block stored here.
+            // Each rating with a nonzero gain stores its state here, and OnAddQualification records
+            // it before a later block overwrites these fields.
             start_time = Time.time;
             isShowAddEffect = true;
             addNum = lb_Attrs[12];
@@ -464,9 +468,12 @@ public class PetFeedingFrame : MonoBehaviour {
     }
 
     /// <summary>
-    /// State for the one gain animation that OnAddQualification polls. It is set in UpdateAttr.
+    /// State for the gain animation that OnAddQualification polls. It is set in UpdateAttr.
     /// </summary>
     private float start_time;
+    private List<UILabel> addNums = new List<UILabel>();
+    private List<UILabel> finalNums = new List<UILabel>();
+    private List<int> finalNumbers = new List<int>();
     private bool isShowAddEffect;
     private UILabel addNum;
     private UILabel finalNum;
@@ -481,23 +488,35 @@ public class PetFeedingFrame : MonoBehaviour {
     {
         if (isShowAddEffect)
         {
+            if (!finalNums.Contains(finalNum))
+            {
+                addNums.Add(addNum);
+                finalNums.Add(finalNum);
+                finalNumbers.Add(finalNumber);
+            }
             if (Time.time - start_time > 2f && Time.time - start_time < 3f)
             {
-                addNum.text = string.Empty;
-                if (finalNumber >= Hero.MyHero.myRoleData.m_Pets[curPetIndex].QualificationHigh)
+                for (int i = 0; i < finalNums.Count; i++)
                 {
-                    finalNum.color = InvGameItem.GetItemColorByQuality(5);
-                    finalNum.text = Hero.MyHero.myRoleData.m_Pets[curPetIndex].QualificationHigh.ToString() + " (MAX)";
-                }
-                else
-                {
-                    finalNum.text = finalNumber.ToString();
-                    finalNum.color = InvGameItem.GetItemColorByQuality(0);
+                    addNums[i].text = string.Empty;
+                    if (finalNumbers[i] >= Hero.MyHero.myRoleData.m_Pets[curPetIndex].QualificationHigh)
+                    {
+                        finalNums[i].color = InvGameItem.GetItemColorByQuality(5);
+                        finalNums[i].text = Hero.MyHero.myRoleData.m_Pets[curPetIndex].QualificationHigh.ToString() + " (MAX)";
+                    }
+                    else
+                    {
+                        finalNums[i].text = finalNumbers[i].ToString();
+                        finalNums[i].color = InvGameItem.GetItemColorByQuality(0);
+                    }
                 }
             }
             if (Time.time - start_time > 3f)
             {
                 isShowAddEffect = false;
+                addNums.Clear();
+                finalNums.Clear();
+                finalNumbers.Clear();
             }
         }
     }
