@@ -80,6 +80,6 @@ public class PetGuardListElement : MonoBehaviour {
     private void OnAtlasLoaded(UIAtlas atlas, string spriteName)
     {
         sp_PetIcon.atlas = atlas;
-        sp_PetIcon.spriteName = Hero.MyHero.IconName;
+        sp_PetIcon.spriteName = spriteName;
     }
 }
