@@ -249,16 +249,17 @@ public class PetInheritFrame : MonoBehaviour
                     }
                 }
             }
-            // This branch clears the left list while rebuilding the right one; the left panel is
-            // hidden at this point.
-            dyLeftContentPanel.RemoveAll();
+            // RemoveAll runs before Create so the right list is rebuilt from scratch.
+            dyRightContentPanel.RemoveAll();
             dyRightContentPanel.Create(rightCount);
             List<GameObject> childs2 = dyRightContentPanel.Childs;
+            int slot = 0;
             for (int i = 0; i < childs2.Count; i++)
             {
+                while (_pets[slot] == null) slot++;
                 GameObject goItem = childs2[i];
                 UIRightPetInheritElement upie = goItem.GetComponent<UIRightPetInheritElement>();
-                upie.m_nIndex = i;
+                upie.m_nIndex = slot++;
             }
         }
     }
