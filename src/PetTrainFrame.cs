@@ -184,6 +184,9 @@ public class PetTrainFrame : IFrame {
 	}
 
 	private void OnTrain(GameObject go) {
+		if(Hero.MyHero.myRoleData.m_Pets[CurrentPetIndex] == null) {
+			return;
+		}
 		// A pet already at max closeness gets a floating message and no request.
 		if(Hero.MyHero.myRoleData.m_Pets[CurrentPetIndex].m_bMaxProx) {
 			UIFontEffectManager.AddFontEffect("PetProxiMax", null, true, 3, 0.2f, 0, 0.3f, 0, false, false, 0,20,20);
@@ -618,9 +621,8 @@ public class PetTrainFrame : IFrame {
 	public UIDynamicListDragPannel dyContentPanel;
 
 	/// <summary>
-	/// Builds one list row per non-null slot. Rows get indices 0..n-1 by position, so when a slot
-	/// in the middle is null the row index no longer equals the slot index. With no pets, nothing
-	/// is created and the panel is not moved.
+	/// Builds one list row per non-null slot; each row gets the index of the slot it shows. With
+	/// no pets, nothing is created and the panel is not moved.
 	/// </summary>
 	void UpdatePerList() {
 		int _petCount = 0;
@@ -637,10 +639,12 @@ public class PetTrainFrame : IFrame {
 			dyContentPanel.Create(_petCount);
 
 			List<GameObject> ChildList = dyContentPanel.Childs;
+			int slot = 0;
 			for(int i = 0; i < ChildList.Count; i ++) {
+				while(pets[slot] == null) slot ++;
 				GameObject newEle = ChildList[i];
 				UIPetListElement ele = newEle.GetComponent<UIPetListElement>();
-				ele.m_nIndex = i;
+				ele.m_nIndex = slot ++;
  			}
 
 			if(ChildList.Count != 0) {
