@@ -47,8 +47,8 @@ public class PetXianJi : MonoBehaviour
     {
         
         int childCount = 0;
-        // Only non-null slots are counted, but children get indices 0..count-1, which matches
-        // m_Pets slots only when nulls come last.
+        // Only non-null slots are counted, and each child gets the m_Pets index of the
+        // occupied slot it shows.
         SinglePet[] pets = Hero.MyHero.myRoleData.m_Pets;
         if (pets != null && pets.Length != 0)
         {
@@ -70,12 +70,14 @@ public class PetXianJi : MonoBehaviour
            
                 dyContentPanel.Create(childCount);
                 System.Collections.Generic.List<GameObject> childs = dyContentPanel.Childs;
+                int slot = 0;
                 for (int i = 0; i < childs.Count; i++)
                 {
+                    while (pets[slot] == null) slot++;
                     GameObject childObj = childs[i];
                     PetXianJiElement childElem = childObj.GetComponent<PetXianJiElement>();
                   
-                    childElem.m_nIndex = i;
+                    childElem.m_nIndex = slot++;
                 }
             
            
