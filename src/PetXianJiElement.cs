@@ -101,7 +101,7 @@ public class PetXianJiElement : MonoBehaviour
     private void OnAtlasLoaded(UIAtlas atlas, string spriteName)
     {
         sp_PetIcon.atlas = atlas;
-        sp_PetIcon.spriteName = Hero.MyHero.IconName;
+        sp_PetIcon.spriteName = spriteName;
     }
 
     /// <summary>
@@ -113,6 +113,7 @@ public class PetXianJiElement : MonoBehaviour
         if (cb_PetElem.isChecked)
         {
             petIndex = m_nIndex;
+            m_PetBeSacrifice = Hero.MyHero.myRoleData.m_Pets[m_nIndex];
             NGUITools.GrayGameObject(btn_TunShi.gameObject, false); 
             btn_TunShi.GetComponent<BoxCollider2D>().enabled = true;
             go_bk.SetActive(true);
