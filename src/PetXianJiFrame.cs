@@ -85,7 +85,6 @@ public class PetXianJiFrame : IFrame
                     pets[i] = UIUpdateExpElement.selectPetsList[i].m_nPetUID;
                 }
                 PetManager.MyPetManager.ApplySacrifice(pets);
-                CommonUIManager.Instance.HideTop();
             }
 
             // Checked after sending, so the tip appears when no fodder is left.
@@ -140,7 +139,7 @@ public class PetXianJiFrame : IFrame
     private void OnAtlasLoaded(UIAtlas atlas, string spriteName)
     {
         icon.atlas = atlas;
-        icon.spriteName = Hero.MyHero.IconName;
+        icon.spriteName = spriteName;
     }
 
     /// <summary>
