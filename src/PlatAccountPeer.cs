@@ -35,6 +35,7 @@ public class PlatAccountPeer : IPhotonPeerListener
     public int nPayfor = 10;
     public string Elmero_Jeson = string.Empty;
     public static bool PlatexitUpdate = false;
+    private static volatile bool workerRunning = false;
     /// <summary>
     /// Set by the worker loop when it stops because peer became null or Service threw.
     /// </summary>
@@ -160,6 +161,7 @@ public class PlatAccountPeer : IPhotonPeerListener
             Game.Instance.m_GameAccountStatus = accountStatus;
             // Drives peer.Service on a pool thread. The callbacks on this class therefore run
             // there, not on the Unity main thread.
+            workerRunning = true;
             ThreadPool.QueueUserWorkItem(new WaitCallback(this.Update), 1);
             // Start time for the 30-second idle check in CanAutoDisconnect.
             dt = LocalTimeAdjustment.Localtimeadjustment.Now;
@@ -171,7 +173,7 @@ public class PlatAccountPeer : IPhotonPeerListener
     {
         // Tells the worker loop to stop. The loop clears the flag again when it exits, so a later
         // Connect can start a new one.
-        PlatexitUpdate = true;
+        PlatexitUpdate = workerRunning;
         try
         {
             Monitor.Enter(TestLock);
@@ -213,6 +215,7 @@ public class PlatAccountPeer : IPhotonPeerListener
                 else
                 {
                     resetEvent.Set();
+                    workerRunning = false;
                     PlatexitUpdate = false;
                     return;
                 }
@@ -235,6 +238,7 @@ public class PlatAccountPeer : IPhotonPeerListener
             {
                 UTools.__LogError("error  " + e.Message.ToString());
                 resetEvent.Set();
+                workerRunning = false;
                 PlatexitUpdate = false;
                 return;
             }
@@ -244,6 +248,7 @@ public class PlatAccountPeer : IPhotonPeerListener
             }
         }
         UTools.__LogInfo("exit =======================");
+        workerRunning = false;
         PlatexitUpdate = false;
     }
     /// <summary>
