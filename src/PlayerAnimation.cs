@@ -234,6 +234,7 @@ public class PlayerAnimation : AnimateMsgAccepter
     }
 
     float m_fTmpSpeed = 0.0f;//用于保存AniMationSet.NormalSpeed的值
+    AnimationSet m_pausedAniSet = null;
     PlayerController m_Pctr = null;
     MonsterAI m_Monster = null;
 
@@ -586,6 +587,8 @@ public class PlayerAnimation : AnimateMsgAccepter
         if (m_fTmpSpeed == 0)
         {
             m_fTmpSpeed = m_lastAniSet.normalspeed;
+            m_pausedAniSet = m_lastAniSet;
+            m_BeginTime = Time.time - (Time.time - m_BeginTime) * 100;
             // The set's own normalspeed is changed, so the keyframe clock also slows while paused.
             m_lastAniSet.normalspeed = m_fTmpSpeed / 100;
         }
@@ -598,8 +601,12 @@ public class PlayerAnimation : AnimateMsgAccepter
     {
         if (m_fTmpSpeed != 0)
         {
-            m_lastAniSet.normalspeed = m_fTmpSpeed;
-            m_animation[m_lastAniSet.m_szAniClipName].speed = m_lastAniSet.normalspeed;
+            m_pausedAniSet.normalspeed = m_fTmpSpeed;
+            if (m_pausedAniSet == m_lastAniSet)
+            {
+                m_BeginTime = Time.time - (Time.time - m_BeginTime) / 100;
+            }
+            m_animation[m_lastAniSet.m_szAniClipName].speed = m_lastAniSet.normalspeed * m_newSpeedRate;
             m_fTmpSpeed = 0;
         }
     }
