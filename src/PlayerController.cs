@@ -2246,7 +2246,12 @@ public class PlayerController : AnimateMsgAccepter
                 if (m_curAttackIdx < (m_Attacks.Length - 1))
                 {
                     //perform attack idx
-                    if (!Attack(m_curAttackIdx + 1) && GetCurrentSkillEDId() > 0)
+                    if (Attack(m_curAttackIdx + 1))
+                    {
+                        m_NextCmd = PlayerCommond.ePC_idle;
+                        return;
+                    }
+                    if (GetCurrentSkillEDId() > 0)
                     {
                         m_Motor.SetMoveDir(Vector3.zero, true);
                         SetAnimationId(GetCurrentSkillEDId());
@@ -4672,9 +4677,8 @@ public class PlayerController : AnimateMsgAccepter
 			if (TargetChanged)
 			{
 				TargetChanged = false;
-				// Target is read before its null check, so this assumes a target exists whenever
-				// TargetChanged is set.
-				if (Target.tag == "TreasureCase")
+				// A target cleared since it was set falls through to the position sync below.
+				if (Target != null && Target.tag == "TreasureCase")
 				{
 					m_autoPath.DoSendAutoPathPos();
 				}
