@@ -108,7 +108,7 @@ public class Playerskillai : MonoBehaviour
                     gameObject.transform.LookAt(m_target.position);
                 }
 
-                curSkill = allskills[randGetSkill()];
+                curSkill = randGetSkill();
                 if (!pCon.Can_Use_Skill(curSkill))
                 {
                     curSkill = pCon.m_Skills[randGetMainSkill()];
