@@ -70,8 +70,9 @@ public class QueuedAnimation : MonoBehaviour//指定队列播放动画脚本
 		if (m_LastAniset != null && !m_Animation.isPlaying && m_InvokeScript != null
 		    && !string.IsNullOrEmpty(m_LastAniset.MethodWhenEnd))
 		{
-			// Fires every frame while nothing plays, since m_LastAniset is never cleared.
+			// Fires once after playback stops; m_LastAniset is cleared afterwards.
 			m_InvokeScript.Invoke(m_LastAniset.MethodWhenEnd, 0);
+			m_LastAniset = null;
 		}
 	}
 }
