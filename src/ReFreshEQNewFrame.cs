@@ -322,8 +322,12 @@ public class ReFreshEQNewFrame : IFrame
                 return;
             }
             // Slot position follows list position, so an attribute with value 0 or less leaves its
-            // row showing whatever was there before; kvs needs at least as many entries as the
-            // list.
+            // row empty; kvs needs at least as many entries as the list.
+            for (int i = 0; i < kvs.Length; i++)
+            {
+                kvs[i].key.Key = string.Empty;
+                kvs[i].value.text = string.Empty;
+            }
             int index = 0;
             if (tempExAttr != null)
             {
@@ -352,10 +356,10 @@ public class ReFreshEQNewFrame : IFrame
             UpdateAtrrAfterDeft();
             HideorShoeConsumeItem(false);
             ShowUI(false);
+            return;
         }
         // On the normal paths the result column is rebuilt after the current rows; the null-item
-        // path also ends here, so HideAndShowCheckBox shows the mode buttons again that
-        // ShowUI(false) just hid.
+        // path returns before this, so the mode buttons hidden by ShowUI(false) stay hidden.
         UpdateAtrrAfterDeft();
         HideAndShowCheckBox();
     }
