@@ -121,13 +121,13 @@ public class RegionGroup : MonoBehaviour
 	/// <summary>
 	/// Repeats passes over m_Cases until at least m_MinCaseNum are chosen, stopping a pass at
 	/// m_MaxCaseNum. Already active chests count first; others win when a roll of 0..99 is at most
-	/// m_nPercent, so 50 gives 51 in 100. If too few chests can be chosen the loop never ends, and
-	/// a chest chosen again in a later pass is added twice.
+	/// m_nPercent, so 50 gives 51 in 100. The minimum is capped at m_MaxCaseNum and the chest count,
+	/// and a chest already chosen is skipped in later passes.
 	/// </summary>
 	private void ActiveCases(ref List<CasePointData> Cases)
 	{
 		int l_CaseNum = 0;
-		int l_Minnum = m_MinCaseNum;
+		int l_Minnum = Mathf.Min(m_MinCaseNum, m_MaxCaseNum, m_Cases.Length);
         int l_Maxnum = m_MaxCaseNum;
 		
 		while(l_CaseNum < l_Minnum)
@@ -139,6 +139,8 @@ public class RegionGroup : MonoBehaviour
 			
 				if(item.m_bActive == true)
 				{
+					if(Cases.Contains(item))
+						continue;
 					Cases.Add(item);
 					if(!m_CaseUIDs.Contains(item.m_CaseId))
 						m_CaseUIDs.Add(item.m_CaseId);
