@@ -1029,7 +1029,7 @@ public class RegionManager : MonoBehaviour
 
         if (rot != null)
         {
-            ai.SetBossTargetPlace(new Vector3(rot[0], 0, rot[1]));
+            ResultObj.GetComponent<MonsterAI>().SetBossTargetPlace(new Vector3(rot[0], 0, rot[1]));
         }
         monsterModel = ResultObj;
 
@@ -1057,7 +1057,7 @@ public class RegionManager : MonoBehaviour
 
         if (rot != null)
         {
-            ai.SetBossTargetPlace(new Vector3(rot[0], 0, rot[1]));
+            ResultObj.GetComponent<MonsterAI>().SetBossTargetPlace(new Vector3(rot[0], 0, rot[1]));
         }
         
         InitBoss(ResultObj, monsterType, bPlayerMaster, monsterId, attackPow, maxHp, nowHp);
