@@ -161,7 +161,16 @@ public class ResourceLoadingManager
                 if (entry.IsFile)
                 {
                     byte[] data = new byte[entry.Size];
-                    s_Zip.Read(data, 0, data.Length);
+                    int nRead = 0;
+                    while (nRead < data.Length)
+                    {
+                        int n = s_Zip.Read(data, nRead, data.Length - nRead);
+                        if (n <= 0)
+                        {
+                            break;
+                        }
+                        nRead += n;
+                    }
                     string txt = System.Text.Encoding.UTF8.GetString(data);
                     szName = entry.Name;
                     OnCallBack(szName, txt);
