@@ -1013,6 +1013,13 @@ public class RoleDataRaw
         }
 
         int cost = GetSoulUpdateCost( slot );
+        if ( cost < 0 )
+        {
+            if ( SoulManager.MySoulManager.m_bIsAutoUpdating )
+                SoulManager.MySoulManager.m_bIsAutoUpdating = false;
+
+            return false;
+        }
         // When gold runs short, auto-updating stops and the shortage handler is invoked before
         // returning false.
         if ( cost > Gold )
