@@ -425,7 +425,10 @@ public class RoleTransformDict
             m_RoleTrandDict.Keys.CopyTo(keys, 0);
             foreach (int id in keys)
             {
-                UnityEngine.Object.Destroy(m_RoleTrandDict[id]);
+                if (m_RoleTrandDict[id] != null)
+                {
+                    UnityEngine.Object.Destroy(m_RoleTrandDict[id].gameObject);
+                }
                 m_RoleTrandDict.Remove(id);
             }
 
