@@ -426,10 +426,14 @@ public class SKBonjour
 				GlobalTools.Instance.onShaLou(true);
 			}
 			UTools.__LogInfo("dsdfsdfs = " + Time.time);
-            // With no server chosen, this returns after onShaLou(true) was already raised and
-            // before Save, so nothing is stored.
+            // With no server chosen, this lowers onShaLou again and returns before Save, so
+            // nothing is stored.
             if(string.IsNullOrEmpty(UIServer.ChooseServer))
             {
+                if(GlobalTools.Instance.onShaLou != null)
+                {
+                    GlobalTools.Instance.onShaLou(false);
+                }
                 return;
             }
 			Save();
@@ -449,7 +453,19 @@ public class SKBonjour
             {
                 // Dns.GetHostEntry blocks the calling thread until the lookup ends and throws on
                 // failure, so the else branch only covers a lookup that returns an empty result.
-                IPHostEntry ipEntry = Dns.GetHostEntry(ServerConfig.dic[UIServer.ChooseServer].IP);
+                IPHostEntry ipEntry;
+                try
+                {
+                    ipEntry = Dns.GetHostEntry(ServerConfig.dic[UIServer.ChooseServer].IP);
+                }
+                catch (Exception)
+                {
+                    if(GlobalTools.Instance.onShaLou != null)
+                    {
+                        GlobalTools.Instance.onShaLou(false);
+                    }
+                    return;
+                }
                 if (ipEntry != null && ipEntry.AddressList.Length > 0)
                 {
                     // Only the first resolved address is used, and the port from the config is
