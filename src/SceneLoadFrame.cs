@@ -112,8 +112,8 @@ public class SceneLoadFrame : MonoBehaviour
            && !BundlesController.m_Instance.m_Scenes.ContainsKey(szName))
         {
             string dataPath = BundlesController.m_Instance.SceneDataPath;
-            // On a download error the coroutine stops and m_async stays null, so the screen never
-            // enters the scene.
+            // On a download error the download is started again, because the screen can only
+            // enter the scene once m_async is set.
             WWW download = WWW.LoadFromCacheOrDownload(dataPath + "/" + szName + ".unity3d", 1);
             while (!download.isDone) 
             {
@@ -123,6 +123,8 @@ public class SceneLoadFrame : MonoBehaviour
             if (download.error != null)
             {
                 Debug.LogError(download.error);
+                download.Dispose();
+                StartCoroutine(LoadLevelAsync(szName));
                 yield break;
             }
             AssetBundle bundle = download.assetBundle;
