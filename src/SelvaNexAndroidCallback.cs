@@ -343,7 +343,7 @@ public class SelvaNexAndroidCallback : MonoBehaviour
         SelvaNexCallbackManager.onFacebookDeleteRequestCpl(null);
     }
 
-    public static void dranevan_unity_facebook_delete_request_error_method(string message)
+    public void dranevan_unity_facebook_delete_request_error_method(string message)
     {
         Debug.Log("facebook delete requests fail");
         LitJson.JsonData jsonData = LitJson.JsonMapper.ToObject(message);
