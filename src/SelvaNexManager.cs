@@ -693,20 +693,16 @@ public class SelvaNexManager : MonoBehaviour
 	{
 		AndroidJavaClass unityClass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject unityActivity = unityClass.GetStatic<AndroidJavaObject> ("currentActivity");
-		return unityActivity.Call<bool> ("runOnUiThread", new AndroidJavaRunnable (() => {
-			AndroidJavaClass unityClassFunction = new AndroidJavaClass("com.BraleRio.NorthernAmerica.NorthernAmericaManager");
-			unityClassFunction.CallStatic ("kick9_unity3d_is_amazonmarket");
-		}));
+		AndroidJavaClass unityClassFunction = new AndroidJavaClass("com.BraleRio.NorthernAmerica.NorthernAmericaManager");
+		return unityClassFunction.CallStatic<bool> ("kick9_unity3d_is_amazonmarket");
 	}
 	
 	public static bool KNIsGooglePlayMarket ()
 	{
 		AndroidJavaClass unityClass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject unityActivity = unityClass.GetStatic<AndroidJavaObject> ("currentActivity");
-		return unityActivity.Call<bool> ("runOnUiThread", new AndroidJavaRunnable (() => {
-			AndroidJavaClass unityClassFunction = new AndroidJavaClass("com.BraleRio.NorthernAmerica.NorthernAmericaManager");
-			unityClassFunction.CallStatic ("kick9_unity3d_is_googleplaymarket");
-		}));
+		AndroidJavaClass unityClassFunction = new AndroidJavaClass("com.BraleRio.NorthernAmerica.NorthernAmericaManager");
+		return unityClassFunction.CallStatic<bool> ("kick9_unity3d_is_googleplaymarket");
 	}
 	
 	/// <summary>
@@ -739,10 +735,8 @@ public class SelvaNexManager : MonoBehaviour
 	{
 		AndroidJavaClass unityClass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject unityActivity = unityClass.GetStatic<AndroidJavaObject> ("currentActivity");
-		return unityActivity.Call<bool> ("runOnUiThread", new AndroidJavaRunnable (() => {
-			AndroidJavaClass unityClassFunction = new AndroidJavaClass("com.BraleRio.NorthernAmerica.NorthernAmericaManager");
-			unityClassFunction.CallStatic ("kick9_unity3d_session_is_valid_method");
-		}));
+		AndroidJavaClass unityClassFunction = new AndroidJavaClass("com.BraleRio.NorthernAmerica.NorthernAmericaManager");
+		return unityClassFunction.CallStatic<bool> ("kick9_unity3d_session_is_valid_method");
 	}
 	
 	/// <summary>
