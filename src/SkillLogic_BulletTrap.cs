@@ -20,9 +20,9 @@ public class SkillLogic_BulletTrap : SimpleSkillLogic
     public override void Init(List<GameObject> lEnemys, List<GameObject> lFriends, GameObject attacker, skillsconfig skill, Transform tr, int[] level = null)
     {
         // Start is captured before base.Init and without a null check, so attacker must not be
-        // null; levels are not forwarded, so m_SkillLevel falls back to zeros.
+        // null; levels are forwarded to base.Init.
         m_StartPosition = attacker.transform.position;
-        base.Init(lEnemys, lFriends, attacker, skill, tr);
+        base.Init(lEnemys, lFriends, attacker, skill, tr, level);
     }
 
     //子弹销毁时触发
