@@ -246,6 +246,7 @@ public class SocketGemManager
 
             return null;
         }
+        equip.mSocket[nSlot] = null;
         onChangeEqGems();
         return VarGem;
     }
