@@ -229,8 +229,8 @@ public class SoulStoneUpdateFrame : IFrame
         {
             if (cb_Green.isChecked)
             {
-                // Checking selects stones of quality 2 or lower, but unchecking only clears
-                // quality 1 or lower, so quality 2 stones stay selected.
+                // Checking selects stones of quality 2 or lower, and unchecking clears the same
+                // stones.
                 if (slots[i].ObservedItem != null && 2 >= slots[i].ObservedItem.mSoulStone.m_SoulAttr.Quality)
                 {
                     if (UISoulStoneParamsPassing.choosedItemList == null)
@@ -243,7 +243,7 @@ public class SoulStoneUpdateFrame : IFrame
             }
             else
             {
-                if (slots[i].ObservedItem != null && UISoulStoneParamsPassing.choosedItemList != null && 1 >= slots[i].ObservedItem.mSoulStone.m_SoulAttr.Quality)
+                if (slots[i].ObservedItem != null && UISoulStoneParamsPassing.choosedItemList != null && 2 >= slots[i].ObservedItem.mSoulStone.m_SoulAttr.Quality)
                 {
                     UICheckbox cb = slots[i].gameObject.GetComponent<UICheckbox>();
                     cb.isChecked = false;
