@@ -31,9 +31,12 @@ public class SwitchScenceController : MonoBehaviour
         MessageBox.ClearAll();
         ReconnectWindow.Show(false);
         UIManager.Instance.Enable = false;
-        CommonUIManager.Instance.HideAll(true);
-        CommonUIManager.Instance.HideTop();
-        CommonUIManager.Instance.SwitchStatus = true;
+        if (null != CommonUIManager.Instance)
+        {
+            CommonUIManager.Instance.HideAll(true);
+            CommonUIManager.Instance.HideTop();
+            CommonUIManager.Instance.SwitchStatus = true;
+        }
         UIStoryManager.HideAll();
         instance = this;
 	}
