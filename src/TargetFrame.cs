@@ -388,8 +388,8 @@ public class TargetFrame : IFrame
     private void OnAtlasLoaded1(UIAtlas atlas, string spriteName)
     {
         sp_TalentIcon.atlas = atlas;
-        // The sprite name is set again after the atlas arrives, here to the hero's icon name.
-        sp_TalentIcon.spriteName = Hero.MyHero.IconName;
+        // The sprite name is set again after the atlas arrives, to the requested talent icon.
+        sp_TalentIcon.spriteName = spriteName;
     }
 
     /// <summary>
