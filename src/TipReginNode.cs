@@ -44,8 +44,9 @@ public class TipReginNode : MonoBehaviour {
 
     void OnHurt(Health h)
     {
-        // The hint is removed before moving on; the handler stays bound to the old monster's
+        // The hint is removed before moving on; the handler is unbound from the old monster's
         // Health.
+        h.OnHurt -= OnHurt;
         UIHintManager.RemoeKey(curParam.key);
         cur++;
         TriggerIndex(cur);
