@@ -773,8 +773,10 @@ public class TouchController : MonoBehaviour
                     pController.Target = hit.collider.gameObject;
                     if (pController.Target != null)
                     {
-                        // Each click on a target adds more OnDie and OnHurt handlers, so repeated
-                        // clicks stack subscriptions.
+                        // Handlers are removed before being added, so repeated clicks keep a
+                        // single OnDie and OnHurt subscription.
+                        pController.Target.GetComponent<Health>().OnDie -= pController.OnTargetDie;
+                        pController.Target.GetComponent<Health>().OnHurt -= pController.OnTargetHurt;
                         pController.Target.GetComponent<Health>().OnDie += pController.OnTargetDie;
                         pController.Target.GetComponent<Health>().OnHurt += pController.OnTargetHurt;
                         // Compares squared distance with an unsquared range; example: range 3 lets
@@ -793,6 +795,8 @@ public class TouchController : MonoBehaviour
                         {
                             dir.Normalize();
                             pController.Target = hit.collider.gameObject;
+                            pController.Target.GetComponent<Health>().OnDie -= pController.OnTargetDie;
+                            pController.Target.GetComponent<Health>().OnHurt -= pController.OnTargetHurt;
                             pController.Target.GetComponent<Health>().OnDie += pController.OnTargetDie;
                             pController.Target.GetComponent<Health>().OnHurt += pController.OnTargetHurt;
                             pController.SetFaceDir(dir, false);
