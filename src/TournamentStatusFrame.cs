@@ -620,6 +620,7 @@ public class TournamentStatusFrame : IFrame
         go_resultPk.SetActive(false);
         go_resultGuild.SetActive(false);
         go_resultAngell.SetActive(false);
+        go_resultCastle.SetActive(false);
 
         loc_Title.Key = "FubenScoreTitle";
 
