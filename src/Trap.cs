@@ -291,6 +291,8 @@ public class Trap : MonoBehaviour
     }
     public void OnActiveEffectLoaded(Object go, object arg)
     {
+        if (null == this || m_TrapData.m_DataInfo == null)
+            return;
         GameObject obj = ObjectPool.poolHandle.CreateObject((GameObject)go, transform.position, transform.rotation);
         m_TrapData.effectStart = obj;
 
@@ -319,7 +321,7 @@ public class Trap : MonoBehaviour
                 // from activation.
                 if (m_endTime > 0)
                 {
-                    m_endTime = m_TrapData.m_DataInfo.fContinueTime + Time.time;
+                    m_endTime = m_TrapData.m_DataInfo.fContinueTime > 0 ? m_TrapData.m_DataInfo.fContinueTime + Time.time : -1;
                 }
                 if (null != m_TrapData.effectStart)
                 {
