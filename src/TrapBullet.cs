@@ -43,6 +43,7 @@ public class TrapBullet : MonoBehaviour
         if (2 == start)
         {
             finalDis = Vector3.Distance(m_StartPos, m_EndPos);
+            forw = (m_EndPos - m_StartPos).normalized;
             // The number of prefabs that fit along the path at spacing 2*fRadius. With 20 units
             // and a radius of 2, that is 5. The loop then spawns finalNum+1.
             finalNum = (int)(finalDis / (fRadius * 2));
@@ -50,8 +51,8 @@ public class TrapBullet : MonoBehaviour
         }
         else if (3 == start && nCurNum <= finalNum)
         {
-            // The spawn point moves along world x only, whatever the direction of flight.
-            m_StartPos.x = m_StartPos.x + this.fRadius * 2;
+            // The spawn point moves along the direction of flight.
+            m_StartPos = m_StartPos + forw * (this.fRadius * 2);
             Instantiate(m_pref, m_StartPos, Quaternion.identity);
             ++nCurNum;
         }
