@@ -25,15 +25,16 @@ public class TreasureCaseManager : MonoBehaviour
 
     void Start()
     {
-        // Passes repeat until at least MinCaseNum are active; cases already active count again on
-        // every pass.
+        // Passes repeat until at least MinCaseNum are active, or as many as MaxCaseNum and the
+        // array allow; each pass counts the active cases afresh.
         int Activenum = 0;
-        while (Activenum < MinCaseNum)
+        int target = Mathf.Min(MinCaseNum, Mathf.Min(MaxCaseNum, TreasureCases.Length));
+        while (Activenum < target)
         {
+            Activenum = 0;
             for (int i = 0; i < TreasureCases.Length; i++)
             {
-                // A MaxCaseNum below MinCaseNum, or an empty array with MinCaseNum above 0, means
-                // the while loop never ends.
+                // Counting stops once MaxCaseNum cases are active.
                 if(Activenum>=MaxCaseNum)
                 {
                     break;
