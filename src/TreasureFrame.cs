@@ -67,10 +67,11 @@ public class TreasureFrame : IFrame
         if (m_Status != STATUS.NONE)
             return;
 
-        // With no roll left the frame hides, but the rest of this method still runs.
+        // With no roll left the frame hides and the rest of this method is skipped.
         if (!ChestManager.MyChestManager.m_bIsCanRoll)
         {
             CommonUIManager.Instance.HideTop();
+            return;
         }
         
         // m_IsGotResult blocks repeat clicks until UpdateItem clears it after the result is shown.
