@@ -183,7 +183,7 @@ public class TuQianElement : MonoBehaviour {
             new Quaternion(0f, 180f, 0f, 0);
         go_currentPet.transform.localPosition = Vector3.zero;
 
-        Animation _animation = GetComponentInChildren<Animation>();
+        Animation _animation = go_currentPet.GetComponentInChildren<Animation>();
         if (null != _animation)
         {
             _animation.wrapMode = WrapMode.Loop;
