@@ -89,13 +89,15 @@ public class UIAionChooseElement : MonoBehaviour {
     {
         CopyManager.MyCopyManager.m_nCurrentGroup = m_nIndex;
 
-        // The tower frame opens only after floor information arrives. Each click adds the handler
-        // again, and OnDestroy removes just one copy.
+        // The tower frame opens only after floor information arrives. The handler is held at most
+        // once and is removed after it fires or in OnDestroy.
+        CopyManager.MyCopyManager.OnGotFloorInfo -= ShowLayer;
         CopyManager.MyCopyManager.OnGotFloorInfo += ShowLayer;
     }
 
     void ShowLayer()
     {
+        CopyManager.MyCopyManager.OnGotFloorInfo -= ShowLayer;
         CommonUIManager.Instance.ShowUI(ID_FRAME.ID_AION_FRAME);
     }
 
