@@ -28,7 +28,12 @@ public class UIBtnOpenStore : MonoBehaviour
         if (frame != null)
         {
             //首先默认显示最新商品页
-            frame.UpdateItems(SellList[0], StoreFrame.STORE_TYPE.MY_LEVEL, npcId);
+            List<SellItem> items;
+            if (!SellList.TryGetValue(0, out items))
+            {
+                items = new List<SellItem>();
+            }
+            frame.UpdateItems(items, StoreFrame.STORE_TYPE.MY_LEVEL, npcId);
         }
     }
 
