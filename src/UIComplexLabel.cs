@@ -76,12 +76,16 @@ public class UIComplexLabel : UIDisplay
                     // for the new text.
                     MaxSize = 0f;
                     text = value;
-                    // An empty string skips parsing and generation, so children from the previous
-                    // text are not destroyed here.
+                    // An empty string skips parsing and generation and only clears the children
+                    // of the previous text.
                     if(text != string.Empty)
                     { 
                         ParseText(text);
                         Generate();
+                    }
+                    else
+                    {
+                        ClearElem();
                     }
                 }
                 catch(Exception e)
@@ -212,6 +216,12 @@ public class UIComplexLabel : UIDisplay
 
                 Vector3 scale = unit.transform.localScale;
                 Vector3 size;
+
+                // On a fresh line at least one character is placed so layout always advances.
+                if (string.IsNullOrEmpty(wt) && MaxLength > 0 && tempMaxSize >= MaxLength)
+                {
+                    wt = txt.Substring(0, 1);
+                }
 
                 //当前行累计长度已经超过最大长度-开始换行
                 if (string.IsNullOrEmpty(wt) && MaxLength > 0)
@@ -570,12 +580,13 @@ public class UIComplexLabel : UIDisplay
             {
                 elm = new Elemet();
                 elm.col = col;
-                // A colour code at the very start only changes col; the element created above
-                // keeps the previous colour.
+                // A colour code at the very start changes col and the colour of the element
+                // created above.
                 if (c == '[' && (index + 7) < text.Length && text[index + 7] == ']')
                 {
                     string s = text.Substring(index + 1, 6);
                     col = NGUITools.ParseColor(s, 0);
+                    elm.col = col;
                     index += 8;
                 }
                 else if (c == '&')
@@ -755,7 +766,6 @@ public class UIComplexLabel : UIDisplay
                         string s = text.Substring(tempIndex + 1, 6);
                         col = NGUITools.ParseColor(s, 0);
                         tempIndex += 8;
-                        elm.col = col;
                         if (null != elm)
                         {
                             elms.Add(elm);
