@@ -133,6 +133,14 @@ public class UIDyGridPannel : UIDraggablePanel
         return string.Compare(a.name, b.name);
     }
 
+    private static int SortByIndex(GameObject a, GameObject b)
+    {
+        int ia, ib;
+        if (int.TryParse(a.name.Split('_')[0], out ia) && int.TryParse(b.name.Split('_')[0], out ib))
+            return ia.CompareTo(ib);
+        return string.Compare(a.name, b.name);
+    }
+
 
     /// <summary>
     /// m_bIgnoreCheck stays true while checkboxes are set here, so OnPageChange does not react to
@@ -143,9 +151,9 @@ public class UIDyGridPannel : UIDraggablePanel
 		m_bIgnoreCheck = true;
 
 		// Sorting by name gives page order because children are named with an index prefix, e.g.
-		// "0_x", "1_x"; this is a string comparison, so "10_x" sorts before "2_x" once there are
-		// more than ten pages.
-		checkList.Sort(SortByName);
+		// "0_x", "1_x"; the prefix is compared as a number, so "2_x" sorts before "10_x" once there
+		// are more than ten pages.
+		checkList.Sort(SortByIndex);
 		for(int j=0; j<checkList.Count; j++)
 		{
 			if(j==i)
