@@ -149,7 +149,7 @@ public class UIFriendList : MonoBehaviour {
     #endregion
 
     /// <summary>
-    /// These handlers are never removed in this class, so the manager keeps a reference to this
+    /// These handlers are removed again in OnDestroy, so the manager keeps no reference to this
     /// object after it is destroyed.
     /// </summary>
     void Start()
@@ -157,6 +157,13 @@ public class UIFriendList : MonoBehaviour {
         RelationshipManager.MyRelationshipManager.onRefreshBadGuys += RefreshBadGuys;
         RelationshipManager.MyRelationshipManager.onRefreshFriends += RefreshFriends;
         RelationshipManager.MyRelationshipManager.onRefreshStrangers += RefreshStrangers;
+    }
+
+    void OnDestroy()
+    {
+        RelationshipManager.MyRelationshipManager.onRefreshBadGuys -= RefreshBadGuys;
+        RelationshipManager.MyRelationshipManager.onRefreshFriends -= RefreshFriends;
+        RelationshipManager.MyRelationshipManager.onRefreshStrangers -= RefreshStrangers;
     }
 
     /// <summary>
