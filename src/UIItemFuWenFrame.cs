@@ -20,7 +20,7 @@ public class UIItemFuWenFrame : IFrame
     private void OnShowBag(GameObject go)
     {
         CommonUIManager.Instance.ShowUI(ID_FRAME.ID_FUWEN_BAG_FRAME, null, false);
-        // The bag button is hidden once the bag opens; this frame does not show it again.
+        // The bag button is hidden once the bag opens; it is shown again when this frame reactivates.
         btn_bag.gameObject.SetActive(false);
     }
 
@@ -29,6 +29,10 @@ public class UIItemFuWenFrame : IFrame
         base.OnActive(active);
         if (bActive)
         {
+            if (null != btn_bag)
+            {
+                btn_bag.gameObject.SetActive(true);
+            }
             dyPannel.Create(8);
 
             var items = dyPannel.Childs;
