@@ -246,10 +246,10 @@ public abstract class UIItemSlot : MonoBehaviour
 		else if (item != null) NGUITools.PlaySound(grabSound);
 		else NGUITools.PlaySound(placeSound);//放空
 
-		// Whatever Replace returned becomes the new carried item, now owned by this slot; a null
-		// return ends the drag.
+		// Whatever Replace returned becomes the new carried item, now owned by this slot unless the
+		// drop was refused; a null return ends the drag.
+		if (mDraggedItem != item) mDraggedItemOldPosition = item != null ? this : null;
 		mDraggedItem = item;
-		mDraggedItemOldPosition = mDraggedItem != null ? this : null;
 		UpdateCursor();
 	}
 
