@@ -136,7 +136,7 @@ public class UIPetAttributeElement : MonoBehaviour
     void OnAtlasLoaded(UIAtlas atlas, string spriteName)
     {
         sp_PetIcon.atlas = atlas;
-        sp_PetIcon.spriteName = Hero.MyHero.IconName;
+        sp_PetIcon.spriteName = spriteName;
     }
 
     void UpdatePetInfos()
@@ -204,7 +204,7 @@ public class UIPetAttributeElement : MonoBehaviour
     void OnAtlasLoaded1(UIAtlas atlas,string spriteName)
     {
         sp_TalentIcon.atlas = atlas;
-        sp_TalentIcon.spriteName = Hero.MyHero.IconName;
+        sp_TalentIcon.spriteName = spriteName;
     }
 
     /// <summary>
