@@ -77,7 +77,7 @@ public class UIPetListElement : MonoBehaviour
      void OnAtlasLoaded(UIAtlas atlas,string spriteName)
     {
         sp_PetIcon.atlas = atlas;
-        sp_PetIcon.spriteName = Hero.MyHero.IconName;
+        sp_PetIcon.spriteName = spriteName;
     }
 
     /// <summary>
