@@ -35,19 +35,29 @@ public class UIRefreshFrameSlot : UIItemSlot
     /// </summary>
     public override void OnDrop(GameObject go)
     {
-        // Skips the base lock and drop checks: a drop here always replaces the equipment being
-        // refined.
+        // Skips the base lock and drop checks: a drop of an item from a refresh bag slot replaces
+        // the equipment being refined, and an item dragged from here comes back.
+        UIRefreshEQBagSlot obs = mDraggedItemOldPosition as UIRefreshEQBagSlot;
+        if (mDraggedItem == null)
+        {
+            return;
+        }
+        // An item from anywhere else goes back to the slot it came from.
+        if (null == obs && mDraggedItemOldPosition != this)
+        {
+            ReturnBackDraggedItem();
+            return;
+        }
         InvGameItem item = Replace(mDraggedItem, false);
 
         //交换物品
-        UIRefreshEQBagSlot obs = mDraggedItemOldPosition as UIRefreshEQBagSlot;
         // The item that was displaced goes back to the bag slot the drag began from, but only when
         // the drag came from a refresh bag slot.
         if (item != null && null != obs)
         {
             RefreshManager.MyRefreshManager.m_HeroRefreshPack.InsertItemByIndex(item, obs.slot);
         }
-        // The drag always ends here, even when no item was displaced.
+        // Once accepted, the drag ends here, even when no item was displaced.
         mDraggedItem = null;
         mDraggedItemOldPosition = null;
         UpdateCursor();
