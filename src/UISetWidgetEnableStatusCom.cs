@@ -54,6 +54,13 @@ public class UISetWidgetEnableStatusCom : MonoBehaviour {
 		
 		EnableButtons(_btns, bEnable);
 
+		if(bEnable)
+		{
+			// Clearing after all roots are restored lets the next disable store fresh colors.
+			if(_dictSpriteSrcColor != null) _dictSpriteSrcColor.Clear();
+			if(_dictLabelSrcColor != null) _dictLabelSrcColor.Clear();
+		}
+
 		// The flag is set last; if a lookup above throws, the state stays unchanged.
 		_bEnable = bEnable;
 	}
@@ -88,8 +95,6 @@ public class UISetWidgetEnableStatusCom : MonoBehaviour {
 				sprites[i].color = _dictSpriteSrcColor[sprites[i]];
 			}
 			
-			// Clearing lets the next disable store fresh colors.
-			_dictSpriteSrcColor.Clear();
 		}
 		else
 		{
@@ -117,7 +122,6 @@ public class UISetWidgetEnableStatusCom : MonoBehaviour {
 				labels[i].color = _dictLabelSrcColor[labels[i]];
 			}
 			
-			_dictLabelSrcColor.Clear();
 		}
 		else
 		{
