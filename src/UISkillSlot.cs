@@ -293,10 +293,10 @@ public class UISkillSlot : MonoBehaviour
         }
         else
         {
-            if (null != mpSprite)
+            if (null != mpSprite && null == lb_Num)
             {
-                // The MP warning is hidden only when MP is enough and the slot has no potion
-                // counter. Potion slots keep it on here, and FixedUpdate toggles it by potion
+                // The MP warning is hidden only when MP is enough. Potion slots are left alone
+                // here, and FixedUpdate toggles it by potion
                 // count.
                 if (IsMPEnough() && null == lb_Num)
                 {
