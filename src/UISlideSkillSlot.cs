@@ -62,6 +62,9 @@ public class UISlideSkillSlot : MonoBehaviour
             }
             icon.enabled = true;
 
+            if (funWenIcon != null)
+                funWenIcon.enabled = true;
+
             if (null != icon_Fuwen)
             {
                 string icon = m_skill.GetSealIcon(m_skill.m_nCurrentSeal);
