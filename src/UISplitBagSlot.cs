@@ -30,11 +30,10 @@ public class UISplitBagSlot : UIStorageSlot
         bool test = true;
         if (retItem != null && retItem.mSocket != null)
         {
-            // Any socket entry, even a null one, blocks the swap, because only the item being
-            // placed is checked, and it is never null here.
+            // Any filled socket entry blocks the swap; empty entries are ignored.
             foreach (InvGameItem temp in retItem.mSocket)
             {
-                if (item != null)
+                if (temp != null)
                 {
                     test = false;
                     break;
