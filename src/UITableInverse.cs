@@ -38,7 +38,7 @@ public class UITableInverse : UITable
 				continue;
 			}
 			//需要换行了
-			currentCount = 0;
+			currentCount = 1;
 			currentRow++;
 			offsetPos.x = 0;
 			offsetPos.y -= maxHei;
