@@ -136,10 +136,6 @@ public class UIToolTipEquip : MonoBehaviour
             ShowBaseAttr();
         }
 
-        // This runs after the branch above in every case, so the plain layout overwrites the
-        // strength layout's text.
-        ShowBaseAttr();
-
 
         ShowExternAttr();
 
@@ -294,8 +290,12 @@ public class UIToolTipEquip : MonoBehaviour
                     s.value.text += "[00ff00](" + strength.ToString() + "%)[-]";
                 }
             }
+            else
+            {
+                base_Values[i].gameObject.SetActive(false);
+            }
             // The index advances even for skipped entries, so each attribute keeps its row and
-            // skipped rows keep their earlier state.
+            // skipped rows are hidden.
             i++;
         }
 
@@ -431,9 +431,8 @@ public class UIToolTipEquip : MonoBehaviour
                 s.key.gameObject.GetComponent<UILabel>().color = attr.EexternColor;
                 s.value.color = attr.EexternColor;
                 s.key.Key = EquipPropertyDefine.Instance.getEquipPropertyName((int)attr.m_Index);
-                // Only two bonuses exist, so a third positive random attribute would index past
-                // the array.
-                if (add[i] != 0)
+                // Only two bonuses exist, so a third positive random attribute gets no bonus.
+                if (i < add.Length && add[i] != 0)
                     s.value.text = attr.m_Attr.ToString() + " ( +" + add[i].ToString() + " )";
                 else
                     s.value.text = attr.m_Attr.ToString();
