@@ -204,7 +204,7 @@ public class UIToolTipFashionItem : MonoBehaviour
 
     /// <summary>
     /// Fills one base_Values slot per list entry by position, so a zero or negative attribute
-    /// leaves its slot in whatever state it had before; slots past the list length are hidden.
+    /// hides its slot; slots past the list length are hidden.
     /// </summary>
     void ShowBaseAttr()
     {
@@ -230,6 +230,10 @@ public class UIToolTipFashionItem : MonoBehaviour
                     ui_value.key.Key = EquipPropertyDefine.Instance.getEquipPropertyName((int)attr.m_Index);
                     ui_value.value.text = "+" + attr.m_Attr.ToString();
                 }
+                else
+                {
+                    base_Values[nIndex].gameObject.SetActive(false);
+                }
                 nIndex++;
             }
 
@@ -241,22 +245,25 @@ public class UIToolTipFashionItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns early with no set or no set attributes, leaving the set rows as they were from the
-    /// previous item.
+    /// Returns early with no set or no set attributes, hiding the set section.
     /// </summary>
     void ShowFashionAttr()
     {
         SingleSet set = m_Item.GetSetBelongto;
         if (set == null)
         {
+            go_FashionAttr.SetActive(false);
             return;
         }
 
         List<ExtraAttr> list = set.SetAttr();
         if (list == null || list.Count <= 0)
         {
+            go_FashionAttr.SetActive(false);
             return;
         }
+
+        go_FashionAttr.SetActive(true);
 
         // Loops to SetAttrNum, not list.Count, so the list must hold at least that many entries
         // and fashion_attr_Values at least that many slots.
@@ -294,6 +301,10 @@ public class UIToolTipFashionItem : MonoBehaviour
                     UILabel lb2 = ui_value.itemNum.gameObject.GetComponent<UILabel>();
                     lb2.color = Color.gray;
                 }
+            }
+            else
+            {
+                fashion_attr_Values[i].gameObject.SetActive(false);
             }
         }
 
