@@ -136,6 +136,11 @@ public class UIToolTipsPetSkill : MonoBehaviour
                         break;
                 }
             }
+            else
+            {
+                go_One.SetActive(false);
+                go_Two.SetActive(false);
+            }
             m_CallBack = cb;
         }
         else
