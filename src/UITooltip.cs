@@ -111,6 +111,10 @@ public class UITooltip : MonoBehaviour
         IsDefaulWidth = false;
         mousePos = pos;
 
+        if (null != petItem && petItem.gameObject.activeSelf)
+        {
+            petItem.gameObject.SetActive(false);
+        }
         if (null != t_Trainning && t_Trainning.gameObject.activeSelf)
         {
             t_Trainning.gameObject.SetActive(false);
@@ -825,6 +829,7 @@ public class UITooltip : MonoBehaviour
         mousePos = pos;
         m_off = off;
 
+        t_skillbook.gameObject.SetActive(true);
         t_skillbook.ShowItem(item, cb, locs);
         Caculate_Pos_Size(t_skillbook.transform);
         Target = 1f;
