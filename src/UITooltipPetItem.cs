@@ -119,10 +119,12 @@ public class UITooltipPetItem : MonoBehaviour
 
                     btn_locOne.Key = locs[0];
                     break;
-                // Two keys only switch the bars over; the two button labels are not set here.
+                // Two keys switch the bars over and set the two button labels.
                 case 2:
                     go_One.SetActive(false);
                     go_Two.SetActive(true);
+                    btn_loc_two[0].Key = locs[0];
+                    btn_loc_two[1].Key = locs[1];
                     break;
 
                 default:
