@@ -26,9 +26,10 @@ public class UIUpdateExpElement : MonoBehaviour {
 	public int m_nIndex
 	{
 		get{return nIndex;}
-		set{nIndex = value;
-			// Unticking on rebind can fire OnCheckChange while the index points at the new pet.
+		set{
+			// Untick while the index still points at the old pet, so OnCheckChange removes that pet.
 			cb_Item.isChecked = false;
+			nIndex = value;
 			UpdateText();
 		}
 	}
