@@ -47,6 +47,10 @@ public class UserAuthorFrame:IFrame {
 
 	void OnOkModify (GameObject go)
 	{
+		if (mody_In_newPasswordRepeat.text != mody_In_newPassword.text) {
+			MessageBox.Show ("tip", "RepeatPasswordWrong", null, null, null, null, true, MessageBox.MESSAGE_BOX_TYPE.OK_CANEL);
+			return;
+		}
 		Game.Instance.Account = mody_In_UserName.text;
 		Game.Instance.Passwod = mody_In_OldPassWord.text;
 		Game.Instance.NewPasswod = mody_In_newPassword.text;
