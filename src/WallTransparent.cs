@@ -19,8 +19,8 @@ public class WallTransparent : MonoBehaviour
     void Awake()
     {
 		rs = transform.GetComponentsInChildren<MeshRenderer>();
-		// Fixed capacity: more than 32 child MeshRenderers would overflow SaveShader's index.
-		shader = new Shader[32];
+		// One saved shader slot per child MeshRenderer.
+		shader = new Shader[rs.Length];
         SaveShader();
 	}
 	
