@@ -71,9 +71,9 @@ public class WishingTreeFrame : IFrame
             }; 
         btn_change.onClick += OnBtnChange;
         btn_GemTen.onClick += OnBtnGemTen;
-        // UpdateTime runs only once here. It builds a countdown string but leaves lb_time empty,
+        // UpdateTime runs every second here. It writes the countdown string to lb_time,
         // and hides it once the event has ended.
-        Invoke("UpdateTime", 0);
+        InvokeRepeating("UpdateTime", 0, 1f);
     }
     
     void OnCallBack()
@@ -256,8 +256,9 @@ public class WishingTreeFrame : IFrame
 
     public void onRefreshUI(byte nType, int count, int score)
     {
-        m_ac.m_TempValue[0] = score;
-        lb_score.text = string.Format(Localization.Localize("WishingScore"), m_ac.m_TempValue[0].ToString());
+        if (m_ac.m_TempValue.Length > 0)
+            m_ac.m_TempValue[0] = score;
+        lb_score.text = string.Format(Localization.Localize("WishingScore"), score.ToString());
         // Type 2 is the gold draw. Reaching the limit greys the button and returns before the win
         // effect plays.
         if (nType == 2)
@@ -279,7 +280,8 @@ public class WishingTreeFrame : IFrame
 
     public void onRefreshUITen(int score, int[] nItems)
     {
-        m_ac.m_TempValue[0] = score;
+        if (m_ac.m_TempValue.Length > 0)
+            m_ac.m_TempValue[0] = score;
 
         // After a ten-draw the default type is picked again from the remaining gold draw count.
         if (m_ac.LotteryCount[2] < temp.nAdditionParam)
@@ -292,7 +294,7 @@ public class WishingTreeFrame : IFrame
             LotteryType = 0;
             costType = 0;
         }
-        lb_score.text = string.Format(Localization.Localize("WishingScore"), m_ac.m_TempValue[0].ToString());
+        lb_score.text = string.Format(Localization.Localize("WishingScore"), score.ToString());
         list.Clear();
         for (int i = 0; i < nItems.Length; ++i)
         {
@@ -334,7 +336,7 @@ public class WishingTreeFrame : IFrame
             string time = hour < 10 ? ("0" + hour) : hour.ToString();
             time += ":" + (minute < 10 ? ("0" + minute) : minute.ToString());
             time += ":" + (second < 10 ? ("0" + second) : second.ToString());
-            lb_time.text = string.Empty;
+            lb_time.text = time;
         }
         else
         {
