@@ -173,9 +173,9 @@ public class WorldBossFubenFrame : IFrame
     void UpdateDes()
     {
         
-            // When the flag is false, this branch starts recording and shows the "kaishi" sprite;
-            // when true, it stops recording and shows "tingzhi".
-            if (startRecord == false)
+            // When the flag is true, this branch starts recording and shows the "kaishi" sprite;
+            // when false, it stops recording and shows "tingzhi".
+            if (startRecord == true)
             {
                 btn_StartREC.transform.FindChild("sprite").GetComponent<UISprite>().spriteName = "kaishi";
                 SKBonjour.StartRecord();
