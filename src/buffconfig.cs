@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using CSVHelper;
 
 /// <summary>
@@ -87,13 +88,13 @@ public class buffconfig
             }            
             if (items.Length > 7 && !string.IsNullOrEmpty(items[7]))
             {
-                // float.TryParse uses the current culture, so a decimal written with a period may
-                // fail under a comma-decimal locale and leave the value 0.
-                float.TryParse(items[7], out data.ContinuousTime);
+                // float.TryParse uses the invariant culture, so a decimal written with a period
+                // reads the same under any locale.
+                float.TryParse(items[7], NumberStyles.Float, CultureInfo.InvariantCulture, out data.ContinuousTime);
             }            
             if (items.Length > 8 && !string.IsNullOrEmpty(items[8]))
             {
-                float.TryParse(items[8], out data.Interval);
+                float.TryParse(items[8], NumberStyles.Float, CultureInfo.InvariantCulture, out data.Interval);
             }            
             if (items.Length > 9 && !string.IsNullOrEmpty(items[9]))
             {
