@@ -28,7 +28,7 @@ public class fuwen
         for (int i = 3; i < rows.Count; ++i)
         {            
             string[] items = rows[i].ToArray();
-            if (items.Length <= 0)
+            if (items.Length < 4)
             {
                 continue;
             }
@@ -37,8 +37,8 @@ public class fuwen
             {
                 int.TryParse(items[0], out data.nSubId);
             }            
-            // Columns 1 to 3 are read without length checks, so every data row needs at least four
-            // cells or indexing throws.
+            // Columns 1 to 3 are read without further length checks; rows with fewer than four
+            // cells are skipped above.
             data.sName = items[1];
             data.sIcon = items[2];            
             if (!string.IsNullOrEmpty(items[3]))
