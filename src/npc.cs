@@ -64,7 +64,7 @@ public class Npc : AnimateMsgAccepter {
     void Update() {
         // NpcStore data may load after Start, so the shop list is retried each frame until this
         // NPC has items; an NPC with no store rows re-checks the Contains lookup every frame.
-        if (SellList.Count == 0 && NpcManager.Instance().SellNpcList != null && NpcManager.Instance().SellNpcList.Contains(npcId)) {
+        if (SellList.Count == 0 && OrangeSellList.Count == 0 && NpcManager.Instance().SellNpcList != null && NpcManager.Instance().SellNpcList.Contains(npcId)) {
             LoadSellItem();
         }
     }
