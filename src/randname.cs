@@ -49,8 +49,16 @@ public class randname
 	public static string MakeManName()
 	{
 		bMan = true;
-		// Loops until an unused pair is found, so it never returns once every combination is used,
-		// and Range(0, 0) on an empty list makes the indexing below throw.
+		// Loops until an unused pair is found; once every combination is used it returns a repeated
+		// name, and Range(0, 0) on an empty list makes the indexing below throw.
+		int used = 0;
+		foreach (int k in randedname)
+		{
+			if ((k >> 15) < m_Man1.Count && (k & 0x7FFF) < m_Man2.Count)
+				used++;
+		}
+		if (used >= m_Man1.Count * m_Man2.Count)
+			return m_Man1[UnityEngine.Random.Range(0, m_Man1.Count)] + m_Man2[UnityEngine.Random.Range(0, m_Man2.Count)];
 		while(true)
 		{
 			int len = m_Man1.Count;
