@@ -182,6 +182,11 @@ public class usePhoton : MonoBehaviour
     private void AddGuiderEquip()
     {
         //给玩家身上加东西
+        if (Hero.MyHero.myRoleData.Equipments[0] != null)
+        {
+            Hero.MyHero.AttrData.onBaseAttrCallback -= Hero.MyHero.myRoleData.Equipments[0].GetBaseAttrData;
+            Hero.MyHero.AttrData.onAttrCallback -= Hero.MyHero.myRoleData.Equipments[0].GetAttrData;
+        }
         Hero.MyHero.myRoleData.Equipments[0] = null;
         Hero.MyHero.myRoleData.Equipments[0] = InvGameItem.createNewItem(GuiderWeaponId[Hero.MyHero.RoleType - 1], 1, 0);
         Hero.MyHero.myRoleData.Equipments[1] = null;
@@ -437,6 +442,7 @@ public class usePhoton : MonoBehaviour
         // Model index is (RoleType - 1) * 2 + Sex; RoleType 3 with Sex 1 gives 5, one past the
         // five loaded models.
         int index = (nRoleType - 1) * 2 + tp.myRoleData.Sex;
+        if (index + 1 > PlayerModels.Length) return;
         UTools.__LogInfo("InstantiateRole index " + index + " iPlID " + plid + " bMaster " + bMaster + "nRoleType" + nRoleType);
         
         m_TransHandle = PlayerModels[index];
