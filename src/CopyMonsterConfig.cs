@@ -45,14 +45,13 @@ public class CopyMonsterConfig
             }
             var config = new CopyMonsterInfo();
 
-            // Columns 0 to 2 are read without a length check, so a row with fewer than three cells
-            // throws IndexOutOfRangeException.
+            // Columns 1 and 2 missing from a shorter row leave their lists empty.
             if (!string.IsNullOrEmpty(str[0]))
             {
                 int.TryParse(str[0], out config.m_nCopyID); //m_nCopyID
             }
 
-            if (!string.IsNullOrEmpty(str[1]))
+            if (str.Length > 1 && !string.IsNullOrEmpty(str[1]))
             {
                 char[] splitChar = { ':' };
                 string[] tempStr = str[1].Split(splitChar);
@@ -69,7 +68,7 @@ public class CopyMonsterConfig
                 }
             }
 
-            if (!string.IsNullOrEmpty(str[2]))
+            if (str.Length > 2 && !string.IsNullOrEmpty(str[2]))
             {
                 char[] splitChar = { ':' };
                 string[] tempStr = str[2].Split(splitChar);
