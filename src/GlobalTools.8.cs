@@ -314,8 +314,8 @@ public partial class GlobalTools
             Game.Instance.AddNewEvent(GameETypes.GamePoint_CanGet, _params);
 
             DateTime date = LocalTimeAdjustment.Localtimeadjustment.Now;
-            // Hours 12 to 18 show the box and close the hourglass, and hours above 19 show the
-            // second tip. Hour 19 itself and hours before 12 show neither.
+            // Hours 12 to 18 show the box and close the hourglass, and hours from 19 show the
+            // second tip. Hours before 12 show neither.
             if (date.Hour >= 12 && date.Hour < 19)
             {
                 MessageBox.Show("tip", "DayGPTip1", null, null, null, null, true, MessageBox.MESSAGE_BOX_TYPE.OK, MessageBox.MESSAGE_TYPE.TIP, 6);
@@ -324,7 +324,7 @@ public partial class GlobalTools
                     Instance.onShaLou(false);
                 }
             }
-            else if (date.Hour > 19)
+            else if (date.Hour >= 19)
             {
                 object[] param = { "DayGPTip2"};
                 Game.Instance.AddNewEvent(GameETypes.UI_OnMessageBox, param);
