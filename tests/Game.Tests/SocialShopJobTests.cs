@@ -116,6 +116,20 @@ public class SocialShopJobTests
     }
 
     [Fact]
+    public void TheBlacklistTabShowsTheServersBlockedPlayersAndItsNextAnswerReplacesThem()
+    {
+        using (var town = Town.Enter())
+        {
+            string screen = town.Run("click chatScript", "frames 60", "click btn_BadGuy", "frames 10",
+                "reply 198 1={1={0=11L,1=Arthur,2=30,3=1,5=0,6=1}}", "frames 30", "screen");
+            Assert.Contains("ID_SOCIAL_FRAME/badguyRoot/friendTemplate(Clone)/up: Arthur", screen);
+            // The next answer replaces the list.
+            screen = town.Run("reply 198 1={}", "frames 30", "screen");
+            Assert.DoesNotContain("ID_SOCIAL_FRAME/badguyRoot/friendTemplate(Clone)/up: Arthur", screen);
+        }
+    }
+
+    [Fact]
     public void InspectingAFriendAsksTheServerAndItsAnswerOpensTheTargetFrame()
     {
         using (var town = Town.Enter())
