@@ -263,6 +263,14 @@ public class NavigationJobTests
     }
 
     [Fact]
+    public void TheGmConsoleGoesBackToItsServerListWhenTheServerDropsIt()
+    {
+        string shown = Start(Tool("GM"), "frames 2", "gui Local ; 127.0.0.1:5055", "field 1 gm", "field 2 secret", "gui Start", "frames 10",
+            "reply 248 rc=1", "frames 5", "drop DisconnectByServer", "frames 10", "screen");
+        Assert.Contains("gui: Local ; 127.0.0.1:5055", shown);
+    }
+
+    [Fact]
     public void RobotsLogInAtTheTypedAddressAndEnterTheGame()
     {
         // Without the address typed, the address written in the tool is not on this machine: the
