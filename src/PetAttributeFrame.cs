@@ -128,8 +128,8 @@ public class PetAttributeFrame : IFrame
         {
             return;
         }
-        // Only non-null slots are counted, so list item i is the i-th element, not slot i of
-        // m_Pets when gaps exist.
+        // Only non-null slots are counted, and each list item gets the m_Pets index of the
+        // occupied slot it shows.
         for (int i = 0; i < _pets.Length; i++)
         {
             if (_pets[i] != null)
@@ -140,12 +140,13 @@ public class PetAttributeFrame : IFrame
 
         dyContentPanel.Create(nCount);
         List<GameObject> childs2 = dyContentPanel.Childs;
-
+        int slot = 0;
         for (int i = 0; i < childs2.Count; i++)
         {
+            while (_pets[slot] == null) slot++;
             GameObject goItem = childs2[i];
             UIPetAttributeElement upae = goItem.GetComponent<UIPetAttributeElement>();
-            upae.m_nIndex = i;
+            upae.m_nIndex = slot++;
         }
         if (childs2.Count != 0)
         {
