@@ -435,6 +435,22 @@ public class GrowthJobTests
     }
 
     [Fact]
+    public void PetFeedingThatRaisesTwoAptitudesShowsBothNewAptitudes()
+    {
+        using (var town = Town.Enter())
+        {
+            PetScreen(town, "click btn_feeding", "frames 10", "click ID_PET_TRAIN_FRAME/page7/ck_feeding",
+                "event 199 254=0 245={213=22b,214=0,215=47}", Event(3, "{1=2b,2=2150,3=2,4=2,5=21500,6={},7={},8={},9=-1,10=0b,20=0b}"),
+                Event(3, "{1=2b,2=2151,3=2,4=2,5=21501,6={},7={},8={},9=-1,10=0b,20=0b}"), "frames 10", "click btn_use", "frames 10");
+            // The gain's "+N" gives way to the new aptitude after two seconds (frames at 30 a second).
+            string screen = town.Run(Event(245, "{0=3b,1=501,2=0b,3=0,7=1b,4=0,5=[20,10,0,0,0,0],6=0,10=900,8=[1520,1510,1500,1500,1500,1500]}"), "frames 80", "screen");
+            Assert.Contains("ID_PET_TRAIN_FRAME/page7/attr6: 1520", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/page7/attr7: 1510", screen);
+            Assert.Contains("ID_PET_TRAIN_FRAME/page7/attr12: \n", screen.Replace("\r", ""));
+        }
+    }
+
+    [Fact]
     public void PetGuardPageShowsTheServersSlotsAndGuardAndReleasesTheGuardOnItsAnswer()
     {
         using (var town = Town.Enter())
@@ -525,6 +541,23 @@ public class GrowthJobTests
             screen = town.Run(Event(245, "{0=2b,1=true,2=5,3=10,4=300,5=503}"), Event(245, "{0=15b,1={0i=502}}"), "frames 10", "screen");
             Assert.Contains("page2/petList/dyContentPanel/list/2_template(Clone)/lb_PetLevel: Lv.5", screen);
             Assert.DoesNotContain(Hero.MyHero.myRoleData.m_Pets, pet => pet != null && pet.m_nPetUID == 502);
+        }
+    }
+
+    const string Kit = "{0=11b,1=1b,2={0=21002,1=503,2=1,3=0,4=0b,5=0b,6=0b,7=0,8=[1600,1600,1600,1600,1600,1600],9=0,10=[0],11=Kit}}";
+
+    [Fact]
+    public void PetSacrificeFeedsTheCheckedPetNotTheListsLast()
+    {
+        using (var town = Town.Enter())
+        {
+            string screen = PetScreen(town, "click btn_xianji", "frames 10", Event(245, Kit), "frames 10",
+                "click ID_PET_TRAIN_FRAME/page2/btn_selectPetList", "frames 10", "click ID_PET_TRAIN_FRAME/page2/petList/dyContentPanel/list/1_template(Clone)/cb_PetElem",
+                "click ID_PET_TRAIN_FRAME/page2/btn_tunShi", "frames 10",
+                "click IN_PET_TUNSHI_FRAME/dyContentPanel/list/0_template(Clone)/cb_Item", "frames 5", "screen");
+            Assert.Contains("IN_PET_TUNSHI_FRAME/loc_ItemName: Swift", screen);
+            town.Run("click IN_PET_TUNSHI_FRAME/btn_UpdateSkill", "frames 10", "click MessageBox/btn_Ok", "frames 10");
+            Assert.True(SentPet(PetOperateEvent.Sacrifice, h => (int)h[OpParam.PetData_OperateParam] == 502 && ((int[])h[OpParam.PetData_OperateParam2])[0] == 503));
         }
     }
 
