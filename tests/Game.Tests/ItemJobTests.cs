@@ -293,6 +293,20 @@ public class ItemJobTests
         Assert.Contains("ID_ITEM_FUWEN_OPEN_FRAME/rows/row1/infor/kv/key: HP", screen);
     }
 
+    /// <summary>#15 The rune bag opened once, its screen closed and opened again: the bag's button is back.</summary>
+    [Fact]
+    public void TheRuneBagButtonShowsAgainWhenTheRuneScreenReopens()
+    {
+        string screen = Run(new[]
+        {
+            "event 33 254=0 245={1=0,3=0L,20={1=true,2=true,3=false,4=false,5=false,6=false,7=false,8=false}}", "frames 5",
+            "click btn_ItemFuwen", "frames 3", "click tab_Fuwen", "frames 3", "click btn_bag", "frames 3",
+            "click ID_REFRESH_AVATAR_FRAME/btn_Close", "frames 3", "click btn_ItemFuwen", "frames 3", "click tab_Fuwen", "frames 3",
+            "screen"
+        });
+        Assert.Contains("UIRoot(Clone)/ID_ITEM_FUWEN_FRAME/btn_bag" + Environment.NewLine, screen);
+    }
+
     /// <summary>#16 Upgrade orange equipment, inherit attributes (from the orange store); the server's answer empties the slots.</summary>
     [Fact]
     public void OrangeEquipmentUpgradesAndPassesAttributesOn()
