@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using CSVHelper;
 
 /// <summary>
@@ -237,9 +238,9 @@ public class CopyConfig
 
             if (str.Length > 27 && !string.IsNullOrEmpty(str[27]))
             {
-                // float.TryParse uses the current culture, so a decimal separator other than the
-                // sheet's makes this 0.
-                float.TryParse(str[27], out config.m_fLimitTime); //m_fLimitTime
+                // float.TryParse uses the invariant culture, so a decimal written with a period
+                // reads the same under any locale.
+                float.TryParse(str[27], NumberStyles.Float, CultureInfo.InvariantCulture, out config.m_fLimitTime); //m_fLimitTime
             }
 
             if (str.Length > 28 && !string.IsNullOrEmpty(str[28]))
