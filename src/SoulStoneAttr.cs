@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using CSVHelper;
 
 /// <summary>
@@ -87,62 +88,62 @@ public class SoulStoneAttr
 
             if (str.Length > 6 && !string.IsNullOrEmpty(str[6]))
             {
-                float.TryParse(str[6], out config.BaseNum);
+                float.TryParse(str[6], NumberStyles.Float, CultureInfo.InvariantCulture, out config.BaseNum);
             }
 
             if (str.Length > 7 && !string.IsNullOrEmpty(str[7]))
             {
-                float.TryParse(str[7], out config.Num02);
+                float.TryParse(str[7], NumberStyles.Float, CultureInfo.InvariantCulture, out config.Num02);
             }
 
             if (str.Length > 8 && !string.IsNullOrEmpty(str[8]))
             {
-                float.TryParse(str[8], out config.Num03);
+                float.TryParse(str[8], NumberStyles.Float, CultureInfo.InvariantCulture, out config.Num03);
             }
 
             if (str.Length > 9 && !string.IsNullOrEmpty(str[9]))
             {
-                float.TryParse(str[9], out config.Num04);
+                float.TryParse(str[9], NumberStyles.Float, CultureInfo.InvariantCulture, out config.Num04);
             }
 
             if (str.Length > 10 && !string.IsNullOrEmpty(str[10]))
             {
-                float.TryParse(str[10], out config.Num05);
+                float.TryParse(str[10], NumberStyles.Float, CultureInfo.InvariantCulture, out config.Num05);
             }
 
             if (str.Length > 11 && !string.IsNullOrEmpty(str[11]))
             {
-                float.TryParse(str[11], out config.Num06);
+                float.TryParse(str[11], NumberStyles.Float, CultureInfo.InvariantCulture, out config.Num06);
             }
 
             if (str.Length > 12 && !string.IsNullOrEmpty(str[12]))
             {
-                float.TryParse(str[12], out config.Num07);
+                float.TryParse(str[12], NumberStyles.Float, CultureInfo.InvariantCulture, out config.Num07);
             }
 
             if (str.Length > 13 && !string.IsNullOrEmpty(str[13]))
             {
-                float.TryParse(str[13], out config.Num08);
+                float.TryParse(str[13], NumberStyles.Float, CultureInfo.InvariantCulture, out config.Num08);
             }
 
             if (str.Length > 14 && !string.IsNullOrEmpty(str[14]))
             {
-                float.TryParse(str[14], out config.Num09);
+                float.TryParse(str[14], NumberStyles.Float, CultureInfo.InvariantCulture, out config.Num09);
             }
 
             if (str.Length > 15 && !string.IsNullOrEmpty(str[15]))
             {
-                float.TryParse(str[15], out config.Num10);
+                float.TryParse(str[15], NumberStyles.Float, CultureInfo.InvariantCulture, out config.Num10);
             }
 
             if (str.Length > 16 && !string.IsNullOrEmpty(str[16]))
             {
-                float.TryParse(str[16], out config.Num11);
+                float.TryParse(str[16], NumberStyles.Float, CultureInfo.InvariantCulture, out config.Num11);
             }
 
             if (str.Length > 17 && !string.IsNullOrEmpty(str[17]))
             {
-                float.TryParse(str[17], out config.Num12);
+                float.TryParse(str[17], NumberStyles.Float, CultureInfo.InvariantCulture, out config.Num12);
             }
 
             if (str.Length > 18 && !string.IsNullOrEmpty(str[18]))
