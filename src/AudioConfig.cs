@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using CSVHelper;
 
 /// <summary>
@@ -34,9 +35,9 @@ public class AudioConfig
                 info.m_Name = values[1];
             }
             if (values.Length > 2 && !string.IsNullOrEmpty(values[2])){
-                // float.TryParse uses the current culture, so a decimal separator that culture
-                // does not accept leaves volume at 0.
-                float.TryParse(values[2], out info.m_Volume);
+                // float.TryParse uses the invariant culture, so a decimal written with a period
+                // reads the same under any locale.
+                float.TryParse(values[2], NumberStyles.Float, CultureInfo.InvariantCulture, out info.m_Volume);
             }
             if (values.Length > 3 && !string.IsNullOrEmpty(values[3])){
                 // byte.TryParse rejects values outside 0 to 255, leaving m_Is3D at 0.
