@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using CSVHelper;
 using System;
 
@@ -84,10 +85,10 @@ public class PetConfig
                 config.nSkill = CsvHelper.ToIntArray(values[14]);
 			if(values.Length > 15 && !string.IsNullOrEmpty(values[15]))
 				int.TryParse(values[15], out config.nMaxClass);
-			// float.TryParse uses the current culture, so a decimal separator that culture does
-			// not accept leaves fGrowCoef at 0.
+			// float.TryParse uses the invariant culture, so a decimal written with a period
+			// reads the same under any locale.
 			if(values.Length > 16 && !string.IsNullOrEmpty(values[16]))
-				float.TryParse(values[16], out config.fGrowCoef);
+				float.TryParse(values[16], NumberStyles.Float, CultureInfo.InvariantCulture, out config.fGrowCoef);
 			if(values.Length > 17 && !string.IsNullOrEmpty(values[17]))
 				int.TryParse(values[17], out config.nMonsterAttr);
 			if(values.Length > 18 && !string.IsNullOrEmpty(values[18]))
