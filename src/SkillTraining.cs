@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using CSVHelper;
 
 /// <summary>
@@ -46,32 +47,32 @@ public class SkillTraining
 
             if (str.Length > 2 && !string.IsNullOrEmpty(str[2]))
             {
-                float.TryParse(str[2], out config.NumA);
+                float.TryParse(str[2], NumberStyles.Float, CultureInfo.InvariantCulture, out config.NumA);
             }
 
             if (str.Length > 3 && !string.IsNullOrEmpty(str[3]))
             {
-                float.TryParse(str[3], out config.NumB);
+                float.TryParse(str[3], NumberStyles.Float, CultureInfo.InvariantCulture, out config.NumB);
             }
 
             if (str.Length > 4 && !string.IsNullOrEmpty(str[4]))
             {
-                float.TryParse(str[4], out config.NumC);
+                float.TryParse(str[4], NumberStyles.Float, CultureInfo.InvariantCulture, out config.NumC);
             }
 
             if (str.Length > 5 && !string.IsNullOrEmpty(str[5]))
             {
-                float.TryParse(str[5], out config.CoefWorrior);
+                float.TryParse(str[5], NumberStyles.Float, CultureInfo.InvariantCulture, out config.CoefWorrior);
             }
 
             if (str.Length > 6 && !string.IsNullOrEmpty(str[6]))
             {
-                float.TryParse(str[6], out config.CoefArcher);
+                float.TryParse(str[6], NumberStyles.Float, CultureInfo.InvariantCulture, out config.CoefArcher);
             }
 
             if (str.Length > 7 && !string.IsNullOrEmpty(str[7]))
             {
-                float.TryParse(str[7], out config.CoefMage);
+                float.TryParse(str[7], NumberStyles.Float, CultureInfo.InvariantCulture, out config.CoefMage);
             }
 
             dic[config.ID] = config;
