@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using CSVHelper;
 
 /// <summary>
@@ -95,7 +96,7 @@ public class MonsterConfig
 
             if (str.Length > 7 && !string.IsNullOrEmpty(str[7]))
             {
-                float.TryParse(str[7], out config.pow);
+                float.TryParse(str[7], NumberStyles.Float, CultureInfo.InvariantCulture, out config.pow);
             }
 
             if (str.Length > 8 && !string.IsNullOrEmpty(str[8]))
@@ -135,27 +136,27 @@ public class MonsterConfig
 
             if (str.Length > 15 && !string.IsNullOrEmpty(str[15]))
             {
-                float.TryParse(str[15], out config.FoeceBackResistance);
+                float.TryParse(str[15], NumberStyles.Float, CultureInfo.InvariantCulture, out config.FoeceBackResistance);
             }
 
             if (str.Length > 16 && !string.IsNullOrEmpty(str[16]))
             {
-                float.TryParse(str[16], out config.range);
+                float.TryParse(str[16], NumberStyles.Float, CultureInfo.InvariantCulture, out config.range);
             }
 
             if (str.Length > 17 && !string.IsNullOrEmpty(str[17]))
             {
-                float.TryParse(str[17], out config.attackInterval);
+                float.TryParse(str[17], NumberStyles.Float, CultureInfo.InvariantCulture, out config.attackInterval);
             }
 
             if (str.Length > 18 && !string.IsNullOrEmpty(str[18]))
             {
-                float.TryParse(str[18], out config.randomAttack);
+                float.TryParse(str[18], NumberStyles.Float, CultureInfo.InvariantCulture, out config.randomAttack);
             }
 
             if (str.Length > 19 && !string.IsNullOrEmpty(str[19]))
             {
-                float.TryParse(str[19], out config.viewRange);
+                float.TryParse(str[19], NumberStyles.Float, CultureInfo.InvariantCulture, out config.viewRange);
             }
 
             if (str.Length > 20 && !string.IsNullOrEmpty(str[20]))
@@ -170,12 +171,12 @@ public class MonsterConfig
 
             if (str.Length > 22 && !string.IsNullOrEmpty(str[22]))
             {
-                float.TryParse(str[22], out config.RunSpeed);
+                float.TryParse(str[22], NumberStyles.Float, CultureInfo.InvariantCulture, out config.RunSpeed);
             }
 
             if (str.Length > 23 && !string.IsNullOrEmpty(str[23]))
             {
-                float.TryParse(str[23], out config.WalkSpeed);
+                float.TryParse(str[23], NumberStyles.Float, CultureInfo.InvariantCulture, out config.WalkSpeed);
             }
 
             if (str.Length > 24 && !string.IsNullOrEmpty(str[24]))
@@ -190,12 +191,12 @@ public class MonsterConfig
 
             if (str.Length > 26 && !string.IsNullOrEmpty(str[26]))
             {
-                float.TryParse(str[26], out config.Patrol);
+                float.TryParse(str[26], NumberStyles.Float, CultureInfo.InvariantCulture, out config.Patrol);
             }
 
             if (str.Length > 27 && !string.IsNullOrEmpty(str[27]))
             {
-                float.TryParse(str[27], out config.randomPatrol);
+                float.TryParse(str[27], NumberStyles.Float, CultureInfo.InvariantCulture, out config.randomPatrol);
             }
 
             if (str.Length > 28 && !string.IsNullOrEmpty(str[28]))
@@ -215,7 +216,7 @@ public class MonsterConfig
 
             if (str.Length > 31 && !string.IsNullOrEmpty(str[31]))
             {
-                float.TryParse(str[31], out config.DropMoneyRate);
+                float.TryParse(str[31], NumberStyles.Float, CultureInfo.InvariantCulture, out config.DropMoneyRate);
             }
 
             dic[config.ID] = config;
