@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using CSVHelper;
 using System;
 
@@ -46,7 +47,7 @@ public class PetProximity
 			// nAttrPercent is a float despite its prefix; parsing follows the current culture and
 			// falls back to 0 on failure.
 			if(values.Length > 3 && !string.IsNullOrEmpty(values[3]))
-				float.TryParse(values[3], out config.nAttrPercent);
+				float.TryParse(values[3], NumberStyles.Float, CultureInfo.InvariantCulture, out config.nAttrPercent);
 			// The stat bonuses default to 0 when a cell is blank or does not parse.
 			if(values.Length > 4 && !string.IsNullOrEmpty(values[4]))
 				int.TryParse(values[4], out config.nAddMaxHealth);
