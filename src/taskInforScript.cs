@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public enum MissonState
@@ -136,7 +137,7 @@ public class taskInforScript : MonoBehaviour {
 			string[] vals = value.Split(new char[]{','});
 			try
 			{
-				Vector3 pos = new Vector3(float.Parse(vals[0]),float.Parse(vals[1]),float.Parse(vals[2]));
+				Vector3 pos = new Vector3(float.Parse(vals[0], CultureInfo.InvariantCulture),float.Parse(vals[1], CultureInfo.InvariantCulture),float.Parse(vals[2], CultureInfo.InvariantCulture));
 				GameObject go_target = null;
 				if (vals.Length > 3){
 					Npc npc = NpcManager.Instance().getNpc(int.Parse(vals[3]));
