@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using CSVHelper;
 
 /// <summary>
@@ -82,17 +83,17 @@ public class TrapInfo
 
             if (str.Length > 6 && !string.IsNullOrEmpty(str[6]))
             {
-                float.TryParse(str[6], out config.fActiveTime);
+                float.TryParse(str[6], NumberStyles.Float, CultureInfo.InvariantCulture, out config.fActiveTime);
             }
 
             if (str.Length > 7 && !string.IsNullOrEmpty(str[7]))
             {
-                float.TryParse(str[7], out config.fContinueTime);
+                float.TryParse(str[7], NumberStyles.Float, CultureInfo.InvariantCulture, out config.fContinueTime);
             }
 
             if (str.Length > 8 && !string.IsNullOrEmpty(str[8]))
             {
-                float.TryParse(str[8], out config.fInvental);
+                float.TryParse(str[8], NumberStyles.Float, CultureInfo.InvariantCulture, out config.fInvental);
             }
 
             if (str.Length > 9 && !string.IsNullOrEmpty(str[9]))
@@ -102,12 +103,12 @@ public class TrapInfo
 
             if (str.Length > 10 && !string.IsNullOrEmpty(str[10]))
             {
-                float.TryParse(str[10], out config.fDist);
+                float.TryParse(str[10], NumberStyles.Float, CultureInfo.InvariantCulture, out config.fDist);
             }
 
             if (str.Length > 11 && !string.IsNullOrEmpty(str[11]))
             {
-                float.TryParse(str[11], out config.fDegree);
+                float.TryParse(str[11], NumberStyles.Float, CultureInfo.InvariantCulture, out config.fDegree);
             }
 
             if (str.Length > 12 && !string.IsNullOrEmpty(str[12]))
@@ -117,17 +118,17 @@ public class TrapInfo
 
             if (str.Length > 13 && !string.IsNullOrEmpty(str[13]))
             {
-                float.TryParse(str[13], out config.fFirstDam);
+                float.TryParse(str[13], NumberStyles.Float, CultureInfo.InvariantCulture, out config.fFirstDam);
             }
 
             if (str.Length > 14 && !string.IsNullOrEmpty(str[14]))
             {
-                float.TryParse(str[14], out config.fDamagePer);
+                float.TryParse(str[14], NumberStyles.Float, CultureInfo.InvariantCulture, out config.fDamagePer);
             }
 
             if (str.Length > 15 && !string.IsNullOrEmpty(str[15]))
             {
-                float.TryParse(str[15], out config.fDamage);
+                float.TryParse(str[15], NumberStyles.Float, CultureInfo.InvariantCulture, out config.fDamage);
             }
 
             if (str.Length > 16 && !string.IsNullOrEmpty(str[16]))
