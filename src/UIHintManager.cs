@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Guide hints. A hint key reads "type&amp;target&amp;textKey": type 0 or 5 points at a button
@@ -79,9 +80,9 @@ public class UIHintManager : MonoBehaviour
             float x = 0, y = 0, z = 0;
             if (v.Length >= 3)
             {
-                float.TryParse(v[0], out x);
-                float.TryParse(v[1], out y);
-                float.TryParse(v[2], out z);
+                float.TryParse(v[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+                float.TryParse(v[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+                float.TryParse(v[2], NumberStyles.Float, CultureInfo.InvariantCulture, out z);
             }
             hint.pos = new Vector3(x, y, z);
         }
