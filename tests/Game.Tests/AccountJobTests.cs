@@ -143,7 +143,7 @@ public class AccountJobTests
 
             // The change form starts with the name just registered.
             town.Run("click btn_AccountManger", "click btn_ShowModyPass", "type mody_In_OldPassWord secret7", "type mody_In_newPassword secret88",
-                "click btn_OkMody", "frames 30");
+                "type mody_In_newPasswordRepeat secret88", "click btn_OkMody", "frames 30");
             town.Answer("reply 177 rc=2");
             Assert.True(Town.Sent(177, p => (string)p[0] == "knight77" && (string)p[1] == "secret7" && (string)p[2] == "secret88"));
             Assert.Contains("MessageBox/loc_Text: modify_auth_fail" + NL, town.Run("frames 30", "screen"));
