@@ -178,6 +178,19 @@ public class AccountJobTests
     }
 
     [Fact]
+    public void APasswordChangeWhoseRepeatDiffersIsRefusedWithoutReachingTheServer()
+    {
+        using (var town = new Town(LoginScreen))
+        {
+            string shown = town.Run("click btn_AccountManger", "click btn_ShowModyPass", "type mody_In_UserName knight77",
+                "type mody_In_OldPassWord secret7", "type mody_In_newPassword secret88", "type mody_In_newPasswordRepeat secret89",
+                "click btn_OkMody", "frames 30", "screen");
+            Assert.Contains("MessageBox/loc_Text: RepeatPasswordWrong" + NL, shown);
+            Assert.Equal(0, Town.Count(177));
+        }
+    }
+
+    [Fact]
     public void ALowRoleIsDeletedAfterItsConfirmBoxAndTheServersListComesBackWhereARoleOf15IsRefused()
     {
         using (var town = new Town(Town.Flow[..14]))
