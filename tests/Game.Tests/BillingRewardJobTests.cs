@@ -382,6 +382,18 @@ public class BillingRewardJobTests
     }
 
     [Fact]
+    public void TheWishingTreeShowsTheCountdownToItsEnd()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Run("click btn_Activity", "frames 5");
+            Answer(town, "event 55 254=0 245={0={1={0=2501,1=0,2=[1]},2={0=1040,1=0,2=[0,0,1]}},1=0L}");
+            string shown = town.Run("click ID_ACTIVITY_CENTER_FRAME/btn_act02", "frames 3", "click ID_ACTIVITY_CENTER_FRAME/m_offset/elem(Clone)/btn_Enter", "frames 10", "screen");
+            Assert.Matches(@"ID_WISHING_TREE_FRAME/lb_time: \d+:\d\d:\d\d", shown);
+        }
+    }
+
+    [Fact]
     public void ARiceDumplingActivityOpensItsOwnFrameFromTheCentre()
     {
         using (var town = Town.Enter())
