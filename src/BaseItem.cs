@@ -1,5 +1,5 @@
 /// <summary>
-/// The item table's type, quality and slot numbers under the names GlobalTools.6 reads them by.
+/// The item table's type, quality and slot numbers under the names GlobalTools.GetOtherData_equip reads them by.
 /// </summary>
 public static class BaseItem
 {

@@ -686,7 +686,7 @@ public enum ItemType
     Ring = 29,
     /// <summary>
     /// Other names callers use for the types above: equipment worn in the equipment slots, fashion
-    /// worn in the fashion slots (ListManager, GlobalTools.5), feathers in the wing bag, pet eggs
+    /// worn in the fashion slots (ListManager, GlobalTools.ShowOtherRoleInfo), feathers in the wing bag, pet eggs
     /// previewed as pets, pet skill books used on the pet.
     /// </summary>
     Equipment = ItemType_Equipment,

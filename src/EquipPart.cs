@@ -15,7 +15,7 @@ public enum EquipPart
     /// </summary>
     NumberOfGeneral = EPartMax,
     /// <summary>
-    /// Keys of another player's equipment models (GlobalTools.5): the parts above.
+    /// Keys of another player's equipment models (GlobalTools.ShowOtherRoleInfo): the parts above.
     /// </summary>
     EquipPart_Weapon = EPartWeapon,
     EquipPart_Helmet = EPartHead,
