@@ -8,7 +8,7 @@ using Xunit;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 /// <summary>
-/// Issue 19's jobs through the start (jobs #57-#61): the world map, NPC talk, auto-path, the
+/// The README's jobs #57-#61 through the start: the world map, NPC talk, auto-path, the
 /// progress guide, the holy grail, the portal to a second scene, the level tips and the daily
 /// announcement; the settings and the language kept for the next start; customer service, the
 /// feedback frame and the error reports posted to the start's own server; the debug item menu;
