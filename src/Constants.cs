@@ -572,7 +572,7 @@ public static class Constants
 
     internal const byte EV_SHILIAN_UPDATE_DAY_GAME_POINT = 38;
 
-    internal const byte EV_SYSTEMMM = 39;
+    internal const byte EV_SYSTEM_MAINTENANCE_NOTICE = 39;
 
     internal const byte EV_SIGNEDRETURN = 40;
 

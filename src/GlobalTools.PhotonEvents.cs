@@ -871,10 +871,10 @@ public partial class GlobalTools
                     Instance.UpdateDayGamePoint(hashT);
                 }
                 break;
-            case Constants.EV_SYSTEMMM:
+            case Constants.EV_SYSTEM_MAINTENANCE_NOTICE:
                 {
                     Hashtable hashT = (Hashtable)eventData[(byte)Constants.OV_ACTPRIM_BROADCASTED_STATE];
-                    Instance.SystemMMMMMM(hashT);
+                    Instance.SystemMaintenance(hashT);
                 }
                 break;
             case Constants.EV_SIGNEDRETURN:

@@ -340,7 +340,7 @@ public partial class GlobalTools
         Hero.MyHero.myRoleData.nDayPointtime = lasttime;
     }
     #region 通用系统维护
-    public void SystemMMMMMM(Hashtable htdata)
+    public void SystemMaintenance(Hashtable htdata)
     {
         if (htdata == null)
         {
