@@ -24,7 +24,7 @@ public class BossAppearControl : MonoBehaviour
     private float m_BossTime;
     private float m_ControlEnd = 0.0f;
 
-    private int m_ttt = 0;
+    private int m_nEndFrames = 0;
 	private int m_ControlState = 0;
 
 	/// <summary>
@@ -139,7 +139,7 @@ public class BossAppearControl : MonoBehaviour
         {
             // Waits five frames in state 4 before restoring the UI and input. Until then this
             // block reruns every frame and keeps clearing the flags.
-            if (m_ttt >= 5)  //执行完成
+            if (m_nEndFrames >= 5)  //执行完成
             {
                 //销毁这个截屏组件
                 gameObject.SetActive(false);
@@ -157,7 +157,7 @@ public class BossAppearControl : MonoBehaviour
             }
             else
             {
-                m_ttt++;
+                m_nEndFrames++;
             }
 
             m_ccl.EnableMotionBlur(false);
