@@ -298,7 +298,7 @@ public static class Constants
 
     internal const byte EV_CHALLENGE_MESSAGE = 246;
 
-    internal const byte EV_GETITEM____ = 247;
+    internal const byte EV_GET_TREASURE_REWARD = 247;
 
     internal const byte EV_GUILD = 248;
 

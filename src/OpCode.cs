@@ -60,7 +60,7 @@ public static class OpCode
     public const byte Rasie_GoldChest = Constants.EV_CHEST_GETINDEX;
     public const byte Rasie_PetData = Constants.EV_PETSKILLITEM;
     public const byte Raise_GetDayGameReward = Constants.EV_GET_EX_GAMEPOINT;
-    public const byte Raise_GetTreasureReward = Constants.EV_GETITEM____;
+    public const byte Raise_GetTreasureReward = Constants.EV_GET_TREASURE_REWARD;
     public const byte Raise_RequestPubgPacket = Constants.EV_HOST_ENTER_SCENE;
     public const byte Raise_Achievement = Constants.EV_PER_UPDATE;
     public const byte Material_Refresh_Material = Constants.EV_RefreshEquipReturn;
