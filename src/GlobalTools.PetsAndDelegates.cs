@@ -406,8 +406,7 @@ public partial class GlobalTools
                     break;
                 }
                 long[] sam = (long[])htdata[(byte)1];
-                byte qqq = (byte)htdata[(byte)2];
-                ArenaManager.MyArenaManager.m_nCurrentRankFloor = qqq;
+                ArenaManager.MyArenaManager.m_nCurrentRankFloor = (byte)htdata[(byte)2];
                 ArenaManager.MyArenaManager.m_OppoIDs.Clear();
                 if (sam == null)
                 {

@@ -264,8 +264,7 @@ public class RegionNode : MonoBehaviour
 		Vector3 pos = param.pos;
         GameObject goMonster = ObjectPool.poolHandle.CreateObject((GameObject)go, pos, Quaternion.identity);
         // Every spawned monster faces 180 degrees about Y, whatever the point's own rotation.
-        Quaternion rrr = Quaternion.Euler(0.0f, 180.0f, 0.0f);
-        goMonster.transform.rotation = rrr;
+        goMonster.transform.rotation = Quaternion.Euler(0.0f, 180.0f, 0.0f);
         m_RegionMgr.InitMonster(goMonster, param.tData, param.bMaster, param.MonsterUID);
         // Only a point flagged as end boss hands its monster to the boss control, and only while
         // that control is active.
