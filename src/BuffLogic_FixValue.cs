@@ -12,7 +12,7 @@ public class BuffLogic_FixValue : BuffLogic
         if (logicData.m_buffData == null)
             return 0.0f;
         // Applies only when nParam0 matches the requested fix type.
-        if (logicData.m_buffData.nParam0 == (int)nType)
+        if (logicData.m_buffData.nParam0 == nType)
         {
             //nparam3代表技能类型
             int nskillType = logicData.m_buffData.nParam3;
@@ -38,7 +38,7 @@ public class BuffLogic_FixValue : BuffLogic
                 return logicData.m_buffData.nParam1 * 0.01f * (float)ncount + (float)logicData.m_buffData.nParam2;
             }
 
-            return fBase * logicData.m_buffData.nParam1 * 0.01f * (int)ncount + (float)logicData.m_buffData.nParam2;
+            return fBase * logicData.m_buffData.nParam1 * 0.01f * ncount + (float)logicData.m_buffData.nParam2;
         }
         return 0.0f;
     }

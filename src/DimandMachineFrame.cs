@@ -114,7 +114,7 @@ public class DimandMachineFrame : IFrame
     void GoToNum(int num)
     {
         // Pads the result to five digits, for example 42 becomes "00042"; one digit per reel.
-        m_szNum = string.Format("{0:D5}", (int)num); 
+        m_szNum = string.Format("{0:D5}", num); 
 
         curIndex = 4;
         TweenTo(curIndex, m_szNum);

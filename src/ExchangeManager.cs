@@ -354,7 +354,7 @@ public class ExchangeManager
     {
         get
         {
-            return (int)5;
+            return 5;
         }
     }
 

@@ -742,7 +742,7 @@ public partial class GlobalTools
 					ArenaManager.MyArenaManager.m_OppoIDs.Clear();
 					ArenaManager.MyArenaManager.m_OppoIDs.Add(num);
 				}
-				NetLogic.Instance.GetOtherDataInfo(num, (byte)b);
+				NetLogic.Instance.GetOtherDataInfo(num, b);
 			}
 			else
 			{

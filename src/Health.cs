@@ -1149,7 +1149,7 @@ public class Health : MonoBehaviour
                 obj.m_Params.Add(EXP_DISAPEAR.UP);
                 obj.m_Params.Add(true);
                 obj.m_Params.Add(false);
-                obj.m_Params.Add((int)1);
+                obj.m_Params.Add(1);
                 obj.m_Params.Add(false);
                 break;
             case (int)TEMP_BUFFATTRTYPE.ATTR_NORMALDEF:
@@ -1159,7 +1159,7 @@ public class Health : MonoBehaviour
                 obj.m_Params.Add(EXP_DISAPEAR.UP);
                 obj.m_Params.Add(false);
                 obj.m_Params.Add(false);
-                obj.m_Params.Add((int)1);
+                obj.m_Params.Add(1);
                 obj.m_Params.Add(false);
                 break;
             case (int)TEMP_BUFFATTRTYPE.ATTR_BASH:

@@ -1921,7 +1921,7 @@ public class NetLogic
         RaiseEventData Data = new RaiseEventData(OpCode.Raise_GetInformation, ReceiverGroup.Others);
         Data.HashData.Add((byte)OpParam.Information_Type, (byte)InformationType.TowerClearance);
         // The layer is a byte, so the tower layers that can be addressed are 0-255.
-        Data.HashData.Add((byte)OpParam.Information_Param, (byte)nLayer);
+        Data.HashData.Add((byte)OpParam.Information_Param, nLayer);
         Data.sendGroup = ReceiverGroup.MasterClient;
         EventDataQueue.Instance.EnRaiseData(Data);
     }
@@ -1935,7 +1935,7 @@ public class NetLogic
     {
         RaiseEventData Data = new RaiseEventData(OpCode.Raise_GetInformation, ReceiverGroup.Others);
         Data.HashData.Add((byte)OpParam.Information_Type, (byte)InformationType.FinishTower);
-        Data.HashData.Add((byte)OpParam.Information_Param, (byte)nLayer);
+        Data.HashData.Add((byte)OpParam.Information_Param, nLayer);
         Data.HashData.Add((byte)OpParam.Information_Param2, (byte)nStar);
         Data.HashData.Add((byte)OpParam.Information_Param3, nSecond);
         Data.sendGroup = ReceiverGroup.MasterClient;
@@ -1950,7 +1950,7 @@ public class NetLogic
     {
         RaiseEventData Data = new RaiseEventData(OpCode.Raise_GetInformation, ReceiverGroup.Others);
         Data.HashData.Add((byte)OpParam.Information_Type, (byte)InformationType.TowerClearanceWard);
-        Data.HashData.Add((byte)OpParam.Information_Param, (byte)nLayer);
+        Data.HashData.Add((byte)OpParam.Information_Param, nLayer);
         Data.HashData.Add((byte)OpParam.Information_Param2, (byte)nIndex);
         Data.sendGroup = ReceiverGroup.MasterClient;
         EventDataQueue.Instance.EnRaiseData(Data);
@@ -2032,7 +2032,7 @@ public class NetLogic
         RaiseEventData Data = new RaiseEventData(OpCode.Raise_GetInformation, ReceiverGroup.Others);
         Data.HashData.Add((byte)OpParam.Information_Type, (byte)InformationType.PublicData);
         // nType is already a byte; nValue defaults to 0 and is always sent.
-        Data.HashData.Add((byte)OpParam.Information_Param, (byte)nType);
+        Data.HashData.Add((byte)OpParam.Information_Param, nType);
         Data.HashData.Add((byte)OpParam.Information_Param2, nValue);
         Data.sendGroup = ReceiverGroup.MasterClient;
         EventDataQueue.Instance.EnRaiseData(Data);
@@ -2058,7 +2058,7 @@ public class NetLogic
     {
         RaiseEventData Data = new RaiseEventData(OpCode.Raise_GetInformation, ReceiverGroup.Others);
         Data.HashData.Add((byte)OpParam.Information_Type, (byte)InformationType.AskKeyWard);
-        Data.HashData.Add((byte)OpParam.Information_Param, (byte)nType);
+        Data.HashData.Add((byte)OpParam.Information_Param, nType);
         Data.HashData.Add((byte)OpParam.Information_Param2, (byte)nIndex);
         Data.sendGroup = ReceiverGroup.MasterClient;
         EventDataQueue.Instance.EnRaiseData(Data);
@@ -2461,7 +2461,7 @@ public class NetLogic
     {
         RaiseEventData Data = new RaiseEventData(OpCode.Raise_GetInformation, ReceiverGroup.Others);
         Data.HashData.Add((byte)OpParam.Information_Type, (byte)InformationType.Get_ActiveTime);
-        Data.HashData.Add((byte)OpParam.Information_Param, (byte)msgtype);
+        Data.HashData.Add((byte)OpParam.Information_Param, msgtype);
         Data.sendGroup = ReceiverGroup.MasterClient;
         EventDataQueue.Instance.EnRaiseData(Data);
 

@@ -54,7 +54,7 @@ public class PetSkillUpdateFrame : IFrame
                   
                 }
                UTools.__LogInfo("wipeoutbooks::" + UIPetSkillParamsPassing.choosedItemList.Count);
-                PetManager.MyPetManager.ApplyUpSkill(UIPetSkillParamsPassing.PassingItem.ItemUID, (int[])needDeleteItems);
+                PetManager.MyPetManager.ApplyUpSkill(UIPetSkillParamsPassing.PassingItem.ItemUID, needDeleteItems);
                 CommonUIManager.Instance.HideTop();
                 // The list is empty by now, so this recomputes the obtainable experience for no
                 // books and resets the label.

@@ -83,7 +83,7 @@ public class PlatEventDataQueue
         {
             if (m_RaiseDataQueue.Count > 0)
             {
-                red = (RaiseEventData)m_RaiseDataQueue.Dequeue();
+                red = m_RaiseDataQueue.Dequeue();
             }
         }
         finally

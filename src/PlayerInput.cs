@@ -13,7 +13,7 @@ public class PlayerInput : MonoBehaviour
     // Use this for initialization
     public void Start()
     {
-        m_PlayerCtrl	= (PlayerController)this.GetComponent<PlayerController>();
+        m_PlayerCtrl	= this.GetComponent<PlayerController>();
     }
 
     Vector3 screenMovementForward;				//	New directional vector 3D from screen space.

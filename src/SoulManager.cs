@@ -231,7 +231,7 @@ public class SoulManager
             return true;
         }
         // Offline, the stone is added before the fragments are taken.
-        InvGameItem newItem = InvGameItem.createNewItem((int)StoneID, 1);
+        InvGameItem newItem = InvGameItem.createNewItem(StoneID, 1);
         Hero.MyHero.HeroSoulPack.AddItem(newItem);
 
         m_Splinter -= (int)SoulStoneAttr.dic[StoneID].NeedNum;
