@@ -647,7 +647,7 @@ public partial class GlobalTools
     {
         // The ID is offset by 20000 and then cast to short, so player IDs above 12767 overflow
         // into negative values.
-        return (short)(20000 + playerId);
+        return (short)(MONSTERID_DEFINE.PET_STARTER + playerId);
     }
     public void ChangeEquipReturn(ExitGames.Client.Photon.Hashtable ht)
     {

@@ -373,7 +373,7 @@ public partial class GlobalTools
                     Transform relatedTransform = null;
                     if (relatedId > 0)
                     {
-                        if (sourceId >= 20000)
+                        if (sourceId >= MONSTERID_DEFINE.PET_STARTER)
                         {
                             MonsterControl mc = MonsterManager.GetMonster((int)relatedId);
                             if (mc != null)
@@ -381,7 +381,7 @@ public partial class GlobalTools
                                 relatedTransform = mc.m_obj.transform;
                             }
                         }
-                        else if (relatedId >= 20000)
+                        else if (relatedId >= MONSTERID_DEFINE.PET_STARTER)
                         {
                             MonsterControl pet = MonsterManager.GetPet(relatedId);
                             if (pet != null)
@@ -405,7 +405,7 @@ public partial class GlobalTools
                     short sourceId = (short)monsterTable[(byte)85];
                     short targetId = (short)monsterTable[(byte)86];
                     Transform targetTransform = null;
-                    if (sourceId >= 20000)
+                    if (sourceId >= MONSTERID_DEFINE.PET_STARTER)
                     {
                         MonsterControl mc = MonsterManager.GetMonster((int)targetId);
                         if (mc != null)
@@ -413,7 +413,7 @@ public partial class GlobalTools
                             targetTransform = mc.m_obj.transform;
                         }
                     }
-                    else if (targetId >= 20000)
+                    else if (targetId >= MONSTERID_DEFINE.PET_STARTER)
                     {
                         MonsterControl pet = MonsterManager.GetPet(targetId);
                         if (pet != null)
