@@ -190,11 +190,11 @@ public class ArchangelFrame : IFrame
         }
         // Layer 10 is set on the root and its direct children only; deeper descendants keep their
         // own layer.
-        go_currentPet.layer = 10;
+        go_currentPet.layer = IntDefine.LAYER_UI;
         int childCount = go_currentPet.transform.childCount;
         for (int i = 0; i < childCount; i++)
         {
-            go_currentPet.transform.GetChild(i).gameObject.layer = 10;
+            go_currentPet.transform.GetChild(i).gameObject.layer = IntDefine.LAYER_UI;
         }
         go_currentPet.transform.parent = parentPosition;
         go_currentPet.transform.localScale = this.vc_PetScale;

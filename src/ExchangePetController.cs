@@ -139,12 +139,12 @@ public class ExchangePetController : IFrame
 
         // Layer 10 is set on the root and its direct children only; deeper children keep their
         // layers.
-        go_currentPet.layer = 10;
+        go_currentPet.layer = IntDefine.LAYER_UI;
 
         int childcount = go_currentPet.transform.childCount;
         for (int i = 0; i < childcount; i++)
         {
-            go_currentPet.transform.GetChild(i).gameObject.layer = 10;
+            go_currentPet.transform.GetChild(i).gameObject.layer = IntDefine.LAYER_UI;
         }
         go_currentPet.transform.parent = parentPosition;
         go_currentPet.transform.localScale = new Vector3(0, 0, 0);

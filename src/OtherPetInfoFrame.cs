@@ -175,11 +175,11 @@ public class OtherPetInfoFrame : IFrame
         }
         // Layer 10 is applied to the root and direct children only; deeper descendants keep their
         // own layer.
-        go_currentPet.layer = 10;
+        go_currentPet.layer = IntDefine.LAYER_UI;
         int lCount = go_currentPet.transform.childCount;
         for (int i = 0; i < lCount; i++)
         {
-            go_currentPet.transform.GetChild(i).gameObject.layer = 10;
+            go_currentPet.transform.GetChild(i).gameObject.layer = IntDefine.LAYER_UI;
         }
 		go_currentPet.transform.parent = parentPosition;
 		go_currentPet.transform.localScale = vc_PetScale;

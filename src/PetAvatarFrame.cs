@@ -123,11 +123,11 @@ public class PetAvatarFrame : IFrame
         GameObject ob = (GameObject)Instantiate(prefabBlock);
 
         // Layer 10 is set on the root and direct children only. Deeper children keep their layer.
-        ob.layer = 10;
+        ob.layer = IntDefine.LAYER_UI;
         int nLen = ob.transform.childCount;
         for (int i = 0; i < nLen; i++)
         {
-            ob.transform.GetChild(i).gameObject.layer = 10;
+            ob.transform.GetChild(i).gameObject.layer = IntDefine.LAYER_UI;
         }
 
         UnityEngine.NavMeshAgent nma = ob.GetComponentInChildren<UnityEngine.NavMeshAgent>();
@@ -175,11 +175,11 @@ public class PetAvatarFrame : IFrame
         if (null != nma)
             nma.enabled = false;
 
-        go_currentPet.layer = 10;
+        go_currentPet.layer = IntDefine.LAYER_UI;
         int nLen = go_currentPet.transform.childCount;
         for (int i = 0; i < nLen; i++)
         {
-            go_currentPet.transform.GetChild(i).gameObject.layer = 10;
+            go_currentPet.transform.GetChild(i).gameObject.layer = IntDefine.LAYER_UI;
         }
 
         go_currentPet.transform.parent = parentPosition;

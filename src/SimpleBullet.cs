@@ -166,7 +166,7 @@ public class SimpleBullet : MonoBehaviour
         {
             // Anything shot from outside layer 8 is treated as an enemy bullet, whatever was set
             // in the inspector.
-            if (m_shooter.gameObject.layer != 8)
+            if (m_shooter.gameObject.layer != IntDefine.LAYER_Player)
             {
                 IsPlayerBullet = false;
             }
@@ -447,7 +447,7 @@ public class SimpleBullet : MonoBehaviour
                         break;
                     }
                     // Layer 16 objects are never picked as targets, and neither are dead ones.
-                    if (targets[i].layer != 16)
+                    if (targets[i].layer != IntDefine.LAYER_Terrain)
                     {
                         Health th = targets[i].GetComponent<Health>();
                         if (th != null && th.health > 0)

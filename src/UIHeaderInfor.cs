@@ -202,7 +202,7 @@ public class UIHeaderInfor : MonoBehaviour
         if (lb_infor == null)
         {
             GameObject panel = new GameObject();
-            panel.layer = 10;
+            panel.layer = IntDefine.LAYER_UI;
             panel.transform.parent = SceneEffectRoot.Instance.transform;
             UIPanel controlPanel = panel.AddComponent<UIPanel>();
             controlPanel.widgetsAreStatic = true;
@@ -213,7 +213,7 @@ public class UIHeaderInfor : MonoBehaviour
      
 
             GameObject go = new GameObject();
-            go.layer = 10;
+            go.layer = IntDefine.LAYER_UI;
             lb_infor = go.AddComponent<UILabel>();
             lb_infor.enabled = false;
             lb_infor.font = m_Font;
@@ -226,7 +226,7 @@ public class UIHeaderInfor : MonoBehaviour
             lb_infor.effectColor = Color.black;
 
             GameObject goGuild = new GameObject();
-            goGuild.layer = 10;
+            goGuild.layer = IntDefine.LAYER_UI;
             lb_guildinfo = goGuild.AddComponent<UILabel>();
             lb_guildinfo.enabled = false;
             lb_guildinfo.font = m_Font;

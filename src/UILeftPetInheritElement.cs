@@ -156,10 +156,10 @@ public class UILeftPetInheritElement : MonoBehaviour {
 		}
 		// Only the root and its direct children are moved to layer 10; deeper children keep their
 		// layer.
-		go_currentPet.layer = 10;
+		go_currentPet.layer = IntDefine.LAYER_UI;
 		for(int i = 0, imax = go_currentPet.transform.childCount; i < imax; i++)
 		{
-			go_currentPet.transform.GetChild(i).gameObject.layer = 10;
+			go_currentPet.transform.GetChild(i).gameObject.layer = IntDefine.LAYER_UI;
 		}
 
 		go_currentPet.transform.parent = parentPosition;

@@ -139,10 +139,10 @@ public class UIRightPetInheritElement : MonoBehaviour {
 
 		}
 		 // Only the root and direct children are set to layer 10.
-		 go_currentPet.layer = 10;
+		 go_currentPet.layer = IntDefine.LAYER_UI;
 		for(int i = 0, imax = go_currentPet.transform.childCount; i < imax; i++)
 		{
-			go_currentPet.transform.GetChild(i).gameObject.layer = 10;
+			go_currentPet.transform.GetChild(i).gameObject.layer = IntDefine.LAYER_UI;
 		}
 
 		go_currentPet.transform.parent = parentPosition;

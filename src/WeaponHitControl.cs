@@ -25,7 +25,7 @@ public class WeaponHitControl : MonoBehaviour
         {
             return;
         }
-        if (Other.gameObject.layer == 9)
+        if (Other.gameObject.layer == IntDefine.LAYER_Monster)
         {
             Health target = Other.gameObject.GetComponent<Health>();
             if (target)
