@@ -2047,7 +2047,7 @@ public partial class ArenaManager
         {
         	
 			floortemp = floor;
-            startrk();
+            SendRankChallengeStart();
         }
         if (GlobalTools.Instance.onShaLou != null)
         {
@@ -2059,7 +2059,7 @@ public partial class ArenaManager
 	/// The floor is kept in floortemp because the request is sent from here. m_MultiOpponents is
 	/// emptied before the server refills it.
 	/// </summary>
-	private void startrk()
+	private void SendRankChallengeStart()
 	{
 		m_MultiOpponents.Clear();
 		NetLogic.Instance.rankchallenge_start(floortemp);

@@ -418,10 +418,10 @@ public partial class GlobalTools
                    
                     ArenaManager.MyArenaManager.m_OppoIDs.Add(s);
                 }
-                // The enter handler is cleared before startrk is added, so it cannot be subscribed
+                // The enter handler is cleared before ApplyRankOpponents is added, so it cannot be subscribed
                 // twice.
                 SidekickManager.MyManager.onClickEnter = null;
-                SidekickManager.MyManager.onClickEnter += startrk;
+                SidekickManager.MyManager.onClickEnter += ApplyRankOpponents;
                 SidekickManager.MyManager.ApplyOpenSidekickUI();
                 break;
             case 8://GetRankList
@@ -690,7 +690,7 @@ public partial class GlobalTools
     }
     #endregion
 
-    private void startrk()
+    private void ApplyRankOpponents()
     {
         ArenaManager.MyArenaManager.ApplyOpponentsInfo(PKType.PK_Rank);
 

@@ -76,10 +76,10 @@ public class TuQianElement : MonoBehaviour {
             Destroy(go_IndexCurrentPet);
         }
         updatePetInfo();
-        StartCoroutine(aa());
+        StartCoroutine(RevealDetailPage());
     }
 
-    IEnumerator  aa()
+    IEnumerator  RevealDetailPage()
     {
         // After one short delay the list page is hidden and the detail page grows to full size.
         yield return new WaitForSeconds(0.05f);
