@@ -15,7 +15,7 @@ public partial class GlobalTools
         // Only one line is removed per add, so the list stays capped at 50 with the oldest line
         // dropped first.
         chatRecordList.Add(ci);
-        if (chatRecordList.Count > 50)
+        if (chatRecordList.Count > IntDefine.MAX_CHAT_RECORD_NUM)
         {
             chatRecordList.RemoveAt(0);
         }
@@ -46,7 +46,7 @@ public partial class GlobalTools
     {
         UTools.__LogInfo(ci.content);
         GuildchatRecordList.Add(ci);
-        if (GuildchatRecordList.Count > 50)
+        if (GuildchatRecordList.Count > IntDefine.MAX_CHAT_RECORD_NUM)
         {
             GuildchatRecordList.RemoveAt(0);
         }

@@ -745,7 +745,7 @@ public partial class SocialFrame : IFrame
 
             // After the new line is added, the oldest one is removed once more than 50 are held,
             // which keeps the panel at 50 lines.
-            if (chatPannel.Childs.Count > 50)
+            if (chatPannel.Childs.Count > IntDefine.MAX_CHAT_RECORD_NUM)
             {
                 chatPannel.RemoveFirst();
             }
@@ -776,7 +776,7 @@ public partial class SocialFrame : IFrame
             label.m_FontColor = GetChannelColor(ci.channel);
             label.Text = GetChannelSring(ci.channel, ci.target, ci.exInfor, ci.exInfor2) + ci.content;
 
-            if (chatPannel_Guild.Childs.Count > 50)
+            if (chatPannel_Guild.Childs.Count > IntDefine.MAX_CHAT_RECORD_NUM)
             {
                 chatPannel_Guild.RemoveFirst();
             }
