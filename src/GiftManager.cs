@@ -172,7 +172,6 @@ public class GiftManager
         {
             return false;
         }
-        int nNeedSlot = 0;  //道具栏需要空位
         int nItemType = 0;
         List<int> NeedSlotbox = new List<int>();
         List<int> ItemTypebox = new List<int>();
@@ -198,7 +197,6 @@ public class GiftManager
                         // Non-stacking items need one slot per unit in every box.
                         nItemSlot = giftItem.m_GNum * nBoxNum;
                     }
-                    nNeedSlot += nItemSlot;
                     // Slots are kept per backpack, and each backpack is checked against its own room.
                     nItemType = itemCfg.type;
                     int nPackIndex = ItemTypebox.FindIndex(t => Hero.MyHero.BackpackType(t) == Hero.MyHero.BackpackType(nItemType));
@@ -218,14 +216,6 @@ public class GiftManager
         // of its gifts), which replaces the sums above.
         if (GiftConfig.dic[nBoxid].isRandom == 1)
         {
-            if (nBoxNum < GiftBoxes[nBoxid].Count)
-            {
-                nNeedSlot = nBoxNum;
-            }
-            else
-            {
-                nNeedSlot = GiftBoxes[nBoxid].Count;
-            }
             for (int j = 0; j < NeedSlotbox.Count; j++)
             {
                 NeedSlotbox[j] = Math.Min(nBoxNum, GiftCountbox[j]);
