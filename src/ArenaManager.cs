@@ -2277,14 +2277,7 @@ public partial class ArenaManager
 		// A pending m_SidekickTemp is queued as the next fetch and then reset to -1.
 		if (m_SidekickTemp > 0)
 		{
-			if (Hero.MyHero.myRoleData.m_nSidekickID != m_SidekickTemp)
-			{
-				m_OppoIDs.Add(m_SidekickTemp);
-			}
-            if (Hero.MyHero.myRoleData.m_nSidekickID == m_SidekickTemp)
-            {
-                m_OppoIDs.Add(m_SidekickTemp);
-            }
+			m_OppoIDs.Add(m_SidekickTemp);
 			MyArenaManager.ApplyOpponentsInfo((PKType)nType);
 			m_SidekickTemp = -1;
 		}
