@@ -138,7 +138,7 @@ public class UIDyGridPannel : UIDraggablePanel
         int ia, ib;
         if (int.TryParse(a.name.Split('_')[0], out ia) && int.TryParse(b.name.Split('_')[0], out ib))
             return ia.CompareTo(ib);
-        return string.Compare(a.name, b.name);
+        return SortByName(a, b);
     }
 
 
