@@ -152,6 +152,20 @@ public partial class GlobalTools
         }
     }
 
+    // One role of the friend, blocked or stranger list, in the table layout the server sends.
+    private Friend ReadFriend(Hashtable hVal)
+    {
+        Friend f = new Friend();
+        f.m_nRoleID = (long)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Handle];
+        f.m_Name = (string)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Name];
+        f.m_nLevel = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Level];
+        f.m_nRoleType = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Attr3];
+        f.m_nSex = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Attr2];
+        int tempStatus = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Attr0];
+        f.m_bOnline = tempStatus > 0;
+        return f;
+    }
+
     public void UpdateFriends(Hashtable list)
     {
         if (list == null)
@@ -161,15 +175,7 @@ public partial class GlobalTools
         RelationshipManager.MyRelationshipManager.m_Friends.Clear();
         foreach (DictionaryEntry entry in list)
         {
-            Hashtable hVal = (Hashtable)entry.Value;
-            Friend f = new Friend();
-            f.m_nRoleID = (long)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Handle];
-            f.m_Name = (string)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Name];
-            f.m_nLevel = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Level];
-            f.m_nRoleType = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Attr3];
-            f.m_nSex = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Attr2];
-            int tempStatus = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Attr0];
-            f.m_bOnline = tempStatus > 0;
+            Friend f = ReadFriend((Hashtable)entry.Value);
             // Each add to the friend list is guarded by the game mutex, but the Clear above is
             // not.
             Game.EnterMutex();
@@ -195,15 +201,7 @@ public partial class GlobalTools
         {
             foreach (DictionaryEntry entry in list)
             {
-                Hashtable hVal = (Hashtable)entry.Value;
-                Friend f = new Friend();
-                f.m_nRoleID = (long)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Handle];
-                f.m_Name = (string)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Name];
-                f.m_nLevel = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Level];
-                f.m_nRoleType = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Attr3];
-                f.m_nSex = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Attr2];
-                int tempStatus = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Attr0];
-                f.m_bOnline = tempStatus > 0;
+                Friend f = ReadFriend((Hashtable)entry.Value);
                 RelationshipManager.MyRelationshipManager.AddBadGuy(f);
             }
         }
@@ -220,15 +218,7 @@ public partial class GlobalTools
         RelationshipManager.MyRelationshipManager.m_Strangers.Clear();
         foreach (DictionaryEntry entry in list)
         {
-            Hashtable hVal = (Hashtable)entry.Value;
-            Friend f = new Friend();
-            f.m_nRoleID = (long)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Handle];
-            f.m_Name = (string)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Name];
-            f.m_nLevel = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Level];
-            f.m_nRoleType = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Attr3];
-            f.m_nSex = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Attr2];
-            int tempStatus = (int)hVal[(byte)(int)E_HeroAttr.E_HeroAttr_Attr0];
-            f.m_bOnline = tempStatus > 0;
+            Friend f = ReadFriend((Hashtable)entry.Value);
             RelationshipManager.MyRelationshipManager.m_Strangers.Add(f.m_nRoleID, f);
         }
         Game.Instance.AddNewEvent(GameETypes.UI_STRANGER);
