@@ -54,7 +54,7 @@ public class BundlesController : singleDontDestroy<BundlesController> {
                     szName = "file://" + Application.dataPath + "/BundlesScene";
                     break;
                 case RuntimePlatform.Android:
-                    szName = "jar:file://" + Application.streamingAssetsPath + "/BundlesScene";
+                    szName = Application.streamingAssetsPath + "/BundlesScene";
                     break;
                 case RuntimePlatform.IPhonePlayer:
                     szName = Application.streamingAssetsPath + "/BundlesScene";
@@ -79,7 +79,7 @@ public class BundlesController : singleDontDestroy<BundlesController> {
                     szName = "file://" + Application.dataPath + "/StreamingAssets/Bundles";
                     break;
                 case RuntimePlatform.Android:
-                    szName = "jar:file://" + Application.streamingAssetsPath + "/Bundles";
+                    szName = Application.streamingAssetsPath + "/Bundles";
                     break;
                 case RuntimePlatform.IPhonePlayer:
                     szName = Application.streamingAssetsPath + "/Bundles";
