@@ -57,7 +57,7 @@ public class BundlesController : singleDontDestroy<BundlesController> {
                     szName = Application.streamingAssetsPath + "/BundlesScene";
                     break;
                 case RuntimePlatform.IPhonePlayer:
-                    szName = Application.streamingAssetsPath + "/BundlesScene";
+                    szName = "file://" + Application.streamingAssetsPath + "/BundlesScene";
                     break;
                 default:
                     szName = "file://" + Application.dataPath + "/BundlesScene";
@@ -82,7 +82,7 @@ public class BundlesController : singleDontDestroy<BundlesController> {
                     szName = Application.streamingAssetsPath + "/Bundles";
                     break;
                 case RuntimePlatform.IPhonePlayer:
-                    szName = Application.streamingAssetsPath + "/Bundles";
+                    szName = "file://" + Application.streamingAssetsPath + "/Bundles";
                     break;
                 default:
                     szName = "file://" + Application.dataPath + "/StreamingAssets/Bundles";
