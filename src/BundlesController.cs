@@ -97,7 +97,7 @@ public class BundlesController : singleDontDestroy<BundlesController> {
     {
         // Synchronous read, so a missing file throws out of Start. The bundle stays loaded
         // afterwards, since Unity keeps bundles until Unload.
-        byte[] bytes = File.ReadAllBytes(Application.dataPath + "/StreamingAssets/BundlesUI/Dependencies.assetbundle");
+        byte[] bytes = File.ReadAllBytes(Application.streamingAssetsPath + "/BundlesUI/Dependencies.assetbundle");
         AssetBundleCreateRequest bundle = AssetBundle.CreateFromMemory(bytes);
         if (bundle.isDone)
         {
@@ -108,7 +108,7 @@ public class BundlesController : singleDontDestroy<BundlesController> {
 
     public void LoadResourceDependencies()
     {
-        byte[] bytes = File.ReadAllBytes(Application.dataPath + "/StreamingAssets/BundlesResource/Dependencies.assetbundle");
+        byte[] bytes = File.ReadAllBytes(Application.streamingAssetsPath + "/BundlesResource/Dependencies.assetbundle");
         AssetBundleCreateRequest bundle = AssetBundle.CreateFromMemory(bytes);
         if (bundle.isDone)
         {
