@@ -104,10 +104,10 @@ public class GameEnd : MonoBehaviour
             {
                 m_ccl.OnStopShake();
                 m_ccl.m_transChange = m_CameraChange;
-                // 关闭摄像机跟随后才可以影响时间
-                CommonUIManager.Instance.HideAll(true);
-                Time.timeScale = 0.1f;
             }
+            // 关闭摄像机跟随后才可以影响时间
+            CommonUIManager.Instance.HideAll(true);
+            Time.timeScale = 0.1f;
         }
         else
         {

@@ -204,6 +204,28 @@ public class PveJobTests
     }
 
     /// <summary>
+    /// A copy whose scene leaves the end manager's camera turn point unassigned ends all the same:
+    /// the slow motion runs and passes, the success banner shows and the hero leaves for the town.
+    /// </summary>
+    [Fact]
+    public void ACopyWithoutTheCamerasTurnPointStillEndsWithItsSuccessBanner()
+    {
+        using (var town = new Town(StaminaFlow))
+        {
+            town.Run(Enter(0, 2201));
+            GameObject.Find("GameEndMgr").GetComponent<GameEnd>().m_CameraChange = null;
+            town.Run("touch Monster2201(Clone)", "frames 30", "click skill0", "frames 30");
+            Assert.Equal(2, CopyManager.MyCopyManager.m_CurrentCopyEvaluation.CopyKillNum);
+
+            string end = town.Run("frames 130", "screen");
+            Assert.Equal(1.0f, Time.timeScale);
+            Assert.Contains("UIRoot(Clone)/UICopySuccess: CopySuccess", end);
+            town.Run("frames 150");
+            Assert.True(Town.Sent((byte)E_OP_TYPE.ENTER_GAME, p => (string)p[(byte)INTO_MATCH_ROOM.IMR_SCENENAME] == "zhucheng"));
+        }
+    }
+
+    /// <summary>
     /// Copy 2203's monster kills the hero: the death screen offers the free revive only after its
     /// countdown, refuses the paid one without the gems, and the free one brings the hero back at
     /// full health where the copy begins.
