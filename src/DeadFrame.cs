@@ -157,6 +157,7 @@ public class DeadFrame : IFrame
         if (active)
         {
             GameTipManager.instance.PushTipReson(GameTipManager.TIP_RESON.DEATH);
+            m_LeftSencds = CopyManager.MyCopyManager.GetReviveLeftTime();
         }
     }
 

@@ -263,6 +263,32 @@ public class PveJobTests
     }
 
     /// <summary>
+    /// The other death screen, DeadFrame, shown over copy 2203 when its monster has killed the hero:
+    /// it counts down the copy's revive time before it leaves the copy, so the hero stays in the
+    /// copy with the screen open and may still be revived.
+    /// </summary>
+    [Fact]
+    public void DeadFrameCountsDownTheReviveTimeBeforeItLeavesTheCopy()
+    {
+        using (var town = new Town(StaminaFlow))
+        {
+            town.Run(Enter(2, 2203));
+            town.Run("touch Monster2201(Clone)", "frames 100");
+            Assert.Equal(0, Hero.MyHero.HP);
+            int enters = Town.Count((byte)E_OP_TYPE.ENTER_GAME);
+
+            GameObject go = new GameObject("DeadFrame");
+            DeadFrame frame = go.AddComponent<DeadFrame>();
+            EngineHost.FillPlaceholders(go);
+            frame.Show();
+            town.Run("frames 30");
+            Assert.True(frame.bActive);
+            Assert.Equal(2203, CopyManager.MyCopyManager.m_nCurrentCopyID);
+            Assert.Equal(enters, Town.Count((byte)E_OP_TYPE.ENTER_GAME));
+        }
+    }
+
+    /// <summary>
     /// A cleared copy is swept from its detail once the hero's story has gone far enough (the
     /// server's mission): one run, whose loot the server's answer lists; a copy entered as often as
     /// a day allows sells one more entry for gems, which the server's answer adds.
