@@ -374,8 +374,8 @@ public class SkillLogic
         if (bCri)
         {
             // Crit damage = damage * crit multiple (plus a fixed fraction if the skill adjusts
-            // crits) + the local hero's UI crit-damage stat, whoever the attacker is.
-            fBaseValue = fBaseValue * GetFixValueByType(SceneDefine.instance.DefineCoefficients(GameDefineNum.GameDefine_Cri_Multiple, 0), ValueType.ValueType_Critical) + Hero.MyHero.AttrData.GetUIAttr(AttrForUI.UI_CRI_DAMAGE,true);
+            // crits) + the attacking player's UI crit-damage stat; a monster has none.
+            fBaseValue = fBaseValue * GetFixValueByType(SceneDefine.instance.DefineCoefficients(GameDefineNum.GameDefine_Cri_Multiple, 0), ValueType.ValueType_Critical) + (m_pCon ? m_pCon.mRoleData.DataRaw.m_AttrData.GetUIAttr(AttrForUI.UI_CRI_DAMAGE,true) : 0);
 
             beAttackType = pHealth.GetCriticalBeAttackType();
 

@@ -190,6 +190,35 @@ public class CombatTests
         Assert.Equal(1000, far.health);
     }
 
+    /// <summary>
+    /// A summon's critical hit doubles its damage (GameDefine_Cri_Multiple 2) while the hero, on
+    /// his model as above, has a crit-damage stat of his own: the summon's hit does not take it.
+    /// </summary>
+    [Fact]
+    public void SummonsCriticalHitDoublesItsDamageWithoutTheHerosCritDamage()
+    {
+        Health front = Monster("front", new Vector3(0, 0, 2), 1000, 40);
+        new GameObject("PathPoint").AddComponent<PathControllerManager>();
+        EngineHost.ResourcesPath = UnityPlayer.Program.ReadSettings(new string[0])["resources"];
+        VIP.dic[0] = new VIP();
+        GameObject hero = (GameObject)Object.Instantiate(Resources.Load("Character/zj1001"));
+        RoleData role = hero.GetComponent<RoleData>();
+        role.DataRaw = Hero.MyHero.myRoleData;
+        role.IsMaster = true;
+        Hero.MyHero.heroObj = hero;
+        Hero.MyHero.SetPlayerController(hero.GetComponent<PlayerController>());
+        EngineHost.RunFrame();
+        Hero.MyHero.AttrData.SetFinalAttr(FinalAttrIndex.FinalAttr_CriDamage, 500);
+        Assert.Equal(500, Hero.MyHero.AttrData.GetUIAttr(AttrForUI.UI_CRI_DAMAGE, true));
+        GameObject attacker = Attacker();
+        attacker.GetComponent<MonsterAI>().HitRate = 1; // rate 1 / (1 + 0): every hit a crit
+
+        Cast(attacker);
+
+        // 248 as in the summon's plain hit, × 2.
+        Assert.Equal(1000 - 496, front.health);
+    }
+
     [Fact]
     public void LimitBuffForbidsMovingUntilItExpires()
     {
