@@ -140,12 +140,6 @@ public class HateControl : MonoBehaviour
     {
         m_bCalTarget = true;
 
-        // Damage is only recorded when the list is empty, so the merge loop below never finds a
-        // match. It still requests a target recount.
-        if (m_HateList.Count > 0)
-        {
-            return;
-        }
         if (val < 0)
         {
             val = Mathf.Abs(val);

@@ -144,6 +144,34 @@ public class CombatTests
     }
 
     /// <summary>
+    /// A monster's threat (HateControl, whose messages MonsterAI takes): the player seen first
+    /// holds 40, each blow adds twice its damage, whoever strikes.
+    /// </summary>
+    [Fact]
+    public void BlowsAddThreatToAMonsterThatAlreadyHasATarget()
+    {
+        GameObject monster = new GameObject("monster");
+        HateControl hate = monster.AddComponent<HateControl>();
+        hate.m_MsgToReceive = monster;
+        GameObject hero = new GameObject("hero");
+        GameObject other = new GameObject("other");
+        EngineHost.RunFrame();
+
+        hate.AddHateBySee(hero);
+        hate.AddHateByDmg(hero, 30f);
+        hate.AddHateByDmg(other, 100f);
+        EngineHost.RunFrame();
+        Assert.Equal(2, hate.GetHateCount());
+
+        // 3.5 s on: the hero's 100 has lost 20 a second twice (the seen 40 alone would be gone).
+        for (int i = 0; i < 105; ++i)
+        {
+            EngineHost.RunFrame();
+        }
+        Assert.Equal(2, hate.GetHateCount());
+    }
+
+    /// <summary>
     /// The hero on its character model, as usePhoton spawns the master: its controller takes the
     /// skill of a skill slot, and the hit lands at the animation's damage key (DoAttackDmg).
     /// </summary>
