@@ -217,8 +217,8 @@ public partial class GlobalTools
         foreach (System.Collections.DictionaryEntry pair in htData)
         {
             Hashtable hash = (Hashtable)pair.Value;
-            int nLeftTime = (int)hash[(byte)UpdateCopyGroupEnterNum.LeftTimes];
-            int nGroupId = (int)hash[(byte)UpdateCopyGroupEnterNum.GroupID];
+            int nLeftTime = (int)(hash[(byte)UpdateCopyGroupEnterNum.LeftTimes] ?? 0);
+            int nGroupId = (int)(hash[(byte)UpdateCopyGroupEnterNum.GroupID] ?? 0);
 
             if (hash.Count == 0)
             {

@@ -321,6 +321,22 @@ public class PveJobTests
     }
 
     /// <summary>
+    /// The hero copies' entries that the town asks for (GET_HERO_COPYINFO): an empty group entry
+    /// in the reply leaves the groups after it read, so the elite copy 2023 that the server names
+    /// as used up is closed and its group's reset count kept.
+    /// </summary>
+    [Fact]
+    public void AnEmptyGroupInTheHeroCopyEntriesLeavesTheNextGroupsEliteCopyClosed()
+    {
+        using (var town = Town.Enter())
+        {
+            town.Answer("reply 184 1={1={},2={0=3,1=1,2=2023}}", "frames 10");
+            Assert.False(Hero.MyHero.myRoleData.m_SingleCopyStatus[2023].m_bActive);
+            Assert.Equal(3, CopyManager.MyCopyManager.m_ResetEliteTime[1]);
+        }
+    }
+
+    /// <summary>
     /// The sweep and entry checks: no sweep before the story allows it, no quick sweep without the
     /// gems for the queued runs, no bought entry without the gems, and no entry at all once the
     /// day's entries and buys are spent.
