@@ -275,14 +275,19 @@ public class DropRuleManager {
         }
 
         DropRuleManager.DropInfor infor = new DropRuleManager.DropInfor();
-        infor.szName = DropItemConfig.dic[(int)ibase.dropPrefab].m_Name;
-        infor.pos = pos;
-        infor.hasGen = hasGen;
-        infor.m_ItemId = itemId;
-        infor.m_Level = level;
-        infor.m_Quality = quality;
-        infor.m_DropId = DropId;
-        ResourceManager.MyResMgr.AddRequest(infor.szName, "DropItem", OnDropItemLoaded, infor);
+        if (DropItemConfig.dic.ContainsKey((int)ibase.dropPrefab))
+        {
+            infor.szName = DropItemConfig.dic[(int)ibase.dropPrefab].m_Name;
+            infor.pos = pos;
+            infor.hasGen = hasGen;
+            infor.m_ItemId = itemId;
+            infor.m_Level = level;
+            infor.m_Quality = quality;
+            infor.m_DropId = DropId;
+            ResourceManager.MyResMgr.AddRequest(infor.szName, "DropItem", OnDropItemLoaded, infor);
+        }
+        else
+            UTools.__LogError("itemid= " + ID + "dropPrefab_id:" + ibase.dropPrefab);
     }
 
     public static void ThrowItem(InvGameItem item, Transform trans, int nPlayerOwnerID = 0)

@@ -226,6 +226,27 @@ public class PveJobTests
     }
 
     /// <summary>
+    /// The server's drop with two gold drops beside the item (key 211: 10 gold, then 100): the
+    /// item table's 10-gold item has no drop model in the drop item table and is not dropped, as an
+    /// item without one is not; the 100-gold drop after it still lands and is picked up.
+    /// </summary>
+    [Fact]
+    public void GoldWithoutADropModelIsNotDroppedAndTheGoldAfterItStillIs()
+    {
+        using (var town = new Town(StaminaFlow))
+        {
+            itemconfig.dic[29001] = new itemconfig { uid = 29001, name = "Gold10", type = (int)ItemType.ItemType_DropGold, itemprice = 10, dropPrefab = 2999 };
+            itemconfig.dic[29002] = new itemconfig { uid = 29002, name = "Gold100", type = (int)ItemType.ItemType_DropGold, itemprice = 100, dropPrefab = 2201 };
+            CSVHelper.CsvHelper.onCSVLoaded("itemconfig");
+            town.Run(Enter(0, 2201));
+            town.Run("touch Monster2201(Clone)", "frames 30", "click skill0", "frames 30");
+            town.Run("event 198 254=0 245={205={1={206=1,207=22001}},208=0,209=0,210=[0f,3f,0f],211={1={206=7,207=10},2={206=8,207=100}}}", "frames 20");
+            Assert.Contains(RaisedAll(OpCode.Raise_GetDropItem), d => (byte)d[(byte)OpParam.GetDropItem_type] == 248 && (int)d[(byte)OpParam.GetDropItem_itemidx] == 1);
+            Assert.Contains(RaisedAll(OpCode.Raise_GetDropItem), d => (byte)d[(byte)OpParam.GetDropItem_type] == 250 && (int)d[(byte)OpParam.GetDropItem_itemidx] == 8);
+        }
+    }
+
+    /// <summary>
     /// Copy 2203's monster kills the hero: the death screen offers the free revive only after its
     /// countdown, refuses the paid one without the gems, and the free one brings the hero back at
     /// full health where the copy begins.
