@@ -110,7 +110,7 @@ public class DailyRegisterManager {
 
     public bool GetGiftStatus(int id)
     {
-        return (((m_Status >> id) & 1) == 1);        
+        return m_Status > id;
     }
 
     public void ApplyOpenDailyRegisterUI()
