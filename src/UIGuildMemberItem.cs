@@ -76,12 +76,12 @@ public class UIGuildMemberItem : MonoBehaviour
                 case GuildDutyType.VicePresident : //副会长
                     lab_RolePost.text = Localization.Localize("VicePresident");
                     sp_duty.enabled = true;
-                    sp_duty.spriteName = "PresidentLabel";
+                    sp_duty.spriteName = "VicePresidentLabel";
                     break;
                 case GuildDutyType.Chairman ://会长
                     lab_RolePost.text = Localization.Localize("Chairman");
                     sp_duty.enabled = true;
-                    sp_duty.spriteName = "VicePresidentLabel";
+                    sp_duty.spriteName = "PresidentLabel";
                     break;
             }
             if (spr_Icon != null)

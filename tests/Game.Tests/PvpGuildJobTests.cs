@@ -64,6 +64,20 @@ public class PvpGuildJobTests
         Assert.DoesNotContain("ID_GUILD_LIST_FRAME", screen);
     }
 
+    [Fact]
+    public void Job37TheMemberListShowsTheChairmansBadgeOnTheChairmanAndTheVicePresidentsOnThePromotedMember()
+    {
+        using (var town = Town.Enter())
+        {
+            FoundCamelot(town);
+            town.Answer("click item(Clone)/my#2", "click btn_Promotion", "frames 10", GuildReply(GuildEventEnum.Promotion), "frames 10",
+                GuildReply(GuildEventEnum.GetGuildMemberList, "19={1={15=1L,32=1L,33=knight,34=1,14=2b,36=true},2={15=2L,32=5L,33=Gawain,34=9,14=1b,36=true}}"), "frames 10");
+            UIGuildMemberItem[] rows = UnityEngine.Object.FindObjectsOfType<UIGuildMemberItem>();
+            Assert.Equal("PresidentLabel", rows.Single(r => r.lab_RoleNale.text == "knight").sp_duty.spriteName);
+            Assert.Equal("VicePresidentLabel", rows.Single(r => r.lab_RoleNale.text == "Gawain").sp_duty.spriteName);
+        }
+    }
+
     const string ArenaInfo = "event 29 254=0 245={1=7,12=2,14=0,2={1={3=9L,4=Mordred,5=3,6=6,8=1,9=120,10=0,13=1},2={3=11L,4=Morgana,5=2,6=8,8=3,9=90,10=1,13=0}},7=0,16=60000,11=9}";
 
     /// <summary>
