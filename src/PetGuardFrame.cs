@@ -198,7 +198,7 @@ public class PetGuardFrame : MonoBehaviour
         }
 		
 		
-		if (!PetManager.MyPetManager.GuardSlotOpened(PetEquipType.PetEQ_Def))
+		if (PetManager.MyPetManager.GuardSlotOpened(PetEquipType.PetEQ_Def))
         {
             sp_AgainstLock.SetActive(false);
         }
@@ -208,7 +208,7 @@ public class PetGuardFrame : MonoBehaviour
         }
 		
 		
-		if (!PetManager.MyPetManager.GuardSlotOpened(PetEquipType.PetEQ_Dod))
+		if (PetManager.MyPetManager.GuardSlotOpened(PetEquipType.PetEQ_Dod))
         {
             sp_ShanLock.SetActive(false);
         }
@@ -218,7 +218,7 @@ public class PetGuardFrame : MonoBehaviour
         }
 		
 		
-		if (!PetManager.MyPetManager.GuardSlotOpened(PetEquipType.PetEQ_Atk))
+		if (PetManager.MyPetManager.GuardSlotOpened(PetEquipType.PetEQ_Atk))
         {
             sp_AttackLock.SetActive(false);
         }
@@ -228,7 +228,7 @@ public class PetGuardFrame : MonoBehaviour
         }
 		
 		
-		if (!PetManager.MyPetManager.GuardSlotOpened(PetEquipType.PetEQ_Cri))
+		if (PetManager.MyPetManager.GuardSlotOpened(PetEquipType.PetEQ_Cri))
         {
             sp_BaoLock.SetActive(false);
         }
@@ -238,7 +238,7 @@ public class PetGuardFrame : MonoBehaviour
         }
 		
 		
-		if (!PetManager.MyPetManager.GuardSlotOpened(PetEquipType.PetEQ_Res))
+		if (PetManager.MyPetManager.GuardSlotOpened(PetEquipType.PetEQ_Res))
         {
             sp_KangLock.SetActive(false);
         }

@@ -482,6 +482,22 @@ public class GrowthJobTests
     }
 
     [Fact]
+    public void PetGuardPageLocksTheStarsWhoseSlotsTheServerHasNotOpened()
+    {
+        using (var town = Town.Enter())
+        {
+            // Four slots open: attack, defence, resistance and health; dodge and critical stay shut.
+            PetScreen(town, "click btn_shouhu", "frames 10", Event(245, "{0=19b,1=5}"), "frames 10");
+            PetGuardFrame guard = UnityPlayer.Player.Find("UIRoot(Clone)/ID_PET_TRAIN_FRAME/page5").GetComponent<PetGuardFrame>();
+            Assert.False(guard.sp_AttackLock.activeSelf);
+            Assert.False(guard.sp_AgainstLock.activeSelf);
+            Assert.False(guard.sp_KangLock.activeSelf);
+            Assert.True(guard.sp_ShanLock.activeSelf);
+            Assert.True(guard.sp_BaoLock.activeSelf);
+        }
+    }
+
+    [Fact]
     public void PetPiecesShowTheServersCountsAndCombineAPetOnlyWhenEnoughAreHeld()
     {
         using (var town = Town.Enter())
