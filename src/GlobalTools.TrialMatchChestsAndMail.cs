@@ -643,9 +643,9 @@ public partial class GlobalTools
                 int nPieceLength = nPieceListLength - nRestPropertyStartIndex;
                 byte[] bypiece = new byte[nPieceLength];
                 byte byIndex = 0;
-                // Piece bytes are always read from key 2 upward and written into the chest's
-                // existing piece array in place.
-                for (byte pieceIndex = 2; pieceIndex < nPieceListLength; pieceIndex++)
+                // Piece bytes are read from the piece data start upward and written into the
+                // chest's existing piece array in place.
+                for (byte pieceIndex = (byte)nRestPropertyStartIndex; pieceIndex < nPieceListLength; pieceIndex++)
                 {
                     bypiece[byIndex] = (byte)htStatus[pieceIndex];
                     ChestManager.MyChestManager.m_ChestPieces[i - 1][byIndex] = bypiece[byIndex];

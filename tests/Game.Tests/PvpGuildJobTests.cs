@@ -177,10 +177,13 @@ public class PvpGuildJobTests
         using (var town = Town.Enter())
         {
             screen = town.Answer("click btn_RobTreasure", "frames 10",
-                "event 48 254=0 245={0=1b,2=0,4=0b,5=false,8=0b,9={0={10=0b,1=0L,2=1b,3=0b,4=1b},1={10=0b,1=0L,2=0b,3=0b,4=0b,5=1b}}}",
+                "event 48 254=0 245={0=1b,2=0,4=0b,5=false,8=0b,9={0={10=0b,1=1b,2=0b,3=1b},1={10=0b,1=0b,2=0b,3=0b,4=1b}}}",
                 "frames 20", "click go_Three/ss1", "click ID_ROB_TREASURE_BOX_FRAME/btn_Refresh", "frames 20", "screen");
             Assert.Contains("menuPannel/root/0_menu(Clone)/loc_Name: RobChestBronze", screen);
             Assert.Contains("menuPannel/root/1_menu(Clone)/loc_Name: RobChestSilver", screen);
+            // the chest not combining carries its pieces from key 1: the first held, the second missing
+            Assert.Contains("go_Three/ss0/lb_Num: 1", screen);
+            Assert.Contains("go_Three/ss1/lb_Num: 0", screen);
             Assert.Contains("FontEffect(Clone): RefreshPlayerFail", screen);
 
             screen = town.Answer("event 199 254=0 245={213=5b,214=0,215=25}", "frames 5", "click ID_ROB_TREASURE_BOX_FRAME/btn_Refresh", "frames 10",
