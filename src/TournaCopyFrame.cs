@@ -72,13 +72,13 @@ public class TournaCopyFrame : IFrame
         if (startRecord == false)
         {
             btn_StartREC.transform.FindChild("sprite").GetComponent<UISprite>().spriteName = "kaishi";
-            SKBonjour.StartRecord();
+            SKBonjour.StopRecord();
            
         }
         else
         {
             btn_StartREC.transform.FindChild("sprite").GetComponent<UISprite>().spriteName = "tingzhi";
-            SKBonjour.StopRecord();
+            SKBonjour.StartRecord();
         }
     }
 
