@@ -173,7 +173,7 @@ public class FightAttrAddFrame : IFrame {
 		Hero.MyHero.m_Controller.Invoke("OnBeginPK",3f);
 	}
 	
-	void Udpate()
+	void UpdateCost()
 	{
 		int cost = ArenaManager.MyArenaManager.AddSlotCost;
 		if (cost > 0)
@@ -203,6 +203,7 @@ public class FightAttrAddFrame : IFrame {
 	void Update () 
 	{
 		UpdateOther();
+		UpdateCost();
 		if(!pkbegin)
 		{
 			if(ArenaManager.MyArenaManager.m_PkType == PKType.PK_Rank)

@@ -171,6 +171,21 @@ public class PvpGuildJobTests
     }
 
     [Fact]
+    public void Job34ThePreDuelScreenOfARobShowsTheBuffSlotsCost()
+    {
+        string screen;
+        using (var town = Town.Enter())
+        {
+            town.Answer("click btn_LootMine", "frames 10",
+                "event 34 254=0 245={1=1b,4=0,9=10,10=30,11=7200,2={1={2=0,10=0b,12=0b,14=100,3=31L,4=Lancelot,16=,18=,20=-1}}}",
+                "frames 10", "event 199 254=0 245={213=23b,214=0,215=3}", Level10, "frames 5", "click slot0/btn", "frames 10");
+            screen = town.Answer("event 31 254=0 245={0=6b,4=true,1=31L}", "frames 10", Opponent(31, "Lancelot", PKType.PK_Mine), "frames 200", "screen");
+        }
+        // the tables hold no GameDefine_Pet_RankChallenge row, so no slot has a price
+        Assert.Contains("ID_ATTR_ADD_FRAME/lb_cost: Not", screen);
+    }
+
+    [Fact]
     public void Job35APieceIsRobbedFromATargetTheServerNamesOnceTheHeroIsLevel25()
     {
         string screen;
