@@ -181,17 +181,8 @@ public class CombatTests
         skillsconfig.dic[SKILL].Type = 1; // a skill of the skill slots
         Health front = Monster("front", new Vector3(0, 0, 2), 1000, 40);
         Health far = Monster("far", new Vector3(0, 0, 9), 1000, 40);
-        new GameObject("PathPoint").AddComponent<PathControllerManager>();
-        EngineHost.ResourcesPath = UnityPlayer.Program.ReadSettings(new string[0])["resources"];
-        VIP.dic[0] = new VIP();
-        GameObject hero = (GameObject)Object.Instantiate(Resources.Load("Character/zj1001"));
-        RoleData role = hero.GetComponent<RoleData>();
-        role.DataRaw = Hero.MyHero.myRoleData;
-        role.IsMaster = true;
-        PlayerController pc = hero.GetComponent<PlayerController>();
-        Hero.MyHero.heroObj = hero;
-        Hero.MyHero.SetPlayerController(pc);
-        EngineHost.RunFrame();
+        PlayerController pc = HeroOnItsModel();
+        GameObject hero = pc.gameObject;
         Hero.MyHero.AttrData.SetFinalAttr(FinalAttrIndex.FinalAttr_AttackPower, 200);
         pc.m_Skills[1] = SKILL;
         pc.m_SkillLv[SKILL] = new int[] { 0, 0, 0, 0 };
@@ -218,14 +209,9 @@ public class CombatTests
         Assert.Equal(1000, far.health);
     }
 
-    /// <summary>
-    /// A summon's critical hit doubles its damage (GameDefine_Cri_Multiple 2) while the hero, on
-    /// his model as above, has a crit-damage stat of his own: the summon's hit does not take it.
-    /// </summary>
-    [Fact]
-    public void SummonsCriticalHitDoublesItsDamageWithoutTheHerosCritDamage()
+    /// <summary>The hero's character model, spawned as the master and joined to Hero.</summary>
+    static PlayerController HeroOnItsModel()
     {
-        Health front = Monster("front", new Vector3(0, 0, 2), 1000, 40);
         new GameObject("PathPoint").AddComponent<PathControllerManager>();
         EngineHost.ResourcesPath = UnityPlayer.Program.ReadSettings(new string[0])["resources"];
         VIP.dic[0] = new VIP();
@@ -233,9 +219,22 @@ public class CombatTests
         RoleData role = hero.GetComponent<RoleData>();
         role.DataRaw = Hero.MyHero.myRoleData;
         role.IsMaster = true;
+        PlayerController pc = hero.GetComponent<PlayerController>();
         Hero.MyHero.heroObj = hero;
-        Hero.MyHero.SetPlayerController(hero.GetComponent<PlayerController>());
+        Hero.MyHero.SetPlayerController(pc);
         EngineHost.RunFrame();
+        return pc;
+    }
+
+    /// <summary>
+    /// A summon's critical hit doubles its damage (GameDefine_Cri_Multiple 2) while the hero, on
+    /// his model, has a crit-damage stat of his own: the summon's hit does not take it.
+    /// </summary>
+    [Fact]
+    public void SummonsCriticalHitDoublesItsDamageWithoutTheHerosCritDamage()
+    {
+        Health front = Monster("front", new Vector3(0, 0, 2), 1000, 40);
+        HeroOnItsModel();
         Hero.MyHero.AttrData.SetFinalAttr(FinalAttrIndex.FinalAttr_CriDamage, 500);
         Assert.Equal(500, Hero.MyHero.AttrData.GetUIAttr(AttrForUI.UI_CRI_DAMAGE, true));
         GameObject attacker = Attacker();
