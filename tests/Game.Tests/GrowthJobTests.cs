@@ -466,6 +466,10 @@ public class GrowthJobTests
                 "frames 10", "screen");
             Assert.Contains("ID_PET_TRAIN_FRAME/page5/lb_petName: SwiftLV1", screen);
             Assert.Contains("ID_PET_TRAIN_FRAME/page5/info_Blood/petInfo1: +6", screen);
+            // Four slots open (attack, defence, resistance, health): dodge's and critical's stars stay locked.
+            PetGuardFrame guard = UnityPlayer.Player.Find("UIRoot(Clone)/ID_PET_TRAIN_FRAME/page5").GetComponent<PetGuardFrame>();
+            Assert.False(guard.sp_AttackLock.activeSelf || guard.sp_AgainstLock.activeSelf || guard.sp_KangLock.activeSelf);
+            Assert.True(guard.sp_ShanLock.activeSelf && guard.sp_BaoLock.activeSelf);
             // The other stars: defence's slot is open, dodge's (the fifth) is not; back on the blood star.
             screen = town.Run("click ID_PET_TRAIN_FRAME/page5/btn2_name", "frames 10", "screen");
             Assert.Contains("ID_PET_TRAIN_FRAME/page5/lb_name: FangStar", screen);
@@ -478,22 +482,6 @@ public class GrowthJobTests
             screen = town.Run(Event(245, "{0=18b,1=0,2=502}"), "frames 10", "screen");
             Assert.DoesNotContain("page5/info_Blood", screen);
             Assert.Contains("ID_PET_TRAIN_FRAME/page5/lb_petName: \n", screen.Replace("\r", ""));
-        }
-    }
-
-    [Fact]
-    public void PetGuardPageLocksTheStarsWhoseSlotsTheServerHasNotOpened()
-    {
-        using (var town = Town.Enter())
-        {
-            // Four slots open: attack, defence, resistance and health; dodge and critical stay shut.
-            PetScreen(town, "click btn_shouhu", "frames 10", Event(245, "{0=19b,1=5}"), "frames 10");
-            PetGuardFrame guard = UnityPlayer.Player.Find("UIRoot(Clone)/ID_PET_TRAIN_FRAME/page5").GetComponent<PetGuardFrame>();
-            Assert.False(guard.sp_AttackLock.activeSelf);
-            Assert.False(guard.sp_AgainstLock.activeSelf);
-            Assert.False(guard.sp_KangLock.activeSelf);
-            Assert.True(guard.sp_ShanLock.activeSelf);
-            Assert.True(guard.sp_BaoLock.activeSelf);
         }
     }
 

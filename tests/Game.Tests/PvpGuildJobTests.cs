@@ -53,6 +53,10 @@ public class PvpGuildJobTests
             town.Answer(GuildReply(GuildEventEnum.GetGuildMemberList, Members), "frames 20",
                 "click item(Clone)/my#2", "click btn_Promotion", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.Promotion, p => (long)p[(byte)OpCustomParamCode.RoleID] == 5L));
+            town.Answer(GuildReply(GuildEventEnum.Promotion), "frames 10", GuildReply(GuildEventEnum.GetGuildMemberList, Members.Replace("14=0b", "14=1b")), "frames 10");
+            UIGuildMemberItem[] rows = UnityEngine.Object.FindObjectsOfType<UIGuildMemberItem>();
+            Assert.Equal("PresidentLabel", rows.Single(r => r.lab_RoleNale.text == "knight").sp_duty.spriteName);
+            Assert.Equal("VicePresidentLabel", rows.Single(r => r.lab_RoleNale.text == "Gawain").sp_duty.spriteName);
 
             town.Answer("click btn_ModifyPurpose", "frames 3", "type in_Purpose Quest", "click ID_UP_GUILD_PURPOSE_FRAME/btn_OK", "frames 10");
             Assert.True(SentGuild(GuildEventEnum.ModifyGuildAnnouncement, p => (string)p[(byte)OpCustomParamCode.Purpose] == "Quest"));
@@ -62,20 +66,6 @@ public class PvpGuildJobTests
         Assert.Contains("ID_GUILD_MEMBER_LIST_FRAME/rows/item(Clone)/lab_RoleNale: Gawain", screen);
         Assert.Contains("ID_GUILD_MEMBER_LIST_FRAME/lab_Remake: Quest", screen);
         Assert.DoesNotContain("ID_GUILD_LIST_FRAME", screen);
-    }
-
-    [Fact]
-    public void Job37TheMemberListShowsTheChairmansBadgeOnTheChairmanAndTheVicePresidentsOnThePromotedMember()
-    {
-        using (var town = Town.Enter())
-        {
-            FoundCamelot(town);
-            town.Answer("click item(Clone)/my#2", "click btn_Promotion", "frames 10", GuildReply(GuildEventEnum.Promotion), "frames 10",
-                GuildReply(GuildEventEnum.GetGuildMemberList, "19={1={15=1L,32=1L,33=knight,34=1,14=2b,36=true},2={15=2L,32=5L,33=Gawain,34=9,14=1b,36=true}}"), "frames 10");
-            UIGuildMemberItem[] rows = UnityEngine.Object.FindObjectsOfType<UIGuildMemberItem>();
-            Assert.Equal("PresidentLabel", rows.Single(r => r.lab_RoleNale.text == "knight").sp_duty.spriteName);
-            Assert.Equal("VicePresidentLabel", rows.Single(r => r.lab_RoleNale.text == "Gawain").sp_duty.spriteName);
-        }
     }
 
     const string ArenaInfo = "event 29 254=0 245={1=7,12=2,14=0,2={1={3=9L,4=Mordred,5=3,6=6,8=1,9=120,10=0,13=1},2={3=11L,4=Morgana,5=2,6=8,8=3,9=90,10=1,13=0}},7=0,16=60000,11=9}";
@@ -161,28 +151,16 @@ public class PvpGuildJobTests
 
             town.Answer("event 199 254=0 245={213=23b,214=0,215=3}", Level10, "frames 5", "click slot0/btn", "frames 10");
             Assert.True(Town.Raised(OpCode.Raise_PKStart, t => (byte)t[OpParam.PKStart_Type] == (byte)PKType.PK_Mine && (long)t[OpParam.PKStart_ChallangerID] == 31L));
-            town.Answer("event 31 254=0 245={0=6b,4=true,1=31L}", "frames 10", Opponent(31, "Lancelot", PKType.PK_Mine), "frames 2000");
+            screen = town.Answer("event 31 254=0 245={0=6b,4=true,1=31L}", "frames 10", Opponent(31, "Lancelot", PKType.PK_Mine), "frames 200", "screen");
+            // the tables hold no GameDefine_Pet_RankChallenge row, so no slot has a price
+            Assert.Contains("ID_ATTR_ADD_FRAME/lb_cost: Not", screen);
+            town.Answer("frames 1800");
             Assert.True(Town.Raised(OpCode.Raise_PKEnd, t => (long)t[OpParam.PKEnd_WinerId] == 1L && (long)t[OpParam.PKEnd_LossId] == 31L));
             screen = town.Answer("screen");
         }
         Assert.Contains("go_ResultMine/loc_MineText: MineFightWin", screen);
         // the loot of Lancelot's mine, of the first kind (GameDefine_HolePkMoney)
         Assert.Contains("go_ResultMine/lb_MineGold: 3000", screen);
-    }
-
-    [Fact]
-    public void Job34ThePreDuelScreenOfARobShowsTheBuffSlotsCost()
-    {
-        string screen;
-        using (var town = Town.Enter())
-        {
-            town.Answer("click btn_LootMine", "frames 10",
-                "event 34 254=0 245={1=1b,4=0,9=10,10=30,11=7200,2={1={2=0,10=0b,12=0b,14=100,3=31L,4=Lancelot,16=,18=,20=-1}}}",
-                "frames 10", "event 199 254=0 245={213=23b,214=0,215=3}", Level10, "frames 5", "click slot0/btn", "frames 10");
-            screen = town.Answer("event 31 254=0 245={0=6b,4=true,1=31L}", "frames 10", Opponent(31, "Lancelot", PKType.PK_Mine), "frames 200", "screen");
-        }
-        // the tables hold no GameDefine_Pet_RankChallenge row, so no slot has a price
-        Assert.Contains("ID_ATTR_ADD_FRAME/lb_cost: Not", screen);
     }
 
     [Fact]
