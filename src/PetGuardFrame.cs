@@ -569,6 +569,7 @@ public class PetGuardFrame : MonoBehaviour
         singlePet = PetManager.MyPetManager.EquippedGuardPet(petEquipType);
         if (null != singlePet)
         {
+            petInfo_icon.gameObject.SetActive(true);
             lb_petName.text = singlePet.m_Name + "LV" + singlePet.Level.ToString();
             lb_petName.color = InvGameItem.GetItemColorByQuality(singlePet.m_Info.m_nQuality);
         }

@@ -465,6 +465,8 @@ public class GrowthJobTests
             screen = town.Run(Event(245, "{0=19b,1=5}"), Event(245, "{0=16b,1={0={0=21002,1=502,2=1,3=0,4=0b,5=0b,6=2b,7=0,8=[1600,1600,1600,1600,1600,1600],9=0,10=[0],11=Swift,12=4}}}"),
                 "frames 10", "screen");
             Assert.Contains("ID_PET_TRAIN_FRAME/page5/lb_petName: SwiftLV1", screen);
+            // The page opened on an empty slot (its icon hidden); the guard's icon shows again (PetConfig 21002's).
+            Assert.Contains("ID_PET_TRAIN_FRAME/page5/petInfo_icon [pet_hawk]", screen);
             Assert.Contains("ID_PET_TRAIN_FRAME/page5/info_Blood/petInfo1: +6", screen);
             // Four slots open (attack, defence, resistance, health): dodge's and critical's stars stay locked.
             PetGuardFrame guard = UnityPlayer.Player.Find("UIRoot(Clone)/ID_PET_TRAIN_FRAME/page5").GetComponent<PetGuardFrame>();
