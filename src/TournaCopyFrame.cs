@@ -40,6 +40,7 @@ public class TournaCopyFrame : IFrame
         base.OnLoad();
         btn.onClick += OnChange;
         btn_StartREC.onClick += OnClickBtnStartREC;
+        btn_Share.onClick += OnClickBtnShare;
     }
 
     private void OnClickBtnStartREC(GameObject go)
