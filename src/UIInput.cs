@@ -214,7 +214,7 @@ public class UIInput : MonoBehaviour
 		if(Application.platform == RuntimePlatform.IPhonePlayer||
 			Application.platform == RuntimePlatform.Android)
 		{
-			if (mKeyboard == null)
+			if (mKeyboard == null || !mKeyboard.active)
 			{
 				if(Inputtype == 0)
 				{
@@ -227,17 +227,17 @@ public class UIInput : MonoBehaviour
             			mKeyboard = TouchScreenKeyboard.Open(String.Empty, TouchScreenKeyboardType.Default, true, true, isPassword);
 					}
 				}
-			}
-			else
-			{
-				if(null != label)
-				{
-					mKeyboard = TouchScreenKeyboard.Open(mText,TouchScreenKeyboardType.PhonePad,true,true,isPassword);
-					
-				}
 				else
 				{
-					mKeyboard = TouchScreenKeyboard.Open(String.Empty, TouchScreenKeyboardType.PhonePad, true, true, isPassword);
+					if(null != label)
+					{
+						mKeyboard = TouchScreenKeyboard.Open(mText,TouchScreenKeyboardType.PhonePad,true,true,isPassword);
+						
+					}
+					else
+					{
+						mKeyboard = TouchScreenKeyboard.Open(String.Empty, TouchScreenKeyboardType.PhonePad, true, true, isPassword);
+					}
 				}
 			}
 
