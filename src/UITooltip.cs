@@ -659,9 +659,8 @@ public class UITooltip : MonoBehaviour
                 {
                     t_FashionItem.gameObject.SetActive(true);
                 }
-                // In the mail and guild store cases Caculate_Pos_Size is not called here, so the
-                // panel keeps its previous size and position.
                 t_FashionItem.ShowToolTip(compare, item, cb, locs,tag);
+                Caculate_Pos_Size(t_FashionItem.transform);
             }
             else if (guild != null && guild.bActive)
             {
@@ -674,6 +673,7 @@ public class UITooltip : MonoBehaviour
                     t_FashionItem.gameObject.SetActive(true);
                 }
                 t_FashionItem.ShowToolTip(compare, item, cb, locs, tag);
+                Caculate_Pos_Size(t_FashionItem.transform);
             }
             else
             {
