@@ -18,10 +18,10 @@ public class UIUpdateSkillElement : MonoBehaviour {
     {
         get { return nIndex; }
         set { 
-            nIndex = value;
-			// Clearing the checkbox on reassignment keeps a ticked state from an earlier index off
-			// the new row.
+			// Clearing the checkbox before the index changes takes the earlier index's item out of
+			// the pick list and the total, and keeps its ticked state off the new row.
 			cb_Item.isChecked = false;
+            nIndex = value;
             SetSlotNum();
 			UpdateText();
         }

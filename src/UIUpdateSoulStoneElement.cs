@@ -18,9 +18,10 @@ public class UIUpdateSoulStoneElement : MonoBehaviour {
     {
         get { return nIndex; }
         set { 
-            nIndex = value;
-			// Unticking on reassignment keeps a choice from the previous index off this row.
+			// Unticking before the index changes takes the previous index's stone out of the list
+			// and the total, and keeps its choice off this row.
 			cb_Item.isChecked = false;
+            nIndex = value;
             SetSlotNum();
 			UpdateText();
         }
