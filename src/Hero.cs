@@ -1984,55 +1984,52 @@ public class Hero
 
     public void SetAttrWithTips(Hero.E_ATTR_DATA type, int newValue, bool tip = true)
     {
-        if (this.onSetAttrWithEffect != null)
+        // m_TmpArrtEventArg is one reused object, so listeners must not keep it after the
+        // call. isCritical keeps whatever was last set by an HP call.
+        this.m_TmpArrtEventArg.type = type;
+        this.m_TmpArrtEventArg.newValue = newValue;
+        switch (type)
         {
-            // m_TmpArrtEventArg is one reused object, so listeners must not keep it after the
-            // call. isCritical keeps whatever was last set by an HP call.
-            this.m_TmpArrtEventArg.type = type;
-            this.m_TmpArrtEventArg.newValue = newValue;
-            switch (type)
-            {
-                case Hero.E_ATTR_DATA.GOLD:
-                    this.m_TmpArrtEventArg.oldValue = this.myRoleData.Gold;
-                    this.myRoleData.Gold = newValue;
-                    break;
-                case Hero.E_ATTR_DATA.GEM:
-                    this.m_TmpArrtEventArg.oldValue = this.myRoleData.Gem;
-                    this.myRoleData.Gem = newValue;
-                    break;
-                case Hero.E_ATTR_DATA.SPIRIT:
-                    this.m_TmpArrtEventArg.oldValue = this.myRoleData.Spirit;
-                    this.myRoleData.Spirit = newValue;
-                    break;
-                case Hero.E_ATTR_DATA.SOULSPLINTER:
-                    this.m_TmpArrtEventArg.oldValue = this.myRoleData.SoulSplinter;
-                    this.myRoleData.SoulSplinter = newValue;
-                    break;
-                case Hero.E_ATTR_DATA.ENERGY:
-                    this.m_TmpArrtEventArg.oldValue = this.myRoleData.Energy;
-                    this.myRoleData.Energy = newValue;
-                    break;
-                case Hero.E_ATTR_DATA.COURAGEMEDAL:
-                    this.m_TmpArrtEventArg.oldValue = this.myRoleData.CourageMedal;
-                    this.myRoleData.CourageMedal = newValue;
-                    break;
-                case Hero.E_ATTR_DATA.GAME_POINT2:
-                    this.m_TmpArrtEventArg.oldValue = this.GamePoint02;
-                    this.AttrData.SetHeroGamePoint(newValue);
-                    break;
-                case Hero.E_ATTR_DATA.INHERITCRYSTAL:
-                    this.m_TmpArrtEventArg.oldValue = this.myRoleData.InheritCrystal;
-                    this.myRoleData.InheritCrystal = newValue;
-                    break;
-                case Hero.E_ATTR_DATA.ARENAPOINT:
-                    this.m_TmpArrtEventArg.oldValue = this.myRoleData.ArenaPoint;
-                    this.myRoleData.ArenaPoint = newValue;
-                    break;
-            }
-            if (tip)
-            {
-                this.onSetAttrWithEffect(this.m_TmpArrtEventArg);
-            }
+            case Hero.E_ATTR_DATA.GOLD:
+                this.m_TmpArrtEventArg.oldValue = this.myRoleData.Gold;
+                this.myRoleData.Gold = newValue;
+                break;
+            case Hero.E_ATTR_DATA.GEM:
+                this.m_TmpArrtEventArg.oldValue = this.myRoleData.Gem;
+                this.myRoleData.Gem = newValue;
+                break;
+            case Hero.E_ATTR_DATA.SPIRIT:
+                this.m_TmpArrtEventArg.oldValue = this.myRoleData.Spirit;
+                this.myRoleData.Spirit = newValue;
+                break;
+            case Hero.E_ATTR_DATA.SOULSPLINTER:
+                this.m_TmpArrtEventArg.oldValue = this.myRoleData.SoulSplinter;
+                this.myRoleData.SoulSplinter = newValue;
+                break;
+            case Hero.E_ATTR_DATA.ENERGY:
+                this.m_TmpArrtEventArg.oldValue = this.myRoleData.Energy;
+                this.myRoleData.Energy = newValue;
+                break;
+            case Hero.E_ATTR_DATA.COURAGEMEDAL:
+                this.m_TmpArrtEventArg.oldValue = this.myRoleData.CourageMedal;
+                this.myRoleData.CourageMedal = newValue;
+                break;
+            case Hero.E_ATTR_DATA.GAME_POINT2:
+                this.m_TmpArrtEventArg.oldValue = this.GamePoint02;
+                this.AttrData.SetHeroGamePoint(newValue);
+                break;
+            case Hero.E_ATTR_DATA.INHERITCRYSTAL:
+                this.m_TmpArrtEventArg.oldValue = this.myRoleData.InheritCrystal;
+                this.myRoleData.InheritCrystal = newValue;
+                break;
+            case Hero.E_ATTR_DATA.ARENAPOINT:
+                this.m_TmpArrtEventArg.oldValue = this.myRoleData.ArenaPoint;
+                this.myRoleData.ArenaPoint = newValue;
+                break;
+        }
+        if (tip && this.onSetAttrWithEffect != null)
+        {
+            this.onSetAttrWithEffect(this.m_TmpArrtEventArg);
         }
     }
 
