@@ -210,8 +210,6 @@ public class playerautopath : MonoBehaviour {
                 return;
             m_agent.enabled = true;
 
-            m_agent.speed = speed;
-            // The speed was already assigned above, so a zero or negative speed is applied too.
             if (speed > 0)
                 m_agent.speed = speed;
 
