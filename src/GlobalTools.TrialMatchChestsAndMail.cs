@@ -695,8 +695,8 @@ public partial class GlobalTools
         long nTime = (long)htData[(byte)ChestProperties.BeginTime];
         int nLastAvoidTime = (int)htData[(byte)ChestProperties.LastTime];
 
-        // Old on and new on renews the avoid window; old off and new on clears it. Other
-        // combinations leave the avoid state as it was and only update the buy count.
+        // Old on and new on renews the avoid window, as does old off and new on; old on and new
+        // off clears it. Old off and new off leaves it off and only updates the buy count.
         if (bOldStatus)
         {
             if (bNewStatus)
@@ -706,14 +706,20 @@ public partial class GlobalTools
                 ChestManager.MyChestManager.AvoidTime = DateTime.FromBinary(nTime);
                 ChestManager.MyChestManager.AvoidLastTime = nLastAvoidTime;
             }
+            else
+            {
+                ChestManager.MyChestManager.mbAvoidBattle = false;
+                ChestManager.MyChestManager.AvoidTime = null;
+                ChestManager.MyChestManager.AvoidLastTime = 0;
+            }
         }
         else
         {
             if (bNewStatus)
             {
-                ChestManager.MyChestManager.mbAvoidBattle = false;
-                ChestManager.MyChestManager.AvoidTime = null;
-                ChestManager.MyChestManager.AvoidLastTime = 0;
+                ChestManager.MyChestManager.mbAvoidBattle = bNewStatus;
+                ChestManager.MyChestManager.AvoidTime = DateTime.FromBinary(nTime);
+                ChestManager.MyChestManager.AvoidLastTime = nLastAvoidTime;
             }
         }
 

@@ -178,6 +178,10 @@ public class PvpGuildJobTests
             Assert.Contains("go_Three/ss0/lb_Num: 1", screen);
             Assert.Contains("go_Three/ss1/lb_Num: 0", screen);
             Assert.Contains("FontEffect(Clone): RefreshPlayerFail", screen);
+            // the server's avoidance change (type 5: 12 old, 13 new) turns the shield on, then off
+            Assert.Contains("loc_FreeWarText: FreeWaring", town.Answer("event 48 254=0 245={0=5b,12=false,13=true,14=1b,6=638501547000000000L,7=60}", "frames 10", "screen"));
+            Assert.Contains("loc_FreeWarText: FreeWar", screen = town.Answer("event 48 254=0 245={0=5b,12=true,13=false,14=1b,6=0L,7=0}", "frames 10", "screen"));
+            Assert.DoesNotContain("FreeWaring", screen);
 
             screen = town.Answer("event 199 254=0 245={213=5b,214=0,215=25}", "frames 5", "click ID_ROB_TREASURE_BOX_FRAME/btn_Refresh", "frames 10",
                 "event 48 254=0 245={0=2b,15={0={4=41L,1=26,3=300,2=Tristan,5=1b,6=0b,7=0},1={4=43L,1=27,3=310,2=Isolde,5=3b,6=1b,7=0}}}", "frames 10", "screen");
