@@ -51,11 +51,13 @@ public class Stopper : MonoBehaviour
     }
 
     /// <summary>
-    /// Re-adds all keys without clearing those left and without resetting m_UnLocked, so KeyTouched
-    /// keeps returning early after an unlock.
+    /// Locks the gate again: the keys left are replaced by all of m_KeyList and the collider is
+    /// enabled, so the gate unlocks again once every key is touched.
     /// </summary>
     public void ResetStop()
     {
+        m_UnLocked = false;
+        m_Keys.Clear();
         foreach (int key in m_KeyList)
         {
             m_Keys.Add(key);
