@@ -145,8 +145,8 @@ public class BundlesController : singleDontDestroy<BundlesController> {
     {
         if (m_LoadType == LoadSceneAndResourceType.Resource)
         {
-            // Not awaited, so in Resource mode the coroutine ends before the scene has loaded.
-            Application.LoadLevelAsync(szName);
+            // Awaited, so in Resource mode too the coroutine ends once the scene has loaded.
+            yield return Application.LoadLevelAsync(szName);
             yield break;
         }
         if (!m_Scenes.ContainsKey(szName))
