@@ -147,6 +147,7 @@ public class WorldBossFubenFrame : IFrame
         base.OnLoad();
 
         btn_StartREC.onClick += OnClickBtnStartREC;
+        btn_Share.onClick += OnClickBtnShare;
     }
 
     void OnClickBtnStartREC(GameObject go)
