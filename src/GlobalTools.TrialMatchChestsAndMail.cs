@@ -695,32 +695,20 @@ public partial class GlobalTools
         long nTime = (long)htData[(byte)ChestProperties.BeginTime];
         int nLastAvoidTime = (int)htData[(byte)ChestProperties.LastTime];
 
-        // Old on and new on renews the avoid window, as does old off and new on; old on and new
-        // off clears it. Old off and new off leaves it off and only updates the buy count.
-        if (bOldStatus)
+        // A new on renews the avoid window, whatever the old state; old on and new off clears it.
+        // Old off and new off leaves it off and only updates the buy count.
+        if (bNewStatus)
         {
-            if (bNewStatus)
-            {
 
-                ChestManager.MyChestManager.mbAvoidBattle = bNewStatus;
-                ChestManager.MyChestManager.AvoidTime = DateTime.FromBinary(nTime);
-                ChestManager.MyChestManager.AvoidLastTime = nLastAvoidTime;
-            }
-            else
-            {
-                ChestManager.MyChestManager.mbAvoidBattle = false;
-                ChestManager.MyChestManager.AvoidTime = null;
-                ChestManager.MyChestManager.AvoidLastTime = 0;
-            }
+            ChestManager.MyChestManager.mbAvoidBattle = bNewStatus;
+            ChestManager.MyChestManager.AvoidTime = DateTime.FromBinary(nTime);
+            ChestManager.MyChestManager.AvoidLastTime = nLastAvoidTime;
         }
-        else
+        else if (bOldStatus)
         {
-            if (bNewStatus)
-            {
-                ChestManager.MyChestManager.mbAvoidBattle = bNewStatus;
-                ChestManager.MyChestManager.AvoidTime = DateTime.FromBinary(nTime);
-                ChestManager.MyChestManager.AvoidLastTime = nLastAvoidTime;
-            }
+            ChestManager.MyChestManager.mbAvoidBattle = false;
+            ChestManager.MyChestManager.AvoidTime = null;
+            ChestManager.MyChestManager.AvoidLastTime = 0;
         }
 
         // The bought avoid count is updated in every case.
